@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using Quabelix.ToolKits;
+using System.Windows;
+using Quabelix.Props;
+using Quabelix.StoreMemoryLists;
+
+namespace Quabelix.AddCommand
+{
+    // 4.2.1 Functions List
+    // 4.3.2 all Setting Write
+    public class Cmd1_78 : AddCmd
+    {
+        /// <summary>
+        /// Uses the base defaults for every frame field.
+        /// </summary>
+        public Cmd1_78()
+            :base()
+        {
+
+        }
+
+        protected override bool _getDataForSending(List<object> obj)
+        {
+            bool result = true;
+            try
+            {
+
+                // Every element must be a Prop_Text. The value bytes are appended in list order to
+                // whatever Data already holds.
+                foreach (Prop_Text obj_pr in obj)
+                {
+                    Prop_Text tmp = obj_pr;
+                    Data.Add(tmp.Prop_Value);
+                }
+            }
+            catch (Exception err)
+            {
+                _DealATriedFailedCase(ref result, err);
+            }
+            return result;
+        }
+    }
+}

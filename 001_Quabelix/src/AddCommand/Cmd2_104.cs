@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using Quabelix.ToolKits;
+
+
+
+namespace Quabelix.AddCommand
+{
+    /// <summary>
+    /// Write request for the SIO ch7-0 output state on rf timeout. Expects channel, slot and three
+    /// payload bytes.
+    /// </summary>
+    public class Cmd2_104:AddCmd
+    {
+        public Cmd2_104() : base(0, 0x01, 0x03, 0x00, 0x77, 0x05, "write SIO ch7-0 output state for rf timeout", 4)
+        {
+            
+        }
+
+        protected override bool _getDataForSending(List<object> obj)
+        {
+            bool ret = true;
+
+            try
+            {
+                // Clearing first keeps the payload to exactly the three bytes added below.
+                Data.Clear();
+
+                var Channel = (int)obj[0];
+                var slot = (int)obj[1];
+
+                // All three payload slots must be boxed bytes; a mismatch fails through the catch.
+                var single = (byte)obj[2];
+                ChannelNumber = (byte)Channel;
+                SlotNumber = (byte)slot;
+                Data.Add(single);
+                Data.Add((byte)obj[3]);
+                Data.Add((byte)obj[4]);
+            }
+            catch (Exception exp)
+            {
+                _DealATriedFailedCase(ref ret, exp);
+            }
+
+            return ret;
+        }
+    }
+}

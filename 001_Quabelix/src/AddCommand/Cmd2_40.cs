@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+
+namespace Quabelix.AddCommand
+{
+    /// <summary>
+    /// MAST H/C Target by Byte Read
+    /// Command code 0x72
+    /// 
+    //Command Data
+    //Bit Position
+    //7 6 5 4 3 2 1 0
+    //0b010100
+    //Channel number
+    //////
+    /// </summary>
+    public class Cmd2_40 : AddCmd
+    {
+        public Cmd2_40()
+            : base(0x00, 0x01, 0x04, 0x00, 0x72, 0x53, "reat ad set ", 6)
+        { }
+
+        /// <summary>
+        /// Only the channel is set. The slot and data bytes stay unchanged.
+        /// </summary>
+        protected override bool _getDataForSending(List<object> obj)
+        {
+            bool ret = true;
+
+            try
+            {
+                // A boxed int is required, and a value above 255 is cut to its low byte, so 300
+                // becomes 44.
+                this.ChannelNumber = (byte)(int)obj[0];
+            }
+            catch (Exception ex)
+            {
+                _DealATriedFailedCase(ref ret, ex);
+            }
+
+            return ret;
+        }
+
+        protected override bool _giveDataOrganized(List<object> obj)
+        {
+            bool ret = true;
+            try
+            {
+                // The list is cleared so the output holds one entry.
+                obj.Clear();
+
+                // The returned value comes from giveResult1or2or3, not from the reply.
+                int r = giveResult1or2or3();
+
+                obj.Add(r);
+            }
+            catch (Exception ex)
+            {
+                _DealATriedFailedCase(ref ret, ex);
+            }
+            return ret;
+        }
+
+        public int giveResult1or2or3()
+        {
+            return 0;
+        }
+    }//
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using Quabelix.MasterSlave;
+
+namespace Quabelix.AddCommand
+{
+    /// <summary>
+    /// Same frame layout and parsing as Cmd3_29.
+    /// </summary>
+    public class Cmd3_37 : AddCmd
+    {
+
+        public Cmd3_37()
+            : base(
+                0, //IdoT           (控制命令标头)
+                0x01, //Length         (TransmitHeader的长度)
+
+                0x03, // Destination
+                0x00,//源地址 
+                0x30,// DLE
+                0x00, // CMD1
+                "reat slotsta by slot blcok", // CMDNAME      (命令的中文名字)
+                0x0C // fixLengthOfEachFrame
+                  )
+        {
+        }
+
+        protected override bool _getDataForSending(List<Object> obj)
+        {
+            bool flag2 = true;
+            try
+            {
+                int value = (int)obj[0];
+                this.SlotNumber = (Byte)(value);
+                // The mode byte replaces the whole payload, and obj must hold at least two boxed
+                // ints.
+                int mode = (int)obj[1];
+                Data.Clear();
+                Data.Add((byte)mode);
+            }
+            catch (Exception e)
+            {
+                this._DealATriedFailedCase(ref flag2, e);
+
+            }
+            return flag2;
+
+        }
+
+        protected override Boolean _giveDataOrganized(List<object> obj)
+        {
+            bool flag2 = true;
+            try
+            {
+                obj.Clear();
+                int i = 0;
+                foreach (Byte b1 in this.RecvDataDumped)
+                {
+                    // The first reply byte is left out, so the result has Count minus 1 entries.
+                    if (i != 0)
+                        obj.Add(b1);
+                    i++;
+                }
+
+            }
+            catch (Exception e)
+            {
+                this._DealATriedFailedCase(ref flag2, e);
+
+            }
+            return flag2;
+        }
+
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Windows.Data;
+using Quabelix.ToolKits;
+using Quabelix.MasterSlave;
+
+
+namespace Quabelix.Converter
+{
+    /// <summary>
+    /// Visible for EtherCAT, EXW PROFINET and EXW EIP. EXW DeviceNet is left out here, unlike
+    /// several sibling converters.
+    /// </summary>
+    public class Converter_EtherCAT_EXWProfi_EXWEIP_To_Visiable : IValueConverter
+    {
+        public object  Convert(object o, Type type, object para, System.Globalization.CultureInfo culture)
+        {
+            var visiable = System.Windows.Visibility.Visible;
+            // The input must be a boxed MACHINE_TYPES value.
+            var mtype = (MachineTypeManager.MACHINE_TYPES)o;
+
+            if (mtype == MachineTypeManager.MACHINE_TYPES.ETHERCATMASTER ||
+                mtype == MachineTypeManager.MACHINE_TYPES.EXWPROFINETMASTER ||
+                mtype == MachineTypeManager.MACHINE_TYPES.EXWEIPMASTER 
+                )
+            {
+                visiable = System.Windows.Visibility.Visible;
+
+            }
+            else
+            {
+                visiable = System.Windows.Visibility.Collapsed;
+            }
+
+            return visiable;
+        }
+
+        /// <summary>
+        /// Write-back is not supported and is only logged.
+        /// </summary>
+        public object ConvertBack(object o, Type type, object para, System.Globalization.CultureInfo culture)
+        {
+            GeLog._LogLog("Converter have been excuated in the way which is not support.", GeLog.LogLevels.FatalError);
+            return null;
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Quabelix.Props
+{
+    /// <summary>
+    /// A property value is always one byte.
+    /// </summary>
+    public interface IProp
+    {
+        byte Prop_Value { get; set; }
+    }
+}

@@ -1,0 +1,36 @@
+namespace Quabelix.TCPParameterComand
+{
+    /// <summary>
+    /// Read command whose base call passes 2 as the last argument, although the class name ends in
+    /// 1byte.
+    /// </summary>
+    class TcpPara13_R_1byte : TcpParaCmd
+    {
+        public TcpPara13_R_1byte() : base((ushort)2, (byte)0, new byte[] { 1, 1 }, (byte)0, (byte)19, (byte)0, "Read vendor id and ...", 2) { }
+        protected override bool _getDataForSending(System.Collections.Generic.List<object> obj)
+        {
+            bool isOK = true;
+            try
+            {
+                // An empty list returns false. Short or mistyped lists throw and are handled in
+                // the catch.
+                if (obj.Count > 0)
+                {
+                    Index = (byte[])obj[0];
+                    SubIndex = (byte)obj[1];
+                    Kind = (byte)obj[2];
+                }
+                else
+                {
+                    isOK = false;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                _DealATriedFailedCase(ref isOK, ex);
+            }
+
+            return isOK;
+        }
+    }
+}

@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using System.Windows;
+
+using Quabelix.Props;
+using Microsoft.Windows.Controls;
+using Quabelix.FourCmdParameter;
+using Quabelix.AddCommand;
+using Quabelix.TCPParameterComand;
+
+namespace Quabelix.TreeDetailParaItems
+{
+    public class TDPI_0AnalogFieldCommFaultValueAM : TreeDetailParaItem
+    {
+        public override string Collection_Name
+        {
+            get
+            {
+                // Same display name as the non-AM fault-value item.
+                return "Ch0:Analog Field Comm Fault Value";
+            }
+        }
+
+        //when it is master 不消息的，直接返回false
+        protected override bool _updateMaster(bool ret)
+        {
+            // This setting is not exchanged on the master path, so the result is false whatever
+            // the incoming state.
+            return false;
+        }
+        //when it is slot master
+        protected override bool _updateSlotMaster(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslot();
+            }
+            return ret;
+        }
+        //when it is MSlave 主从传输的，没有消息参数
+        protected override bool _updateMSlave(bool ret)
+        {
+            return false;
+        }
+
+        protected override bool _updateSlotMasterTCP(bool ret)
+        {
+            if (ret)
+            {
+            }
+            return ret;
+        }
+        protected override bool _updateSlotMSlaveTCP(bool ret)
+        {
+            if (ret)
+            {
+            }
+            return ret;
+        }
+
+        //when it is master
+        protected override bool _saveMaster(bool ret)
+        {
+            return false;
+        }
+        //when it is MSlave 主从传输的，没有消息参数
+        protected override bool _saveMSlave(bool ret)
+        {
+            return false;
+        }
+        //when it is slot master
+        protected override bool _saveSlotMaster(bool ret)
+        {
+            // The entry is checked before it is sent, so text that does not parse is never
+            // written.
+            if (ret)
+            {
+                ret = _checkinput();
+            }
+            if (ret)
+            {
+                ret = _dosaveslot();
+            }
+            return ret;
+        }
+        //when it is slot MSlave
+        protected override bool _saveSlotMSlave(bool ret)
+        {
+            if (ret)
+            {
+                ret = _checkinput();
+            }
+            if (ret)
+            {
+                ret = _dosaveslot();
+            }
+            return ret;
+        }
+        protected override bool _saveSlotMasterTCP(bool ret)
+        {
+            if (ret)
+            {
+            }
+            return ret;
+        }
+        protected override bool _saveSlotMSlaveTCP(bool ret)
+        {
+            if (ret)
+            {
+                ret = _checkinput();
+            }
+            if (ret)
+            {
+            }
+            return ret;
+        }
+
+        //when it is slot MSlave
+        protected override bool _updateSlotMSlave(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslot();
+            }
+            return ret;
+        }
+        //for slotmaster
+        private bool _doupdateslot()
+        {
+            // Both fields are cleared first, so a failed read never shows a stale value.
+            Text = "";
+            TextValue = "";
+            Cmd2_115 cmd = new Cmd2_115();
+            bool ret = true;
+            List<object> Reply = new List<object>();
+            int channel = (int)(TDIInfo_List.Channel.Content);
+            int slotindex = (int)(TDIInfo_List.SlotIndex.Content);
+            // ParaIndex 0x02 selects this variant. The non-AM item uses 0 with the same commands.
+            int ParaIndex = 0x02;
+
+            ret = cmd._DoCmd(ret, new List<object>{channel,slotindex,ParaIndex}, Reply);
+
+            if (ret)
+            {
+                List<Quabelix.Props.Prop_Text> u = new List<Quabelix.Props.Prop_Text>();
+                Text = "";
+
+                // Fewer than three reply items means no value, so "--" is shown.
+                if (Reply.Count < 3)
+                {
+                    Text = "--";
+                }
+                else
+                {
+                    UInt16 ValueShow;
+                    // Item 1 is the high byte and item 2 the low byte. For example, 0x00 and 0xFF
+                    // give 255. The items must be boxed bytes, or the cast throws.
+                    ValueShow = (UInt16)(((byte)(Reply[1]) << 8) + (byte)(Reply[2]));
+                    Text = ValueShow.ToString();
+                }
+            }
+            else
+            {
+                Text = "";
+            }
+            return ret;
+        }
+        /// <summary>
+        /// just for TCP
+        /// </summary>
+        private bool _doupdateslottcp()
+        {
+            Text = "";
+            TextValue = "";
+            TcpPara08_R_2byte cmd = new TcpPara08_R_2byte();
+            bool ret = true;
+            List<object> Reply = new List<object>();
+            int channel = (int)(TDIInfo_List.Channel.Content);
+            int slotindex = (int)(TDIInfo_List.SlotIndex.Content);
+            byte Type = 0x00;
+            byte ParaIndex = 0;
+            // The slot is sent one higher than the local index. This TCP read uses ParaIndex 0,
+            // not 0x02.
+            ret = cmd._DoCmd(ret, new List<object> { new byte[2] { (byte)channel, (byte)(slotindex + 1) },
+                Type,ParaIndex}, Reply);
+
+            if (ret)
+            {
+                if (Reply.Count >= 2)
+                {
+                    int ValueShow;
+                    // The TCP reply places the high byte at item 0 and the low byte at item 1.
+                    ValueShow = (((byte)(Reply[0]) << 8) + (byte)(Reply[1]));
+                    Text = ValueShow.ToString();
+
+
+                }
+            }
+            return ret;
+        }
+        //for slotmaster
+        private bool _dosaveslot()
+        {
+            Cmd2_116 cmd = new Cmd2_116();
+            bool ret = true;
+            List<object> Reply = new List<object>();
+            int channel = (int)(TDIInfo_List.Channel.Content);
+            int slotindex = (int)(TDIInfo_List.SlotIndex.Content);
+            // This must match the read's ParaIndex so the write targets the same parameter.
+            int ParaIndex = 0x02;
+            // Empty or non-numeric text throws FormatException. Values outside 0 to 65535 throw
+            // OverflowException.
+            UInt16 ValueSet = Convert.ToUInt16(TextValue, 10);
+
+            //transfer to two bytes
+            byte byteLow = (byte)(ValueSet & 0x00ff);
+            // High byte first. For example, 1000 becomes 0x03 and then 0xE8.
+            byte byteHigh = (byte)((ValueSet & 0xff00) >> 8);
+
+            ret = cmd._DoCmd(ret, new List<object> { channel,slotindex,ParaIndex,byteHigh,byteLow }, Reply);
+
+            if (ret)
+            {
+                List<Quabelix.Props.Prop_Text> u = new List<Quabelix.Props.Prop_Text>();
+                Text = "";
+                // An empty reply keeps the typed entry. Any reply content clears it.
+                if (Reply.Count < 1)
+                {
+                    TextValue = TextValue;
+                }
+                else
+                {
+                    TextValue = "";
+                }
+            }
+            else
+            {
+                TextValue = TextValue;
+            }
+            return ret;
+        }
+        /// <summary>
+        /// just for TCP
+        /// </summary>
+        private bool _dosaveslottcp()
+        {
+            TcpPara08_W_2byte cmd = new TcpPara08_W_2byte();
+
+            bool ret = true;
+            List<object> Reply = new List<object>();
+            int channel = (int)(TDIInfo_List.Channel.Content);
+            int slotindex = (int)(TDIInfo_List.SlotIndex.Content);
+            byte Type = (byte)0x00;
+            byte ParaIndex = (byte)0x00;
+            UInt16 ValueSet = Convert.ToUInt16(TextValue, 10);
+
+            //transfer to two bytes
+            byte byteLow = (byte)(ValueSet & 0x00ff);
+            byte byteHigh = (byte)((ValueSet & 0xff00) >> 8);
+
+            ret = cmd._DoCmd(ret, new List<object> { new byte[2] { (byte)channel, (byte)(slotindex + 1) },
+                (byte)Type,ParaIndex,byteHigh,byteLow}, Reply);
+
+            if (ret)
+            {
+                // An empty reply clears both fields. A non-empty reply keeps the entry, the
+                // reverse of the slot path.
+                if (Reply.Count == 0)
+                {
+                    Text = "";
+                    TextValue = "";
+                }
+                else
+                {
+                    TextValue = TextValue;
+                }
+            }
+            else
+            {
+                TextValue = TextValue;
+            }
+            return ret;
+        }
+
+        //Check the input
+        private bool _checkinput()
+        {
+            bool ret = false;
+
+            // The conversion enforces the 16-bit range by throwing on bad text, not by returning
+            // false.
+            UInt16 ValueSet = Convert.ToUInt16(TextValue);
+            if (ValueSet >= 0 && ValueSet <= 0xffff)
+            {
+                ret = true;
+            }
+            return ret;
+        }
+
+
+        protected override bool _doAfterUpdate()
+        {
+            bool ret = true;
+
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,274 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quabelix.Props;
+using PcdCmdLib;
+using Quabelix.Fun;
+using Quabelix.AddCommand;
+using Quabelix.TCPParameterComand;
+
+namespace Quabelix.TreeDetailParaItems
+{
+    /// <summary>
+    /// Settings item for channel 19's counter limit. Serial works for both slot roles, and TCP only
+    /// in the MSlave role.
+    /// </summary>
+    public class TDPI_19CounterLimitRDX : TreeDetailParaItem
+    {
+        public override string Collection_Name
+        {
+            get { return "Ch19:Counter Limit Value(1k-65000k)"; }
+        }
+        protected override bool _updateMaster(bool ret)
+        {
+            return false;
+        }
+
+        protected override bool _updateSlotMaster(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslot();
+            }
+            return ret;
+        }
+
+        protected override bool _updateMSlave(bool ret)
+        {
+            return false;
+        }
+
+        protected override bool _updateSlotMasterTCP(bool ret)
+        {
+            if (ret)
+            {
+            }
+            return ret;
+        }
+
+        protected override bool _updateSlotMSlaveTCP(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslottcp();
+            }
+            return ret;
+        }
+
+        protected override bool _saveMaster(bool ret)
+        {
+            return false;
+        }
+
+        protected override bool _saveMSlave(bool ret)
+        {
+            return false;
+        }
+
+        protected override bool _saveSlotMaster(bool ret)
+        {
+            if (ret)
+            {
+                // The range check runs before the write, so serial never sends a value outside 1
+                // to 65000. Convert.ToInt32 throws on empty or non-numeric text.
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslot();
+                }
+            }
+            return ret;
+        }
+
+        protected override bool _saveSlotMSlave(bool ret)
+        {
+            if (ret)
+            {
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslot();
+                }
+            }
+            return ret;
+        }
+        protected override bool _saveSlotMasterTCP(bool ret)
+        {
+            if (ret)
+            {
+            }
+            return ret;
+        }
+
+        protected override bool _saveSlotMSlaveTCP(bool ret)
+        {
+            if (ret)
+            {
+                 // This TCP path writes without calling _checkinput.
+                 ret=_dosaveslottcp();
+            }
+            return ret;
+        }
+
+        protected override bool _updateSlotMSlave(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslot();
+            }
+            return ret;
+        }
+
+        private bool _doupdateslot()
+        {
+            this.Text = "";
+            TextValue = "";
+            Cmd2_84 cmd_84 = new Cmd2_84();
+            bool bret = true;
+            List<Object> retData = new List<object>();
+            int ch = (int)TDIInfo_List.Channel.Content;
+            int ss = (int)TDIInfo_List.SlotIndex.Content;
+            int cmdidx = 19;
+            bret = cmd_84._DoCmd(bret, new List<Object>() { ch, ss, cmdidx }, retData);
+            if (bret)
+            {
+                 Text = "";
+                 // Fewer than three items shows "--" instead of indexing past the reply.
+                 if (retData.Count < 3)
+                 {
+                     Text = "--";
+                 }
+                 else
+                 {
+                     // Item 0 is skipped, and items 1 and 2 are the limit high byte first.
+                     // Example: 0xFD, 0xE8 gives 65000.
+                     int limit = ((byte)retData[1] << 8) + (byte)retData[2];
+                     Text = limit.ToString();
+                 }
+
+            }
+            else
+            {
+                Text = "";
+            }
+
+
+            return bret;
+        }
+        private bool _doupdateslottcp()
+        {
+            Text = "";
+            TextValue = "";
+            TcpPara02_R_2byte cmd_call = new TcpPara02_R_2byte();
+            bool bret = true;
+            List<Object> retData = new List<object>();
+            int ch = (int)TDIInfo_List.Channel.Content;
+            int ss = (int)TDIInfo_List.SlotIndex.Content;
+
+            byte cmdidx = 19;
+            byte cmddat1 = 0;
+            // The slot index is sent plus one; the serial command takes it unchanged.
+            bret = cmd_call._DoCmd(bret, new List<Object>() { new byte[]{(byte)ch, (byte)(ss+1)}, cmdidx, cmddat1 }, retData);
+            if (bret)
+            {
+                // A TCP reply shorter than two items leaves Text empty rather than "--".
+                if(retData.Count >=2 )
+                {
+                    int limit = ((byte)retData[0] << 8) + (byte)retData[1];
+                     Text = limit.ToString();
+                }
+            }
+            return bret;
+        }
+
+
+
+        private bool _dosaveslot()
+        {
+            Cmd2_79 cmd_79 = new Cmd2_79();
+            bool bret = true;
+            List<Object> retData = new List<object>();
+            int ch = (int)TDIInfo_List.Channel.Content;
+            int ss = (int)TDIInfo_List.SlotIndex.Content;
+            int cmdidx = 19;
+            // Convert.ToUInt16 throws above 65535. Example: 65000 is sent as 0xFD then 0xE8.
+            int cmddat = Convert.ToUInt16(TextValue, 10);
+            byte cmddat_low = (byte)(cmddat & 0xFF);
+            byte cmddat_high = (byte)((cmddat & 0xFF00) >> 8);
+
+            bret = cmd_79._DoCmd(bret, new List<Object>() { ch, ss, cmdidx, cmddat_high, cmddat_low }, retData);
+
+            if (bret)
+            {
+                Text = "";
+                // A reply with at least one item clears the input; an empty reply keeps it.
+                if (retData.Count < 1)
+                {
+                    TextValue = TextValue;
+                }
+                else
+                {
+                    TextValue = "";
+                }
+            }
+            else
+            {
+                TextValue = TextValue;
+            }
+
+            return bret;
+        }
+        private bool _dosaveslottcp()
+        {
+            TcpPara02_W_2byte cmd_call = new TcpPara02_W_2byte();
+            bool bret = true;
+            List<Object> retData = new List<object>();
+            int ch = (int)TDIInfo_List.Channel.Content;
+            int ss = (int)TDIInfo_List.SlotIndex.Content;
+
+            int cmdidx = 19;
+            byte cmddat1 = 0;
+            int cmddat = Convert.ToUInt16(TextValue, 10);
+            byte cmddat_low = (byte)(cmddat & 0xFF);
+            byte cmddat_high = (byte)((cmddat & 0xFF00) >> 8);
+            bret = cmd_call._DoCmd(bret, new List<Object>() { new byte[]{(byte)ch, (byte)(ss+1)}, (byte)cmdidx, cmddat1, cmddat_high, cmddat_low }, retData);
+            if (bret)
+            {
+                // An empty TCP reply clears display and input; any returned data keeps the typed
+                // value.
+                if (retData.Count == 0)
+                {
+                    this.Text = "";
+                    TextValue = "";
+                }
+                else
+                {
+                    TextValue = TextValue;
+                }
+            }
+            else
+            {
+                TextValue = TextValue;
+            }
+            return bret;
+        }
+        private bool _checkinput()
+        {
+            bool bret = false;
+            int v = Convert.ToInt32(TextValue);
+            // Both bounds are inclusive; 0 and anything above 65000 are rejected.
+            if (v >= 1 && v <= 65000)
+            { bret = true; }
+            else
+            {}
+
+            return bret;
+        }
+        protected override bool _doAfterUpdate()
+        {
+            bool bret = true;
+
+            return bret;
+        }
+    }
+}

@@ -1,0 +1,347 @@
+using System;
+using System.Windows;
+using System.Collections.Generic;
+using Quabelix.ViewModels;
+using System.Windows.Controls;
+using Quabelix.NoWire;
+using Quabelix.Props;
+using Quabelix.AddCommand;
+using Quabelix.TCPParameterComand;
+using Quabelix.Nos;
+using Quabelix.Nos.Udk;
+using Quabelix.ProcRuning.Mller;
+using Quabelix.ViewModels.ModeConverter;
+using Quabelix.ProcAnhandle;
+
+//**************************************************************************
+namespace Quabelix.TreeDetailParaItems
+{
+    /// <summary>
+    /// This is the same counter limit item as TDPI_21CounterLimit, but it uses the TcpPara02
+    /// command set for TCP. The direct-link paths are identical.
+    /// </summary>
+    public class TDPI_21CounterLimitRDX
+        : TreeDetailParaItem
+    {
+        //~~~~
+        public override string Collection_Name
+        {
+            get
+            {
+                // The text says 1k-65000k, but _checkinput accepts 1 to 65000 as entered.
+                return "Ch21:" + "Counter Limit Value(1k-65000k)";
+            }
+        }//Collection.Name
+
+        //*********************************************************
+        protected override bool _updateMaster(bool ret)
+        {
+            // There is no master-level value. Returning false reports the update as not done.
+            return false;
+        }
+        protected override bool _updateSlotMaster(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslot();
+            }
+
+            return ret;
+        }
+        protected override bool _updateMSlave(bool ret)
+        {
+            return false;
+        }
+        protected override bool _updateSlotMasterTCP(bool ret)
+        {
+            // TCP master mode reads nothing and passes the result through.
+            if (ret)
+            {
+            }
+            return ret;
+        }
+        protected override bool _updateSlotMSlaveTCP(bool ret)
+        {
+            if (ret)
+            {
+                // The TCP read is used only in MSlave mode.
+                ret = _doupdateslottcp();
+            }
+            return ret;
+        }//
+
+        //*********************************************************
+        protected override bool _saveMaster(bool ret)
+        {
+            return false;
+        }   
+        protected override bool _saveMSlave(bool ret)
+        {
+            return false;
+        }
+        protected override bool _saveSlotMaster(bool ret)
+        {
+            if (ret)
+            {
+                // The range check must pass before _dosaveslot sends anything.
+                ret = _checkinput();
+            }
+            if (ret)
+            {
+                ret = _dosaveslot();
+            }
+
+            return ret;
+        }
+        protected override bool _saveSlotMSlave(bool ret)
+        {
+            if (ret)
+            {
+                ret = _checkinput();
+            }
+            if (ret)
+            {
+                ret = _dosaveslot();
+            }
+
+            return ret;
+        }
+        protected override bool _saveSlotMasterTCP(bool ret)
+        {
+            // TCP master mode writes nothing.
+            if (ret)
+            {
+            }
+            return ret;
+        }
+        protected override bool _saveSlotMSlaveTCP(bool ret)
+        {
+            if (ret)
+            {
+                // This TCP save path has no range check. Any value that fits in UInt16 is sent.
+                ret = _dosaveslottcp();
+            }
+            return ret;
+        }//
+
+        //-------------------------------------------
+        //--------------------------------------------
+        protected override bool _updateSlotMSlave(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslot();
+            }
+
+            return ret;
+        }
+
+        //
+        private bool _doupdateslot()
+        {
+            // Fields are cleared first so a failed read shows nothing stale.
+            this.Text = "";
+            this.TextValue = "";
+
+            Cmd2_84 nc84 = new Cmd2_84();
+            bool bRetval = true;
+            List<object> li = new List<object>();
+            int ch_no = (int)TDIInfo_List.Channel.Content;
+            int slt_no = (int)TDIInfo_List.SlotIndex.Content;
+            // 21 selects channel 1 and 22 selects channel 2. It must match the number used in
+            // _dosaveslot.
+            int iItemNo = 21;//ch-1:21;ch-2:22;
+
+            bRetval = nc84._DoCmd(bRetval
+                , new List<object> { ch_no, slt_no, iItemNo }
+                , li
+            );
+
+            if (bRetval)
+            {
+                this.Text = "";
+                // The reply is [0] backlog, [1] high byte and [2] low byte. A short reply shows
+                // "--".
+                if (li.Count >= 3)//[0]:backlog;[1~2]:22
+                {
+                    //[1] << 8
+                    int iValue = ((byte)li[1] << 8) + (byte)li[2];
+
+                    this.Text = "" + iValue.ToString();
+                }
+                else
+                {
+                    this.Text = "--";
+                }
+            }
+            else
+            {
+                this.Text = "";
+            }
+
+            return bRetval;
+        }//func
+
+        //
+        private bool _doupdateslottcp()
+        {
+            this.Text = "";
+            this.TextValue = "";
+
+            TcpPara02_R_2byte nc = new TcpPara02_R_2byte();
+            bool bRetval = true;
+            List<object> li = new List<object>();
+            int ch_no = (int)TDIInfo_List.Channel.Content;
+            int slt_no = (int)TDIInfo_List.SlotIndex.Content;
+
+            // Item 21 goes in the address position with system 0. The slot is sent one-based.
+            byte addr = (byte)(21);
+            byte sys = (byte)(0);
+
+            bRetval = nc._DoCmd(
+                bRetval
+                , new List<object> {
+                    new byte[]{(byte)ch_no, (byte)(slt_no+1) }, addr, sys
+                }
+                , li
+            );
+
+            if (bRetval)
+            {
+                // The TCP reply has no backlog byte. A short reply leaves Text empty.
+                if (li.Count >= 2)
+                {
+                    //[1] << 8
+                    int iValue = ((byte)li[0] << 8) + (byte)li[1];
+
+                    this.Text = "" + iValue.ToString();
+                }
+            }
+
+            return bRetval;
+        }//
+
+        //
+        private bool _dosaveslot()
+        {
+            Cmd2_79 nc79 = new Cmd2_79();
+            bool bRetval = true;
+            List<object> li = new List<object>();
+            int ch_no = (int)TDIInfo_List.Channel.Content;
+            int slt_no = (int)TDIInfo_List.SlotIndex.Content;
+
+            int iItemNo = 21;
+            // This throws on empty or non-numeric text and on values above 65535.
+            UInt16 iValue = System.Convert.ToUInt16(this.TextValue, 10);
+
+            // Split high/low for the wire. For example, 1000 = 0x03E8 gives high 0x03 and low
+            // 0xE8.
+            byte low = (byte)(iValue & 0x00FF);
+            byte high = (byte)((iValue & 0xFF00) >> 8);
+
+            bRetval = nc79._DoCmd(bRetval
+                , new List<object> {
+                    ch_no, slt_no, iItemNo, 
+                    (byte)(high), (byte)(low)                    
+                }
+                , li
+            );
+
+            if (bRetval)
+            {
+                this.Text = "";
+                // An acknowledged save clears the input. Otherwise the typed value stays.
+                if (li.Count >= 1)//[0]backlog;
+                {
+                    this.TextValue = "";
+                }
+                else
+                {                    
+                    this.TextValue = this.TextValue;
+                }
+            }
+            else
+            {
+                this.TextValue = this.TextValue;
+            }
+
+            return bRetval;
+        }//
+
+        private bool _dosaveslottcp()
+        {
+            TcpPara02_W_2byte nc = new TcpPara02_W_2byte();
+            bool bRetval = true;
+            List<object> li = new List<object>();
+            int ch_no = (int)TDIInfo_List.Channel.Content;
+            int slt_no = (int)TDIInfo_List.SlotIndex.Content;
+
+            byte addr = (byte)(21);
+            byte sys = (byte)(0);
+
+            UInt16 iValue = System.Convert.ToUInt16(this.TextValue, 10);
+
+            byte low = (byte)(iValue & 0x00FF);
+            byte high = (byte)((iValue & 0xFF00) >> 8);
+
+            bRetval = nc._DoCmd(
+                bRetval
+                , new List<object> { 
+                    new byte[]{(byte)ch_no, (byte)(slt_no+1) }, (byte)addr, sys
+                    , (byte)(high), (byte)(low)                    
+                }
+                , li
+            );
+
+            if (bRetval)
+            {
+                // An empty reply is a successful set. Any data means the input is kept.
+                if (li.Count == 0)//set command
+                {
+                    this.Text = "";
+                    this.TextValue = "";
+                }
+                else
+                {
+                    this.TextValue = this.TextValue;
+                }
+            }
+            else
+            {
+                this.TextValue = this.TextValue;
+            }
+
+            return bRetval;
+        }//
+
+        //--------------------------------------------
+        private bool _checkinput()
+        {
+            bool bRetval = false;
+
+            // This throws on empty or non-numeric text instead of returning false.
+            int iValue = System.Convert.ToInt32(this.TextValue);
+            if (iValue >= 1 && iValue <= 65000)
+            {
+                bRetval = true;
+            }
+            else
+            {
+            }
+
+
+            return bRetval;
+        }//
+
+        //
+        protected override bool _doAfterUpdate()
+        {
+            bool bRetval = true;
+            
+            return bRetval;
+        }        
+
+        //--------------------------------------------
+
+    }//class
+}//namespace

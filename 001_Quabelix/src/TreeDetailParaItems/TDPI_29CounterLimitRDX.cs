@@ -1,0 +1,277 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Controls;
+using Quabelix.Props;
+using Quabelix.TCPParameterComand;
+
+namespace Quabelix.TreeDetailParaItems
+{
+    /// <summary>
+    /// Same as the parameter 29 limit item, but over TCP it reads with TcpPara02_R_2byte and writes
+    /// with TcpPara02_W_2byte.
+    /// </summary>
+    public class TDPI_29CounterLimitRDX : TreeDetailParaItem
+    {
+        public TDPI_29CounterLimitRDX()
+            : base()
+        {
+            
+        }
+        public override string Collection_Name { get { return "Ch29:Counter Limit Value(1k-65000k)"; } }
+
+        /// <summary>
+        /// Only the slot-level paths do work. The plain master and slave paths return false.
+        /// </summary>
+        protected override bool _updateMaster(bool ret)
+        {
+            return false;
+        }
+        protected override bool _updateSlotMaster(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslot();
+            }
+            return ret;
+        }
+        protected override bool _updateMSlave(bool ret)
+        {
+            return false;
+        }
+        protected override bool _updateSlotMasterTCP(bool ret)
+        {
+            return ret;
+        }
+        protected override bool _updateSlotMSlaveTCP(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslottcp();
+            }
+            return ret;
+        }
+        protected override bool _saveMaster(bool ret)
+        {
+            return false;
+        }
+        protected override bool _saveMSlave(bool ret)
+        {
+            return false;
+        }
+        /// <summary>
+        /// The range check must pass before the write. Failure returns false and nothing is sent.
+        /// </summary>
+        protected override bool _saveSlotMaster(bool ret)
+        {         
+            if (ret)
+            {
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslot();
+                }
+            }
+            return ret;
+        }
+        protected override bool _saveSlotMSlave(bool ret)
+        {
+            if (ret)
+            {
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslot();
+                }
+            }
+            return ret;
+        }
+        protected override bool _saveSlotMasterTCP(bool ret)
+        {
+            return ret;
+        }
+        /// <summary>
+        /// This TCP save does not call _checkinput before writing.
+        /// </summary>
+        protected override bool _saveSlotMSlaveTCP(bool ret)
+        {
+            if (ret)
+            {
+                ret = _dosaveslottcp();
+            }
+            return ret;
+        }
+       
+        protected override bool _updateSlotMSlave(bool ret)
+        {
+            if (ret)
+            {
+                ret = _doupdateslot();
+            }
+            return ret;
+        }
+        /// <summary>
+        /// Both display fields are cleared before the call.
+        /// </summary>
+        private bool _doupdateslot()
+        {
+            this.Text = "";
+            this.TextValue = "";
+            Quabelix.AddCommand.Cmd2_84 cmd = new Quabelix.AddCommand.Cmd2_84();
+            bool ret = true;
+            List<object> pub_List = new List<object>();
+            int Channel = (int)TDIInfo_List.Channel.Content;
+            int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
+            int Slotparam = 29;
+            ret = cmd._DoCmd(ret,
+            new List<object>() { Channel, SlotIndex,Slotparam }, pub_List);
+
+            if (ret)
+            {
+                List<Prop_Text> list = new List<Prop_Text>();
+
+                Text = ""; // Property
+                // Needs three entries. Entry 0 is skipped and the value is big-endian in entries 1
+                // and 2. For example, 03 E8 gives 1000.
+                if (!(pub_List.Count < 3))
+                {
+                    int Value = ((byte)pub_List[1] << 8) + (byte)pub_List[2];
+                    Text = Value.ToString();
+                }
+                else
+                {
+                    // "--" marks a reply too short to decode.
+                    Text = "--";
+                }
+            }
+            else
+            {
+                Text = "";// Property
+            }
+            return ret;
+        }
+        /// <summary>
+        /// The TCP address uses SlotIndex + 1, while the module command uses SlotIndex unchanged.
+        /// </summary>
+        private bool _doupdateslottcp()
+        {
+            this.Text = "";
+            this.TextValue = "";
+            TcpPara02_R_2byte cmd = new TcpPara02_R_2byte();
+            bool ret = true;
+            List<object> pub_List = new List<object>();
+            int Channel = (int)TDIInfo_List.Channel.Content;
+            int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
+            byte Slotparam = 29;
+            byte item1 = (byte)0x0;
+            ret = cmd._DoCmd(ret,
+            new List<object>() { new byte[]{(byte)Channel,(byte)(SlotIndex + 1) }, (byte)Slotparam, (byte)item1 
+                }, pub_List);
+            if (ret)
+            {
+
+                // The two value bytes start at index 0. If fewer arrive, Text stays empty.
+                if (!(pub_List.Count < 2))
+                {
+                    int Value = ((byte)pub_List[0] << 8) + (byte)pub_List[1];
+                    this.Text = Value.ToString();
+                }
+            }
+            return ret;
+        }
+        private bool _dosaveslot()
+        {
+            Quabelix.AddCommand.Cmd2_79 cmd = new Quabelix.AddCommand.Cmd2_79();
+            bool ret = true;
+            List<object> pub_List = new List<object>();
+            int Channel = (int)TDIInfo_List.Channel.Content;
+            int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
+            int Slotparam = 29;
+            // Convert.ToUInt16 throws on non-digit text or values above 65535.
+            int temp = Convert.ToUInt16(this.TextValue, 10);
+            // The high byte is sent first. For example, 65000 is sent as 0xFD, 0xE8.
+            byte Value1 = (byte)(temp & 0x00ff);
+            byte Value2 = (byte)((temp & 0xff00) >> 8);
+            ret = cmd._DoCmd(ret,
+            new List<object>() { Channel, SlotIndex, Slotparam, Value2, Value1}, pub_List);
+
+            if (ret)
+            {
+                List<Prop_Text> list = new List<Prop_Text>();
+
+                this.Text = ""; // Property
+                // Any reply entry clears TextValue. Otherwise the typed value is kept.
+                if (!(pub_List.Count < 1))
+                {
+                    this.TextValue = "" ;// Property
+                }
+                else
+                {
+                    this.TextValue = this.TextValue;// Property
+                }
+            }
+            else
+            {
+                this.TextValue = this.TextValue;
+            }
+            return ret;
+        }
+        private bool _dosaveslottcp()
+        {
+            TcpPara02_W_2byte cmd = new TcpPara02_W_2byte();
+            bool ret = true;
+            List<object> pub_List = new List<object>();
+            int Channel = (int)TDIInfo_List.Channel.Content;
+            int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
+            byte Slotparam = 29;
+            byte item1 = (byte)0x0;
+            // Parse rules are the same as the slot save. Out-of-range text throws here.
+            int temp = Convert.ToUInt16(this.TextValue, 10);
+            byte Slotparamvalue1 = (byte)(temp & 0x00ff);
+            byte Slotparamvalue2 = (byte)((temp & 0xff00) >> 8);
+            ret = cmd._DoCmd(ret,
+            new List<object>() { new byte[]{(byte)Channel,(byte)(SlotIndex + 1) }, (byte)Slotparam, (byte)item1  ,
+                Slotparamvalue2,Slotparamvalue1}, pub_List);
+
+            if (ret)
+            {
+                // Only an empty reply clears both fields.
+                if (pub_List.Count == 0)
+                {
+                    this.Text = "";
+                    this.TextValue = "";
+                }
+                else
+                {
+                    this.TextValue = this.TextValue;
+                }
+            }
+            else
+            {
+                this.TextValue = this.TextValue;
+            }
+            return ret;
+        }
+        protected override bool _doAfterUpdate()
+        {
+            bool ret = true;
+
+            
+            return ret;
+        }
+        /// <summary>
+        /// Null parses to 0 and so fails. Non-numeric text throws. The check accepts 1 to 65000
+        /// inclusive.
+        /// </summary>
+        private bool _checkinput()
+        {
+            bool ret = false;
+            Int32 tempvalue = Convert.ToInt32(this.TextValue);
+            if ((tempvalue >= 1) && (tempvalue <= 65000))
+            {
+                ret = true;
+            }
+            return ret;
+        }
+    }
+}
