@@ -12,18 +12,8 @@ using System.Drawing;//for bitmap.
 using System.Diagnostics;//for calling launcher
 
 using Quabelix.BasicDef;
-using Quabelix.BasicDef.ControlStyle;//枚举定义。必须明确写出这条，否则vs2010不识别。
-using Quabelix.BasicDef.InternetAll.HTTP;
-using Quabelix.BasicDef.Miscellaneous;
-using Quabelix.BasicDef.AT;
-using Quabelix.ToolKits.XmlUnit;
 
-using Quabelix.NoWire.Miscellaneous;
-using Quabelix.NoWire.USB;
-using Quabelix.NoWire.NFC;//存储NFC信息
-using Quabelix.NoWire.NFC.PC;
 
-using Quabelix.BasicDef.ExcuteProcess;
 
 
 using System.Windows.Threading;//计时器
@@ -34,7 +24,6 @@ using Quabelix.DataAdapter;//数据适配器
 
 using Quabelix.ToolKits;//写log
 
-using Quabelix.L0;//类均为L0，为数据结构和接口
 
 
 using System.IO;

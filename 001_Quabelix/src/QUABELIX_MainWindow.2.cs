@@ -1,9 +1,6 @@
 using Quabelix.BasicDef;
-using Quabelix.fGlobal;
-using Quabelix.g;
 using Microsoft.Win32;
 using System;
-using System.Data.SqlClient;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Windows;

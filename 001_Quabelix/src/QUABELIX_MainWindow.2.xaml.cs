@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using Sys = System;
 using System.Text;
 using System.Resources;
-using System.Windows.Controls.DataVisualization;
 using Quabelix.Converter;
 using Quabelix.ToolKits;
 using Quabelix.LanguageResource;

@@ -17,7 +17,6 @@ using Quabelix.DataAdapter;
 using System.Resources;
 using Quabelix.ToolKits;
 using Quabelix.DataCollections;
-using Quabelix.CnDefinition;
 using System.Windows.Forms;
 using Quabelix.MasterSlave;
 using System.Windows.Data;

@@ -6,24 +6,10 @@ using System.Windows.Data;
 using System.Windows.Media.Animation;
 using System.Windows.Markup;
 using Quabelix.BasicDef;
-using Quabelix.ConcreteDef;
 using Quabelix.Converter;
-using Quabelix.DataBase;
-using Quabelix.DataDef;
-using Quabelix.DataFormat;
-using Quabelix.Establish;
-using Quabelix.HttpCommunication;
-using Quabelix.IncludeBin;
-using Quabelix.Json;
-using Quabelix.LocalLike;
 using Quabelix.OverrideDefinition;
-using Quabelix.Recorder;
-using Quabelix.SLAVE_LIST;
-using Quabelix.QUABELIXTimer;
 using Quabelix.Tabs;
-using Quabelix.TabCorrespondance;
 using Quabelix.ToolKits;
-using Quabelix.WPFTipsSnippet;
 
 
 namespace Quabelix

@@ -13,11 +13,9 @@ using Quabelix.Windows;
 using Quabelix.DataCollections;
 using Quabelix.Converter;
 using Quabelix.BasicDef;
-using Quabelix.MBOnlineCheck;
 using Quabelix.TreeDefinition;
 using Quabelix.Props;
 using Quabelix.DataAdapter;
-using Quabelix.StaticSource;
 using Quabelix.MasterSlave;
 using Quabelix.AnalogModule;
 

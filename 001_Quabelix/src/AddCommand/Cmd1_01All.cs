@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using Quabelix.CommandMap;
-using Quabelix.CommandTool;
-using Quabelix.CommandTool.CommandParser;
-using Quabelix.CommandTool.CommandSend;
 using Quabelix.Props;
 using Quabelix.ToolKits;
 

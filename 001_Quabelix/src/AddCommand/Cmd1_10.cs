@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using Quabelix.ToolKits;
 using System.Windows;
 using Quabelix.Props;
-using Quabelix.StoreMemoryLists;
-using Quabelix.CooSection;
 using Quabelix.MasterSlave;
-using Bratevel.ToolKits;
 
 namespace Quabelix.AddCommand
 {

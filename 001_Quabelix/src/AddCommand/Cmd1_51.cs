@@ -1,4 +1,3 @@
-using Bratevel.ToolKits;
 using Quabelix.ToolKits;
 using System.Collections.Generic;
 

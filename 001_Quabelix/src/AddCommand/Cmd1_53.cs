@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quabelix.ToolKits;
-using Quabelix.CooSection;
 
 namespace Quabelix.AddCommand
 {

@@ -4,7 +4,6 @@ using System.Windows;
 
 using Quabelix.ToolKits;
 using Quabelix.TreeDefinition;
-using Quabelix.StaticSource;
 
 namespace Quabelix.AddCommand
 {

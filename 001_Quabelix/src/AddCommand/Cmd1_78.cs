@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Quabelix.ToolKits;
 using System.Windows;
 using Quabelix.Props;
-using Quabelix.StoreMemoryLists;
 
 namespace Quabelix.AddCommand
 {

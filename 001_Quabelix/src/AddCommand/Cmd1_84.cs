@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Quabelix.ToolKits;
 using System.Windows;
 using Quabelix.Props;
-using Quabelix.StoreMemoryLists;
-using Bratevel.ToolKits;
 
 namespace Quabelix.AddCommand
 {

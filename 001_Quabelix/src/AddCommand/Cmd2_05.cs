@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Quabelix.CommandMap;
-using Quabelix.CommandTool;
-using Quabelix.CommandTool.CommandParser;
-using Quabelix.CommandTool.CommandSend;
 using Quabelix.Props;
 using Quabelix.ToolKits;
 

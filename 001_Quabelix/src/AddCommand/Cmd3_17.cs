@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Quabelix.WpfControl;
-using Quabelix.LiveEdit;
 using Quabelix.MasterSlave;
 
 namespace Quabelix.AddCommand

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quabelix.MasterSlave;
 using Quabelix;
-using Quabelix.WpfControl;
 
 namespace Quabelix.AddCommand
 {

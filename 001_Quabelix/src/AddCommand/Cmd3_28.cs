@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Quabelix.MasterSlave;
 using Quabelix;
-using Quabelix.WpfControl;
 
 namespace Quabelix.AddCommand
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quabelix;
-using Quabelix.WpfControl;
 using Quabelix.MasterSlave;
 
 

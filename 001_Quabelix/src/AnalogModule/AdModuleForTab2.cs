@@ -1,4 +1,3 @@
-using Quabelix.CooSection;
 using System.Collections.Generic;
 
 namespace Quabelix.AnalogModule

@@ -8,7 +8,7 @@ using System.Threading;
 using Quabelix.NoWire;
 using Quabelix.ToolKits;
 using Quabelix.LanguageResource;
-using Quabelix.LanguageResource.DisplayString;
+using static Quabelix.LanguageResource.DisplayString;
 
 #endregion
 

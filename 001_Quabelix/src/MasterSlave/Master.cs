@@ -5,10 +5,8 @@ using System.Linq;
 using System.Windows;
 using Quabelix.AddCommand;
 using Quabelix.BasicDef;
-using Quabelix.ChannelDefinition;
 using Quabelix.DataAdapter;
 using Quabelix.DataCollections;
-using Quabelix.DataTransfer;
 using Quabelix.LanguageResource;
 using Quabelix.Props;
 using Quabelix.TCPCommand;
@@ -16,7 +14,6 @@ using Quabelix.ToolKits;
 using Quabelix.TreeDefinition;
 using Quabelix.TreeDetailItems;
 using System.Collections.ObjectModel;
-using Quabelix.TreeFunctions;
 using System.Windows.Media;
 
 namespace Quabelix.MasterSlave

@@ -4,14 +4,12 @@ using System.Text;
 using Quabelix.AddCommand;
 using Quabelix.AnalogModule;
 using Quabelix.BasicDef;
-using Quabelix.ComDef;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using Quabelix.ToolKits;
 using Quabelix.TreeDefinition;
 using System.Windows.Controls;
-using Quabelix.Tunnel;
-using Quabelix.LanguageResource.DisplayString;
+using static Quabelix.LanguageResource.DisplayString;
 using System.Resources;
 using Quabelix.TreeDetailItems;
 

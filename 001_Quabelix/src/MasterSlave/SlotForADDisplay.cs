@@ -1,5 +1,4 @@
 using Quabelix.TreeDefinition;
-using Quabelix.SystemProfile;
 using Quabelix.DataCollections;
 
 namespace Quabelix.MasterSlave

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using Quabelix.SystemProfile;
 
 namespace Quabelix.MasterSlave
 {

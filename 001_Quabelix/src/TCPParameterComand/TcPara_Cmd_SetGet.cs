@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Threading;
 
-using Quabelix.NoWireWay;
 using Quabelix.BasicDef;
 
 namespace Quabelix.TCPParameterComand

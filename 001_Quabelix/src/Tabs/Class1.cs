@@ -13,7 +13,6 @@ using System.Windows.Resources;
 
 using Quabelix.BasicDef;
 using Quabelix.DataCollections;
-using Quabelix.GUI;
 using Quabelix.LanguageResource;
 using Quabelix.ToolKits;
 using System.Collections.ObjectModel;
@@ -22,7 +21,6 @@ using Quabelix.Props;
 using Quabelix.MasterSlave;
 using Quabelix.DataAdapter;
 
-using Quabelix.ToolKits.CSV;
 using System.Security.Cryptography;
 using Quabelix.TCPCommand;
 

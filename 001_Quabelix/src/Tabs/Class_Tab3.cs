@@ -8,7 +8,6 @@ using Quabelix.BasicDef;
 using Quabelix.DataCollections;
 using Quabelix.LanguageResource;
 using Quabelix.MasterSlave;
-using Quabelix.Ole2DataCollections;
 
 namespace Quabelix.Tabs
 {

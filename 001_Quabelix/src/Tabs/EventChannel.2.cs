@@ -6,14 +6,7 @@ using Quabelix.ToolKits;
 using Quabelix.BasicDef;
 using Quabelix.LanguageResource;
 using Quabelix.AddCommand;
-using Quabelix.Connect;
-using Quabelix.ReceiveData;
-using Quabelix.GlobalValues;
-using Quabelix.Processing;
-using Quabelix.Language;
-using Quabelix.CardLib;
 
-using Quabelix.Communication;
 
 
 namespace Quabelix.Tabs

@@ -5,16 +5,9 @@ using Quabelix.ToolKits;
 using System.Windows.Threading;
 using Quabelix.BasicDef;
 using Quabelix.LanguageResource;
-using Quabelix.CardLib;
 using Quabelix.DataCollections;
 using Quabelix.AddCommand;
-using Quabelix.Processing;
-using Quabelix.Language;
 using Quabelix.Tabs;
-using Quabelix.Connect;
-using Quabelix.ReceiveData;
-using Quabelix.GlobalValues;
-using Quabelix.PCL;
 using Quabelix.MasterSlave;
 
 

@@ -1,7 +1,6 @@
 using Quabelix.AddCommand;
 using Quabelix.BasicDef;
-using Quabelix.CommandProperty;
-using Quabelix.LanguageResource.DisplayString;
+using static Quabelix.LanguageResource.DisplayString;
 using Quabelix.MasterSlave;
 using Quabelix.Tabs;
 using Quabelix.ToolKits;

@@ -5,8 +5,7 @@ using System.Windows;
 using Quabelix.ToolKits;
 using Quabelix.BasicDef;
 using Quabelix.DataCollections;
-using Quabelix.LanguageResource.DisplayString;
-using HIOX;
+using static Quabelix.LanguageResource.DisplayString;
 using System.Windows.Input;
 using Quabelix.Props;
 

@@ -7,7 +7,6 @@ using Quabelix.NoWire;
 using System.Data;
 
 using Quabelix.BasicDef;
-using Quabelix.NoWire_Def;
 using Quabelix.LanguageResource;
 using Quabelix.ToolKits;
 using Quabelix.DataCollections;

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text;
 
 using Quabelix.BasicDef;
-using Quabelix.NoWire_Def;
 using Quabelix.LanguageResource;
 using Quabelix.ToolKits;
 using Quabelix.DataCollections;

@@ -7,7 +7,7 @@ using Quabelix.Props;
 using Quabelix.BasicDef;
 using Quabelix.DataCollections;
 using System.Windows.Input;
-using Quabelix.LanguageResource.DisplayString;
+using static Quabelix.LanguageResource.DisplayString;
 using Quabelix.NoWire;
 
 namespace Quabelix.Tabs

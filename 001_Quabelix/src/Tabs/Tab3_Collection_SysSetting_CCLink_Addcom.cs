@@ -6,15 +6,12 @@ using Quabelix.DataAdapter;
 using Quabelix.DataCollections;
 using Quabelix.Props;
 using Quabelix.ToolKits;
-using Quabelix.Users.Collection;
 using System;
 using Quabelix.NoWire;
-using DataStructures;
 using Quabelix.LanguageResource;
 using System.Text;
 using Quabelix.TCPCommand;
 using System.Windows;
-using Quabelix.Users;
 
 namespace Quabelix.Tabs
 {

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using Quabelix.NoWire;
 
 using Quabelix.BasicDef;
-using Quabelix.NoWire_Def;
 using Quabelix.LanguageResource;
 using Quabelix.ToolKits;
 using Quabelix.DataCollections;

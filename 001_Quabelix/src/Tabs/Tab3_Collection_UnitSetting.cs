@@ -5,14 +5,11 @@ using System.Windows;
 using System.Windows.Input;
 using Quabelix.MasterSlave;
 using Quabelix.BasicDef;
-using Quabelix.BasicEnum;
 using Quabelix.Props;
 using Quabelix.AddCommand;
 using Quabelix.DataCollections;
 using Quabelix.ToolKits;
-using Quabelix.LanguageResource.DisplayString;
-using Quabelix.DataCollections.DataGroups;
-using Quabelix.DataCollections.MemberUnits;
+using static Quabelix.LanguageResource.DisplayString;
 using Quabelix.DataAdapter;
 using System.Windows.Controls;
 

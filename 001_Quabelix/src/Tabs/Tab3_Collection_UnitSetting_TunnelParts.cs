@@ -6,7 +6,7 @@ using Quabelix.Props;
 using Quabelix.ToolKits;
 using Quabelix.BasicDef;
 using Quabelix.DataAdapter;
-using Quabelix.LanguageResource.DisplayString;
+using static Quabelix.LanguageResource.DisplayString;
 
 namespace Quabelix.Tabs
 {

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Quabelix.Users;
 using Quabelix.LanguageResource;
 using System.Collections.Generic;
 using Quabelix.ToolKits;

@@ -1,6 +1,5 @@
 using Quabelix.BasicDef;
 using Quabelix.DataCollections;
-using Quabelix.ProjManagement.ProgressFunctions;
 using Quabelix.ToolKits;
 using System.Collections.Generic;
 using System.Windows.Controls;

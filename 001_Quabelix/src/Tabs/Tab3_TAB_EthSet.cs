@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Quabelix.BasicDef;
 using Quabelix.DataCollections;
 using Quabelix.ToolKits;
-using Quabelix.LanguageResource.DisplayString;
+using static Quabelix.LanguageResource.DisplayString;
 using Quabelix.Props;
 using Quabelix.DataAdapter;
 

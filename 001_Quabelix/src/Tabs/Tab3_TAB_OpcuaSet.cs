@@ -6,10 +6,6 @@ using Quabelix.ToolKits;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using Quabelix.DataCollections;
-using Quabelix.NoWire.Zdsunit;
-using Quabelix.QuabelixController;
-using Quabelix.StringResource;
-using Quabelix.ToolWindows;
 
 
 

@@ -3,7 +3,7 @@ using System.Linq;
 using Quabelix.BasicDef;
 using Quabelix.DataCollections;
 using Quabelix.ToolKits;
-using Quabelix.LanguageResource.DisplayString;
+using static Quabelix.LanguageResource.DisplayString;
 using Quabelix.Props;
 using Quabelix.DataAdapter;
 

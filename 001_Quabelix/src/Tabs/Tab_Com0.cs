@@ -10,7 +10,6 @@ using Quabelix.AddCommand;
 using Quabelix.DataAdapter;
 using Quabelix.DataCollections;
 using Quabelix.BasicDef;
-using Quabelix.TreeViewMemberPlus;
 using Quabelix.MasterSlave;
 
 namespace Quabelix.Tabs

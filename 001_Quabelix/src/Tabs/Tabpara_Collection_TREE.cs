@@ -1,8 +1,5 @@
 using Quabelix.BasicDef;
 using Quabelix.LanguageResource;
-using Quabelix.PropertyWindow.TreeMaker;
-using Quabelix.QuabelixController;
-using Quabelix.StringResource;
 using Quabelix.ToolKits;
 using Quabelix.TreeDefinition;
 using Quabelix.MasterSlave;
@@ -16,7 +13,6 @@ using System;
 using System.Security.AccessControl;
 using System.Diagnostics.Eventing.Reader;
 using static System.Net.Mime.MediaTypeNames;
-using Quabelix.DataCollections.PropConverter;
 using Quabelix.Props;
 
 namespace Quabelix.Tabs

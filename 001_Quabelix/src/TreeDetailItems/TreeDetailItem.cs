@@ -9,16 +9,10 @@ using Quabelix.Props ;
 using Quabelix.DataCollections;
 using Quabelix.AddCommand ;
 using Quabelix.NoWire ;
-using Quabelix.NoWire.HWU_Cmd ;
-using Quabelix.NoWire.IO_Cmd ;
-using Quabelix.NoWire.I2S70_Cmd;
 using Quabelix.TreeDefinition;
-using Quabelix.TreeDefinition.BaseClassDef_Unit;
-using Quabelix.TreeDefinition.Hardware;
-using Quabelix.TreeDefinition.IOMap;
 using System.Windows.Controls;
 using Quabelix.BasicDef;
-using Quabelix.TreeDefinition.TreeDef;
+using static Quabelix.TreeDefinition.TreeDef;
 
 namespace Quabelix.TreeDetailItems
 {

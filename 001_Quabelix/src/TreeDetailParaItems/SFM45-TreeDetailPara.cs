@@ -7,20 +7,7 @@ using System.Collections.Generic;
 using Quabelix;
 using System.Linq;
 using Quabelix.TCPParameterComand;
-using Quabelix.JC520Detail;
-using Quabelix.Modbus.TCPDetailPara;
-using Quabelix.TCPParameterComand.M145;
-using Quabelix.TCPParameterComand.M145.ParameterAll;
-using Quabelix.TCPParameterComand.M145.Alarm;
-using Quabelix.Connect;
-using Quabelix.TCPParameterComand.M145.DeviceInfo;
 using Quabelix.AddCommand;
-using Quabelix.AddCommand.M145Para;
-using Quabelix.AddCommand.M145Para.CPT;
-using Quabelix.AddCommand.M145Para.E000_E0FF;
-using Quabelix.AddCommand.M145Para.All;
-using Quabelix.Module;
-using Quabelix.Module.IO;
 
 namespace Quabelix.TreeDetailParaItems
 {

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows;
 
 using Quabelix.Props;
-using Microsoft.Windows.Controls;
-using Quabelix.FourCmdParameter;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
 

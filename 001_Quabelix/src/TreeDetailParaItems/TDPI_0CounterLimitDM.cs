@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using Quabelix.API;
 using Quabelix.Props;
 
-using Quabelix.PresentationParm;
 using Quabelix.AddCommand;
 
 namespace Quabelix.TreeDetailParaItems

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Quabelix.DeviceClass;
-using Quabelix.MBCProtocol;
 using Quabelix.AddCommand;
-using Quabelix.ParameterCommand;
 using Quabelix.TCPParameterComand;
 using Quabelix.Props;
 

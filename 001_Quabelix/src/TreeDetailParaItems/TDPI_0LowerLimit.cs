@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Quabelix.API;
 using Quabelix.Props;
 
-using Quabelix.PresentationParm;
 using Quabelix.AddCommand;
 
 namespace Quabelix.TreeDetailParaItems

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 
-using Quabelix.Parameter;
 using Quabelix.TCPParameterComand;
 
 namespace Quabelix.TreeDetailParaItems

@@ -1,6 +1,4 @@
 using Quabelix.AddCommand;
-using Quabelix.Classes;
-using Quabelix.InterPC;
 using Quabelix.Props;
 using Quabelix.TCPParameterComand;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Quabelix.NoWire;
-using Quabelix.COMMON;
 namespace Quabelix.TreeDetailParaItems
 {
 	/// <summary>

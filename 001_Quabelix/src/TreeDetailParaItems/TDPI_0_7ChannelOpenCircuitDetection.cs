@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 
-using Quabelix.Parameter;
 using Quabelix.TCPParameterComand;
 
 namespace Quabelix.TreeDetailParaItems

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Quabelix.NoWire;
-using Quabelix.COMMON;
 namespace Quabelix.TreeDetailParaItems
 {
 	/// <summary>

@@ -2,14 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Quabelix.Commands;
-using Quabelix.Fx.Ex;
-using Quabelix.Fx.Collection;
-using Quabelix.Fx.eMsg;
-using Quabelix.Fx.Const;
-using Quabelix.Commands.Parameter;
 using Quabelix.Props;
-using Quabelix.CsvData.Parameter;
 
 namespace Quabelix.TreeDetailParaItems
 {

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using Quabelix.Props;
-using DataConnectLib;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
-using Quabelix.QuabelixInterface;
 
 namespace Quabelix.TreeDetailParaItems
 {

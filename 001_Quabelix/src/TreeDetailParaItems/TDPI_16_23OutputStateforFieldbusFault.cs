@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quabelix.AppConfig;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quabelix.Props;
-using PcdCmdLib;
-using Quabelix.Fun;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
 

@@ -6,7 +6,6 @@ using System.Windows;
 
 using Quabelix;
 using Quabelix.Props;
-using Snap7;
 using Quabelix.TCPParameterComand;
 
 namespace Quabelix.TreeDetailParaItems

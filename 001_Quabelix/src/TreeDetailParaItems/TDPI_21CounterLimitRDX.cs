@@ -1,17 +1,11 @@
 using System;
 using System.Windows;
 using System.Collections.Generic;
-using Quabelix.ViewModels;
 using System.Windows.Controls;
 using Quabelix.NoWire;
 using Quabelix.Props;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
-using Quabelix.Nos;
-using Quabelix.Nos.Udk;
-using Quabelix.ProcRuning.Mller;
-using Quabelix.ViewModels.ModeConverter;
-using Quabelix.ProcAnhandle;
 
 //**************************************************************************
 namespace Quabelix.TreeDetailParaItems

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Quabelix.AddCommand;
-using Quabelix.TreeEvents;
 using Quabelix.Props;
-using Quabelix.CmdAPI;
 using Quabelix.TCPParameterComand;
 
 namespace Quabelix.TreeDetailParaItems

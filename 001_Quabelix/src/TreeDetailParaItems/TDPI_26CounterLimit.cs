@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Quabelix.Props;
-using Quabelix.BitTools;
 
 using Quabelix.AddCommand;
-using Quabelix.DataValid;
 using Quabelix.TCPParameterComand;
 
 namespace Quabelix.TreeDetailParaItems

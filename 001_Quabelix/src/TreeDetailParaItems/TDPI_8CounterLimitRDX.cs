@@ -5,16 +5,9 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using System.Windows.Controls.DataVisualization.Charting;
 
 using Quabelix;
 using Quabelix.AddCommand;
-using Quabelix.BasicCommand;
-using Quabelix.ModbusCommand;
-using Quabelix.Database;
-using Quabelix.Database.CCS1922;
-using Quabelix.SllLib;
-using Quabelix.Database.Model;
 using Quabelix.TCPParameterComand;
 
 namespace Quabelix.TreeDetailParaItems

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quabelix.AddCommand;
-using Quabelix.Channel;
-using Quabelix.Slot;
-using Quabelix.Global;
 
 
 namespace Quabelix.TreeDetailParaItems

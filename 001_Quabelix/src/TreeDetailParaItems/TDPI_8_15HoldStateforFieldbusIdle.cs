@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quabelix.AddCommand;
-using Quabelix.Channel;
-using Quabelix.Slot;
-using Quabelix.Global;
 
 namespace Quabelix.TreeDetailParaItems
 {

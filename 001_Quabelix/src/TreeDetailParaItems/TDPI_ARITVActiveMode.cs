@@ -8,7 +8,7 @@ namespace Quabelix.TreeDetailParaItems
     /// <summary>
     /// AR/ITV Active Mode            0-AR;1-ITV
     /// </summary>
-    public class TDPI_ARITVActiveMode : Quabelix.TreeDetailParaItem
+    public class TDPI_ARITVActiveMode : Quabelix.TreeDetailParaItems.TreeDetailParaItem
     {
         /// <summary>
         /// Mode values are 0 for AR and 1 for ITV, matching the Itemm indices.

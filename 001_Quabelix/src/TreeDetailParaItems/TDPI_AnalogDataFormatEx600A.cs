@@ -8,7 +8,7 @@ namespace Quabelix.TreeDetailParaItems
     /// <summary>
     /// D/A模拟量数据格式（4AO）
     /// </summary>
-    public class TDPI_AnalogDataFormatEx600A : Quabelix.TreeDetailParaItem
+    public class TDPI_AnalogDataFormatEx600A : Quabelix.TreeDetailParaItems.TreeDetailParaItem
     {
         /// <summary>
         /// Name under which this item is grouped and shown in the settings tree.

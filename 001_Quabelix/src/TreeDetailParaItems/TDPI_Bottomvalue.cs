@@ -8,7 +8,7 @@ namespace Quabelix.TreeDetailParaItems
     /// <summary>
     /// 底部保持值设定
     /// </summary>
-    public class TDPI_Bottomvalue : Quabelix.TreeDetailParaItem
+    public class TDPI_Bottomvalue : Quabelix.TreeDetailParaItems.TreeDetailParaItem
     {
         public override string Collection_Name
         {

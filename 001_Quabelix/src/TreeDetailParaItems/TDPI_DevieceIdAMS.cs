@@ -9,7 +9,7 @@ namespace Quabelix.TreeDetailParaItems
     /// <summary>
     /// AMS Device_ID Set=0～16777215
     /// </summary>
-    public class TDPI_DevieceIdAMS : Quabelix.TreeDetailParaItem
+    public class TDPI_DevieceIdAMS : Quabelix.TreeDetailParaItems.TreeDetailParaItem
     {
         public override string Collection_Name
         {

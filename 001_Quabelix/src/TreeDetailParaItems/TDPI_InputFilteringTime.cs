@@ -8,7 +8,7 @@ namespace Quabelix.TreeDetailParaItems
     /// <summary>
     /// 输入滤波时间设定
     /// </summary>
-    public class TDPI_InputFilteringTime : Quabelix.TreeDetailParaItem
+    public class TDPI_InputFilteringTime : Quabelix.TreeDetailParaItems.TreeDetailParaItem
     {
         public override string Collection_Name
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quabelix.Props;
-using Quabelix.Tools;
 using Quabelix.TCPParameterComand;
 namespace Quabelix.TreeDetailParaItems
 {

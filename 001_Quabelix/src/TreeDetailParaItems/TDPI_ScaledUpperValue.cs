@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Quabelix.DeviceClass;
-using Quabelix.MBCProtocol;
 using Quabelix.TCPParameterComand;
 using Quabelix.AddCommand;
-using Quabelix.ParameterCommand;
 
 namespace Quabelix.TreeDetailParaItems
 {

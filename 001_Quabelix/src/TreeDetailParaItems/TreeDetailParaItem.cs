@@ -6,7 +6,6 @@ using System.Windows.Documents;
 using System.Security.AccessControl;
 using System.Security.Principal;
 
-using Quabelix.NoWireWay;
 using Quabelix.BasicDef;
 using Quabelix.DataCollections;
 using Quabelix.TCPParameterComand;

@@ -1,6 +1,4 @@
 using Quabelix.AddCommand;
-using Quabelix.EventsCollectionDefine;
-using Quabelix.Messages;
 using Quabelix.TCPParameterComand;
 using System;
 using System.Collections.Generic;
