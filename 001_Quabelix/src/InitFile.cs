@@ -13,6 +13,8 @@ namespace Quabelix
     {
 
         /// <summary>
+        /// The EXW, EtherCAT and DeviceNet masters and NONE have no init file and are left out, so
+        /// they get the bare "dontneed" marker that the factory-reset caller skips.
         /// File numbers do not follow the enum order, so entries must be matched by key. Duplicate
         /// keys throw when the class is first used.
         /// </summary>

@@ -731,7 +731,7 @@ namespace Quabelix {
                         master_io.diagnose_list.Add(Convert.ToByte(_obj));
                     }
 
-                    if (master_io.MasterDiagMode != Master.MasterDiagModes.NoDiag) {
+                    if (master_io.MasterDiagMode != Master.MasterDiagModes.None) {
                         // The four bytes from Cmd1_06 count as rows only while a diagnostic mode
                         // is on.
                         master_io.sys_diagnose_size += 4;
@@ -1040,7 +1040,7 @@ namespace Quabelix {
         private void Make_Input_View(MasterForTab2EvtaTro master_io) {
             int add = 0;
             if (master_io.if_master) {
-                if (master_io.MasterDiagMode != Master.MasterDiagModes.NoDiag) {
+                if (master_io.MasterDiagMode != Master.MasterDiagModes.None) {
                     try {
                         for (; add < master_io.sys_diagnose_size; add++) {
                             // Row labels follow the layout of diagnose_list: 4 system bytes, one

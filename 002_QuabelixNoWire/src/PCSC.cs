@@ -10,12 +10,12 @@ namespace Quabelix.NoWire
     {
         /// <summary>
         /// The ANSI entry point is bound here, so the reader name is marshaled as a single-byte
-        /// string passed by reference.
+        /// string (LPStr: .NET does not marshal VBByRefStr).
         /// </summary>
         [DllImport("WinScard.dll", EntryPoint = "SCardConnectA",
                    ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int SCardConnect(IntPtr hContext,
-            [MarshalAs(UnmanagedType.VBByRefStr)] ref string szReaderName,
+            [MarshalAs(UnmanagedType.LPStr)] string szReaderName,
             int dwShareMode, int dwPrefProtocol,
             ref IntPtr hCard, ref IntPtr ActiveProtocol);
 
@@ -35,7 +35,7 @@ namespace Quabelix.NoWire
         [DllImport("WinScard.dll", EntryPoint = "SCardGetAttrib",
                    ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int SCardGetAttrib(IntPtr hCard, int AttrId,
-            ref byte[] RecvBuff, ref int RecvBuffLen);
+            byte[] RecvBuff, ref int RecvBuffLen);
 
         /// <summary>
         /// The reader list comes back as a sequence of ANSI names, each ending in a null byte, with
@@ -64,8 +64,8 @@ namespace Quabelix.NoWire
 
         [DllImport("WinScard.dll", EntryPoint = "SCardTransmit",
                    ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
-        public static extern int SCardTransmit(IntPtr hCard, int pioSendRequest,
-            byte[] sendbuff, int SendBuffLen, int pioRecvRequest,
+        public static extern int SCardTransmit(IntPtr hCard, IntPtr pioSendRequest,
+            byte[] sendbuff, int SendBuffLen, IntPtr pioRecvRequest,
             byte[] RecvBuff, ref int RecvBuffLen);
 
         /// <summary>

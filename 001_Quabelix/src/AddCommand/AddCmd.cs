@@ -34,6 +34,9 @@ namespace Quabelix.AddCommand
         /// </summary>
         public static MachineTypeManager.MACHINE_TYPES machine_type_add = MachineTypeManager.MACHINE_TYPES.NONE;
 
+        /// <summary>First and end I/O number of the upper half (8-15) of a 16-point unit.</summary>
+        public const int IO8 = 8, IO16 = 16;
+
         private string progresspassword;
         private Tool_ProgressBar progressbar = null;
 
@@ -117,7 +120,7 @@ namespace Quabelix.AddCommand
             this.Comment = commentin;
         }
         public AddCmd(byte chnlin, byte destin, byte numofdatain,
-            byte slotnoin, byte cmd1in, byte cmd2in, String commentin, byte numofreplaychrs)
+            byte slotnoin, byte cmd1in, byte cmd2in, String commentin, byte NumOfReplyChars)
         {
             this.ChannelNumber = chnlin;
             this.Destination = destin;
@@ -126,13 +129,13 @@ namespace Quabelix.AddCommand
             this.CMD1 = cmd1in;
             this.CMD2 = cmd2in;
             Data = new List<byte>();
-            if (numofreplaychrs == 0x00)
+            if (NumOfReplyChars == 0x00)
             {
                 VareableReplay = true;
             }
             else
             {
-                this.NumOfReplyChars = numofreplaychrs;
+                this.NumOfReplyChars = NumOfReplyChars;
             }
             this.Comment = commentin;
         }

@@ -89,14 +89,14 @@ namespace Quabelix.DataAdapter
             showstr.GetString("rstr_message_err_write_RF")+ta,
             showstr.GetString("rstr_message_err_reread_Check")+Environment.NewLine+showstr.GetString("rstr_message_retry_tryagain"),
             showstr.GetString("rstr_message_err_read_slv_Num")+Environment.NewLine+showstr.GetString("rstr_message_retry_24v"),
-            showstr.GetString("rstr_message_err_read_slv_DataByBlock")
-            +showstr.GetString("rstr_message_err_read_slv_DataRemain")
-	        +showstr.GetString("rstr_message_err_write_slv_Num")+Environment.NewLine+showstr.GetString("rstr_message_retry_24v"),
+            showstr.GetString("rstr_message_err_read_slv_DataByBlock"),
+            showstr.GetString("rstr_message_err_read_slv_DataRemain"),
+	        showstr.GetString("rstr_message_err_write_slv_Num")+Environment.NewLine+showstr.GetString("rstr_message_retry_24v"),
             showstr.GetString("rstr_message_err_write_slv_DataByBlock")+ta,
             showstr.GetString("rstr_message_err_write_slv_DataRemain")+ta,
             showstr.GetString("rstr_message_err_write_regi_OverFlag")+Environment.NewLine+showstr.GetString("rstr_message_retry_regi_again"),
-            showstr.GetString("rstr_message_err_waitregi_OverTimeOut")
-	        +showstr.GetString("rstr_message_err_regi_status_read_Failed")+Environment.NewLine+showstr.GetString("rstr_message_retry_press_refresh"),
+            showstr.GetString("rstr_message_err_waitregi_OverTimeOut"),
+	        showstr.GetString("rstr_message_err_regi_status_read_Failed")+Environment.NewLine+showstr.GetString("rstr_message_retry_press_refresh"),
             showstr.GetString("rstr_message_err_regi_status_Idle")+Environment.NewLine+showstr.GetString("rstr_message_retry_press_refresh"),
             showstr.GetString("rstr_message_err_regi_status_Timeout")+Environment.NewLine+showstr.GetString("rstr_message_retry_press_refresh"),
             showstr.GetString("rstr_message_err_regi_status_OK"),

@@ -45,7 +45,7 @@ namespace Quabelix.DataAdapter
             t.Reset();
 
             var worker = new Action(_check_if_online_invoker);
-            worker.BeginInvoke(null, null);
+            System.Threading.Tasks.Task.Run(worker);
 
             // Waits on t only until timeout_update_maxtime; after a timeout notice the loop below
             // still waits for the worker to finish, so the caller never returns while the read is
@@ -94,7 +94,7 @@ namespace Quabelix.DataAdapter
             t.Reset();
 
             var worker = new Action<int, List<byte>>(_update_tunnel_data_invoker);
-            worker.BeginInvoke(addr, b, null, null);
+            System.Threading.Tasks.Task.Run(() => worker(addr, b));
 
             if_timeout = !t.WaitOne(timeout_update_maxtime);
             if (if_timeout) { 
@@ -131,7 +131,7 @@ namespace Quabelix.DataAdapter
             t.Reset();
 
             var worker = new Action<int, List<byte>>(_save_tunnel_data_invoker);
-            worker.BeginInvoke(addr, b, null, null);
+            System.Threading.Tasks.Task.Run(() => worker(addr, b));
 
             if_timeout = !t.WaitOne(timeout_update_maxtime);
             if (if_timeout) { 

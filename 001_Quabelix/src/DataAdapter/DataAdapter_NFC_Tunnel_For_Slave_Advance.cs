@@ -15,6 +15,7 @@ namespace Quabelix.DataAdapter
         private const int VALUE_OF_MAX_SUBINDEX = 30;
         public const int SLAVE_REGI = 0;
         public const int SLAVE_FREE = 1;
+        public enum AreaSets { Slaves_Registed = SLAVE_REGI, Slaves_Free = SLAVE_FREE }
         private const byte NUN_OF_BYTES_THUNNEL_ONCE_CAN_READ = 16;
         public const int NUM_OF_SLAVES_IN_ONE_BLOCK = 5;
         public const int NUM_OF_BYTES_IN_ONE_SLAVE_REGI_ADVANCE = 32;
@@ -28,21 +29,23 @@ namespace Quabelix.DataAdapter
         private const int FUNC_BLOCK_SN_BEGIN = 165;
         private const int FUNC_BLOCK_SN_END = 160;
         public static readonly int[] Num_Of_Bytes_in_one_Slave = new int[] { 32, 32 };
+        /// <summary>Record sizes this adapter moves; the legacy adapter gives its own.</summary>
+        protected virtual int[] Slave_Bytes { get { return Num_Of_Bytes_in_one_Slave; } }
         private int lastregistatus;
-        private int[] databuf_slave_slvnum = new int[2];
+        protected int[] databuf_slave_slvnum = new int[2];
         private List<byte> databuf_regi_slave_slvdata = new List<byte>();
         private List<byte> databuf_free_slave_slvdata = new List<byte>();
-        private readonly int[] block_index_slvnum = new int[] { 0, 0x500 };
-        private readonly int[] block_index_slvdata = new int[] { 0x40, 0x540 };
+        protected readonly int[] block_index_slvnum = new int[] { 0, 0x500 };
+        protected readonly int[] block_index_slvdata = new int[] { 0x40, 0x540 };
         private readonly int[] TCP_SLAVE_BLOCK_BYTE_NUM = new int[] { Num_Of_Bytes_in_one_Slave[0] * 5, Num_Of_Bytes_in_one_Slave[1] * 5 };
         private List<byte> data_regi_slave_slvnum = new List<byte>();
         private List<byte> data_regi_slave_slvdata = new List<byte>();
         private List<byte> data_free_slave_slvnum = new List<byte>();
         private List<byte> data_free_slave_slvdata = new List<byte>();
-        private readonly int[] block_index_func = new int[] { 0xa00, 0xa10 };
+        protected readonly int[] block_index_func = new int[] { 0xa00, 0xa10 };
         private List<byte> data_func = new List<byte>();
-        private byte regi_is_over_flag1 = 1;
-        private byte regi_is_over_flag2 = 0;
+        protected byte regi_is_over_flag1 = 1;
+        protected byte regi_is_over_flag2 = 0;
         private List<List<byte>> slavedump_for_reread_check;
 
         public DataAdapter_NFC_Tunnel_For_Slave_Advance()
@@ -107,7 +110,7 @@ namespace Quabelix.DataAdapter
             base._updatepb();
         }
 
-        private bool _read_slvnum_tcp(bool ret, int regiorfree)
+        protected virtual bool _read_slvnum_tcp(bool ret, int regiorfree)
         {
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " read remote num with tcp cmd");
             if (ret)
@@ -173,7 +176,7 @@ namespace Quabelix.DataAdapter
             base._updatepb();
         }
 
-        private bool _read_slvdata_byblock_tcp(bool ret, int readtimes, List<byte> buf, int regiorfree)
+        protected virtual bool _read_slvdata_byblock_tcp(bool ret, int readtimes, List<byte> buf, int regiorfree)
         {
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " reading nfc slvdata by block in tcp cmd");
             // Blocks are requested with indices 1..readtimes. If readtimes is 30 or more, nothing
@@ -254,7 +257,7 @@ namespace Quabelix.DataAdapter
             ret = this._check_written(ret, realslavenum);
         }
 
-        private bool _write_slvnum_tcp(bool ret, int realslavenum, int regiorfree)
+        protected virtual bool _write_slvnum_tcp(bool ret, int realslavenum, int regiorfree)
         {
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " writing slv num");
             if (ret)
@@ -293,7 +296,7 @@ namespace Quabelix.DataAdapter
             }
         }
 
-        private bool _write_slvdata_byblock_tcp(bool ret, int writetimes, int regiorfree)
+        protected virtual bool _write_slvdata_byblock_tcp(bool ret, int writetimes, int regiorfree)
         {
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " writing slv by block");
             if (ret && (writetimes < VALUE_OF_MAX_SUBINDEX))
@@ -323,7 +326,7 @@ namespace Quabelix.DataAdapter
             return ret;
         }
 
-        private List<byte> _prepare_slvdata_for_writing_byblock(int regiorfree, List<byte> wrslv, int i)
+        protected List<byte> _prepare_slvdata_for_writing_byblock(int regiorfree, List<byte> wrslv, int i)
         {
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " prepare slv data writing by block");
             wrslv = new List<byte>();
@@ -332,12 +335,12 @@ namespace Quabelix.DataAdapter
             // zero bytes. Every supplied record must have at least 32 bytes.
             for (int j = 0; j < 5; j++)
             {
-                for (int k = 0; k < Num_Of_Bytes_in_one_Slave[regiorfree]; k++)
+                for (int k = 0; k < Slave_Bytes[regiorfree]; k++)
                 {
                     wrslv.Add(0);
                     if ((i * 5) + j < this.slavedump_for_reread_check.Count)
                     {
-                        wrslv[(j * Num_Of_Bytes_in_one_Slave[regiorfree]) + k] = this.slavedump_for_reread_check[(i * 5) + j][k];
+                        wrslv[(j * Slave_Bytes[regiorfree]) + k] = this.slavedump_for_reread_check[(i * 5) + j][k];
                     }
                 }
             }
@@ -367,7 +370,7 @@ namespace Quabelix.DataAdapter
             }
         }
 
-        private bool _write_regi_is_over_flag(bool ret)
+        protected virtual bool _write_regi_is_over_flag(bool ret)
         {
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " _write_regi_is_over_flag advance");
             if (ret)
@@ -422,9 +425,7 @@ namespace Quabelix.DataAdapter
             while (regi_is_committed_by_mcu == 1)
             {
                 List<object> tmplist = new List<object>();
-                Tcp3886_1 cmd = new Tcp3886_1();
-                tmplist.Clear();
-                ret = cmd._DoCmd(ret, null, tmplist);
+                ret = this._read_regi_over_flag(ret, tmplist);
                 if (!ret || (tmplist.Count <= 0))
                 {
                     return;
@@ -445,15 +446,25 @@ namespace Quabelix.DataAdapter
             }
         }
 
+        /// <summary>Reads the regi-over flag (3886) into tmplist.</summary>
+        protected virtual bool _read_regi_over_flag(bool ret, List<object> tmplist)
+        {
+            return new Tcp3886_1()._DoCmd(ret, null, tmplist);
+        }
+
+        /// <summary>Reads the registration status (3887) into tmplist.</summary>
+        protected virtual bool _read_regi_status(bool ret, List<object> tmplist)
+        {
+            return new Tcp3887_1()._DoCmd(ret, null, tmplist);
+        }
+
         private bool _judge_if_regi_successed(bool ret)
         {
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " _judge_if_regi_successed");
             if (ret)
             {
                 List<object> tmplist = new List<object>();
-                Tcp3887_1 cmdReadRegiStateTotal = new Tcp3887_1();
-                tmplist.Clear();
-                ret = cmdReadRegiStateTotal._DoCmd(ret, null, tmplist);
+                ret = this._read_regi_status(ret, tmplist);
                 if (ret && (tmplist.Count > 0))
                 {
                     ret = this._judge_if_regi_successed_do(ret, (byte) tmplist[0]);
@@ -477,10 +488,8 @@ namespace Quabelix.DataAdapter
             while (this.lastregistatus == 1)
             {
                 List<object> tmplist = new List<object>();
-                Tcp3887_1 cmdReadRegiStateTotal = new Tcp3887_1();
-                tmplist.Clear();
                 base._wait(200);
-                ret = cmdReadRegiStateTotal._DoCmd(ret, null, tmplist);
+                ret = this._read_regi_status(ret, tmplist);
                 if (ret && (tmplist.Count > 0))
                 {
                     byte tt = (byte) tmplist[0];
@@ -619,9 +628,9 @@ namespace Quabelix.DataAdapter
             for (int i = 0; i < p; i++)
             {
                 List<byte> item = new List<byte>();
-                for (int j = 0; j < Num_Of_Bytes_in_one_Slave[0]; j++)
+                for (int j = 0; j < Slave_Bytes[0]; j++)
                 {
-                    item.Add(this.data_regi_slave_slvdata[(i * Num_Of_Bytes_in_one_Slave[0]) + j]);
+                    item.Add(this.data_regi_slave_slvdata[(i * Slave_Bytes[0]) + j]);
                 }
                 list.Add(item);
             }
@@ -681,9 +690,9 @@ namespace Quabelix.DataAdapter
             for (int i = 0; i < this.Num_Of_Slave_Registed; i++)
             {
                 List<byte> item = new List<byte>();
-                for (int j = 0; j < Num_Of_Bytes_in_one_Slave[0]; j++)
+                for (int j = 0; j < Slave_Bytes[0]; j++)
                 {
-                    item.Add(this.data_regi_slave_slvdata[(i * Num_Of_Bytes_in_one_Slave[0]) + j]);
+                    item.Add(this.data_regi_slave_slvdata[(i * Slave_Bytes[0]) + j]);
                 }
                 // Each record is returned as its own copy, so callers cannot alter the stored
                 // bytes.
@@ -699,9 +708,9 @@ namespace Quabelix.DataAdapter
             for (int i = 0; i < this.Num_Of_Slave_Free; i++)
             {
                 List<byte> item = new List<byte>();
-                for (int j = 0; j < Num_Of_Bytes_in_one_Slave[1]; j++)
+                for (int j = 0; j < Slave_Bytes[1]; j++)
                 {
-                    item.Add(this.data_free_slave_slvdata[(i * Num_Of_Bytes_in_one_Slave[1]) + j]);
+                    item.Add(this.data_free_slave_slvdata[(i * Slave_Bytes[1]) + j]);
                 }
                 list.Add(new List<byte>(item));
             }
@@ -713,7 +722,7 @@ namespace Quabelix.DataAdapter
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " start to save tunnel data (remote)");
             t.Reset();
             Action<List<List<byte>>, int, int> worker = new Action<List<List<byte>>, int, int>(this._save_tunnel_invoker);
-            worker.BeginInvoke(slavedump, realslavenum, regiorfree, null, null);
+            System.Threading.Tasks.Task.Run(() => worker(slavedump, realslavenum, regiorfree));
             // Waits on t for up to timeout_update_maxtime. It then keeps refreshing progress every
             // 700 ms until the worker clears nfc_running. nfc_ok is set by the worker.
             base.if_timeout = !t.WaitOne(timeout_update_maxtime);
@@ -734,7 +743,7 @@ namespace Quabelix.DataAdapter
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + " start to update tunnel data (remote)");
             t.Reset();
             Action worker = new Action(this._update_tunnel_data_invoker);
-            worker.BeginInvoke(null, null);
+            System.Threading.Tasks.Task.Run(worker);
             // Same wait pattern as the save path: a bounded wait on t, then 700 ms polling while
             // nfc_running is set.
             base.if_timeout = !t.WaitOne(timeout_update_maxtime);

@@ -71,7 +71,7 @@ namespace Quabelix.DataAdapter
         /// <param name="replylength">reply length, without status byte</param>
         internal bool _ReadTcpCommandResults(int replylength)
         {
-            // With this rounding, for example, 10 gives 32, 15 gives 32 and 20 gives 32.
+            // With this rounding, for example, 10 gives 16, 15 gives 32 and 20 gives 32.
             int nearest_16_bytes = _find_nearest_16bytes_for_num(replylength);
             bool result = false;
 

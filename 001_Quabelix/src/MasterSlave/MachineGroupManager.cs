@@ -59,7 +59,12 @@ namespace Quabelix.MasterSlave
              {MachineTypeManager.MACHINE_TYPES.UNKNOWN_SLV, MACHINE_GROUPS.Group2},
              {MachineTypeManager.MACHINE_TYPES.CCLINKMASTER, MACHINE_GROUPS.Group11},
              {MachineTypeManager.MACHINE_TYPES.RESERVESLV, MACHINE_GROUPS.Other},
-             {MachineTypeManager.MACHINE_TYPES.NOTSUPPORT, MACHINE_GROUPS.Other}
+             {MachineTypeManager.MACHINE_TYPES.NOTSUPPORT, MACHINE_GROUPS.Other},
+             {MachineTypeManager.MACHINE_TYPES.EXWEIPMASTER, MACHINE_GROUPS.Other},
+             {MachineTypeManager.MACHINE_TYPES.EXWPROFINETMASTER, MACHINE_GROUPS.Other},
+             {MachineTypeManager.MACHINE_TYPES.ETHERCATMASTER, MACHINE_GROUPS.Other},
+             {MachineTypeManager.MACHINE_TYPES.EXWDEVICENETMASTER, MACHINE_GROUPS.Other},
+             {MachineTypeManager.MACHINE_TYPES.NONE, MACHINE_GROUPS.Other}
             };
 
         /// <summary>

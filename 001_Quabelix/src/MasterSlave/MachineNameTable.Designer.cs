@@ -87,9 +87,9 @@ namespace Quabelix.MasterSlave {
         }
         
 
-        internal static string P01001000 {
+        internal static string p01001000 {
             get {
-                return ResourceManager.GetString("P01001000", resourceCulture);
+                return ResourceManager.GetString("p01001000", resourceCulture);
             }
         }
 

@@ -52,6 +52,12 @@ namespace Quabelix.MasterSlave
             {MachineTypeManager.MACHINE_TYPES.SLV_COMPACT,true},
             {MachineTypeManager.MACHINE_TYPES.SLV_EXW1_RDX,true},
             {MachineTypeManager.MACHINE_TYPES.SLV_EXW1_RDY,true},
+
+            {MachineTypeManager.MACHINE_TYPES.EXWEIPMASTER,true},
+            {MachineTypeManager.MACHINE_TYPES.EXWPROFINETMASTER,true},
+            {MachineTypeManager.MACHINE_TYPES.ETHERCATMASTER,true},
+            {MachineTypeManager.MACHINE_TYPES.EXWDEVICENETMASTER,true},
+            {MachineTypeManager.MACHINE_TYPES.NONE,true},
         };
 
 
@@ -92,6 +98,12 @@ namespace Quabelix.MasterSlave
             {MachineTypeManager.MACHINE_TYPES.SLV_COMPACT,false},
             {MachineTypeManager.MACHINE_TYPES.SLV_EXW1_RDX,false},
             {MachineTypeManager.MACHINE_TYPES.SLV_EXW1_RDY,false},
+
+            {MachineTypeManager.MACHINE_TYPES.EXWEIPMASTER,false},
+            {MachineTypeManager.MACHINE_TYPES.EXWPROFINETMASTER,false},
+            {MachineTypeManager.MACHINE_TYPES.ETHERCATMASTER,false},
+            {MachineTypeManager.MACHINE_TYPES.EXWDEVICENETMASTER,false},
+            {MachineTypeManager.MACHINE_TYPES.NONE,false},
         };
 
 

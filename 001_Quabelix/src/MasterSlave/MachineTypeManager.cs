@@ -52,6 +52,11 @@ namespace Quabelix.MasterSlave
             {MACHINE_TYPES.SLV_COMPACT, MACHINE_SERIES.OTHER},
             {MACHINE_TYPES.SLV_EXW1_RDX, MACHINE_SERIES.OTHER},
             {MACHINE_TYPES.SLV_EXW1_RDY, MACHINE_SERIES.OTHER},
+            {MACHINE_TYPES.EXWEIPMASTER, MACHINE_SERIES.EIP_SERIES},
+            {MACHINE_TYPES.EXWPROFINETMASTER, MACHINE_SERIES.PROFI_SERIES},
+            {MACHINE_TYPES.ETHERCATMASTER, MACHINE_SERIES.OTHER},
+            {MACHINE_TYPES.EXWDEVICENETMASTER, MACHINE_SERIES.OTHER},
+            {MACHINE_TYPES.NONE, MACHINE_SERIES.OTHER},
         };
         public static MACHINE_SERIES _TellMachineSeries
         (MACHINE_TYPES machine_type)
@@ -241,6 +246,11 @@ namespace Quabelix.MasterSlave
             SLV_EXW1_RDX = 21,
             SLV_EXW1_RDY = 22,
             RESERVESLV = 23,
+            EXWEIPMASTER = 24,
+            EXWPROFINETMASTER = 25,
+            ETHERCATMASTER = 26,
+            EXWDEVICENETMASTER = 27,
+            NONE = 28,
         }
         /// <summary>
         /// Big-endian read of llb[1][0..3], reversed for BitConverter on a little-endian machine.
@@ -370,6 +380,11 @@ namespace Quabelix.MasterSlave
             tellIfMasterFromTypeDic.Add(MACHINE_TYPES.SLV_COMPACT, false);
             tellIfMasterFromTypeDic.Add(MACHINE_TYPES.SLV_EXW1_RDX, false);
             tellIfMasterFromTypeDic.Add(MACHINE_TYPES.SLV_EXW1_RDY, false);
+            tellIfMasterFromTypeDic.Add(MACHINE_TYPES.EXWEIPMASTER, true);
+            tellIfMasterFromTypeDic.Add(MACHINE_TYPES.EXWPROFINETMASTER, true);
+            tellIfMasterFromTypeDic.Add(MACHINE_TYPES.ETHERCATMASTER, true);
+            tellIfMasterFromTypeDic.Add(MACHINE_TYPES.EXWDEVICENETMASTER, true);
+            tellIfMasterFromTypeDic.Add(MACHINE_TYPES.NONE, false);
 
             tellIfSlaveFromTypeDic = new Dictionary<MACHINE_TYPES, bool>();
             tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.EIPMASTER, false);
@@ -398,6 +413,11 @@ namespace Quabelix.MasterSlave
             tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.SLV_COMPACT, true);
             tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.SLV_EXW1_RDX, true);
             tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.SLV_EXW1_RDY, true);
+            tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.EXWEIPMASTER, false);
+            tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.EXWPROFINETMASTER, false);
+            tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.ETHERCATMASTER, false);
+            tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.EXWDEVICENETMASTER, false);
+            tellIfSlaveFromTypeDic.Add(MACHINE_TYPES.NONE, false);
             
             MachineTypeManager.identiCodeToTypeDic = 
             new Dictionary<int, MACHINE_TYPES>

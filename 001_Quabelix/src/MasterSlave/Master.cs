@@ -594,6 +594,20 @@ namespace Quabelix.MasterSlave
 
             InfoForTDI.InNum.Content = num_of_in_pts;
             InfoForTDI.OutNum.Content = num_of_out_pts;
+            ret = _readDiagModeAndMaxSlaveNum(ret);
+
+            // Runs whether or not the reads above succeeded.
+            _removeUnusableTDIs();
+            #endregion
+            return ret;
+        }
+
+        /// <summary>
+        /// Reads the diagnostic mode and the number of connection points, which set MasterDiagMode,
+        /// MasterMaxSlaveNum and DiagnoseLength for the offset calculations.
+        /// </summary>
+        internal bool _readDiagModeAndMaxSlaveNum(bool ret)
+        {
             Cmd1_01 cmd1_01;
             #region 21 assume master mode
             {
@@ -673,10 +687,6 @@ namespace Quabelix.MasterSlave
                 }
 
             }
-
-            // Runs whether or not the reads above succeeded.
-            _removeUnusableTDIs();
-            #endregion
             return ret;
         }
 

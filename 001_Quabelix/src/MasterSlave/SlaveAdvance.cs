@@ -654,7 +654,7 @@ namespace Quabelix.MasterSlave
                 {
                     byte tempByte = Slave_Data_List[(int)pts.Prop_SaveSpec.SaveSpec_Offset];
                     Quabelix.ToolKits.Tool_TransKits_Bit tkb = new Quabelix.ToolKits.Tool_TransKits_Bit();
-                    pts.Prop_Value = tkb._Trans_Byte_To_Bit(tempByte, pts.Prop_SaveSpec.SaveSpec_StartBit, pts.Prop_SaveSpec.SaveSpec_EndBit);
+                    pts.Prop_Value = (byte)tkb._Trans_Byte_To_Bit(tempByte, pts.Prop_SaveSpec.SaveSpec_StartBit, pts.Prop_SaveSpec.SaveSpec_EndBit);
                 }
             }
         }

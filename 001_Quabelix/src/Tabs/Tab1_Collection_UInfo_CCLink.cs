@@ -289,8 +289,8 @@ namespace Quabelix.Tabs
                 this._check_factory_status();
                 // The register-mode flag is pushed to TAB on every refresh. IfRegiModeRead is
                 // reset to false here.
-                this.TAB.IfRegiModeRead = false;
-                this.TAB.IfRegiMode = this.If_Regist_Mode;
+                TAB.IfRegiModeRead = false;
+                TAB.IfRegiMode = this.If_Regist_Mode;
                 this._update_cclink_rf();
             }
             catch (Exception ex)
@@ -327,7 +327,7 @@ namespace Quabelix.Tabs
         private void _check_mst_or_slv()
         {
             // The unit name shown comes from TAB.machine_name, not from slot 0's device data.
-            Text_List[index_unit_name].Prop_Content.Text = this.TAB.machine_name;
+            Text_List[index_unit_name].Prop_Content.Text = TAB.machine_name;
         }
 
         private void _update_cclink_rf()

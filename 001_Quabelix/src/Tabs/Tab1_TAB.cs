@@ -18,9 +18,7 @@ namespace Quabelix.Tabs
     {
         public override string ToString()
         {
-            // The diagnose-status object is created here but never used; the returned name is
-            // always "TAB1" and prefixes every log line from this tab.
-            Tab1_Collection_DiagnoseStatus st = new Tab1_Collection_DiagnoseStatus();
+            // The returned name is always "TAB1" and prefixes every log line from this tab.
             return "TAB1";
         }
 

@@ -889,7 +889,7 @@ namespace Quabelix.Tabs
                 iolink_port.saveToData(MODE_PORT2_DISP, MODE_PORT2);
                 iolink_port.saveToData(MODE_PORT3_DISP, MODE_PORT3);
                 iolink_port.saveToData(MODE_PORT4_DISP, MODE_PORT4);
-                if (this.TAB.machine_type != MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_S)
+                if (TAB.machine_type != MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_S)
                 {
                     DataAdapter.DataAdapter_NFC_RF data_adapter = new DataAdapter.DataAdapter_NFC_RF();
                     List<List<byte>> ret_data = new List<List<byte>>();
@@ -995,15 +995,15 @@ namespace Quabelix.Tabs
                 {
                     // Unit types with stored sizes are checked against those sizes. SLV_IOLINK_S
                     // is checked against the fixed IO_LINK_POINTS_MAX instead.
-                    if (this.TAB.machine_type == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_IN)
+                    if (TAB.machine_type == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_IN)
                     {
                         ret = _checkIfInOutBytesOverwithUnitInOutSizeDo(ret);
                     }
-                    if (this.TAB.machine_type == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_OUT)
+                    if (TAB.machine_type == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_OUT)
                     {
                         ret = _checkIfInOutBytesOverwithUnitInOutSizeDo(ret);
                     }
-                    else if (this.TAB.machine_type == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_S)
+                    else if (TAB.machine_type == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_S)
                     {
                         ret = _checkIfInOutBytesOverDo(ret);
                     }

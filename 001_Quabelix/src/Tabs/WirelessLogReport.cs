@@ -282,7 +282,7 @@ namespace Quabelix.Tabs
             return retry_rate;
         }
 
-        private UInt32 convbyte2uint32(byte morehigh, byte high, byte low, byte morelow)
+        internal UInt32 convbyte2uint32(byte morehigh, byte high, byte low, byte morelow)
         {
             UInt32 ret;
 

@@ -384,11 +384,12 @@ namespace Quabelix.TreeDetailItems
     }
         /// <summary>
         /// A named value in a node's info list; Content is cast by readers to the type they expect.
+        /// It is dynamic, so readers convert it by its runtime type (int to int, int to byte).
         /// </summary>
         public class TDIInfo
     {
         public string Name;
-        public object Content;
+        public dynamic Content;
         
     }
 

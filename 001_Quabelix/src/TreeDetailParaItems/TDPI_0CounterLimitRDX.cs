@@ -162,12 +162,12 @@ namespace Quabelix.TreeDetailParaItems
         {
             Text = "";
             TextValue = "";
-            ModuleParameterExRead_Cmd cmd = new ModuleParameterExRead_Cmd();
+            Cmd2_84 cmd = new Cmd2_84();
 
             bool b = true;
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             int para = 0;
 
             List<object> cmd_return = new List<object>();
@@ -217,8 +217,8 @@ namespace Quabelix.TreeDetailParaItems
 
             List<object> cmd_return = new List<object>();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             byte lsb = (byte)0x00;
             byte msb = (byte)0x00;
 
@@ -242,14 +242,14 @@ namespace Quabelix.TreeDetailParaItems
         /// </summary>
         private bool _dosaveslot()
         {
-            ModuleParameterExSet_Cmd cmd = new ModuleParameterExSet_Cmd();
+            Cmd2_79 cmd = new Cmd2_79();
 
             bool b = true;
 
             List<object> cmd_return = new List<object>();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
 
             int para = 0;
 
@@ -294,8 +294,8 @@ namespace Quabelix.TreeDetailParaItems
 
             List<object> cmd_return = new List<object>();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             byte lsb = (byte)0x00;
             byte msb = (byte)0x00;
 

@@ -128,7 +128,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // The reply starts with one leading byte, then four counter bytes, most significant
             // first.
-            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, out retvalue);
+            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, retvalue);
             if (ret)
             {
                 Text = "";
@@ -167,7 +167,7 @@ namespace Quabelix.TreeDetailParaItems
             int dataindex = 29;
             byte group = 0x00;
 
-            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group}, out retvalue);
+            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group}, retvalue);
             if (ret)
             {
                 if (retvalue.Count >= 4)
@@ -193,7 +193,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int dataindex = 29;
 
-            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex,(byte)0,(byte)0,(byte)0,(byte)0}, out retvalue);
+            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex,(byte)0,(byte)0,(byte)0,(byte)0}, retvalue);
             if (ret)
             {
                 Text = "";
@@ -233,7 +233,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // The trailing zero byte is the value to write; group 0 selects the group used for all
             // these items.
-            ret = tcp._DoCmd(ret, new List<object> { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)dataindex, group ,(byte)0}, out retvalue);
+            ret = tcp._DoCmd(ret, new List<object> { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)dataindex, group ,(byte)0}, retvalue);
             if (ret)
             {
                 if (retvalue.Count == 0)

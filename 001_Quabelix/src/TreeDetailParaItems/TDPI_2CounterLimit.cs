@@ -134,7 +134,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int dataindex = 2;
 
-            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, out retvalue);
+            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, retvalue);
             if (ret)
             {
                 List<Prop_Text> presentvalue = new List<Prop_Text>();
@@ -171,7 +171,7 @@ namespace Quabelix.TreeDetailParaItems
             byte dataindex = 2;
             byte group = 0x00;
 
-            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},dataindex,group}, out retvalue);
+            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},dataindex,group}, retvalue);
             if (ret)
             {
                 if (retvalue.Count >= 2)
@@ -202,7 +202,7 @@ namespace Quabelix.TreeDetailParaItems
             byte bmsb = (byte)((i_datavalue&0xFF00)>>8);
 
 
-            ret=cmd._DoCmd(ret, new List<object>{ch,slot,dataindex,bmsb,blsb}, out retvalue);
+            ret=cmd._DoCmd(ret, new List<object>{ch,slot,dataindex,bmsb,blsb}, retvalue);
             if (ret)
             {
                 List<Prop_Text> presentvalue = new List<Prop_Text>();
@@ -238,7 +238,7 @@ namespace Quabelix.TreeDetailParaItems
             byte bmsb = (byte)((i_datavalue & 0xFF00) >> 8);
 
             // One-based slot (slot+1) on TCP; the payload is group, then MSB, LSB.
-            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group,bmsb,blsb}, out retvalue);
+            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group,bmsb,blsb}, retvalue);
             if (ret)
             {
                 // The TCP write counts an empty reply as the success case, the opposite of the

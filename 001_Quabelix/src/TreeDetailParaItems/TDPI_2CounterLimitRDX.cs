@@ -129,7 +129,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int dataindex = 2;
 
-            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, out retvalue);
+            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, retvalue);
             if (ret)
             {
                 List<Prop_Text> presentvalue = new List<Prop_Text>();
@@ -166,7 +166,7 @@ namespace Quabelix.TreeDetailParaItems
             byte group = 0x00;
 
             // TCP addresses the slot one-based.
-            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},dataindex,group}, out retvalue);
+            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},dataindex,group}, retvalue);
             if (ret)
             {
                 if (retvalue.Count >= 2)
@@ -194,7 +194,7 @@ namespace Quabelix.TreeDetailParaItems
             byte bmsb = (byte)((i_datavalue&0xFF00)>>8);
 
 
-            ret=cmd._DoCmd(ret, new List<object>{ch,slot,dataindex,bmsb,blsb}, out retvalue);
+            ret=cmd._DoCmd(ret, new List<object>{ch,slot,dataindex,bmsb,blsb}, retvalue);
             if (ret)
             {
                 List<Prop_Text> presentvalue = new List<Prop_Text>();
@@ -228,7 +228,7 @@ namespace Quabelix.TreeDetailParaItems
             byte blsb = (byte)(i_datavalue & 0xFF);
             byte bmsb = (byte)((i_datavalue & 0xFF00) >> 8);
 
-            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group,bmsb,blsb}, out retvalue);
+            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group,bmsb,blsb}, retvalue);
             if (ret)
             {
                 // Success over TCP is signalled by an empty reply, so that case clears both

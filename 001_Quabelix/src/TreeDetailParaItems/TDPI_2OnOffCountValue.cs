@@ -124,7 +124,7 @@ namespace Quabelix.TreeDetailParaItems
             int dataindex = 2;
 
             // The serial reply has a leading byte before four big-endian value bytes.
-            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, out retvalue);
+            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, retvalue);
             if (ret)
             {
                 Text = "";
@@ -160,7 +160,7 @@ namespace Quabelix.TreeDetailParaItems
             byte group = 0x00;
 
             // The TCP read uses a one-based slot number.
-            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group}, out retvalue);
+            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group}, retvalue);
             if (ret)
             {
                 if (retvalue.Count >= 4)
@@ -183,7 +183,7 @@ namespace Quabelix.TreeDetailParaItems
             int dataindex = 2;
 
             // Four zero bytes form the reset value.
-            ret = cmd._DoCmd(ret, new List<object> {ch,slot,dataindex,(byte)0,(byte)0,(byte)0,(byte)0}, out retvalue);
+            ret = cmd._DoCmd(ret, new List<object> {ch,slot,dataindex,(byte)0,(byte)0,(byte)0,(byte)0}, retvalue);
             if (ret)
             {
                 Text = "";
@@ -219,7 +219,7 @@ namespace Quabelix.TreeDetailParaItems
             byte group = 0x00;
 
             // A single zero byte is written over TCP, unlike the four zero bytes sent over serial.
-            ret = tcp._DoCmd(ret, new List<object> { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)dataindex, group ,(byte)0}, out retvalue);
+            ret = tcp._DoCmd(ret, new List<object> { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)dataindex, group ,(byte)0}, retvalue);
             if (ret)
             {
                 if (retvalue.Count == 0)

@@ -124,7 +124,7 @@ namespace Quabelix.TreeDetailParaItems
             int dataindex = 2;
 
             // Serial reply: one leading byte, then four value bytes, MSB first.
-            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, out retvalue);
+            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex }, retvalue);
             if (ret)
             {
                 Text = "";
@@ -159,7 +159,7 @@ namespace Quabelix.TreeDetailParaItems
             byte group = 0x00;
 
             // The slot is converted to one-based for TCP.
-            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group}, out retvalue);
+            ret=tcp._DoCmd(ret, new List<object>{new byte[]{(byte)ch,(byte)(slot+1)},(byte)dataindex,group}, retvalue);
             if (ret)
             {
                 if (retvalue.Count >= 4)
@@ -182,7 +182,7 @@ namespace Quabelix.TreeDetailParaItems
             int dataindex = 2;
 
             // Writes a zero value across four bytes.
-            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex,(byte)0,(byte)0,(byte)0,(byte)0}, out retvalue);
+            ret = cmd._DoCmd(ret, new List<object> { ch, slot, dataindex,(byte)0,(byte)0,(byte)0,(byte)0}, retvalue);
             if (ret)
             {
                 Text = "";
@@ -215,7 +215,7 @@ namespace Quabelix.TreeDetailParaItems
             int dataindex = 2;
             byte group = 0x00;
 
-            ret = tcp._DoCmd(ret, new List<object> { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)dataindex, group ,(byte)0}, out retvalue);
+            ret = tcp._DoCmd(ret, new List<object> { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)dataindex, group ,(byte)0}, retvalue);
             if (ret)
             {
                 // An empty reply means the reset succeeded, so the shown count is blanked until

@@ -161,12 +161,12 @@ namespace Quabelix.TreeDetailParaItems
             Text = "";
             TextValue = "";
 
-            ModuleParameterRead_Cmd cmd = new ModuleParameterRead_Cmd();
+            Cmd2_120 cmd = new Cmd2_120();
 
             bool b = true;
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             byte para = 0;
 
             List<object> cmd_return = new List<object>();
@@ -205,8 +205,8 @@ namespace Quabelix.TreeDetailParaItems
 
             List<object> cmd_return = new List<object>();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             byte lsb = (byte)0x00;
             byte msb = (byte)0x00;
 
@@ -234,14 +234,14 @@ namespace Quabelix.TreeDetailParaItems
         /// </summary>
         private bool _dosaveslot()
         {
-            ModuleParameterSet_Cmd cmd = new ModuleParameterSet_Cmd();
+            Cmd2_121 cmd = new Cmd2_121();
 
             bool b = true;
 
             List<object> cmd_return = new List<object>();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
 
             byte para = 0;
 
@@ -286,8 +286,8 @@ namespace Quabelix.TreeDetailParaItems
 
             List<object> cmd_return = new List<object>();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             byte lsb = (byte)0x00;
             byte msb = (byte)0x00;
 

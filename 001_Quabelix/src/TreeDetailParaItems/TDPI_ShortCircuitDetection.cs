@@ -167,13 +167,13 @@ namespace Quabelix.TreeDetailParaItems
             Text = "";
             Item_Selected = -1;
 
-            ModuleConfigurationCommonRead_Cmd cmd = new ModuleConfigurationCommonRead_Cmd();
-            cmd.SlotType = ModuleConfigurationCommonRead_Cmd.SlotTypes.EX600;
+            Cmd2_82 cmd = new Cmd2_82();
+            cmd.SlotType = Cmd2_82.SlotTypes.EX600;
 
             bool b = true;
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             int item = 0;
 
             List<object> cmd_return = new List<object>();
@@ -219,9 +219,9 @@ namespace Quabelix.TreeDetailParaItems
         /// </summary>
         private bool _dosaveslot()
         {
-            ModuleConfigurationCommonRead_Cmd cmd1 = new ModuleConfigurationCommonRead_Cmd();
-            cmd1.SlotType = ModuleConfigurationCommonRead_Cmd.SlotTypes.EX600;
-            ModuleConfigurationCommonSet_Cmd cmd = new ModuleConfigurationCommonSet_Cmd();
+            Cmd2_82 cmd1 = new Cmd2_82();
+            cmd1.SlotType = Cmd2_82.SlotTypes.EX600;
+            Cmd2_77 cmd = new Cmd2_77();
              
 
             bool b = true;
@@ -229,8 +229,8 @@ namespace Quabelix.TreeDetailParaItems
             List<object> cmd_return = new List<object>();
             cmd_return.Clear();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
 
             int item = 0;
 

@@ -123,8 +123,8 @@ namespace Quabelix.TreeDetailParaItems
 
             List<object> cmd_return = new List<object>();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             byte lsb = (byte)0xFE;
             byte msb = (byte)0x00;
 
@@ -157,8 +157,8 @@ namespace Quabelix.TreeDetailParaItems
 
             List<object> cmd_return = new List<object>();
 
-            int CH = (int)TreeDetailInfoLoad.TDIInfo_List.Channel.Content;
-            int slotindex = (int)TreeDetailInfoLoad.TDIInfo_List.SlotIndex.Content;
+            int CH = (int)TDIInfo_List.Channel.Content;
+            int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             byte lsb = (byte)0xFE;
             byte msb = (byte)0x00;
 
@@ -194,7 +194,7 @@ namespace Quabelix.TreeDetailParaItems
 
             Int32 ans = Convert.ToInt32(TextValue);
 
-            switch ((MAIN_TYPE)TreeDetailInfoLoad.TDIInfo_List.AmsType.Content)
+            switch ((MAIN_TYPE)TDIInfo_List.AmsType.Content)
             {
                 case MAIN_TYPE.TM24:
                     if (ans >= 0 && ans <= 520)

@@ -1,0 +1,55 @@
+namespace Quabelix.AddCommand
+{
+    /// <summary>
+    /// CMD1 codes of the IO-Link and SIO commands in FlCmdForIolink.cs. The number in a name is
+    /// the decimal command code (region "2-73(0x49)", CMD_118/CMD_119 in Cmd2_85.cs).
+    /// </summary>
+    public enum FlCmdCode : byte
+    {
+        RDIOSLOT2_67 = 67,
+        RDIOSLOTD2_68 = 68,
+        RDPORT2_70 = 70,
+        WRSLOT2_71 = 71,
+        WRSLOT2_72 = 72,
+        WRSLOT2_73 = 73,
+        // SIO write: Cmd2_100/102/104 send 0x77
+        WRSLOT2_119 = 0x77,
+        // SIO read: Cmd2_101/103 send 0x76 for the same family, not 120
+        WRSLOT2_120 = 0x76,
+    }
+
+    /// <summary>
+    /// CMD2 codes of the commands in FlCmdForIolink.cs.
+    /// </summary>
+    public enum FlCmdSubCode : byte
+    {
+        // SIO ch7-0 states: Cmd2_100 (0x03), Cmd2_101/102 (0x04), Cmd2_103/104 (0x05); the TCP forms
+        // of the same items are TcpPara00..05 in this order (TDPI_0_7HoldStateforFieldbusFault,
+        // TDPI_0_7OutputStateforFieldbusFault, ..._HoldStateforFieldbusIdle, ..._OutputStateforFieldbusIdle).
+        RD_SIOCH7_0_HOLD_STATE_FOR_FIELDBUS_FAULT = 0x00,
+        WR_SIOCH7_0_HOLD_STATE_FOR_FIELDBUS_FAULT = 0x00,
+        RD_SIOCH7_0_OUT_STATE_FOR_FIELDBUS_FAULT = 0x01,
+        WR_SIOCH7_0_OUT_STATE_FOR_FIELDBUS_FAULT = 0x01,
+        RD_SIOCH7_0_HOLD_STATE_FOR_FIELDBUS_IDLE = 0x02,
+        WR_SIOCH7_0_HOLD_STATE_FOR_FIELDBUS_IDLE = 0x02,
+        RD_SIOCH7_0_OUT_STATE_FOR_FIELDBUS_IDLE = 0x03,
+
+        // Slot parameter table (Cmd2_72/Cmd2_71): entry 0 is the pd byte swap (TDPI_PdByteSwap).
+        READ_PDBYTE_SWAP_FOR_IOLINK = 0x00,
+        WRITE_PDBYTE_SWAP_FOR_IOLINK = 0x00,
+        // Port table (Cmd2_70): entry 0 is the port status (TDPI_PortStatusInfo).
+        RDPORT_STATUS_ENUM = 0x00,
+        // As "reat slotsta by slot blcok" (Cmd2_24: 0x30, 0x00).
+        REAT_IOLINK_SLOTSTA_BY_SLOT = 0x00,
+
+        // No sibling sends these: the next free entries after the port table (0..8, device id 8)
+        // and the slot table (0..0x0B), and after the 0x52 slot reads (0x11 info, 0x13 tag).
+        RDPORT_DIA_DEVICE_ID_BYTE_0_1 = 0x09,
+        RDPORT_DIA_DEVICE_ID_BYTE_2_3 = 0x0A,
+        RDSLOT_PARA_DEVICE_ID_BYTE_0_1 = 0x0C,
+        RDSLOT_PARA_DEVICE_ID_BYTE_2_3 = 0x0D,
+        GET_ST_IN_IQNR_FOR_IOLINK = 0x00,
+        IOLINK_SLOT_INPUT_SIZE = 0x14,
+        IOLINK_SLOT_OUTPUT_SIZE = 0x15,
+    }
+}

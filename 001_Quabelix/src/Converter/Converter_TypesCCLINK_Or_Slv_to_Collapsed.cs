@@ -1,0 +1,41 @@
+using System;
+using System.Windows.Data;
+using Quabelix.ToolKits;
+using Quabelix.MasterSlave;
+
+namespace Quabelix.Converter
+{
+    /// <summary>
+    /// Bindings in order: If_Master, Machine_Type. Collapsed for the CC-Link master and for
+    /// anything that is not a master.
+    /// </summary>
+    public class Converter_TypesCCLINK_Or_Slv_to_Collapsed : IMultiValueConverter
+    {
+        public object Convert(object[] o, Type type, object para, System.Globalization.CultureInfo culture)
+        {
+            var visiable = System.Windows.Visibility.Visible;
+            // Values arrive in binding order; a null or unset value throws here.
+            var isMaster = (bool)o[0];
+            var mtype = (MachineTypeManager.MACHINE_TYPES)o[1];
+            if (mtype == MachineTypeManager.MACHINE_TYPES.CCLINKMASTER || isMaster == false)
+            {
+                visiable = System.Windows.Visibility.Collapsed;
+            }
+            else
+            {
+                visiable = System.Windows.Visibility.Visible;
+            }
+
+            return visiable;
+        }
+
+        /// <summary>
+        /// Write-back is not supported and is only logged.
+        /// </summary>
+        public object[] ConvertBack(object o, Type[] type, object para, System.Globalization.CultureInfo culture)
+        {
+            GeLog._LogLog("Converter have been excuated in the way which is not support.", GeLog.LogLevels.FatalError);
+            return null;
+        }
+    }
+}

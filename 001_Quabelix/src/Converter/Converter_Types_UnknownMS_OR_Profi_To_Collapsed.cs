@@ -1,0 +1,43 @@
+using System;
+using System.Windows.Data;
+using Quabelix.ToolKits;
+using Quabelix.MasterSlave;
+
+namespace Quabelix.Converter
+{
+    /// <summary>
+    /// Collapsed for the masters with their own slave connection points list: UNKNOWN_MASTER_S
+    /// and the PROFINET masters; visible otherwise.
+    /// </summary>
+    public class Converter_Types_UnknownMS_OR_Profi_To_Collapsed : IValueConverter
+    {
+        public object Convert(object o, Type type, object para, System.Globalization.CultureInfo culture)
+        {
+            var visiable = System.Windows.Visibility.Visible;
+            // The binding must carry a boxed MACHINE_TYPES value (Machine_Type).
+            var mtype = (MachineTypeManager.MACHINE_TYPES)o;
+            if (mtype == MachineTypeManager.MACHINE_TYPES.UNKNOWN_MASTER_S ||
+                mtype == MachineTypeManager.MACHINE_TYPES.PROFINETMASTER ||
+                mtype == MachineTypeManager.MACHINE_TYPES.PROFINETMASTER_S ||
+                mtype == MachineTypeManager.MACHINE_TYPES.PROFINETMASTER_X43)
+            {
+                visiable = System.Windows.Visibility.Collapsed;
+            }
+            else
+            {
+                visiable = System.Windows.Visibility.Visible;
+            }
+
+            return visiable;
+        }
+
+        /// <summary>
+        /// Write-back is not supported and is only logged.
+        /// </summary>
+        public object ConvertBack(object o, Type type, object para, System.Globalization.CultureInfo culture)
+        {
+            GeLog._LogLog("Converter have been excuated in the way which is not support.", GeLog.LogLevels.FatalError);
+            return null;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Windows.Data;
+using Quabelix.ToolKits;
+using Quabelix.MasterSlave;
+
+namespace Quabelix.Converter
+{
+    /// <summary>
+    /// IsEnabled: false for both WuZei slaves (IKAINPUTSLV, IKAOUTPUTSLV), true otherwise.
+    /// </summary>
+    public class Converter_Types_WuZei_to_disable : IValueConverter
+    {
+        public object Convert(object o, Type type, object para, System.Globalization.CultureInfo culture)
+        {
+            var isEnabled = true;
+            // The binding must carry a boxed MACHINE_TYPES value (Machine_Type).
+            var mtype = (MachineTypeManager.MACHINE_TYPES)o;
+            if (mtype == MachineTypeManager.MACHINE_TYPES.IKAINPUTSLV ||
+                mtype == MachineTypeManager.MACHINE_TYPES.IKAOUTPUTSLV)
+            {
+                isEnabled = false;
+            }
+            else
+            {
+                isEnabled = true;
+            }
+
+            return isEnabled;
+        }
+
+        /// <summary>
+        /// Write-back is not supported and is only logged.
+        /// </summary>
+        public object ConvertBack(object o, Type type, object para, System.Globalization.CultureInfo culture)
+        {
+            GeLog._LogLog("Converter have been excuated in the way which is not support.", GeLog.LogLevels.FatalError);
+            return null;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Windows.Data;
+using Quabelix.ToolKits;
+using Quabelix.MasterSlave;
+
+namespace Quabelix.Converter
+{
+    /// <summary>
+    /// Bindings in order: If_Master, Machine_Type. Visible for a master that is not the
+    /// CC-Link master.
+    /// </summary>
+    public class Converter_Yes_And_NoCCLink_To_Visible : IMultiValueConverter
+    {
+        public object Convert(object[] o, Type type, object para, System.Globalization.CultureInfo culture)
+        {
+            var visiable = System.Windows.Visibility.Visible;
+            // Values arrive in binding order; a null or unset value throws here.
+            var isMaster = (bool)o[0];
+            var mtype = (MachineTypeManager.MACHINE_TYPES)o[1];
+            if (isMaster == true && mtype != MachineTypeManager.MACHINE_TYPES.CCLINKMASTER)
+            {
+                visiable = System.Windows.Visibility.Visible;
+            }
+            else
+            {
+                visiable = System.Windows.Visibility.Collapsed;
+            }
+
+            return visiable;
+        }
+
+        /// <summary>
+        /// Bound TwoWay, but the shown value is only driven from the sources: nothing is written
+        /// back to either of them.
+        /// </summary>
+        public object[] ConvertBack(object o, Type[] type, object para, System.Globalization.CultureInfo culture)
+        {
+            object[] ret = new object[type.Length];
+            for (int i = 0; i < ret.Length; i++)
+            {
+                ret[i] = Binding.DoNothing;
+            }
+            return ret;
+        }
+    }
+}

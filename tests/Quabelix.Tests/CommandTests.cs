@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using Quabelix.AddCommand;
+using Quabelix.TCPCommand;
+using Quabelix.TCPParameterComand;
+using Xunit;
+
+namespace Quabelix.Tests
+{
+    /// <summary>
+    /// Frame building and reply checks of the three command families, against frames worked out
+    /// by hand. The send/poll steps go through DataAdapter_NFC, whose static messages need WPF, so
+    /// the probes below run the other steps of _DoCmd in its order: arguments, frame, check, data.
+    /// </summary>
+    public class CommandTests
+    {
+        private class Add84 : Cmd2_84
+        {
+            public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
+            public bool Reply(byte[] reply, List<object> data) { RecvFrame = new List<byte>(reply); return _GiveDataOrganized(_CheckReplay(true), data); }
+        }
+        private class Add79 : Cmd2_79
+        {
+            public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
+            public bool Reply(byte[] reply, List<object> data) { RecvFrame = new List<byte>(reply); return _GiveDataOrganized(_CheckReplay(true), data); }
+        }
+        private class TcpR : Tcp3880_1
+        {
+            public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
+            public bool Reply(byte[] reply, List<object> data) { RecvFrame = new List<byte>(reply); return _GiveDataOrganized(_CheckReplay(true), data); }
+        }
+        private class TcpW : Tcp3880_1_W
+        {
+            public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
+            public bool Reply(byte[] reply, List<object> data) { RecvFrame = new List<byte>(reply); return _GiveDataOrganized(_CheckReplay(true), data); }
+        }
+        private class ParaR : TcpPara08_R_2byte
+        {
+            public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
+            public bool Reply(byte[] reply, List<object> data) { RecvFrame = new List<byte>(reply); return _GiveDataOrganized(_CheckReplay(true), data); }
+        }
+        private class ParaW : TcpPara08_W_2byte
+        {
+            public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
+            public bool Reply(byte[] reply, List<object> data) { RecvFrame = new List<byte>(reply); return _GiveDataOrganized(_CheckReplay(true), data); }
+        }
+
+        [Fact]
+        public void AddCmd_CounterLimitReadAndWrite()
+        {
+            // channel 2, slot 5, item 2: channel, destination 1, 0, 0, count, slot, CMD1, CMD2, data
+            Add84 read = new Add84();
+            Assert.Equal(new byte[] { 2, 1, 0, 0, 4, 5, 0x76, 0x75, 2 }, read.Frame(2, 5, 2));
+            List<object> data = new List<object>();
+            // echo header with the reply count 6, then 6 - 3 payload bytes
+            Assert.True(read.Reply(new byte[] { 2, 1, 0, 0, 6, 5, 0x76, 0x75, 2, 0xFD, 0xE8 }, data));
+            Assert.Equal(new object[] { (byte)2, (byte)0xFD, (byte)0xE8 }, data);
+
+            Add79 write = new Add79();
+            Assert.Equal(new byte[] { 2, 1, 0, 0, 6, 5, 0x77, 0x75, 2, 0xFD, 0xE8 }, write.Frame(2, 5, 2, (byte)0xFD, (byte)0xE8));
+            Assert.True(write.Reply(new byte[] { 2, 1, 0, 0, 4, 5, 0x77, 0x75, 6 }, data));
+            Assert.Equal(new object[] { (byte)6 }, data);
+
+            // a reply echoing another slot fails and hands out nothing
+            data.Clear();
+            Add84 other = new Add84();
+            other.Frame(2, 5, 2);
+            Assert.False(other.Reply(new byte[] { 2, 1, 0, 0, 6, 4, 0x76, 0x75, 2, 0xFD, 0xE8 }, data));
+            Assert.Empty(data);
+        }
+
+        [Fact]
+        public void TcpCmd_RegisterReadAndWrite()
+        {
+            // length 13, 1 layer of 1 byte, address 0, read 0x0002, arg type 1, block 0x0007, index 0x3880, subindex 1
+            TcpR read = new TcpR();
+            Assert.Equal(new byte[] { 0, 0x0D, 1, 1, 0, 0, 2, 1, 0, 7, 0x38, 0x80, 1 }, read.Frame());
+            List<object> data = new List<object>();
+            // echo with 0x80 in the command and length 13 + 4 + 2 + 1, return code, data length, data
+            byte[] reply = { 0, 0x14, 1, 1, 0, 0x80, 2, 1, 0, 7, 0x38, 0x80, 1, 0, 0, 0, 0, 0, 1, 5 };
+            Assert.True(read.Reply(reply, data));
+            Assert.Equal(new object[] { (byte)5 }, data);
+
+            TcpW write = new TcpW();
+            Assert.Equal(new byte[] { 0, 0x10, 1, 1, 0, 0, 1, 1, 0, 7, 0x38, 0x80, 1, 0, 1, 7 }, write.Frame((byte)7));
+            Assert.True(write.Reply(new byte[] { 0, 0x11, 1, 1, 0, 0x80, 1, 1, 0, 7, 0x38, 0x80, 1, 0, 0, 0, 0 }, data));
+            Assert.Empty(data);
+
+            // the request echoed back unchanged (command high byte 0x00) is not a reply
+            reply[5] = 0;
+            Assert.False(new TcpR().Reply(reply, data));
+        }
+
+        [Fact]
+        public void TcpParaCmd_CounterLimitReadAndWrite()
+        {
+            // length 15, address 0, read, arg type 1, block 0x0107, index {channel 2, slot 5 + 1}, subindex 2, ParaNo 8, Kind 0
+            ParaR read = new ParaR();
+            Assert.Equal(new byte[] { 0, 0x0F, 1, 1, 0, 0, 2, 1, 1, 7, 2, 6, 2, 8, 0 }, read.Frame(new byte[] { 2, 6 }, (byte)2, (byte)0));
+            List<object> data = new List<object>();
+            byte[] reply = { 0, 0x17, 1, 1, 0, 0x80, 2, 1, 1, 7, 2, 6, 2, 8, 0, 0, 0, 0, 0, 0, 2, 0xFD, 0xE8 };
+            Assert.True(read.Reply(reply, data));
+            Assert.Equal(new object[] { (byte)0xFD, (byte)0xE8 }, data);
+
+            ParaW write = new ParaW();
+            Assert.Equal(new byte[] { 0, 0x13, 1, 1, 0, 0, 1, 1, 1, 7, 2, 6, 2, 8, 0, 0, 2, 0xFD, 0xE8 },
+                write.Frame(new byte[] { 2, 6 }, (byte)2, (byte)0, (byte)0xFD, (byte)0xE8));
+            Assert.True(write.Reply(new byte[] { 0, 0x13, 1, 1, 0, 0x80, 1, 1, 1, 7, 2, 6, 2, 8, 0, 0, 0, 0, 0 }, data));
+            Assert.Empty(data);
+
+            // a reply for another slot fails
+            ParaR other = new ParaR();
+            other.Frame(new byte[] { 2, 7 }, (byte)2, (byte)0);
+            Assert.False(other.Reply(reply, data));
+        }
+    }
+}
