@@ -38,7 +38,7 @@ namespace Quabelix.AddCommand
         public const int IO8 = 8, IO16 = 16;
 
         private string progresspassword;
-        private Tool_ProgressBar progressbar = null;
+        private Tool_ProgressBar progressbar;
 
         public override string ToString()
         {

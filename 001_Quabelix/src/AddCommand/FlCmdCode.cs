@@ -42,13 +42,17 @@ namespace Quabelix.AddCommand
         // As "reat slotsta by slot blcok" (Cmd2_24: 0x30, 0x00).
         REAT_IOLINK_SLOTSTA_BY_SLOT = 0x00,
 
-        // No sibling sends these: the next free entries after the port table (0..8, device id 8)
-        // and the slot table (0..0x0B), and after the 0x52 slot reads (0x11 info, 0x13 tag).
+        // No sibling class or caller gives these values; none is sent by a job the program runs
+        // (Cmd2_53/54/67/73 have no callers, Cmd2_89-92 only TDPI items nothing creates).
+        // The split device-id reads take the next free entries after their tables: port table
+        // 0..8 (device id 8, TreeDetailParaItem_24), slot table 0..0x0B (TDPI_IOLinkStateforRFTimeout).
         RDPORT_DIA_DEVICE_ID_BYTE_0_1 = 0x09,
         RDPORT_DIA_DEVICE_ID_BYTE_2_3 = 0x0A,
         RDSLOT_PARA_DEVICE_ID_BYTE_0_1 = 0x0C,
         RDSLOT_PARA_DEVICE_ID_BYTE_2_3 = 0x0D,
+        // The only command with code 73 (Cmd2_73).
         GET_ST_IN_IQNR_FOR_IOLINK = 0x00,
+        // Code 0x52 reads: 0x11 slot info (Cmd1_23), 0x13 slot tag (Cmd1_52); the sizes follow.
         IOLINK_SLOT_INPUT_SIZE = 0x14,
         IOLINK_SLOT_OUTPUT_SIZE = 0x15,
     }

@@ -45,6 +45,18 @@ namespace Quabelix.AddCommand
     /// </summary>
     public class Cmd2_72 : AddCmd
     {
+        /// <summary>
+        /// AMS main types, the same values as MAIN_TYPE (the AMS unit's slot type id) that
+        /// TDIInfos.AmsType holds.
+        /// </summary>
+        public enum amsTypes
+        {
+            AMS_100 = 24,
+            AMS_250 = 25,
+            AMS_500 = 26,
+            AMS_1000 = 27,
+        }
+
         public Cmd2_72() : base(0, 1, 3, 0, (byte)FlCmdCode.WRSLOT2_72, (byte)FlCmdSubCode.READ_PDBYTE_SWAP_FOR_IOLINK, "read slot's pd byte swap and ...", 6)
         {
 

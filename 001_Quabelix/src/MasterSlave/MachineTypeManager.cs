@@ -309,6 +309,26 @@ namespace Quabelix.MasterSlave
         }
 
         /// <summary>
+        /// True when the unit id's whole 32-bit PID is itself a key of the PID table, that is one
+        /// of the special units named directly (the PID codes there are 8-bit). An id that is not
+        /// 8 hex characters gives false.
+        /// </summary>
+        internal static bool _TellIfSpecialPID(string unitId)
+        {
+            bool ret = false;
+            try
+            {
+                int pid_int = Convert.ToInt32(unitId.Substring(0, 8), 16);
+                ret = pid_int > 0xFF && pidCodeToTypeDic.ContainsKey(pid_int);
+            }
+            catch (Exception)
+            {
+                ret = false;
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// The full 32-bit PID is tried first. Only if that fails are bits 21-14 tried as a code
         /// from 0 to 255.
         /// </summary>

@@ -8,6 +8,7 @@ using Quabelix.TreeDefinition;
 using Quabelix.BasicDef;
 using Quabelix.DataCollections;
 using Quabelix.TreeDetailItems;
+using Quabelix.TreeDetailParaItems;
 using Quabelix.AddCommand;
 using Quabelix.Props;
 using Quabelix.LanguageResource;
@@ -207,6 +208,117 @@ namespace Quabelix.MasterSlave
                 Zhildren.Clear();
             }
         }
+
+        #region flags for the parameter tree
+        /// <summary>
+        /// IfEx600 tells whether the remote's base runs in ex600 mode (its IO mode, read through
+        /// the master by channel, as _generateUnderSlots does). A dummy remote, or a failed read,
+        /// gives false. The remote is read the same way under every master type.
+        /// </summary>
+        internal void _CheckIfEx600Base(MachineTypeManager.MACHINE_TYPES master_type)
+        {
+            bool ex600mode = false;
+            if (!this.IsDummy)
+            {
+                if (!this._checkIfEx600Mode(ref ex600mode, this.ChannelIndex))
+                {
+                    ex600mode = false;
+                }
+            }
+            this.InfoForTDI.IfEx600.Content = ex600mode;
+        }
+
+        /// <summary>
+        /// IfAdapterSpecialPID tells whether the unit id is one of the special whole PIDs the
+        /// machine tables name directly (MachineTypeManager._TellIfSpecialPID).
+        /// </summary>
+        internal void _CheckIfAdapterSpecialPID(string unit_id)
+        {
+            this.InfoForTDI.IfAdapterSpecialPID.Content = !this.IsDummy && MachineTypeManager._TellIfSpecialPID(unit_id);
+        }
+
+        internal void _CheckIfAdvance(bool if_advance)
+        {
+            this.InfoForTDI.IfAdvance.Content = if_advance;
+        }
+
+        /// <summary>
+        /// An IO-Link remote (IO-Link series by its PID) sets its port outputs through the IO-Link
+        /// state parameters, not through hold/clear/set bits, so its details drop the HCS item.
+        /// </summary>
+        internal void _CheckIfIOLinkThenChangeNode()
+        {
+            if (MachineTypeManager._TellMachineSeries(this.MachineType) == MachineTypeManager.MACHINE_SERIES.IOLINK_SERIES)
+            {
+                this._removeHCSItem();
+            }
+        }
+
+        /// <summary>
+        /// A remote holding an AMS unit drops the HCS item as well: the AMS is set through its own
+        /// parameters.
+        /// </summary>
+        internal void _CheckIfAMSThenChangeNode()
+        {
+            if (this._findAmsType() != null)
+            {
+                this._removeHCSItem();
+            }
+        }
+
+        /// <summary>
+        /// AmsType is the main type of the first AMS unit found among the remote's slots, or stays
+        /// empty when it has none.
+        /// </summary>
+        internal void _CheckAmsType()
+        {
+            MAIN_TYPE? ams = this._findAmsType();
+            if (ams != null)
+            {
+                this.InfoForTDI.AmsType.Content = ams.Value;
+            }
+        }
+
+        private MAIN_TYPE? _findAmsType()
+        {
+            foreach (ITakePartInTreeView node in this.Zhildren)
+            {
+                foreach (ITakePartInTreeView unit in node.Zhildren)
+                {
+                    Slot slot = unit as Slot;
+                    try
+                    {
+                        if (slot != null && Enum.IsDefined(typeof(MAIN_TYPE), slot.SlotValue))
+                        {
+                            return (MAIN_TYPE)slot.SlotValue;
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        // A slot whose status was never read has no type id.
+                        GeLog._LogLog(e);
+                    }
+                }
+            }
+            return null;
+        }
+
+        private void _removeHCSItem()
+        {
+            List<IText> tbrm = new List<IText>();
+            foreach (object cco in this.TreeTextListFromAddCom)
+            {
+                if (cco is TDI_HCS)
+                {
+                    tbrm.Add(cco as IText);
+                }
+            }
+            foreach (IText tditorm in tbrm)
+            {
+                this.TreeTextListFromAddCom.Remove(tditorm);
+            }
+        }
+        #endregion
 
         public string MyTag
         {

@@ -130,16 +130,12 @@ namespace Quabelix.Tabs
         #region NFC
 
         /// <summary>
-        /// The unit answers add commands only while it has power. Opens and closes its own NFC
+        /// Whether the unit is powered: the tunnel answers only then. Opens and closes its own NFC
         /// connection.
         /// </summary>
         public bool _check_if_online()
         {
-            Cmd1_48 cmd = new Cmd1_48();
-            bool ret = cmd._MakeNfcReady();
-            ret = cmd._DoCmd(ret, null, null);
-            cmd._CloseNFC();
-            return ret;
+            return new DataAdapter.DataAdapter_NFC_Tunnel()._Check_if_Online();
         }
 
         /// <summary>

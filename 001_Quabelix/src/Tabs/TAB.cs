@@ -604,7 +604,7 @@ namespace Quabelix.Tabs
                     return false;
                 }
                 List<List<byte>> llb = new List<List<byte>>();
-                ret = new DataAdapter_From_File()._Read_From_File(RF_Block_First, RF_Block_Last, llb, file);
+                ret = new DataAdapter_From_File()._Read_From_File(RF_Block_First, RF_Block_Last - RF_Block_First + 1, llb, file);
                 ret = _UseDefault(ret, llb);
             }
             return ret;

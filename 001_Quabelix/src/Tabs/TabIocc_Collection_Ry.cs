@@ -257,6 +257,16 @@ namespace Quabelix.Tabs
                 // diagnosis length regardless.
                 ret = _get_out_points(ref mst_out_pts);
                 ret = _get_diagnoselength(ret, mastr);
+                // As in the input list: each station's output offset follows the previous one,
+                // and get_io_data takes its bytes from the shared reply by these offsets.
+                if (ret)
+                {
+                    int off_set = mastr.CalcOutputOffset((int)this.mastr.InfoForTDI.OutNum.Content);
+                    foreach (Slave slave in mastr.RegistedSlaveList)
+                    {
+                        off_set = slave._CalcOffset_Output(off_set);
+                    }
+                }
             }
             return ret;
         }

@@ -72,6 +72,15 @@ namespace Quabelix.Tabs
             _check_if_online();
             if (ret)
             {
+                if (TAB.If_online_common)
+                {
+                    Cmd1_01All nfc = new Cmd1_01All();
+                    if (nfc._MakeNfcReady())
+                    {
+                        _update_ftp_address();
+                    }
+                    nfc._CloseNFC();
+                }
                 this.updataAtLeastOnce = true;
             }
             return ret;
@@ -115,6 +124,12 @@ namespace Quabelix.Tabs
             {
                 if ((TAB.If_online_common == true) && (this.updataAtLeastOnce == true))
                 {
+                    Cmd1_01All nfc = new Cmd1_01All();
+                    if (nfc._MakeNfcReady())
+                    {
+                        _save_ftp_address();
+                    }
+                    nfc._CloseNFC();
                 }
             }
             return ret;
@@ -153,7 +168,7 @@ namespace Quabelix.Tabs
 
         protected override void _eachtab_do_when_savefinished_ok_rf()
         {
-
+            this._SaveTunnel(true);
         }
         protected override void _eachtab_do_when_savefinished_ng_rf()
         {

@@ -93,8 +93,8 @@ namespace Quabelix.Tabs
 
         private List<WirelessLogItem> display_list = new List<WirelessLogItem>();
 
-        private const int NUM_OF_BYTES_IN_ONE_SLAVE = 32;
-        private const int NUM_OF_SLAVES_IN_ONE_BLOCK = 5;
+        private const int NUM_OF_BYTES_IN_ONE_SLAVE = DataAdapter.DataAdapter_NFC_Tunnel_For_Slave_Advance.NUM_OF_BYTES_IN_ONE_SLAVE_REGI_ADVANCE;
+        private const int NUM_OF_SLAVES_IN_ONE_BLOCK = DataAdapter.DataAdapter_NFC_Tunnel_For_Slave_Advance.NUM_OF_SLAVES_IN_ONE_BLOCK;
         private const int NUM_OF_RETRY_BINS = 16;
 
         #endregion param
@@ -114,16 +114,12 @@ namespace Quabelix.Tabs
         #region NFC
 
         /// <summary>
-        /// The unit answers add commands only while it has power, so a reply to the reset flag
-        /// read means it is online. Opens and closes its own NFC connection.
+        /// Whether the unit is powered: the tunnel answers only then. Opens and closes its own NFC
+        /// connection.
         /// </summary>
         public bool _check_if_online()
         {
-            AddCommand.Cmd1_48 cmd = new AddCommand.Cmd1_48();
-            bool ret = cmd._MakeNfcReady();
-            ret = cmd._DoCmd(ret, null, null);
-            cmd._CloseNFC();
-            return ret;
+            return new DataAdapter.DataAdapter_NFC_Tunnel()._Check_if_Online();
         }
 
         /// <summary>
