@@ -141,7 +141,14 @@ namespace Quabelix.Tabs
             }
             if (progressbar != null)
             {
-                progressbar.Close();
+                try
+                {
+                    progressbar.Close();
+                }
+                catch (InvalidOperationException e)
+                {
+                    GeLog._LogLog(e);
+                }
             }
             pb_password = Guid.NewGuid().ToString();
             progressbar = new Tool_ProgressBar(pb_password);
@@ -153,16 +160,24 @@ namespace Quabelix.Tabs
 
         /// <summary>
         /// Worker thread: closes the progress window after a good update, leaves it open with its
-        /// message otherwise, then enables the window again.
+        /// message otherwise (no longer topmost, so the messages that follow are not hidden), then
+        /// enables the window again.
         /// </summary>
         private void _finish_nfc_operation(bool closebar)
         {
             Tool_ProgressBar pb = progressbar;
             windowSource.Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (closebar && pb != null)
+                if (pb != null)
                 {
-                    pb.Close();
+                    if (closebar)
+                    {
+                        pb.Close();
+                    }
+                    else
+                    {
+                        pb.Topmost = false;
+                    }
                 }
                 windowSource.IsEnabled = true;
             }));
