@@ -13,8 +13,7 @@ namespace Quabelix
     {
 
         /// <summary>
-        /// The EXW, EtherCAT and DeviceNet masters and NONE have no init file and are left out, so
-        /// they get the bare "dontneed" marker that the factory-reset caller skips.
+        /// The EXW, EtherCAT and DeviceNet masters and NONE have no init file and are left out.
         /// File numbers do not follow the enum order, so entries must be matched by key. Duplicate
         /// keys throw when the class is first used.
         /// </summary>
@@ -56,18 +55,17 @@ namespace Quabelix
 
 
         /// <summary>
-        /// Types missing from the table return the bare marker "dontneed" with no folder prefix.
+        /// Types missing from the table and the "dontneed" entries return the bare marker "dontneed"
+        /// with no folder prefix, which the factory-reset caller skips.
         /// </summary>
         static public String _TellInitFileName(MachineTypeManager.MACHINE_TYPES machinetype)
         {
-            // This default is returned unchanged only for types that are not in the table.
             string init_fileName = "dontneed";
             bool bu = _tellInitFileDic.ContainsKey(machinetype);
-            if (bu)
+            if (bu && _tellInitFileDic[machinetype] != "dontneed")
             {
                 init_fileName = _tellInitFileDic[machinetype];
-                // Every mapped value gets the prefix, including the "dontneed" entries, so
-                // RESERVESLV yields "ini\dontneed". EIPMASTER yields "ini\ini0.wsc".
+                // EIPMASTER yields "ini\ini0.wsc".
                 init_fileName = @"ini\" + init_fileName;
 
             }

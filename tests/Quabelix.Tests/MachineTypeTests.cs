@@ -12,6 +12,7 @@ namespace Quabelix.Tests
         {
             Assert.Equal(@"ini\ini0.wsc", InitFile._TellInitFileName(MachineTypeManager.MACHINE_TYPES.EIPMASTER));
             Assert.Equal(@"ini\ini18.wsc", InitFile._TellInitFileName(MachineTypeManager.MACHINE_TYPES.CCLINKMASTER));
+            Assert.Equal("dontneed", InitFile._TellInitFileName(MachineTypeManager.MACHINE_TYPES.RESERVESLV));
             Assert.Equal("dontneed", InitFile._TellInitFileName((MachineTypeManager.MACHINE_TYPES)999));
         }
 

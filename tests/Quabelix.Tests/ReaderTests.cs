@@ -61,7 +61,7 @@ namespace Quabelix.Tests
         [Theory]
         [InlineData(null, true, false)]
         [InlineData("", false, false)]
-        [InlineData("Sony FeliCa Port/PaSoRi 3.0 0", true, true)]
+        [InlineData("Sony NFC Reader 0", true, true)]
         public void ReaderIsFoundByName(string name, bool present, bool sony)
         {
             _reader(name);

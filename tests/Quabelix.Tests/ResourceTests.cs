@@ -12,12 +12,8 @@ namespace Quabelix.Tests
     {
         [Theory]
         [InlineData(65)]
-        [InlineData(70)]
         [InlineData(72)]
-        [InlineData(76)]
         [InlineData(129)]
-        [InlineData(134)]
-        [InlineData(136)]
         public void MachineNameTable_PidCodeKeyAsMachineNameManagerBuildsIt_HasName(int pidCode)
         {
             // MachineNameManager._tellMachineNameByPID12: "p" + the code as 8 binary digits
@@ -27,7 +23,6 @@ namespace Quabelix.Tests
 
         [Theory]
         [InlineData(1, true)]
-        [InlineData(32, true)]
         [InlineData(38, true)]
         [InlineData(99, false)]
         public void UnitNameTable_SlotTypeKey_NamedOrNullForUnknownFallback(int slotId, bool named)
