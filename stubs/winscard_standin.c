@@ -10,9 +10,11 @@
  *   SCardDisconnect, SCardTransmit, SCardControl.
  * Reader: one, named by the environment variable QUABELIX_STANDIN_READER when it is set
  * (set but empty: no reader is listed), else "Quabelix Stand-in Reader 0".
- * Card: 256 blocks of 16 bytes (byte addresses 0x000-0xFFF), all zero at load. It answers the
- * PC/SC part-3 storage-card APDUs modFelicaLib sends, from that memory only:
+ * Card: two areas (00 00 the tag's storage, 00 01 the tunnel to the unit's memory) of 256
+ * blocks of 16 bytes each (byte addresses 0x000-0xFFF), all zero at load. It answers the PC/SC
+ * part-3 storage-card APDUs modFelicaLib sends, from that memory only:
  *   FF CA 00 00 00            GET DATA: the card id
+ *   FF A4 00 00 02 A1 A2      SELECT FILE: area A1A2 for the reads and writes that follow
  *   FF B0 P1 P2 Le            READ BINARY: Le bytes from block P1P2
  *   FF D6 P1 P2 Lc data       UPDATE BINARY: stores data at block P1P2
  * Anything written (a frame at the tunnel request area too) is simply stored and read back.
@@ -39,7 +41,8 @@ typedef uintptr_t HANDLE_T;
 #define BLOCKS 256
 #define BLOCK_SIZE 16
 
-static uint8_t memory[BLOCKS * BLOCK_SIZE];
+static uint8_t memories[2][BLOCKS * BLOCK_SIZE];
+static uint8_t *memory = memories[0];
 static const uint8_t card_id[7] = { 0x04, 0x51, 0x55, 0x41, 0x42, 0x45, 0x4C };
 static int card_connected;
 static int in_session;
@@ -125,8 +128,13 @@ LONG SCardTransmit(HANDLE_T card, const void *send_pci, const uint8_t *apdu, DWO
         memcpy(out, card_id, sizeof card_id);
         *out_len = put_sw(out, sizeof card_id, 0x9000);
         return SCARD_S_SUCCESS;
+    case 0xA4: /* SELECT FILE */
+        if (apdu_len < 7 || apdu[4] != 2 || apdu[5] != 0 || apdu[6] > 1) { *out_len = put_sw(out, 0, 0x6A82); break; }
+        memory = memories[apdu[6]];
+        *out_len = put_sw(out, 0, 0x9000);
+        break;
     case 0xB0: /* READ BINARY */
-        if (block * BLOCK_SIZE + count > sizeof memory) { *out_len = put_sw(out, 0, 0x6B00); break; }
+        if (block * BLOCK_SIZE + count > sizeof memories[0]) { *out_len = put_sw(out, 0, 0x6B00); break; }
         if (room < count + 2) return SCARD_E_INSUFFICIENT_BUFFER;
         memcpy(out, memory + block * BLOCK_SIZE, count);
         *out_len = put_sw(out, count, 0x9000);
@@ -134,7 +142,7 @@ LONG SCardTransmit(HANDLE_T card, const void *send_pci, const uint8_t *apdu, DWO
     case 0xD6: /* UPDATE BINARY */
         n = apdu[4];
         if (apdu_len < 5 + n) { *out_len = put_sw(out, 0, 0x6700); break; }
-        if (block * BLOCK_SIZE + n > sizeof memory) { *out_len = put_sw(out, 0, 0x6B00); break; }
+        if (block * BLOCK_SIZE + n > sizeof memories[0]) { *out_len = put_sw(out, 0, 0x6B00); break; }
         memcpy(memory + block * BLOCK_SIZE, apdu + 5, n);
         *out_len = put_sw(out, 0, 0x9000);
         break;

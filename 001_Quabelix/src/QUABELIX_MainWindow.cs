@@ -761,7 +761,7 @@ namespace Quabelix
         {
             try
             {
-                System.Diagnostics.Process.Start("C:\\windows\\system32\\NFCPort.cpl");
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("C:\\windows\\system32\\NFCPort.cpl") { UseShellExecute = true });
             }
             catch (Exception ex)
             {

@@ -80,7 +80,8 @@ namespace Quabelix
             if (ret)
             {
                 collection_data_storage_list_rf.Clear();
-                ret = adapter_RF._Read_From_NFC(7, 7, collection_data_storage_list_rf);
+                // Blocks 7 to 11: the channel mask is in block 7, and IFF1F2F3 reads block 11.
+                ret = adapter_RF._Read_From_NFC(7, 11, collection_data_storage_list_rf);
                 if (ret)
                 {
                     ChannelData = _get_channnel_data(collection_data_storage_list_rf);

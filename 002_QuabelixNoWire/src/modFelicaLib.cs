@@ -12,11 +12,13 @@ namespace Quabelix.NoWire
     /// Card protocol (the unit's tag is handled as a PC/SC storage card with 16-byte blocks, through
     /// the PC/SC part-3 pseudo-APDUs that a PC/SC reader understands for such tags):
     ///   request (polling)  GET DATA       FF CA 00 00 00               answer: card id, 90 00
+    ///   area select        SELECT FILE    FF A4 00 00 02 + area id     answer: 90 00
     ///   block read         READ BINARY    FF B0 P1 P2 10               answer: 16 bytes, 90 00
     ///   block write        UPDATE BINARY  FF D6 P1 P2 10 + 16 bytes    answer: 90 00
-    /// P1 P2 is the block number (high, low byte); a byte address of the unit's memory is a
-    /// multiple of 16 and gives block = address / 16 (0xA30 is block 0xA3). Storage block n of the
-    /// tag and tunnel address n * 16 are the same block.
+    /// The tag holds two areas: its own storage blocks (RF, readable with the unit unpowered),
+    /// area id 00 00, and the tunnel to the unit's memory, area id 00 01. Each transfer selects
+    /// its area first. P1 P2 is the block number (high, low byte); a byte address of the unit's
+    /// memory is a multiple of 16 and gives block = address / 16 (0xA30 is block 0xA3).
     /// Status words: 90 00 is success; 64 00 (memory unchanged) means the unit is busy and sets
     /// flag 15; any other status word sets the flag of the step that was running.
     /// Add-command frames use the tunnel's request and reply areas, as the Tcp commands do: the
@@ -83,6 +85,8 @@ namespace Quabelix.NoWire
 
         #region PC/SC state and constants
 
+        private const int AREA_STORAGE = 0;
+        private const int AREA_TUNNEL = 1;
         public const int TUNNEL_REQUEST_AREA = 0xAB0;
         public const int TUNNEL_REPLY_AREA = 0xAC0;
         private const int BLOCK_SIZE = 16;
@@ -267,7 +271,14 @@ namespace Quabelix.NoWire
         /// <summary>Reads len bytes (whole 16-byte blocks) from addr into the receive buffer.</summary>
         public static bool nfc_tunnel_read(int addr, byte len)
         {
-            recv_ok = _read_blocks(addr, len, recv_buffer, ERR_READ, out recv_length);
+            recv_ok = _read_blocks(AREA_TUNNEL, addr, len, recv_buffer, ERR_READ, out recv_length);
+            return recv_ok;
+        }
+
+        /// <summary>Reads len bytes of the tag's storage from block on into the receive buffer.</summary>
+        public static bool nfc_rf_read(int block, byte len)
+        {
+            recv_ok = _read_blocks(AREA_STORAGE, block * BLOCK_SIZE, len, recv_buffer, ERR_READ, out recv_length);
             return recv_ok;
         }
 
@@ -284,23 +295,38 @@ namespace Quabelix.NoWire
         /// <summary>Writes len bytes of data (whole 16-byte blocks, zero-padded) from addr.</summary>
         public static bool nfc_tunnel_write(int addr, byte[] data, int len)
         {
-            return _write_blocks(addr, data, len, ERR_WRITE);
+            return _write_blocks(AREA_TUNNEL, addr, data, len, ERR_WRITE);
+        }
+
+        /// <summary>Writes len bytes of data to the tag's storage from block on.</summary>
+        public static bool nfc_rf_write(int block, byte[] data, int len)
+        {
+            return _write_blocks(AREA_STORAGE, block * BLOCK_SIZE, data, len, ERR_WRITE);
         }
 
         public static bool Nfc_Send_AddCmd(ushort len)
         {
-            return _write_blocks(TUNNEL_REQUEST_AREA, AddCmdSendFrame, len, ERR_WRITE);
+            return _write_blocks(AREA_TUNNEL, TUNNEL_REQUEST_AREA, AddCmdSendFrame, len, ERR_WRITE);
         }
 
         public static bool Nfc_Request_AddCmdReply(ushort len)
         {
             int got;
-            return _read_blocks(TUNNEL_REPLY_AREA, len, AddCmdRecvBuffer, ERR_NOREPLY, out got);
+            return _read_blocks(AREA_TUNNEL, TUNNEL_REPLY_AREA, len, AddCmdRecvBuffer, ERR_NOREPLY, out got);
         }
 
-        private static bool _read_blocks(int addr, int len, byte[] into, int err, out int got)
+        private static bool _select(int area, int err)
+        {
+            return _transmit(new byte[] { 0xFF, 0xA4, 0x00, 0x00, 0x02, (byte)(area >> 8), (byte)area }, err) != null;
+        }
+
+        private static bool _read_blocks(int area, int addr, int len, byte[] into, int err, out int got)
         {
             got = 0;
+            if (!_select(area, err))
+            {
+                return false;
+            }
             int blocks = Math.Min((len + BLOCK_SIZE - 1) / BLOCK_SIZE, into.Length / BLOCK_SIZE);
             for (int i = 0; i < blocks; i++)
             {
@@ -322,8 +348,12 @@ namespace Quabelix.NoWire
             return true;
         }
 
-        private static bool _write_blocks(int addr, byte[] data, int len, int err)
+        private static bool _write_blocks(int area, int addr, byte[] data, int len, int err)
         {
+            if (!_select(area, err))
+            {
+                return false;
+            }
             int blocks = (len + BLOCK_SIZE - 1) / BLOCK_SIZE;
             for (int i = 0; i < blocks; i++)
             {

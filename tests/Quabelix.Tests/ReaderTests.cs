@@ -39,10 +39,15 @@ namespace Quabelix.Tests
             modFelicaLib.Nfc_req();
             byte[] data = Enumerable.Range(1, 32).Select(i => (byte)i).ToArray();
             modFelicaLib.nfc_tunnel_write(0xA30, data, 32);
+            // the tag's own storage block 0xA3 is another area than tunnel address 0xA30
+            modFelicaLib.nfc_rf_write(0xA3, new byte[16], 16);
             Assert.True(modFelicaLib.nfc_tunnel_read(0xA30, 32));
             Assert.True(modFelicaLib.Nfc_tunnel_DealRecvBuffer());
-            modFelicaLib.Nfc_disconnect();
             Assert.Equal(data, modFelicaLib.RecvTunnelData.Take(32).ToArray());
+            Assert.True(modFelicaLib.nfc_rf_read(0xA3, 16));
+            Assert.True(modFelicaLib.Nfc_tunnel_DealRecvBuffer());
+            modFelicaLib.Nfc_disconnect();
+            Assert.Equal(new byte[16], modFelicaLib.RecvTunnelData.Take(16).ToArray());
             Assert.DoesNotContain(true, modFelicaLib.ErrorStatus);
         }
 

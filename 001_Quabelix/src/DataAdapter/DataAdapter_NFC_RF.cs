@@ -6,8 +6,7 @@ using Quabelix.ToolKits;
 namespace Quabelix.DataAdapter
 {
     /// <summary>
-    /// Reads and writes the tag's 16-byte storage blocks first..last (block n is at byte address
-    /// n * 16 of the card). The lists are indexed by block number: reading (2, 7) puts blocks 2..7
+    /// Reads and writes the tag's 16-byte storage blocks first..last. The lists are indexed by block number: reading (2, 7) puts blocks 2..7
     /// at [2]..[7], with empty rows added before first when the list is shorter; writing (3, 3)
     /// writes [3] to block 3. The plain forms wait up to timeout_update_maxtime for a background
     /// worker, show the timeout notice, then wait for the worker to end, as the tunnel adapter
@@ -85,7 +84,7 @@ namespace Quabelix.DataAdapter
             }
             for (int b = first; ret && b <= last; b++)
             {
-                modFelicaLib.nfc_tunnel_read(b * BLOCK_SIZE, BLOCK_SIZE);
+                modFelicaLib.nfc_rf_read(b, BLOCK_SIZE);
                 modFelicaLib.Nfc_tunnel_DealRecvBuffer();
                 ret = !_check_nfc_err_status();
                 if (ret)
@@ -121,7 +120,7 @@ namespace Quabelix.DataAdapter
                 ret = b < blocks.Count;
                 if (ret)
                 {
-                    modFelicaLib.nfc_tunnel_write(b * BLOCK_SIZE, blocks[b].ToArray(), BLOCK_SIZE);
+                    modFelicaLib.nfc_rf_write(b, blocks[b].ToArray(), BLOCK_SIZE);
                     ret = !_check_nfc_err_status();
                 }
                 if (!ret)

@@ -313,13 +313,20 @@ namespace Quabelix.Tabs
         }
 
         /// <summary>
-        /// The newest number comes from Cmd1_81 (first reply byte); the base's records from
-        /// Cmd1_80, a remote's from Cmd2_68_20 with its channel.
+        /// The newest number (first reply byte) and the records come from Cmd1_81 / Cmd1_80 for
+        /// the base, from Cmd2_68_21 / Cmd2_68_20 with its channel for a remote.
         /// </summary>
         private bool _read_events_handheld(bool ret, byte ch)
         {
             List<object> recv = new List<object>();
-            ret = new Cmd1_81()._DoCmd(ret, null, recv);
+            if (ch == 0)
+            {
+                ret = new Cmd1_81()._DoCmd(ret, null, recv);
+            }
+            else
+            {
+                ret = new Cmd2_68_21()._DoCmd(ret, new List<object> { ch }, recv);
+            }
             int last = (ret && recv.Count > 0) ? (byte)recv[0] : 0;
             for (int no = 1; no <= last && ret; no++)
             {

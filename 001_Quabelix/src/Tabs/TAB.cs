@@ -357,13 +357,14 @@ namespace Quabelix.Tabs
         }
 
         /// <summary>
-        /// Hands the storage collections the blocks and lets them fill their props.
+        /// Hands the storage collections the blocks and lets them fill their props. The read rules
+        /// run only on a good read: several of them pass whatever they are given.
         /// </summary>
         private bool _update_members_rf(bool ret, List<List<byte>> llb)
         {
             foreach (object o in memberList)
             {
-                if (o is ICanCheckRule)
+                if (ret && o is ICanCheckRule)
                 {
                     ret = ((ICanCheckRule)o)._CheckRule_Read(ret);
                 }
@@ -592,14 +593,15 @@ namespace Quabelix.Tabs
         #region default values
 
         /// <summary>
-        /// Puts every member that has defaults back to them (display only; _Save writes them).
+        /// Puts every storage member back to its defaults (display only; _Save writes them). The
+        /// tunnel parts follow the storage members on save, and their props are not RF props.
         /// </summary>
         public void _UseDefault()
         {
             GeLog._LogLog(ToString() + "  _UseDefault ");
             foreach (object o in memberList)
             {
-                if (o is ICanUseDefault)
+                if (o is ICanUseDefault && o is IPropCollectionRF)
                 {
                     ((ICanUseDefault)o)._UseDefault();
                 }

@@ -34,6 +34,13 @@ namespace Quabelix.Tabs
 
         private int error_selected = -1;
 
+        /// <summary>
+        /// Set while _UpdateTunnel rebuilds the channel combo and reads the events: the selection
+        /// changes this causes (-1 when the items are cleared, then the index read) are not the
+        /// user's choice and must neither ask nor reconnect the reader in use.
+        /// </summary>
+        private bool combo_rebuilding = false;
+
         public TabEvent_TAB()
         {
             GeLog._LogLog(ToString());
@@ -195,9 +202,11 @@ namespace Quabelix.Tabs
 
                     // The combo is rebuilt and the selection restored before the event data is
                     // read.
+                    combo_rebuilding = true;
                     this.display_combo_list(ret);
 
                     ret = this.Eventerror._UpdateTunnel(ret, seleCH);
+                    combo_rebuilding = false;
 
                     if (!ret)
                     {
@@ -299,7 +308,7 @@ namespace Quabelix.Tabs
         public void SelectionChanged()
         {
             GeLog._LogLog(ToString() + "TabEvent _be_sure_channel_change ");
-            if (this.ChannelText.EventChannels.Count > 0)
+            if (this.ChannelText.EventChannels.Count > 0 && !combo_rebuilding)
             {
                 Cmd1_01All _m_Command1_01 = new Cmd1_01All();
                 if (_m_Command1_01._MakeNfcReady())

@@ -56,7 +56,9 @@ namespace Quabelix.ToolKits
                 GeLog._LogLog(ToString() + " progress update refused: wrong password", GeLog.LogLevels.PredefinedError);
                 return;
             }
-            Dispatcher.Invoke(() => bar.Value = Math.Min(bar.Maximum, bar.Value + step));
+            // Not waited for: the adapters' workers step the bar while the thread that started them
+            // may be the window's own, blocked until they end (TabEvent_TAB.Clear).
+            Dispatcher.BeginInvoke(new Action(() => bar.Value = Math.Min(bar.Maximum, bar.Value + step)));
         }
         #endregion
 
