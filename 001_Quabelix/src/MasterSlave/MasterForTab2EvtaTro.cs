@@ -29,6 +29,9 @@ namespace Quabelix.MasterSlave
         public void clear()
         {
             InfoForTDI.Clear();
+            // Clear() keeps the named entries' values; the module's sizes are read again.
+            InfoForTDI.InNum.Content = 0;
+            InfoForTDI.OutNum.Content = 0;
             UnitId = "";
             wsc = 0;
             if_master = false;
