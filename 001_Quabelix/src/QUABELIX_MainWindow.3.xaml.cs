@@ -297,14 +297,14 @@ namespace Quabelix
 
             this.event_tab_list.DataContext = tabevent.Eventerror.EventerrorList;
             this.event_tag.DataContext = tabevent.Eventtag;
+            this.tabevent._TransWindowSource(this);
+            this.tabevent._TransComboBox(combox_event_ch);
 
 
         }
 
         private void _tabevent_btn_clicked_refresh(object sender, RoutedEventArgs e)
         {
-            this.tabevent._TransWindowSource(this);
-            this.tabevent._TransComboBox(combox_event_ch);
             this.tabevent._Update();
         }
 

@@ -275,8 +275,8 @@ namespace Quabelix
             {
                 Cmd1_01 cmd_link = new Cmd1_01();
 
-                result1 = cmd_link._DoCmd(true, new List<Object> { wsc, prop_fc_high }, new List<Object> { prop_fc_high });
-                result2 = cmd_link._DoCmd(true, new List<Object> { wsc, prop_fc_low }, new List<Object> { prop_fc_low });
+                result1 = cmd_link._DoCmd(true, new List<Object> { prop_fc_high }, new List<Object> { prop_fc_high });
+                result2 = cmd_link._DoCmd(true, new List<Object> { prop_fc_low }, new List<Object> { prop_fc_low });
             }
             else
             {
