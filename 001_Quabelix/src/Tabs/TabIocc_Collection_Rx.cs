@@ -234,6 +234,7 @@ namespace Quabelix.Tabs
                 {
                     try
                     {
+                        mst_input_data.Clear();
                         for (int i = 0; i < newDataRead.Count; i++)
                         {
                             mst_input_data.Add(Convert.ToByte(newDataRead[i]));

@@ -304,11 +304,9 @@ namespace Quabelix.Tabs
                 {
                     try
                     {
+                        mst_output_data.Clear();
                         for (int i = 0; i < data_new.Count; i++)
                         {
-                            // mst_output_data is never cleared here or in _Cear, so repeated reads
-                            // append to the earlier data, and the display loop shows only the
-                            // first master_output_size entries.
                             mst_output_data.Add(Convert.ToByte(data_new[i]));
                         }
 
