@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 using Quabelix.AddCommand;
+using Quabelix.AnalogModule;
+using Quabelix.DataCollections;
+using Quabelix.MasterSlave;
+using Quabelix.Tabs;
 using Quabelix.TCPCommand;
 using Quabelix.TCPParameterComand;
 using Xunit;
@@ -11,6 +15,7 @@ namespace Quabelix.Tests
     /// by hand. The send/poll steps go through DataAdapter_NFC, whose static messages need WPF, so
     /// the probes below run the other steps of _DoCmd in its order: arguments, frame, check, data.
     /// </summary>
+    [Collection("unit state")]
     public class CommandTests
     {
         private class Add84 : Cmd2_84
@@ -42,6 +47,19 @@ namespace Quabelix.Tests
         {
             public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
             public bool Reply(byte[] reply, List<object> data) { RecvFrame = new List<byte>(reply); return _GiveDataOrganized(_CheckReplay(true), data); }
+        }
+
+        private class Add13 : Cmd1_13
+        {
+            public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
+        }
+        private class Add20 : Cmd1_20
+        {
+            public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
+        }
+        private class IdentifyingTab : CommonTab_TAB
+        {
+            public bool Identify(List<List<byte>> llb) { rf_data_list = llb; return _check_master_slave(true); }
         }
 
         [Fact]
@@ -111,6 +129,34 @@ namespace Quabelix.Tests
             ParaR other = new ParaR();
             other.Frame(new byte[] { 2, 7 }, (byte)2, (byte)0);
             Assert.False(other.Reply(reply, data));
+        }
+
+        // A CC-Link master found by a page's read: the slave commands made after it go to
+        // destination 1.
+        [Fact]
+        public void AddCmd_GoesToDestination1_AfterACcLinkMasterWasIdentified()
+        {
+            List<List<byte>> llb = new List<List<byte>>();
+            new Collection_Tool_RF()._Init_Collection_Data_RF(llb);
+            // the PID (ff ff ff ff) is in no table, so block 9 bytes 4-5 tell the type: 11 is CC-Link master
+            llb[9][4] = 0; llb[9][5] = 11;
+
+            Assert.True(new IdentifyingTab().Identify(llb));
+            Assert.Equal(new byte[] { 0, 1, 0, 0, 3, 0, 0x0B, 0 }, new Add13().Frame(0));
+            TAB.machine_type = MachineTypeManager.MACHINE_TYPES.NOTSUPPORT;
+            AddCmd.machine_type_add = MachineTypeManager.MACHINE_TYPES.NONE;
+        }
+
+        // Analog enforce on the master from the edit window: offset 16 and io_size 4, then the raw
+        // values typed in hex, ff38 and 1234, high byte first after the header.
+        [Fact]
+        public void AnalogWrite_GoesIntoTheWriteFrame()
+        {
+            List<object> data = new List<object> { 16, 4 };
+            bool over = false;
+            List<List<object>> typed = new List<List<object>> { new List<object> { 0xFF38, 0 }, new List<object> { 0x1234, 1 } };
+            Assert.True(AdModuleForTab2._EnforceAD(typed, 0, 2, 4, 16, data, ref over));
+            Assert.Equal(new byte[] { 0, 1, 0, 0, 9, 0, 0x27, 0, 16, 4, 0xFF, 0x38, 0x12, 0x34 }, new Add20().Frame(data.ToArray()));
         }
     }
 }

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Quabelix.Tests
 {
+    [Collection("unit state")]
     public class TabTests
     {
         private static Prop_ComboBox_RF _combo(int block, int offset, int startbit, int endbit)

@@ -76,8 +76,8 @@ namespace Quabelix.AnalogModule
                     {
                         raw = _ValueToRaw(Convert.ToDouble(item[0]), _readRange(wsc, slot_no, ch), ref overRange);
                     }
-                    data_write.Add((byte)((raw >> 8) & 0xFF));
-                    data_write.Add((byte)(raw & 0xFF));
+                    data_write.Add((raw >> 8) & 0xFF);
+                    data_write.Add(raw & 0xFF);
                 }
             }
             catch (Exception e)

@@ -274,6 +274,7 @@ namespace Quabelix.Tabs
                     bool mst, slv;
                     MachineTypeManager mtm = new MachineTypeManager();
                     machine_type = mtm._TellMachineTypeByLLB(rf_data_list, out mst, out slv);
+                    AddCommand.AddCmd.machine_type_add = machine_type;
                     If_Master_Common = mst;
                     If_Slave_Common = slv;
                     IfNewFirmWare = new FirmWareManager()._TellIfNewFirmWare(rf_data_list);
