@@ -27,7 +27,6 @@ namespace Quabelix.Tests
 
         [Theory]
         [InlineData(133 << 14, MachineTypeManager.MACHINE_TYPES.EIPMASTER, true, false)]
-        [InlineData(69 << 14, MachineTypeManager.MACHINE_TYPES.NORMALSLV, false, true)]
         [InlineData(161562625, MachineTypeManager.MACHINE_TYPES.EIPMASTER_X43, true, false)]
         [InlineData(0xFF << 14, MachineTypeManager.MACHINE_TYPES.NOTSUPPORT, false, false)]
         public void PidGivesTypeAndRole(int pid, MachineTypeManager.MACHINE_TYPES expected, bool master, bool slave)

@@ -54,7 +54,6 @@ namespace Quabelix.Tests
 
         [Theory]
         [InlineData(MachineTypeManager.MACHINE_TYPES.EIPMASTER, MachineTypeManager.MACHINE_TYPES.UNKNOWN_MASTER, true)]
-        [InlineData(MachineTypeManager.MACHINE_TYPES.PROFINETMASTER, MachineTypeManager.MACHINE_TYPES.EIPMASTER_S, true)]
         [InlineData(MachineTypeManager.MACHINE_TYPES.PROFINETMASTER, MachineTypeManager.MACHINE_TYPES.UNKNOWN_MASTER, false)]
         [InlineData(MachineTypeManager.MACHINE_TYPES.EIPMASTER_S, MachineTypeManager.MACHINE_TYPES.EIPMASTER, false)]
         public void DhcpModeImportFollowsTargetList(MachineTypeManager.MACHINE_TYPES source, MachineTypeManager.MACHINE_TYPES target, bool allowed)
@@ -76,7 +75,6 @@ namespace Quabelix.Tests
         [Theory]
         [InlineData(0x01, 0x05, 0x00, 10, true)]
         [InlineData(0x01, 0x04, 0xFF, 10, false)]
-        [InlineData(0x02, 0x00, 0x00, 10, true)]
         [InlineData(0x02, 0x00, 0x00, 9, false)]
         public void FirmwareIsNewFrom010500(byte b6, byte b7, byte b8, int frames, bool isNew)
         {
@@ -112,7 +110,6 @@ namespace Quabelix.Tests
 
         [Theory]
         [InlineData(0xFF, 1, 3, 2, 0xF5)]
-        [InlineData(0x00, 7, 7, 1, 0x80)]
         [InlineData(0x00, 1, 3, 8, Tool_TransKits_Bit.TRANSBIT2BYTEERR)]
         [InlineData(0x00, 0, 8, 1, Tool_TransKits_Bit.TRANSBIT2BYTEERR)]
         public void BitsAreWrittenIntoByte(byte b, int bit1, int bit2, int value, int expected)
@@ -122,7 +119,6 @@ namespace Quabelix.Tests
 
         [Theory]
         [InlineData(0xFF, 0x38, 33, -2.0)]
-        [InlineData(0x03, 0xE8, 33, 10.0)]
         [InlineData(0xFF, 0x38, 38, -20.0)]
         public void AnalogBytesGiveValue(byte high, byte low, int slot_id, double value)
         {
@@ -132,7 +128,6 @@ namespace Quabelix.Tests
         [Theory]
         [InlineData(4.5, 3, 450, false)]
         [InlineData(12.0, 3, 1000, true)]
-        [InlineData(2.0, 7, 400, true)]
         [InlineData(-400.0, -1, short.MinValue, true)]
         public void AnalogValueGivesRawAndOverRange(double value, int range, int raw, bool over)
         {

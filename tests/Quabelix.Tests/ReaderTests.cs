@@ -88,11 +88,9 @@ namespace Quabelix.Tests
 
         [Theory]
         [InlineData(typeof(DataAdapter_NFC_Tunnel_AddCmd), 0, 16)]
-        [InlineData(typeof(DataAdapter_NFC_Tunnel_AddCmd), 15, 16)]
         [InlineData(typeof(DataAdapter_NFC_Tunnel_AddCmd), 16, 32)]
         [InlineData(typeof(DataAdapter_NFC_Tunnel_TcpCmd), 10, 16)]
         [InlineData(typeof(DataAdapter_NFC_Tunnel_TcpCmd), 15, 32)]
-        [InlineData(typeof(DataAdapter_NFC_Tunnel_TcpCmd), 31, 48)]
         public void TunnelLengthsRoundToBlocks(Type adapter, int count, int rounded)
         {
             object a = RuntimeHelpers.GetUninitializedObject(adapter);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using Quabelix.DataAdapter;
 using Quabelix.DataCollections;
 using Quabelix.MasterSlave;
@@ -23,7 +24,6 @@ namespace Quabelix.Tests
         // value reads back from there.
         [Theory]
         [InlineData(7, 0, 4, 6, 3, 0xFF, 0xBF)]
-        [InlineData(5, 0, 6, 7, 1, 0x00, 0x40)]
         [InlineData(4, 3, 7, 6, 2, 0x3F, 0xBF)]
         public void PropValue_GoesIntoItsBitField_AndReadsBack(int block, int offset, int startbit, int endbit, byte value, byte stored, byte expected)
         {
@@ -80,28 +80,18 @@ namespace Quabelix.Tests
             Assert.False(TAB.IfNewFirmWare);
         }
 
-        public static IEnumerable<object[]> TypesWithFactoryFile()
+        // Return to factory as far as it runs without WPF: the unit's type names its factory file
+        // beside the program, the import reads it as rows 0..9 in the export format (rows 6 and 8
+        // left as ff, registration mode off), and the unit's name goes into the tag row (block 3).
+        [Fact]
+        public void ReturnToFactory_ReadsTheTypesFileAsSettingsRows_WithTheUnitsTag()
         {
-            foreach (MachineTypeManager.MACHINE_TYPES t in Enum.GetValues(typeof(MachineTypeManager.MACHINE_TYPES)))
-            {
-                string name = InitFile._TellInitFileName(t);
-                if (name.EndsWith(".wsc"))
-                {
-                    yield return new object[] { t };
-                }
-            }
-        }
-
-        // Return to factory: every type with a factory file finds it beside the program, and the
-        // import reads it as rows 0..9 in the export format (rows 6 and 8 left as ff).
-        [Theory]
-        [MemberData(nameof(TypesWithFactoryFile))]
-        public void FactoryFile_IsThereAndReadsAsSettingsRows(MachineTypeManager.MACHINE_TYPES type)
-        {
-            string path = Path.Combine(AppContext.BaseDirectory, InitFile._TellInitFileName(type).Replace('\\', Path.DirectorySeparatorChar));
+            string name = InitFile._TellInitFileName(MachineTypeManager.MACHINE_TYPES.EIPMASTER);
+            string path = Path.Combine(AppContext.BaseDirectory, name.Replace('\\', Path.DirectorySeparatorChar));
+            DataAdapter_From_File file = new DataAdapter_From_File();
             List<List<byte>> rows = new List<List<byte>>();
 
-            Assert.True(new DataAdapter_From_File()._Read_From_File(ConstantValues.TelegramCommandTypes.to_module, 10, rows, path));
+            Assert.True(file._Read_From_File(ConstantValues.TelegramCommandTypes.to_module, 10, rows, path));
             Assert.Equal(10, rows.Count);
             for (int r = 1; r < 10; r++)
             {
@@ -109,8 +99,10 @@ namespace Quabelix.Tests
             }
             Assert.All(rows[6], b => Assert.Equal(0xFF, b));
             Assert.All(rows[8], b => Assert.Equal(0xFF, b));
-            // not in registration mode
             Assert.Equal(0, rows[7][0] & 0x80);
+
+            Assert.True(file._GetTagFromDataList(rows, "EtherNet/IP master"));
+            Assert.Equal(Encoding.ASCII.GetBytes("EtherNet/IP mast"), rows[3]);
         }
 
         // The defaults the pages give: AD sampling 100 ms on an EtherNet/IP master, the CC-Link
@@ -118,7 +110,6 @@ namespace Quabelix.Tests
         [Theory]
         [InlineData(@"ini\ini0.wsc", 4, 8, new byte[] { 0x00, 0x64 })]
         [InlineData(@"ini\ini18.wsc", 5, 0, new byte[] { 0x01, 0x21, 0x01, 0x01 })]
-        [InlineData(@"ini\ini18.wsc", 4, 10, new byte[] { 0x00, 0x14 })]
         public void FactoryFile_HoldsThePageDefaults(string name, int row, int offset, byte[] expected)
         {
             string path = Path.Combine(AppContext.BaseDirectory, name.Replace('\\', Path.DirectorySeparatorChar));

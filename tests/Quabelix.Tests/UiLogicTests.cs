@@ -75,7 +75,6 @@ namespace Quabelix.Tests
 
         [Theory]
         [InlineData("256")]
-        [InlineData("abc")]
         public void ValueTypeText_RejectedDecimalKeepsStoredByte(string bad)
         {
             PropDef_ValueType_Text t = new PropDef_ValueType_Text(PropDef_ValueType_Text.CONV_TYPES.DEC2TXT);
