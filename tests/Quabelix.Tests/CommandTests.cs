@@ -57,10 +57,6 @@ namespace Quabelix.Tests
         {
             public List<byte> Frame(params object[] args) { _GetDataForSending(true, new List<object>(args)); _make_frame(); return SendFrame; }
         }
-        private class IdentifyingTab : CommonTab_TAB
-        {
-            public bool Identify(List<List<byte>> llb) { rf_data_list = llb; return _check_master_slave(true); }
-        }
 
         [Fact]
         public void AddCmd_CounterLimitReadAndWrite()
@@ -141,7 +137,7 @@ namespace Quabelix.Tests
             // the PID (ff ff ff ff) is in no table, so block 9 bytes 4-5 tell the type: 11 is CC-Link master
             llb[9][4] = 0; llb[9][5] = 11;
 
-            Assert.True(new IdentifyingTab().Identify(llb));
+            Assert.True(new TabTests.IdentifyingTab().Identify(llb));
             Assert.Equal(new byte[] { 0, 1, 0, 0, 3, 0, 0x0B, 0 }, new Add13().Frame(0));
             TAB.machine_type = MachineTypeManager.MACHINE_TYPES.NOTSUPPORT;
             AddCmd.machine_type_add = MachineTypeManager.MACHINE_TYPES.NONE;

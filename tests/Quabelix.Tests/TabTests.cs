@@ -54,7 +54,7 @@ namespace Quabelix.Tests
             Assert.Equal(0, tool._Calc_block_first(new List<object> { new Prop_ComboBox_RF("display") }));
         }
 
-        private class IdentifyingTab : CommonTab_TAB
+        internal class IdentifyingTab : CommonTab_TAB
         {
             public bool Identify(List<List<byte>> llb)
             {

@@ -210,13 +210,13 @@ namespace Quabelix.Tabs
 
                     if (!ret)
                     {
-                        this.progressbar._Update_Title(DisplayString.showstr.GetString("rstr_message_tabeventtunnelreaderr"),
+                        this.progressbar?._Update_Title(DisplayString.showstr.GetString("rstr_message_tabeventtunnelreaderr"),
                             System.Windows.Media.Color.FromRgb(255, 0, 0));
                     }
                 }
                 else
                 {
-                    this.progressbar._Update_Title(DisplayString.showstr.GetString("rstr_message_retry_24v"),
+                    this.progressbar?._Update_Title(DisplayString.showstr.GetString("rstr_message_retry_24v"),
                                     System.Windows.Media.Color.FromRgb(255, 0, 0));
                 }
                 cmd._CloseNFC();
