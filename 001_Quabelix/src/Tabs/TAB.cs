@@ -226,16 +226,12 @@ namespace Quabelix.Tabs
 
         /// <summary>
         /// Read range: the whole RF area of the unit (as the settings export reads it, which also
-        /// holds the blocks the unit is identified by), widened to the members' blocks.
+        /// holds the blocks the unit is identified by), from block 0 up to the members' last block
+        /// if that lies beyond it.
         /// </summary>
         public int RF_Block_First
         {
-            get
-            {
-                int first = (int)ConstantValues.TelegramCommandTypes.to_module;
-                int mfirst = new Collection_Tool_RF()._Calc_block_first(memberList);
-                return (mfirst != 0 && mfirst < first) ? mfirst : first;
-            }
+            get { return ConstantValues.TelegramCommandTypes.to_module; }
         }
 
         public int RF_Block_Last
@@ -640,18 +636,7 @@ namespace Quabelix.Tabs
                 {
                     copy.Add(new List<byte>(row));
                 }
-                foreach (object o in memberList)
-                {
-                    if (o is IPropCollectionRF)
-                    {
-                        IPropCollectionRF rf = (IPropCollectionRF)o;
-                        if (ret)
-                        {
-                            rf.Collection_Data_List = copy;
-                        }
-                        ret = rf._UpdateRf(ret);
-                    }
-                }
+                ret = _update_members_rf(ret, copy);
             }
             return ret;
         }
