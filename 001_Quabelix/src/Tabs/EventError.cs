@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO;
 using System.Text;
 using System.Windows;
 
 using Quabelix.AddCommand;
-using Quabelix.BasicDef;
 using Quabelix.LanguageResource;
 using Quabelix.Props;
 using Quabelix.TCPCommand;
@@ -64,11 +62,9 @@ namespace Quabelix.Tabs
     /// their CSV export. Tcp commands 0x62A1 (latest number), 0x62A2 (record), 0x62A3 (clear);
     /// handheld units through the add commands 0x68 0x20/0x21.
     /// </summary>
-    public class EventError : DataAdapter.DataAdapter_NFC, INeedToKnowSourceWindow
+    public class EventError : LogListAdapter
     {
         #region param
-
-        private Window windowSource;
 
         public ObservableCollection<EventErrorItem> EventerrorList = new ObservableCollection<EventErrorItem>();
 
@@ -88,15 +84,6 @@ namespace Quabelix.Tabs
 
         private List<List<byte>> regi_records = new List<List<byte>>();
 
-        private enum CmdFlag
-        {
-            newtcpcmd = 0,
-            newhandheld = 1,
-            oldhandheld = 2,
-            errordeal = 3,
-            nosupport = 4,
-        }
-
         #endregion param
 
         public override string ToString()
@@ -104,11 +91,9 @@ namespace Quabelix.Tabs
             return "TabEvent EventError";
         }
 
-        private delegate void Updata_Eventerrorlist_Handler();
-
-        public void _TransWindowSource(Window winin)
+        protected override string ExportFilePrefix
         {
-            windowSource = winin;
+            get { return "EventLog"; }
         }
 
         #region channel
@@ -130,22 +115,13 @@ namespace Quabelix.Tabs
         #region NFC
 
         /// <summary>
-        /// Whether the unit is powered: the tunnel answers only then. Opens and closes its own NFC
-        /// connection.
-        /// </summary>
-        public bool _check_if_online()
-        {
-            return new DataAdapter.DataAdapter_NFC_Tunnel()._Check_if_Online();
-        }
-
-        /// <summary>
         /// Asks the unit (Cmd1_83, the channel as argument) which commands read the events of ch;
-        /// the first reply byte is a CmdFlag. An unknown value gives "nosupport"; so does a failed
-        /// read, which also clears ret.
+        /// the first reply byte is a TabEvent_TAB.CmdFlag. An unknown value gives "nosupport"; so
+        /// does a failed read, which also clears ret.
         /// </summary>
         public string _GetCmdType(ref bool ret, byte ch)
         {
-            CmdFlag flag = CmdFlag.nosupport;
+            TabEvent_TAB.CmdFlag flag = TabEvent_TAB.CmdFlag.nosupport;
             if (ret)
             {
                 List<object> recv = new List<object>();
@@ -153,19 +129,19 @@ namespace Quabelix.Tabs
                 if (ret && recv.Count > 0)
                 {
                     byte b = (byte)recv[0];
-                    if (b <= (byte)CmdFlag.oldhandheld)
+                    if (b <= (byte)TabEvent_TAB.CmdFlag.oldhandheld)
                     {
-                        flag = (CmdFlag)b;
+                        flag = (TabEvent_TAB.CmdFlag)b;
                     }
                 }
                 else
                 {
                     GeLog._LogLog(ToString() + " read command type failed", GeLog.LogLevels.PredefinedError);
-                    flag = CmdFlag.errordeal;
+                    flag = TabEvent_TAB.CmdFlag.errordeal;
                     ret = false;
                 }
             }
-            cmd_type = flag == CmdFlag.errordeal ? CmdFlag.nosupport.ToString() : flag.ToString();
+            cmd_type = flag == TabEvent_TAB.CmdFlag.errordeal ? TabEvent_TAB.CmdFlag.nosupport.ToString() : flag.ToString();
             return cmd_type;
         }
 
@@ -276,7 +252,7 @@ namespace Quabelix.Tabs
             }
             if (ret)
             {
-                windowSource.Dispatcher.Invoke((Delegate)new Updata_Eventerrorlist_Handler(_update_eventerrorlist_invoker), new object[0]);
+                _show_on_window(EventerrorList, display_list);
             }
             return ret;
         }
@@ -347,15 +323,6 @@ namespace Quabelix.Tabs
             return ret;
         }
 
-        private void _update_eventerrorlist_invoker()
-        {
-            EventerrorList.Clear();
-            foreach (EventErrorItem item in display_list)
-            {
-                EventerrorList.Add(item);
-            }
-        }
-
         /// <summary>
         /// Clears the events of ch (Tcp 0x62A3, data 1). The add commands have no clear, so a
         /// handheld type fails. Opens and closes its own NFC connection.
@@ -366,7 +333,7 @@ namespace Quabelix.Tabs
             Cmd1_01All cmd = new Cmd1_01All();
             ret = ret && cmd._MakeNfcReady();
             _GetCmdType(ref ret, ch);
-            if (cmd_type == CmdFlag.newtcpcmd.ToString())
+            if (cmd_type == TabEvent_TAB.CmdFlag.newtcpcmd.ToString())
             {
                 if (ch == 0)
                 {
@@ -390,64 +357,23 @@ namespace Quabelix.Tabs
 
         #region Export
 
-        private string _export_file_name()
-        {
-            return "EventLog_" + DateTime.Now.ToString("yyyyMMdd") + ".csv";
-        }
-
-        /// <summary>
-        /// False when the export file of today in dir exists and another program holds it open.
-        /// </summary>
-        public bool _check_file_open(string dir)
-        {
-            bool ret = true;
-            string path = Path.Combine(dir, _export_file_name());
-            if (File.Exists(path))
-            {
-                try
-                {
-                    using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
-                    {
-                    }
-                }
-                catch (IOException)
-                {
-                    ret = false;
-                }
-            }
-            return ret;
-        }
-
         /// <summary>
         /// Writes the tag and the event list of the last refresh as CSV where the user saves it.
         /// </summary>
         public void _export_event_tab_data(Window wd, System.Windows.Forms.SaveFileDialog sfd, System.Windows.Forms.FolderBrowserDialog fbd)
         {
             GeLog._LogLog(ToString() + " export event tab data");
-            sfd.FileName = _export_file_name();
-            if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine(DisplayString.showstr.GetString("rstr_tabevent_tag") + "," + eventtag);
+            sb.AppendLine("No.," + DisplayString.showstr.GetString("rstr_tabevent_unit")
+                + "," + DisplayString.showstr.GetString("rstr_tabevent_wch")
+                + "," + DisplayString.showstr.GetString("rstr_tabevent_timestamp")
+                + "," + DisplayString.showstr.GetString("rstr_tabevent_status"));
+            foreach (EventErrorItem item in EventerrorList)
             {
-                StringBuilder sb = new StringBuilder();
-                sb.AppendLine(DisplayString.showstr.GetString("rstr_tabevent_tag") + "," + eventtag);
-                sb.AppendLine("No.," + DisplayString.showstr.GetString("rstr_tabevent_unit")
-                    + "," + DisplayString.showstr.GetString("rstr_tabevent_wch")
-                    + "," + DisplayString.showstr.GetString("rstr_tabevent_timestamp")
-                    + "," + DisplayString.showstr.GetString("rstr_tabevent_status"));
-                foreach (EventErrorItem item in EventerrorList)
-                {
-                    sb.AppendLine(item.No + "," + item.Unit + "," + item.WCH + "," + item.TimeStamp + "," + item.Status);
-                }
-                try
-                {
-                    File.WriteAllText(sfd.FileName, sb.ToString(), new UTF8Encoding(true));
-                    MessageBox.Show(wd, DisplayString.showstr.GetString("rstr_message_tofileok"));
-                }
-                catch (Exception e)
-                {
-                    GeLog._LogLog(e);
-                    MessageBox.Show(wd, DisplayString.showstr.GetString("rstr_message_tofileerronaccessfile"));
-                }
+                sb.AppendLine(item.No + "," + item.Unit + "," + item.WCH + "," + item.TimeStamp + "," + item.Status);
             }
+            _save_csv(wd, sfd, sb.ToString());
         }
 
         #endregion Export

@@ -56,7 +56,10 @@ namespace Quabelix.Tabs
         {
             comboboxEvent = comboboxevent;
         }
-        private enum CmdFlag
+        /// <summary>
+        /// The command types EventError._GetCmdType tells (the first byte of the Cmd1_83 reply).
+        /// </summary>
+        internal enum CmdFlag
         {
             newtcpcmd = 0,
             newhandheld = 1,

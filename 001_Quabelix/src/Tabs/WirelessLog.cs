@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO;
 using System.Text;
 using System.Windows;
 
-using Quabelix.BasicDef;
 using Quabelix.LanguageResource;
 using Quabelix.TCPCommand;
 using Quabelix.ToolKits;
@@ -70,11 +68,9 @@ namespace Quabelix.Tabs
     /// table), 89 (recording channel, measure time), 90 (counters by WCh), 91/92 (retries and
     /// RSSI by signal path) and 101 (clear).
     /// </summary>
-    public class WirelessLog : DataAdapter.DataAdapter_NFC, INeedToKnowSourceWindow
+    public class WirelessLog : LogListAdapter
     {
         #region param
-
-        private Window windowSource;
 
         /// <summary>
         /// Bound to the input and output lists of the tab; changed on the window's thread only.
@@ -104,23 +100,12 @@ namespace Quabelix.Tabs
             return "TabWirlog WirelessLog";
         }
 
-        private delegate void Updata_Wirelessloglist_Handler();
-
-        public void _TransWindowSource(Window winin)
+        protected override string ExportFilePrefix
         {
-            windowSource = winin;
+            get { return "WirelessLog"; }
         }
 
         #region NFC
-
-        /// <summary>
-        /// Whether the unit is powered: the tunnel answers only then. Opens and closes its own NFC
-        /// connection.
-        /// </summary>
-        public bool _check_if_online()
-        {
-            return new DataAdapter.DataAdapter_NFC_Tunnel()._Check_if_Online();
-        }
 
         /// <summary>
         /// Reads the registered slave table and keeps the slaves that are not dummies in
@@ -240,18 +225,9 @@ namespace Quabelix.Tabs
             }
             if (ret)
             {
-                windowSource.Dispatcher.Invoke((Delegate)new Updata_Wirelessloglist_Handler(_update_wirelessloglist_invoker), new object[0]);
+                _show_on_window(WirelessLogList, display_list);
             }
             return ret;
-        }
-
-        private void _update_wirelessloglist_invoker()
-        {
-            WirelessLogList.Clear();
-            foreach (WirelessLogItem item in display_list)
-            {
-                WirelessLogList.Add(item);
-            }
         }
 
         /// <summary>
@@ -278,34 +254,6 @@ namespace Quabelix.Tabs
         #endregion NFC
 
         #region Export
-
-        private string _export_file_name()
-        {
-            return "WirelessLog_" + DateTime.Now.ToString("yyyyMMdd") + ".csv";
-        }
-
-        /// <summary>
-        /// False when the export file of today in dir exists and another program holds it open.
-        /// </summary>
-        public bool _check_file_open(string dir)
-        {
-            bool ret = true;
-            string path = Path.Combine(dir, _export_file_name());
-            if (File.Exists(path))
-            {
-                try
-                {
-                    using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
-                    {
-                    }
-                }
-                catch (IOException)
-                {
-                    ret = false;
-                }
-            }
-            return ret;
-        }
 
         /// <summary>
         /// Reads the report of the recording channel (slot) from the unit, whose NFC connection the
@@ -353,20 +301,7 @@ namespace Quabelix.Tabs
                 return;
             }
 
-            sfd.FileName = _export_file_name();
-            if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-            {
-                try
-                {
-                    File.WriteAllText(sfd.FileName, _report_to_csv(report, slot, retry_rate), new UTF8Encoding(true));
-                    MessageBox.Show(wd, DisplayString.showstr.GetString("rstr_message_tofileok"));
-                }
-                catch (Exception e)
-                {
-                    GeLog._LogLog(e);
-                    MessageBox.Show(wd, DisplayString.showstr.GetString("rstr_message_tofileerronaccessfile"));
-                }
-            }
+            _save_csv(wd, sfd, _report_to_csv(report, slot, retry_rate));
         }
 
         /// <summary>
