@@ -81,31 +81,17 @@ namespace Quabelix.MasterSlave
         /// </summary>
         private bool _readUnitId(bool ret)
         {
-            Cmd1_01All cmd = new Cmd1_01All();
             List<object> props = new List<object>();
             for (int i = 0; i < 4; i++)
             {
                 props.Add(new Prop_Text_RF("ids", 1, 0 + i, 0, 7, PropDef_ValueType_Text.CONV_TYPES.HEX2TXT_00));
             }
             props.Add(new Prop_Text("ids"));
-            try
+            string id;
+            ret = _readJoinedText(ret, props, out id);
+            if (ret)
             {
-                ret = cmd._DoCmd(ret, props, props);
-                if (ret)
-                {
-                    StringBuilder sb = new StringBuilder();
-                    foreach (object o in props)
-                    {
-                        if (o is Prop_Text_RF)
-                            sb.Append(((Prop_Text_RF)o).Text);
-                    }
-                    UnitId = sb.ToString();
-                }
-            }
-            catch (Exception e)
-            {
-                GeLog._LogLog(e);
-                ret = false;
+                UnitId = id;
             }
             return ret;
         }
@@ -116,14 +102,37 @@ namespace Quabelix.MasterSlave
         /// </summary>
         private bool _readOwnPoints(bool ret, bool in_out)
         {
-            Cmd1_01All cmd = new Cmd1_01All();
             string name = in_out ? "in" : "out";
             List<object> props = new List<object>();
             props.Add(new Prop_Text_RF(name, 4, in_out ? 1 : 2, 0, 7, PropDef_ValueType_Text.CONV_TYPES.DEC2TXT));
             props.Add(new Prop_Text(name));
+            string text;
+            ret = _readJoinedText(ret, props, out text);
+            if (ret)
+            {
+                int points;
+                ret = int.TryParse(text, out points);
+                if (ret)
+                {
+                    if (in_out)
+                        InfoForTDI.InNum.Content = points * 2;
+                    else
+                        InfoForTDI.OutNum.Content = points * 2;
+                }
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// Reads the props with Cmd1_01All and joins the text of their Prop_Text_RF entries in
+        /// order; text is empty when the read fails.
+        /// </summary>
+        private bool _readJoinedText(bool ret, List<object> props, out string text)
+        {
+            text = "";
             try
             {
-                ret = cmd._DoCmd(ret, props, props);
+                ret = new Cmd1_01All()._DoCmd(ret, props, props);
                 if (ret)
                 {
                     StringBuilder sb = new StringBuilder();
@@ -132,15 +141,7 @@ namespace Quabelix.MasterSlave
                         if (o is Prop_Text_RF)
                             sb.Append(((Prop_Text_RF)o).Text);
                     }
-                    int points;
-                    ret = int.TryParse(sb.ToString(), out points);
-                    if (ret)
-                    {
-                        if (in_out)
-                            InfoForTDI.InNum.Content = points * 2;
-                        else
-                            InfoForTDI.OutNum.Content = points * 2;
-                    }
+                    text = sb.ToString();
                 }
             }
             catch (Exception e)

@@ -1157,18 +1157,7 @@ namespace Quabelix.MasterSlave
                 || this.MachineType == MachineTypeManager.MACHINE_TYPES.SLV_EXW1_RDX
                   || this.MachineType == MachineTypeManager.MACHINE_TYPES.SLV_EXW1_RDY)
             {
-                List<IText> tbrm = new List<IText>();
-                foreach (object cco in this.TreeTextListFromAddCom)
-                {
-                    if (cco is TDI_HCS)
-                    {
-                        tbrm.Add(cco as IText);
-                    }
-                }
-                foreach (IText tditorm in tbrm)
-                {
-                    this.TreeTextListFromAddCom.Remove(tditorm);
-                }
+                this._removeHCSItem();
             }
             else
             {

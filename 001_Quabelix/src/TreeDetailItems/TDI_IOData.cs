@@ -31,39 +31,48 @@ namespace Quabelix.TreeDetailItems
 
         protected List<object> io_data = new List<object>();
 
+        /// <summary>
+        /// False reads the input bytes, true the output bytes: each role picks its input or
+        /// output command, and the size is InNum or OutNum.
+        /// </summary>
+        protected virtual bool IsOutput
+        {
+            get { return false; }
+        }
+
         protected override bool _updateMaster()
         {
-            return _readUnit(new Cmd1_11(), false);
+            return _readUnit(IsOutput ? (AddCmd)new Cmd1_12() : new Cmd1_11(), false);
         }
 
         protected override bool _updateRootSlave()
         {
-            return _readUnit(new Cmd3_07(), false);
+            return _readUnit(IsOutput ? (AddCmd)new Cmd3_08() : new Cmd3_07(), false);
         }
 
         protected override bool _updateMSlave()
         {
-            return _readUnit(new Cmd2_30(), true);
+            return _readUnit(IsOutput ? (AddCmd)new Cmd2_31() : new Cmd2_30(), true);
         }
 
         protected override bool _updateSlotMaster()
         {
-            return _readSlot(new Cmd1_36(), false);
+            return _readSlot(IsOutput ? (AddCmd)new Cmd1_37() : new Cmd1_36(), false);
         }
 
         protected override bool _updateSlotMSlave()
         {
-            return _readSlot(new Cmd2_10(), true);
+            return _readSlot(IsOutput ? (AddCmd)new Cmd2_11() : new Cmd2_10(), true);
         }
 
         protected override bool _updateSlotRootSlave()
         {
-            return _readSlot(new Cmd3_13(), false);
+            return _readSlot(IsOutput ? (AddCmd)new Cmd3_14() : new Cmd3_13(), false);
         }
 
-        protected virtual int DataSize
+        protected int DataSize
         {
-            get { return TDIInfo_List.InNum.Content; }
+            get { return IsOutput ? TDIInfo_List.OutNum.Content : TDIInfo_List.InNum.Content; }
         }
 
         /// <summary>
@@ -157,7 +166,7 @@ namespace Quabelix.TreeDetailItems
 
     /// <summary>
     /// 出力データ表示用TreeItem
-    /// Same as the input item with the output commands and OutNum.
+    /// Same as the input item; IsOutput picks the output commands and OutNum.
     /// </summary>
     public class TDI_OutputData : TDI_InputData
     {
@@ -175,39 +184,9 @@ namespace Quabelix.TreeDetailItems
             get { return DisplayString.showstr.GetString("rstr_treedetail_outdata"); }
         }
 
-        protected override int DataSize
+        protected override bool IsOutput
         {
-            get { return TDIInfo_List.OutNum.Content; }
-        }
-
-        protected override bool _updateMaster()
-        {
-            return _readUnit(new Cmd1_12(), false);
-        }
-
-        protected override bool _updateRootSlave()
-        {
-            return _readUnit(new Cmd3_08(), false);
-        }
-
-        protected override bool _updateMSlave()
-        {
-            return _readUnit(new Cmd2_31(), true);
-        }
-
-        protected override bool _updateSlotMaster()
-        {
-            return _readSlot(new Cmd1_37(), false);
-        }
-
-        protected override bool _updateSlotMSlave()
-        {
-            return _readSlot(new Cmd2_11(), true);
-        }
-
-        protected override bool _updateSlotRootSlave()
-        {
-            return _readSlot(new Cmd3_14(), false);
+            get { return true; }
         }
     }
 }
