@@ -18,8 +18,8 @@
  *   FF B0 P1 P2 Le            READ BINARY: Le bytes from block P1P2
  *   FF D6 P1 P2 Lc data       UPDATE BINARY: stores data at block P1P2
  * Anything written (a frame at the tunnel request area too) is simply stored and read back.
- * SCardControl takes the PC/SC part-3 transparent-session commands (FF C2 ...) and keeps the
- * card type they select.
+ * SCardControl takes the PC/SC part-3 transparent-session commands (FF C2 ...): start and end
+ * a session, and a protocol switch, accepted only inside a session.
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -46,7 +46,6 @@ static uint8_t *memory = memories[0];
 static const uint8_t card_id[7] = { 0x04, 0x51, 0x55, 0x41, 0x42, 0x45, 0x4C };
 static int card_connected;
 static int in_session;
-static uint8_t card_type = 0xFF; /* 0xFF: reader default, else the protocol byte of the last switch */
 
 static const char *reader_name(void)
 {
@@ -163,11 +162,11 @@ LONG SCardControl(HANDLE_T card, DWORD code, const uint8_t *in, DWORD in_len,
     if (in_len >= 7 && in[0] == 0xFF && in[1] == 0xC2 && in[3] == 0x00) /* manage session */
     {
         if (in[5] == 0x81) { in_session = 1; sw = 0x9000; }
-        if (in[5] == 0x82) { in_session = 0; card_type = 0xFF; sw = 0x9000; }
+        if (in[5] == 0x82) { in_session = 0; sw = 0x9000; }
     }
     else if (in_len >= 9 && in[0] == 0xFF && in[1] == 0xC2 && in[3] == 0x02 && in[5] == 0x8F)
     {
-        if (in_session) { card_type = in[7]; sw = 0x9000; } /* switch protocol */
+        if (in_session) sw = 0x9000; /* switch protocol */
         else sw = 0x6985;
     }
     *out_len = put_sw(out, 0, sw);

@@ -210,6 +210,8 @@ namespace Quabelix.NoWire
             if (hCard != IntPtr.Zero)
             {
                 debug_flag = PCSC.SCardDisconnect(hCard, SCARD_LEAVE_CARD);
+                // The handle is gone either way; _close must not disconnect it a second time.
+                hCard = IntPtr.Zero;
                 if (debug_flag != 0)
                 {
                     ErrorStatus[ERR_CONNECT] = true;
@@ -306,7 +308,7 @@ namespace Quabelix.NoWire
 
         public static bool Nfc_Send_AddCmd(ushort len)
         {
-            return _write_blocks(AREA_TUNNEL, TUNNEL_REQUEST_AREA, AddCmdSendFrame, len, ERR_WRITE);
+            return nfc_tunnel_write(TUNNEL_REQUEST_AREA, AddCmdSendFrame, len);
         }
 
         public static bool Nfc_Request_AddCmdReply(ushort len)

@@ -46,15 +46,15 @@ namespace Quabelix.AddCommand
     public class Cmd2_72 : AddCmd
     {
         /// <summary>
-        /// AMS main types, the same values as MAIN_TYPE (the AMS unit's slot type id) that
+        /// AMS main types, named by size, with the values of MAIN_TYPE (the AMS unit's slot type id) that
         /// TDIInfos.AmsType holds.
         /// </summary>
         public enum amsTypes
         {
-            AMS_100 = 24,
-            AMS_250 = 25,
-            AMS_500 = 26,
-            AMS_1000 = 27,
+            AMS_100 = (int)Quabelix.TreeDetailParaItems.MAIN_TYPE.TM24,
+            AMS_250 = (int)Quabelix.TreeDetailParaItems.MAIN_TYPE.TM25,
+            AMS_500 = (int)Quabelix.TreeDetailParaItems.MAIN_TYPE.TM26,
+            AMS_1000 = (int)Quabelix.TreeDetailParaItems.MAIN_TYPE.TM27,
         }
 
         public Cmd2_72() : base(0, 1, 3, 0, (byte)FlCmdCode.WRSLOT2_72, (byte)FlCmdSubCode.READ_PDBYTE_SWAP_FOR_IOLINK, "read slot's pd byte swap and ...", 6)
