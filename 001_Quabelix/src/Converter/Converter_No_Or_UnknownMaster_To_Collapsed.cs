@@ -7,7 +7,7 @@ namespace Quabelix.Converter
 {
     /// <summary>
     /// Bindings in order: If_Standard, Machine_Type. Collapsed for a special (not standard)
-    /// unit or an unknown master; visible otherwise.
+    /// unit or an unknown master (UNKNOWN_MASTER_SERIES); visible otherwise.
     /// </summary>
     public class Converter_No_Or_UnknownMaster_To_Collapsed : IMultiValueConverter
     {
@@ -18,8 +18,7 @@ namespace Quabelix.Converter
             var isStandard = (bool)o[0];
             var mtype = (MachineTypeManager.MACHINE_TYPES)o[1];
             if (isStandard == false ||
-                mtype == MachineTypeManager.MACHINE_TYPES.UNKNOWN_MASTER ||
-                mtype == MachineTypeManager.MACHINE_TYPES.UNKNOWN_MASTER_S)
+                MachineTypeManager._TellMachineSeries(mtype) == MachineTypeManager.MACHINE_SERIES.UNKNOWN_MASTER_SERIES)
             {
                 visiable = System.Windows.Visibility.Collapsed;
             }

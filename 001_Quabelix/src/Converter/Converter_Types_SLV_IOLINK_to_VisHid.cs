@@ -15,9 +15,7 @@ namespace Quabelix.Converter
             var visiable = System.Windows.Visibility.Visible;
             // The binding must carry a boxed MACHINE_TYPES value (Machine_Type).
             var mtype = (MachineTypeManager.MACHINE_TYPES)o;
-            if (mtype == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_S ||
-                mtype == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_IN ||
-                mtype == MachineTypeManager.MACHINE_TYPES.SLV_IOLINK_OUT)
+            if (MachineTypeManager._TellMachineSeries(mtype) == MachineTypeManager.MACHINE_SERIES.IOLINK_SERIES)
             {
                 visiable = System.Windows.Visibility.Visible;
             }
