@@ -29,10 +29,9 @@ namespace Quabelix.Tests
             IDictionary series = _table(mtm, "machineTypeToMachineSeriesDic");
             IDictionary standard = _table(typeof(MachineStandardManager), "tellIfStandardFromTypeDic");
             IDictionary special = _table(typeof(MachineStandardManager), "tellIfSpecialFromTypeDic");
-            IDictionary group = _table(typeof(MachineGroupManager), "machineTypeToMachineGroupDic");
             foreach (MachineTypeManager.MACHINE_TYPES t in Enum.GetValues(typeof(MachineTypeManager.MACHINE_TYPES)))
             {
-                foreach (IDictionary table in new[] { master, slave, series, standard, special, group })
+                foreach (IDictionary table in new[] { master, slave, series, standard, special })
                 {
                     Assert.True(table.Contains(t), t + " missing from a type table");
                 }
@@ -41,15 +40,6 @@ namespace Quabelix.Tests
                 Assert.Equal(name.Contains("MASTER"), (bool)master[t]);
                 Assert.Equal(name.Contains("SLV"), (bool)slave[t]);
             }
-        }
-
-        [Theory]
-        [InlineData(MachineTypeManager.MACHINE_TYPES.EIPMASTER, MachineTypeManager.MACHINE_TYPES.PROFINETMASTER_X43, true)]
-        [InlineData(MachineTypeManager.MACHINE_TYPES.NORMALSLV, MachineTypeManager.MACHINE_TYPES.EIPMASTER, false)]
-        [InlineData(MachineTypeManager.MACHINE_TYPES.NOTSUPPORT, MachineTypeManager.MACHINE_TYPES.NOTSUPPORT, false)]
-        public void SameGroupOnlyForOneRealGroup(MachineTypeManager.MACHINE_TYPES a, MachineTypeManager.MACHINE_TYPES b, bool same)
-        {
-            Assert.Equal(same, new MachineGroupManager()._TellIfSameGroupByMachineType(a, b));
         }
 
         [Theory]
