@@ -105,7 +105,9 @@ namespace Quabelix.AddCommand
                             {
                                 // An offset past the end of the received data throws here and ends
                                 // the loop, leaving later props unset.
-                                int wordLooked = trans._Trans_Byte_To_Bit(RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset],
+                                int wordLooked = (propx.RF_Block_First == 0 && propx.RF_Block_Last == 0)
+                                                 ? RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset]
+                                                 : trans._Trans_Byte_To_Bit(RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset],
                                                      propx.Prop_SaveSpec_RF.SaveSpec_StartBit,
                                                      propx.Prop_SaveSpec_RF.SaveSpec_EndBit);
                                 // The extracted bit field is narrowed to a byte, so any bits above
