@@ -41,8 +41,9 @@ namespace Quabelix.AddCommand
                 }
 
 
-                // Data is not cleared, so sending twice from one instance appends another three
+                // Data is cleared first, so sending twice from one instance sends the same three
                 // bytes.
+                this.Data.Clear();
                 this.Data.Add((Byte)0);
                 this.Data.Add(tmp);
                 this.Data.Add((Byte)0);
