@@ -39,7 +39,8 @@ namespace Quabelix.AddCommand
                     tmp = 0x40;
                 }
                 this.ChannelNumber = (Byte)chan;
-                // Data is not cleared, so a second send from one instance carries six bytes.
+                // Data is cleared so each send from one instance carries three bytes.
+                this.Data.Clear();
                 this.Data.Add((Byte)0);
                 this.Data.Add(tmp);
                 this.Data.Add((Byte)0);
