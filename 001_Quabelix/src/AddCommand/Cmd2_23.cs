@@ -23,8 +23,8 @@ namespace Quabelix.AddCommand
                 int ch = (int)obj[0];
                 ChannelNumber = (byte)ch;
 
-                // Data is never cleared here, so a reused instance adds these bytes after the
-                // earlier ones.
+                // Data is cleared here, so a reused instance sends only these bytes.
+                Data.Clear();
                 foreach (int d in obj)
                 {
                     // Index 0 is the channel, so it is skipped. Every other item must be a boxed
