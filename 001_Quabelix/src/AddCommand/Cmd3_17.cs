@@ -46,8 +46,9 @@ namespace Quabelix.AddCommand
                 }
 
                 
-                // Data is not cleared first, so calling this twice on the same instance appends 6
-                // bytes instead of 3.
+                // Data is cleared first, so calling this twice on the same instance still sends 3
+                // bytes.
+                Data.Clear();
                 Data.Add(0x00);
                 Data.Add(send_rawdata);
                 Data.Add(0x00);
