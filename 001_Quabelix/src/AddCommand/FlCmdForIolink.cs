@@ -82,11 +82,15 @@ namespace Quabelix.AddCommand
                 // would otherwise be sent.
                 Data.Clear();
                 Data.Add((byte)dir);
-                // Only CMD2 == 8 changes the reply length. Any other value keeps the length set in
-                // the constructor, so a reused instance may still expect 8 from an earlier call.
+                // Only CMD2 == 8 changes the reply length. Any other value restores the length set
+                // in the constructor, so a reused instance does not keep 8 from an earlier call.
                 if (CMD2 == 8)
                 {
                     NumOfReplyChars = 8;
+                }
+                else
+                {
+                    NumOfReplyChars = 6;
                 }
             }
             catch (Exception ex)
@@ -173,10 +177,15 @@ namespace Quabelix.AddCommand
                 Data.Clear();
                 Data.Add((byte)dir);
                 // The condition checks the local cmd2, which is the same value just stored in
-                // CMD2. A reply length of 8 applies only when it equals 8.
+                // CMD2. A reply length of 8 applies only when it equals 8; any other value restores
+                // the length set in the constructor.
                 if (cmd2 == 8)
                 {
                     NumOfReplyChars = 8;
+                }
+                else
+                {
+                    NumOfReplyChars = 6;
                 }
             }
             catch (Exception ex)
