@@ -91,11 +91,10 @@ namespace Quabelix.DataCollections
             {
                 if (itemobj != null)
                 {
-                    // Unlike the read path, a non-null item that is not IPropRf throws
-                    // InvalidCastException here.
-                    var item = (IPropRf)itemobj;
+                    // As in the read path, a non-null item that is not IPropRf is skipped.
+                    var item = itemobj as IPropRf;
                     // Block 0 means no RF storage, so the Prop is skipped.
-                    if (item.Prop_SaveSpec_RF.SaveSpec_Block != 0)
+                    if (item != null && item.Prop_SaveSpec_RF.SaveSpec_Block != 0)
                     {
                         // Get data
                         byte valnow = item.Prop_Value;
