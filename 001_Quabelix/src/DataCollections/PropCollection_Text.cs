@@ -111,6 +111,10 @@ namespace Quabelix.DataCollections
 
             // Splits the matches into parts (parttextname) and the combined target (maintextname).
             _find_textbox_and_addtolist_do(parttextname, maintextname, prop_list, parts_list, combined_list);
+            if (parts_list.Count == 0 || combined_list.Count == 0)
+            {
+                return ret;
+            }
 
             // parts群をString listへ変換
             List<string> parts_str_list = new List<string>();
