@@ -149,14 +149,14 @@ namespace Quabelix.MasterSlave
         }
         /// <summary>
         /// Takes printable ASCII (0x20-0x7E) up to 15 bytes and stops at the first byte outside
-        /// that range. If the block is shorter than 15 bytes and every byte is printable, the index
-        /// runs past the end. An empty result becomes UNKNOWN.
+        /// that range. If the block is shorter than 15 bytes, it stops at the end of the block.
+        /// An empty result becomes UNKNOWN.
         /// </summary>
         private string _transMachineNameFromASCII2String(List<byte> 
         machine_name_ascii)
         {
             string machine_name = string.Empty;
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < 15 && i < machine_name_ascii.Count; i++)
             {
                 if (machine_name_ascii[i] < 0x20 ||
                 machine_name_ascii[i] > 0x7E)
