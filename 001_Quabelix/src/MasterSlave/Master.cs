@@ -243,7 +243,7 @@ namespace Quabelix.MasterSlave
             ret = _classifyUnits(ret, slot_list);
             // NFC is closed before the analog check, which may show a modal message box.
             cmd._CloseNFC();
-            ret = _checkIfAnalogUnderSpecial(slot_list);
+            ret &= _checkIfAnalogUnderSpecial(slot_list);
             return ret;
         }
 
@@ -582,8 +582,8 @@ namespace Quabelix.MasterSlave
         /// </summary>
         internal bool _InitTreeinfoBeforeBeAddedToTreeRoot(string unit_id, int num_of_in_pts, int num_of_out_pts, MachineTypeManager.MACHINE_TYPES machine_type, string machine_name, int code2)
         {
-            bool ret = UpdateTunnelData(true);
             MachineType = machine_type; MachineName = machine_name; UnitId = unit_id; CODE2 = code2;
+            bool ret = UpdateTunnelData(true);
             #region information of AddCmd
 
             InfoForTDI.UnitType.Content = TreeConstructType;
@@ -823,6 +823,7 @@ namespace Quabelix.MasterSlave
             {
                 List<object> result = new List<object>();
                 cmd._DoCmd(true, null, result);
+                cmd._CloseNFC();
                 if (result.Count > 0)
                 {
                     // Any nonzero first value counts as changed. The result is false when NFC is
