@@ -473,7 +473,7 @@ namespace Quabelix.MasterSlave
             {
                 ac = new Cmd3_22();
             }
-            else if (TreeConstructType == TreeDef.TreeConstructTypes.MASTER)
+            else if (TreeConstructType == TreeDef.TreeConstructTypes.SLOT_MASTER)
             {
                 ac = new Cmd1_47();
             }
@@ -485,7 +485,7 @@ namespace Quabelix.MasterSlave
             {
 
                 List<object> result2 = new List<object>();
-                if (TreeConstructType == TreeDef.TreeConstructTypes.SLOT_ROOTSLAVE || TreeConstructType == TreeDef.TreeConstructTypes.MASTER)
+                if (TreeConstructType == TreeDef.TreeConstructTypes.SLOT_ROOTSLAVE || TreeConstructType == TreeDef.TreeConstructTypes.SLOT_MASTER)
                 {
                     ac._DoCmd(true, null, result2);
                 }
@@ -494,6 +494,7 @@ namespace Quabelix.MasterSlave
                     // Only the non-root, non-master case addresses the command by channel.
                     ac._DoCmd(true, new List<object>() { ChannelIndex }, result2);
                 }
+                ac._CloseNFC();
 
                 if (result2.Count > 0)
                 {
