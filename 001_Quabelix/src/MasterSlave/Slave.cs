@@ -359,7 +359,7 @@ namespace Quabelix.MasterSlave
             {
                 Cmd1_01 add_cmd = new Cmd1_01();
                 ret = add_cmd._MakeNfcReady();
-                // Each step's result overwrites ret, so a failed NFC ready is ignored. The later
+                // The search result overwrites ret, so a failed NFC ready is ignored. The later
                 // steps that take ret skip their work after an earlier failure, but the analog
                 // check always runs.
                 ret = this._searchLowerUnit(temporary_units_list, this_mst_channel);
@@ -371,7 +371,7 @@ namespace Quabelix.MasterSlave
 
                 // The analog warning runs on whatever slots were collected, even when
                 // classification failed.
-                ret = this._checkIfAnalogUnderSpecial(temporary_units_list);
+                ret = this._checkIfAnalogUnderSpecial(temporary_units_list) && ret;
 
                 // NFC is closed on every path through this block, but an exception thrown earlier
                 // would skip the close.
@@ -1202,6 +1202,7 @@ namespace Quabelix.MasterSlave
                     {
                         add_cmd._DoCmd(true, new List<object>() { this.ChannelIndex }, outres);
                     }
+                    add_cmd._CloseNFC();
 
                     if (outres.Count > 0)
                     {
