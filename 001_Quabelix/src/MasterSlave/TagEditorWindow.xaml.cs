@@ -114,8 +114,9 @@ namespace Quabelix.MasterSlave
         #region tag_key_binding_handle
         /// <summary>
         /// Shift, CapsLock, Tab, Backspace and Delete are always let through, so editing still
-        /// works when the box is full. Enter starts the save. Any other key at 15 or more
-        /// characters either replaces the selection or is blocked.
+        /// works when the box is full; so are the arrow keys, Home, End and Ctrl shortcuts other
+        /// than Ctrl+V. Enter starts the save. Any other key at 15 or more characters either
+        /// replaces the selection or is blocked.
         /// </summary>
         private void _TextBox_KeyDown_tag15(object sender, KeyEventArgs e)
         {
@@ -128,7 +129,7 @@ namespace Quabelix.MasterSlave
                     GeLog._LogLog(this.ToString() + " chr inputed in tag block is enter.");
                     _tag_block_enter_inputed();
                 }
-                else if ((tb.Text.Length >= maxLength))
+                else if ((tb.Text.Length >= maxLength) && !_textkeydown_nav_key_check(e))
                 {
                     GeLog._LogLog(this.ToString() + " chr inputed in tag block is over maxLength.");
                     _tag_block_chr_over_15(e, tb);
@@ -160,6 +161,13 @@ namespace Quabelix.MasterSlave
                     tb.SelectionStart = tb.Text.Length;
                 }
             }
+        }
+        private static bool _textkeydown_nav_key_check(KeyEventArgs e)
+        {
+            return (e.Key == Key.Left) || (e.Key == Key.Right) || (e.Key == Key.Up) || (e.Key == Key.Down)
+                        || (e.Key == Key.Home) || (e.Key == Key.End)
+                        || (e.Key == Key.LeftCtrl) || (e.Key == Key.RightCtrl)
+                        || (((Keyboard.Modifiers & ModifierKeys.Control) != 0) && (e.Key != Key.V));
         }
         private static bool _textkeydown_func_key_check(KeyEventArgs e)
         {
