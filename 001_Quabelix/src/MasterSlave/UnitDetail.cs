@@ -353,11 +353,12 @@ namespace Quabelix.MasterSlave
                 tmptreeid = tmptreeid.Remove(0, tmptreeid.Length - DisplayString.showstr.GetString("rstr_tree_slaveerr").Length);
                 // Keeps the first 11 characters, four hex bytes like "00 00 00 00". All zeros
                 // removes the error suffix, and anything else adds it. A string of 8 to 10
-                // characters throws and is caught. A string under 8 characters also marks an
-                // error.
+                // characters is kept whole and marks an error. A string under 8 characters also
+                // marks an error.
                 if (str.Length >= 8)
                 {
-                    str = str.Remove(11);
+                    if (str.Length > 11)
+                        str = str.Remove(11);
                     if (str != "00 00 00 00")
                     {
                         if (tmptreeid != DisplayString.showstr.GetString("rstr_tree_slaveerr"))
