@@ -45,6 +45,7 @@ namespace Quabelix.MasterSlave
         private bool     rowdisplay = true;    // only for the dummy parameter
         private bool     isDummySet = false;  // only for the dummy parameter
         private bool     isDummy    = false;    // only for the dummy parameter
+        private bool     saveWritesOk = true;   // false when a write in the last save from the window failed
 
         /// <summary>
         /// A title found here, by exact and case-sensitive match, gets a dropdown; any other title
@@ -197,7 +198,9 @@ namespace Quabelix.MasterSlave
            
             try
             {
+                saveWritesOk = true;
                 _askItemsToSaveFromWindow(ret, TreeTextParaList);              // IODD parameter
+                ret = saveWritesOk;
             }
             catch (Exception ex)
             {
@@ -1010,8 +1013,8 @@ namespace Quabelix.MasterSlave
         /// A value is written in two cases. The first is when the text box holds a non-empty value
         /// that differs from the status read from the unit. The second is when the dropdown choice
         /// differs from the status text. If both differ, the item is written twice. Because ret is
-        /// passed by value, results stay inside this method, and exceptions are logged here rather
-        /// than rethrown.
+        /// passed by value, a failed write is reported through saveWritesOk, and exceptions are
+        /// logged here rather than rethrown.
         /// </summary>
         private void _askItemsToSaveFromWindow(bool ret, List<List<IText>> paralist)
         {
@@ -1042,6 +1045,7 @@ namespace Quabelix.MasterSlave
                                         string temp = ptt.Text;
                                         
                                         ret = _askItemToSave(ret, (TreeDetailParaItem)paralist[k][l]);
+                                        if (!ret) saveWritesOk = false;
                                         if (ret)
                                         {
                                             // On an AMS hub the value is not read back at once.
@@ -1062,6 +1066,7 @@ namespace Quabelix.MasterSlave
                                         if (ptt.Text != ptt.Itemm[ptt.Item_Selected])
                                         {
                                             ret = _askItemToSave(ret, (TreeDetailParaItem)paralist[k][l]);
+                                            if (!ret) saveWritesOk = false;
                                             if (ret)
                                             {
                                                 if (ifAmsHub)
