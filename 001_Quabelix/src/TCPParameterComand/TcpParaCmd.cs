@@ -361,10 +361,10 @@ namespace Quabelix.TCPParameterComand
                     #endregion
 
                     #region Context
-                    // The loop bound is Indexs.Length/2 and i steps by 2, so the entries actually
-                    // added depend on that length. For 4 index bytes it runs for i = 0 and i = 2.
+                    // i steps by 2 over the whole of Indexs, so every entry is added once.
+                    // For 4 index bytes it runs for i = 0 and i = 2.
                     // This must stay the same as the loop in _make_frame.
-                    for (int i = 0; i <= Indexs.Length / 2; i += 2)
+                    for (int i = 0; i < Indexs.Length; i += 2)
                     {
                         liresult.Add(Indexs[i]);
                         liresult.Add(Indexs[i + 1]);
@@ -741,7 +741,7 @@ namespace Quabelix.TCPParameterComand
                 #endregion
 
                 #region Context
-                for (int i = 0; i <= Indexs.Length / 2; i += 2)
+                for (int i = 0; i < Indexs.Length; i += 2)
                 {
                     SendFrame.Add(Indexs[i]);
                     SendFrame.Add(Indexs[i + 1]);
