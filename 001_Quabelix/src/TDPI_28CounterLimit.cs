@@ -110,13 +110,17 @@ namespace Quabelix . TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save skips _checkinput, so any value that parses as a UInt16 is sent.
+        /// The value is validated with _checkinput before the TCP write, so out-of-range input is never sent.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -296,9 +300,9 @@ namespace Quabelix . TreeDetailParaItems
         {
             bool ret = false;
 
-            // Throws on non-numeric text; a value outside 1 to 65000 returns false.
-            int _vh = System.Convert.ToInt32(TextValue);
-            if (_vh >= 1 && _vh <= 65000)
+            // Non-numeric text or a value outside 1 to 65000 returns false.
+            int _vh;
+            if (int.TryParse(TextValue, out _vh) && _vh >= 1 && _vh <= 65000)
             {
                 ret = true;
             }
