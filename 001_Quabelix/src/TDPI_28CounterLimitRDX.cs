@@ -110,13 +110,17 @@ namespace Quabelix . TreeDetailParaItems
         }
 
         /// <summary>
-        /// No range check on TCP; the UInt16 parse is the only limit.
+        /// The range check runs before the TCP write.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -291,9 +295,9 @@ namespace Quabelix . TreeDetailParaItems
         {
             bool ret = false;
 
-            // Throws on non-numeric text; the accepted range is 1 to 65000 inclusive.
-            int _vh = System.Convert.ToInt32(TextValue);
-            if (_vh >= 1 && _vh <= 65000)
+            // Non-numeric text is rejected; the accepted range is 1 to 65000 inclusive.
+            int _vh;
+            if (int.TryParse(TextValue, out _vh) && _vh >= 1 && _vh <= 65000)
             {
                 ret = true;
             }
