@@ -520,9 +520,9 @@ namespace Quabelix
                 if (result)
                 {
                         List<Object> slot_data = new List<object>();
-                    // This call's return value is dropped. A failed read leaves slot_data short,
-                    // and the row loop below catches the index error.
-                    Get_slot_Data(wsc_store, io_store, slot_no_store, result, slot_data);
+                    // A failed read sets result false, so the bit read and the rows below are
+                    // skipped.
+                    result = Get_slot_Data(wsc_store, io_store, slot_no_store, result, slot_data);
                     List<int> bit_state = new List<int>() { };
                     result = Get_Bit_Status(wsc_store,  real_wsc_store, slot_no_store, io_size_store, result, bit_state);
                     if (result)
@@ -1967,6 +1967,8 @@ namespace Quabelix
 
         private bool Get_Bit_Status_Ad(int wsc, int real_wsc, int slot_no, int io_size, bool result, List<int> bit_state)
         {
+            if (!result)
+                return false;
             bool retBool = true;
             try
             {
