@@ -143,9 +143,6 @@ namespace Quabelix.Tabs
                 }
             }
             
-            // Drops the first four characters of the handheld result. A result shorter than four
-            // characters yields an empty tag, and one of exactly four yields an empty string.
-            tagstr = tagstr.Length >= 4 ? tagstr.Substring(4) : "";
             return tagstr;
         }
     
@@ -213,7 +210,7 @@ namespace Quabelix.Tabs
                     ret = false;
                 }
             } 
-            return TagEvent;
+            return text;
 
         }
    
@@ -265,7 +262,7 @@ namespace Quabelix.Tabs
                     ret = false;
                 }
             }
-            return TagEvent;
+            return text;
         }
 
 
