@@ -37,18 +37,19 @@ namespace Quabelix.Tabs
             this._Init_Channel(numofchnls);
         }
         /// <summary>
-        /// The keys are added with a "ch" prefix and without clearing first. _Display_Channel
-        /// compares against bare numbers, so these placeholders never match.
+        /// The keys are stored as bare numbers after clearing, matching what _Display_Channel
+        /// compares against.
         /// </summary>
         public void _Init_Channel(int numofchnls)
         {
             string standantch = "";
             this.EventChannels.Clear();
+            this.channelstandant.Clear();
             for (int i = 1; i <= numofchnls; i++)
             {
                 standantch = "ch" + i.ToString();
                 this.EventChannels.Add(new EventChannel.ComboList { ComboText = standantch, ComboValue = System.Convert.ToByte(i) });
-                this.channelstandant.Add(standantch);
+                this.channelstandant.Add(i.ToString());
             }
         }
         public void _Del_Channel()
