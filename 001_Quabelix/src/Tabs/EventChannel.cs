@@ -66,14 +66,14 @@ namespace Quabelix.Tabs
             eventchannels.Clear();
             // Entry 0 is always BASE with value 0, so remote channels start at index 1.
             eventchannels.Add(new OD_ComboBoxItemWithValue { Content = "BASE", ComboValue = Convert.ToByte(0) });
+            channelstandant.Add("0");
             for (int i = 1; i <= numofchnls; i++)
             {
                 cont = "REMOTE Ch" + i.ToString();
                 eventchannels.Add(new OD_ComboBoxItemWithValue { Content = cont, ComboValue = Convert.ToByte(i) });
-                // In this path channelstandant holds the display texts, while the other path
-                // stores bare numbers, so _Display_Channel only finds nonzero values after
-                // _Add_Channel_ForNewWay.
-                channelstandant.Add(cont);
+                // channelstandant holds the bare channel numbers, as in _Add_Channel_ForNewWay,
+                // so _Display_Channel can find them.
+                channelstandant.Add(i.ToString());
             }
         }
         /// <summary>
