@@ -258,9 +258,8 @@ namespace Quabelix.Tabs
             bool bRet = true;
             List<object> mst_diag_bitmap = new List<object>();
             Cmd1_09 cmd = new Cmd1_09();
-            // As with the connection query, the returned status is ignored and bRet stays true, so
-            // the bitmap is parsed even when the command produced no bytes.
-            cmd._DoCmd(bRet, new List<object> { MasterDiagnoseLength }, mst_diag_bitmap);
+            // The result of _DoCmd is stored in bRet, so a failed command skips the bitmap parsing.
+            bRet = cmd._DoCmd(bRet, new List<object> { MasterDiagnoseLength }, mst_diag_bitmap);
             if (bRet)
             {
                 try
@@ -348,9 +347,8 @@ namespace Quabelix.Tabs
         {
             List<object> list = new List<object>();
             Cmd1_08 cmd = new Cmd1_08();
-            // The result of _DoCmd is discarded here, so ret still holds the caller's value and a
-            // failed command is not detected at this point.
-            cmd._DoCmd(ret, new List<object> { MasterDiagnoseLength }, list);
+            // The result of _DoCmd is stored in ret, so a failed command skips the bitmap parsing.
+            ret = cmd._DoCmd(ret, new List<object> { MasterDiagnoseLength }, list);
             _updatepb();//3
             if (ret)
             {
@@ -380,6 +378,8 @@ namespace Quabelix.Tabs
                         if (slv.ChannelIndex < bitmap.Count)
                         {
                             int slot = bitmap[slv.ChannelIndex];
+                            // A 0 bit in the connection bitmap means the slave is not connected
+                            // (lost); a 1 bit means it is connected.
                             if (slot == NO_ERR)
                             {
                                 string slv_root_title = RootItems[slv_root_idx].TreeId;
