@@ -229,8 +229,10 @@ namespace Quabelix.Tabs {
                         ret = cmd3_01._DoCmd(ret, new List<object> { Text_List[index_out_points] }, new List<object> { Text_List[index_out_points] });
                     }
                     // 点数*2
-                    this.Text_List[index_in_points].Prop_Value = (byte)(Text_List[index_in_points].Prop_Value * 2);
-                    this.Text_List[index_out_points].Prop_Value = (byte)(Text_List[index_out_points].Prop_Value * 2);
+                    if (ret && (if_mst || if_slv)) {
+                        this.Text_List[index_in_points].Prop_Value = (byte)(Text_List[index_in_points].Prop_Value * 2);
+                        this.Text_List[index_out_points].Prop_Value = (byte)(Text_List[index_out_points].Prop_Value * 2);
+                    }
                 }
                 catch (Exception e) {
                     GeLog._LogLog(e);
