@@ -427,11 +427,15 @@ namespace Quabelix.Tabs
                         }
                         break;
                     }
-                    // Have_num index 0, indexes 5 to 7 and a cleared selection (-1) are rejected
-                    // without showing a message.
+                    // Have_num index 0 and indexes 5 to 7 pass unless a selection is missing. A
+                    // missing selection (-1) is rejected with a message.
                     default:
                     {
-                        ret = false;
+                        if (NodeNum == -1 || ComboBox_List[index_have_num].Prop_Content.IndexNow == -1)
+                        {
+                            _Give_Message(MessageTypes.CCLinkStationNumOverSize);
+                            ret = false;
+                        }
                         break;
                     }
                 }
