@@ -130,6 +130,7 @@ namespace Quabelix.Tabs
                         bnow2.Add(bnow[i]);
                     }
                     Quabelix.TCPCommand.Tcp96_0 cmd = new Quabelix.TCPCommand.Tcp96_0();
+                    ret = false;
                     if (cmd._MakeNfcReady())
                     {
                         ret = cmd._DoCmd(true, bnow2, null);
@@ -179,6 +180,7 @@ namespace Quabelix.Tabs
                     Quabelix.TCPCommand.Tcp4a15_1 cmd = new Quabelix.TCPCommand.Tcp4a15_1();
 
                     List<byte> olist = new List<byte>();
+                    ret = false;
                     {
                         if (cmd._MakeNfcReady())
                         {
@@ -192,6 +194,11 @@ namespace Quabelix.Tabs
 
                         }
                         cmd._CloseNFC();
+                    }
+
+                    if (!ret || olist.Count == 0)
+                    {
+                        return false;
                     }
 
                     // Replies shorter than 8 bytes leave the trailing bytes zero; a reply longer
