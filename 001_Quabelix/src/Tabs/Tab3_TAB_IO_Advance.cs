@@ -74,9 +74,7 @@ namespace Quabelix.Tabs
             }
             set
             {
-                Tab3_Collection_IoSetting_Advance tmp;
-                tmp = (Tab3_Collection_IoSetting_Advance)memberList[(int)Collections.SlaveInfoAdvance];
-                tmp = value;
+                memberList[(int)Collections.SlaveInfoAdvance] = value;
             }
         }
         public Tab3_Collection_ConnectionNums CollectionNum
