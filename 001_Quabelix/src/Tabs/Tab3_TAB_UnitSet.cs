@@ -128,6 +128,7 @@ namespace Quabelix.Tabs
                 if (true == TAB.If_online_common && true == updataAtLeastOnce)  //if online
                 {
                     _save_clr_rst();
+                    ret = this.rst_clr_ok;
                 }
             }
             return ret;
