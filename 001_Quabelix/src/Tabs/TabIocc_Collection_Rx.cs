@@ -208,7 +208,7 @@ namespace Quabelix.Tabs
         {
             // master_input_size is taken from the doubled input count read in get_offset, so this
             // must run after get_offset.
-            ret = int.TryParse(this.mst_in_pts.ToString(), out this.master_input_size);
+            ret &= int.TryParse(this.mst_in_pts.ToString(), out this.master_input_size);
             Cmd1_28 c1_28 = new Cmd1_28();
             List<object> send_data = new List<object>();
             ret = c1_28._DoCmd(ret, null, send_data);
@@ -683,7 +683,7 @@ namespace Quabelix.Tabs
             back = c1_8._DoCmd(back, new List<object>() { this.mastr.DiagnoseLength }, diagnose_data);
             if (slavemember != null)
             {
-                if (slavemember.TheSlave.ChannelIndex > max_slave)
+                if (slavemember.TheSlave.ChannelIndex > max_slave || !back || slavemember.TheSlave.ChannelIndex / 8 >= diagnose_data.Count)
                 {
                     online = false;
                 }
