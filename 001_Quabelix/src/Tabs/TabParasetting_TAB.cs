@@ -99,6 +99,7 @@ namespace Quabelix.Tabs
         {
 
             Cmd1_01All rf1 = new Cmd1_01All();
+            ret = false;
             if (rf1._MakeNfcReady())
             {
                 // The extra comm info must be read first, because the tree build needs its
@@ -111,8 +112,7 @@ namespace Quabelix.Tabs
                 {
                 }
             }
-            // Covers a failed NFC setup too, since ret then keeps the caller's value only if it
-            // was already false.
+            // Covers a failed NFC setup too, since ret is then false.
             if (!ret) progressbar._Update_Title(DisplayString.showstr.GetString("rstr_message_tab1tunnelreaderr"), System.Windows.Media.Color.FromRgb(255, 0, 0));
             rf1._CloseNFC();
             return ret;
