@@ -48,7 +48,7 @@ namespace Quabelix.Tabs
         }
         /// <summary>
         /// Appends to the key list without clearing it, so calling this again adds duplicate keys;
-        /// the keys here carry the "WCh" prefix.
+        /// the keys are the bare channel numbers, as in _Add_Channel_ForNewWay.
         /// </summary>
         public void _Init_Channel(int numofchnls)
         {
@@ -60,7 +60,7 @@ namespace Quabelix.Tabs
             {
                 standantch = "WCh" + i.ToString();
                 this.recordingchannels.Add(new RecordingChannel.ComboList { ComboText = standantch, ComboValue = System.Convert.ToByte(i) });
-                this.channelstandant.Add(standantch);
+                this.channelstandant.Add(i.ToString());
             }
         }
         public void _Del_Channel()
@@ -72,8 +72,7 @@ namespace Quabelix.Tabs
         }
         /// <summary>
         /// Rebuilds the choices from the channel bytes the device reports, in the order given. The
-        /// key list stores the bare number without "WCh", unlike _Init_Channel, so _Display_Channel
-        /// matches only after this method has run.
+        /// key list stores the bare number without "WCh", as _Display_Channel looks it up.
         /// </summary>
         public void _Add_Channel_ForNewWay(List<byte> options)
         {
@@ -182,12 +181,9 @@ namespace Quabelix.Tabs
         public WirelessLog Wirelesslog
         {
             get { return (WirelessLog)memberList[0]; }
-            // This setter only rebinds a local variable, so the member stored in memberList never
-            // changes.
             set
             {
-                WirelessLog wl = (WirelessLog)memberList[0];
-                wl = value;
+                memberList[0] = value;
             }
         }
 
@@ -359,10 +355,9 @@ namespace Quabelix.Tabs
                         if (s == System.Windows.MessageBoxResult.Yes)
                         {
                             byte sele = 0;
-                            // The result of _Real_Channel is overwritten, so an invalid index
-                            // still saves sele as 0.
+                            // An invalid index is not saved and is reported as a failed save.
                             bool ret = this.ChannelText._Real_Channel(this.Channel_Selected, ref sele);
-                            ret = this.Wirelesslog._SaveRecordingCH(sele);
+                            ret = ret && this.Wirelesslog._SaveRecordingCH(sele);
                             // The saved index is updated even when the save fails, so the same
                             // choice will not prompt again.
                             this.channel_selected_before = this.Channel_Selected;
@@ -404,8 +399,11 @@ namespace Quabelix.Tabs
                     {
                         byte sele = 0;
                         bool ret = this.ChannelText._Real_Channel(this.Channel_Selected, ref sele);
-                        ret = this.Wirelesslog._SaveRecordingCH(sele);
-                        this.channel_selected_before = this.Channel_Selected;
+                        ret = ret && this.Wirelesslog._SaveRecordingCH(sele);
+                        if (ret)
+                        {
+                            this.channel_selected_before = this.Channel_Selected;
+                        }
                         if (ret)
                         {
                             System.Windows.MessageBox.Show("Save RecordingCH Success.");
