@@ -312,9 +312,13 @@ namespace Quabelix.TreeDetailParaItems
             {
                 ret = false;
             }
-            // The value is only parsed when the prefix was found, so a missing prefix never
-            // reaches Convert.ToByte.
-            byte _value = ret ? Convert.ToByte(_s1, 16) : (byte)0;
+            // A missing prefix or text that is not one hex byte sets ret to false before the
+            // command runs.
+            byte _value;
+            if (!byte.TryParse(_s1, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out _value))
+            {
+                ret = false;
+            }
 
             #region doit
             ret = cmd._DoCmd(ret, new List<object>() { new byte[] { (byte)ch, (byte)(sn + 1) }, (byte)index, subindex, _value }, _ret);
@@ -341,11 +345,11 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = false;
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
-                // Substring(2) assumes the prefix is at the start of the text. Contains matches it
-                // anywhere, so "1 0x" parses " 0x" and throws.
+                // Substring(2) assumes the prefix is at the start of the text, so the prefix
+                // position and the hex digits are both checked before the value is accepted.
                 string _v1 = TextValue.Substring(2);
-                byte _v = Convert.ToByte(_v1, 16);
-                if ((_v >= byte.MinValue) && (_v <= byte.MaxValue))
+                byte _v;
+                if ((TextValue.StartsWith("0x") || TextValue.StartsWith("0X")) && byte.TryParse(_v1, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out _v) && (_v >= byte.MinValue) && (_v <= byte.MaxValue))
                 {
                     ret = true;
                 }
@@ -624,7 +628,11 @@ namespace Quabelix.TreeDetailParaItems
             {
                 ret = false;
             }
-            byte _value = ret ? Convert.ToByte(_s1, 16) : (byte)0;
+            byte _value;
+            if (!byte.TryParse(_s1, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out _value))
+            {
+                ret = false;
+            }
 
             #region doit
             ret = cmd._DoCmd(ret, new List<object>() { new byte[] { (byte)ch, (byte)(sn + 1) }, (byte)index, subindex, _value }, _ret);
@@ -651,8 +659,8 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string _v1 = TextValue.Substring(2);
-                byte _v = Convert.ToByte(_v1, 16);
-                if ((_v >= byte.MinValue) && (_v <= byte.MaxValue))
+                byte _v;
+                if ((TextValue.StartsWith("0x") || TextValue.StartsWith("0X")) && byte.TryParse(_v1, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out _v) && (_v >= byte.MinValue) && (_v <= byte.MaxValue))
                 {
                     ret = true;
                 }
@@ -1391,7 +1399,11 @@ namespace Quabelix.TreeDetailParaItems
             {
                 ret = false;
             }
-            byte _value = ret ? Convert.ToByte(_s1, 16) : (byte)0;
+            byte _value;
+            if (!byte.TryParse(_s1, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out _value))
+            {
+                ret = false;
+            }
 
             #region doit
             ret = cmd._DoCmd(ret, new List<object>() { new byte[] { (byte)ch, (byte)(sn + 1) }, (byte)index, subindex, _value }, _ret);
@@ -1420,8 +1432,8 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string _v1 = TextValue.Substring(2);
-                byte _v = Convert.ToByte(_v1, 16);
-                if ((_v >= byte.MinValue) && (_v <= byte.MaxValue))
+                byte _v;
+                if ((TextValue.StartsWith("0x") || TextValue.StartsWith("0X")) && byte.TryParse(_v1, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out _v) && (_v >= byte.MinValue) && (_v <= byte.MaxValue))
                 {
                     ret = true;
                 }
