@@ -112,14 +112,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save does not call _checkinput. Its only range limit is the UInt16 conversion
-        /// inside _dosaveslottcp.
+        /// The TCP save calls _checkinput before the write, so the same 1..65000 range applies.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -314,17 +317,16 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The accepted range is 1 to 65000, with both ends included. An empty or non-numeric
-        /// TextValue makes Convert.ToInt32 throw. A null TextValue converts to 0 and so is
-        /// rejected.
+        /// The accepted range is 1 to 65000, with both ends included. An empty, non-numeric or
+        /// null TextValue is rejected.
         /// </summary>
         private bool _checkinput()
         {
             bool retcode = false;
             //1K~65000K 
             //otherwise ==>err
-            int u16val = Convert.ToInt32(this.TextValue);
-            if (u16val >= 1 && u16val <= 65000)
+            int u16val;
+            if (int.TryParse(this.TextValue, out u16val) && u16val >= 1 && u16val <= 65000)
             {
                 retcode = true;
             }
@@ -437,13 +439,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// As in the other limit item, the TCP save skips the 1..65000 check.
+        /// As in the other limit item, the TCP save runs the 1..65000 check first.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -636,8 +642,8 @@ namespace Quabelix.TreeDetailParaItems
             bool retcode = false;
             //1K~65000K 
             //otherwise ==>err
-            int u16val = Convert.ToInt32(this.TextValue);
-            if (u16val >= 1 && u16val <= 65000)
+            int u16val;
+            if (int.TryParse(this.TextValue, out u16val) && u16val >= 1 && u16val <= 65000)
             {
                 retcode = true;
             }
