@@ -257,8 +257,12 @@ namespace Quabelix.TreeDetailParaItems
             int arg2 = (int)TDIInfo_List.SlotIndex.Content;
             int arg3 = (int)0x00;
 
-            // Item_Selected is -1 when nothing was picked; the byte cast turns that into 0xFF.
+            // Item_Selected is -1 when nothing was picked; then nothing is written.
             int filterV = Item_Selected;
+            if (filterV < 0)
+            {
+                return false;
+            }
 
             ret = cmd._DoCmd(ret, new List<object> { arg1, arg2, arg3 }, ret_List);
             if (ret)
@@ -319,6 +323,10 @@ namespace Quabelix.TreeDetailParaItems
             byte arg3 = (byte)0x00;     
             byte arg4 = (byte)0x00;
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte filterValue = (byte)Item_Selected;
             
             ret = cmd._DoCmd(ret, new List<object> { new byte[2] { (byte)arg1, (byte)(arg2 + 1)  }, arg3,  arg4, filterValue }, ret_List);
