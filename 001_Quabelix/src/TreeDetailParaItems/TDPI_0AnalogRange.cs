@@ -242,8 +242,12 @@ namespace Quabelix.TreeDetailParaItems
             int arg2 = (int)TDIInfo_List.SlotIndex.Content;
             int arg3 = (int)0x00;
 
-            // The selection is copied before any command runs; with no selection the -1 becomes
-            // 0xFF.
+            // The selection is copied before any command runs; with no selection nothing is
+            // written.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte newValue = (byte)Item_Selected;
             
 
