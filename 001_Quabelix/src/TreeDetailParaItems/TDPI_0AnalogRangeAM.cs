@@ -82,8 +82,8 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Save through the master slot: writes the selected list index as a range code. No range
-        /// check runs before the write.
+        /// Save through the master slot: writes the selected list index as a range code. A code
+        /// outside 0x03..0x07 is not written.
         /// </summary>
         protected override bool _saveSlotMaster(bool ret)
         {
@@ -272,8 +272,12 @@ namespace Quabelix.TreeDetailParaItems
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int Command = 0x02;
             // With no selection, Item_Selected is -1 and this gives 0x02, which is outside the
-            // accepted 0x03..0x07 range.
+            // accepted 0x03..0x07 range, so the save fails without writing.
             byte recvedip = (byte)(this.Item_Selected + 0x03);
+            if ((recvedip < 0x03) || (recvedip > 0x07))
+            {
+                ret = false;
+            }
 
             ret = cmd2_37._DoCmd(ret,
                 new List<Object> { Channel, SlotIndex, Command }, cmdreturninfo
