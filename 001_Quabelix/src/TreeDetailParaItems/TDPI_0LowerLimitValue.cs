@@ -240,12 +240,15 @@ namespace Quabelix.TreeDetailParaItems {
         }
         
         /// <summary>
-        /// Accepts -32766 to 32767. Convert.ToInt16 throws on text that is not a number or lies
-        /// beyond Int16 before the comparison runs.
+        /// Accepts -32766 to 32767. Text that is not a number or lies beyond Int16 is rejected
+        /// before the comparison runs.
         /// </summary>
         private bool _checkinput() {
             bool ret = false;
-            Int16 temp1 = System.Convert.ToInt16(this.TextValue);
+            Int16 temp1;
+            if (!Int16.TryParse(this.TextValue, out temp1)) {
+                return false;
+            }
             if (temp1 >= -32766 && temp1 <= 32767) {
                 ret = true;
             }
