@@ -236,12 +236,21 @@ namespace Quabelix.TreeDetailParaItems {
         }
         
         /// <summary>
-        /// Accepts -32766 to 32767. Convert.ToInt16 throws on text that is not a number or lies
-        /// beyond Int16 before the comparison runs.
+        /// Accepts -32766 to 32767. Text that is not a number or lies beyond Int16 is rejected
+        /// before the comparison runs.
         /// </summary>
         private bool _checkinput() {
             bool ret = false;
-            Int16 temp1 = System.Convert.ToInt16(this.TextValue);
+            Int16 temp1;
+            try {
+                temp1 = System.Convert.ToInt16(this.TextValue);
+            }
+            catch (FormatException) {
+                return false;
+            }
+            catch (OverflowException) {
+                return false;
+            }
             if (temp1 >= -32766 && temp1 <= 32767) {
                 ret = true;
             }
