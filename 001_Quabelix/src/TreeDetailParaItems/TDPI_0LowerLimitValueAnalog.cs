@@ -228,11 +228,14 @@ namespace Quabelix.TreeDetailParaItems {
         
         /// <summary>
         /// Accepts -32767 to 32766, a range that differs from the channel items. Text that is not a
-        /// number throws before the comparison runs.
+        /// number is rejected before the comparison runs.
         /// </summary>
         private bool _checkinput() {
             bool ret = false;
-            Int16 temp1 = System.Convert.ToInt16(this.TextValue);
+            Int16 temp1 = 0;
+            if (this.TextValue != null && !Int16.TryParse(this.TextValue, out temp1)) {
+                return false;
+            }
             if (temp1 >= -32767 && temp1 <= 32766) {
                 ret = true;
             }
