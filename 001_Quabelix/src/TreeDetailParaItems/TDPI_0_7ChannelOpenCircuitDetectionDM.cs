@@ -251,11 +251,19 @@ namespace Quabelix.TreeDetailParaItems
 		{
 			bool ret = false;
 			// Accepts only text with a 0x or 0X prefix followed by hex digits. Text that does not
-			// parse as a byte throws from Convert.ToByte instead of returning false.
+			// parse as a byte returns false.
 			if (TextValue.Contains("0x") || TextValue.Contains("0X"))
 			{
 				string tex = TextValue.Substring(2);
-				byte cal = Convert.ToByte(tex, 16);
+				byte cal;
+				try
+				{
+					cal = Convert.ToByte(tex, 16);
+				}
+				catch (Exception)
+				{
+					return false;
+				}
 				if (cal >= (byte)0 && cal <= 255)
 				{
 					ret = true;
