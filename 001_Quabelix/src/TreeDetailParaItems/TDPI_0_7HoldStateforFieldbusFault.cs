@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
@@ -415,11 +416,16 @@ namespace Quabelix.TreeDetailParaItems
             else
             {
                 f = false;
+                return f;
             }
 
-            // Runs even when the prefix check failed. a1 is then "", and Convert.ToByte throws
-            // before the command is sent.
-            byte a = Convert.ToByte(a1, 16);
+            // Runs only when the prefix check passed; text that is not one hex byte sends nothing.
+            byte a;
+            if (!byte.TryParse(a1, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out a))
+            {
+                f = false;
+                return f;
+            }
             f = tcp00._DoCmd(f, new List<object>() { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)byte0, byte1, a }, data);
             if (f)
             {
@@ -440,7 +446,7 @@ namespace Quabelix.TreeDetailParaItems
 
         /// <summary>
         /// True only for a prefixed hex string that parses to a byte. Empty or out-of-range text
-        /// throws instead of returning false.
+        /// returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -448,8 +454,8 @@ namespace Quabelix.TreeDetailParaItems
             if (this.TextValue.Contains("0x") || this.TextValue.Contains("0X"))
             {
                 string data2 = this.TextValue.Substring(2);
-                byte databyte = Convert.ToByte(data2, 16);//轉型
-                if ((databyte >= 0) && (databyte <= 255))
+                byte databyte;//轉型
+                if (byte.TryParse(data2, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out databyte) && (databyte >= 0) && (databyte <= 255))
                 {
                     ret = true;
                 }
