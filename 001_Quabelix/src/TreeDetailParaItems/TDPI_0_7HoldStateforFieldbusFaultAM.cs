@@ -301,7 +301,7 @@ namespace Quabelix.TreeDetailParaItems
 
 		/// <summary>
 		/// The value must start with 0x or 0X, and the hex digits that follow must fit in one byte.
-		/// Unparsable digits throw instead of returning false.
+		/// Unparsable digits return false.
 		/// </summary>
 		bool _checkinput()
 		{
@@ -309,7 +309,15 @@ namespace Quabelix.TreeDetailParaItems
 			if (TextValue.Contains("0x") || TextValue.Contains("0X"))
 			{
 				string tex = TextValue.Substring(2);
-				byte cal = Convert.ToByte(tex, 16);
+				byte cal;
+				try
+				{
+					cal = Convert.ToByte(tex, 16);
+				}
+				catch (Exception)
+				{
+					return false;
+				}
 				if (cal >= (byte)0 && cal <= 255)
 				{
 					ret = true;
