@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
@@ -402,9 +403,12 @@ namespace Quabelix.TreeDetailParaItems
                 f = false;
             }
 
-            // If the prefix check failed, a1 is "" and this line throws before the command is
-            // sent.
-            byte a = Convert.ToByte(a1, 16);
+            // If the prefix check or the parse fails, f is false and the command is not sent.
+            byte a;
+            if (!byte.TryParse(a1, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out a))
+            {
+                f = false;
+            }
             f = tcp02._DoCmd(f, new List<object>() { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)byte0, byte1, a }, data);
             if (f)
             {
@@ -423,8 +427,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
         /// <summary>
-        /// Accepts only prefixed hex that fits in a byte. Bad or oversized text throws instead of
-        /// returning false.
+        /// Accepts only prefixed hex that fits in a byte. Bad or oversized text returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -432,8 +435,8 @@ namespace Quabelix.TreeDetailParaItems
             if (this.TextValue.Contains("0x") || this.TextValue.Contains("0X"))
             {
                 string data2 = this.TextValue.Substring(2);
-                byte databyte = Convert.ToByte(data2, 16);//轉型
-                if ((databyte >= 0) && (databyte <= 255))
+                byte databyte;//轉型
+                if (byte.TryParse(data2, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out databyte) && (databyte >= 0) && (databyte <= 255))
                 {
                     ret = true;
                 }
