@@ -371,7 +371,7 @@ namespace Quabelix.TreeDetailParaItems
 
         /// <summary>
         /// Accepts text starting with 0x or 0X followed by hex that fits a byte. Any other text
-        /// returns false, except that bad hex after the prefix throws instead of returning false.
+        /// returns false, including bad or missing hex after the prefix.
         /// </summary>
         private bool _checkinput()
         {
@@ -381,12 +381,18 @@ namespace Quabelix.TreeDetailParaItems
             {
                 string _text = TextValue.Substring(2);
 
-                byte _bTextValue = Convert.ToByte(_text, 16);
-
-                if ((_bTextValue >= 0x00) && (_bTextValue <= 0xFF))
+                try
                 {
-                    ret = true;
+                    byte _bTextValue = Convert.ToByte(_text, 16);
+
+                    if ((_bTextValue >= 0x00) && (_bTextValue <= 0xFF))
+                    {
+                        ret = true;
+                    }
                 }
+                catch (FormatException) { ret = false; }
+                catch (OverflowException) { ret = false; }
+                catch (ArgumentException) { ret = false; }
             }
             else
             {
