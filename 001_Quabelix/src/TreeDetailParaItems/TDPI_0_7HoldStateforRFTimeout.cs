@@ -285,9 +285,13 @@ namespace Quabelix.TreeDetailParaItems
                 f = false;
             }
 
-            // If the prefix check failed, a1 is "" and this line throws before the command is
+            // If the prefix check failed, or the text is not one hex byte, the command is not
             // sent.
-            byte a = Convert.ToByte(a1, 16);
+            byte a;
+            if (!byte.TryParse(a1, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out a))
+            {
+                f = false;
+            }
             f = tcp04._DoCmd(f, new List<object>() { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)byte0, byte1, a }, data);
             if (f)
             {
@@ -307,8 +311,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
         /// <summary>
-        /// Accepts only prefixed hex that fits in a byte. Bad text throws instead of returning
-        /// false.
+        /// Accepts only prefixed hex that fits in a byte. Bad text returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -316,7 +319,14 @@ namespace Quabelix.TreeDetailParaItems
             if (this.TextValue.Contains("0x") || this.TextValue.Contains("0X"))
             {
                 string data2 = this.TextValue.Substring(2);
-                byte databyte = Convert.ToByte(data2, 16);//轉型
+                byte databyte;
+                try
+                {
+                    databyte = Convert.ToByte(data2, 16);//轉型
+                }
+                catch (FormatException) { return false; }
+                catch (OverflowException) { return false; }
+                catch (ArgumentException) { return false; }
                 if ((databyte >= 0) && (databyte <= 255))
                 {
                     ret = true;
