@@ -295,11 +295,17 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string TextValueRealy = TextValue.Substring(2);
-                Byte TextValueInt = Convert.ToByte(TextValueRealy, 16);
-                if (TextValueInt >= 0 && TextValueInt <= 255)
+                try
                 {
-                    ret = true;
+                    Byte TextValueInt = Convert.ToByte(TextValueRealy, 16);
+                    if (TextValueInt >= 0 && TextValueInt <= 255)
+                    {
+                        ret = true;
+                    }
                 }
+                catch (FormatException) { ret = false; }
+                catch (OverflowException) { ret = false; }
+                catch (ArgumentException) { ret = false; }
             }
             else { }
 
