@@ -2,6 +2,7 @@ using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Quabelix.TreeDetailParaItems
 {
@@ -286,11 +287,11 @@ namespace Quabelix.TreeDetailParaItems
         private Boolean _checkinput()
         {
             Boolean ret = false;
-            if (TextValue.Contains("0x") || TextValue.Contains("0X"))
+            if (TextValue.StartsWith("0x", StringComparison.Ordinal) || TextValue.StartsWith("0X", StringComparison.Ordinal))
             {
                 string TextValueRealy = TextValue.Substring(2);
-                Byte TextValueInt = Convert.ToByte(TextValueRealy, 16);
-                if (TextValueInt >= 0 && TextValueInt <= 255)
+                Byte TextValueInt;
+                if (Byte.TryParse(TextValueRealy, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out TextValueInt) && TextValueInt >= 0 && TextValueInt <= 255)
                 {
                     ret = true;
                 }
