@@ -2,6 +2,7 @@ using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Quabelix.TreeDetailParaItems
 {
@@ -289,8 +290,8 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string TextValueRealy = TextValue.Substring(2);
-                Byte TextValueInt = Convert.ToByte(TextValueRealy, 16);
-                if (TextValueInt >= 0 && TextValueInt <= 255)
+                Byte TextValueInt;
+                if (Byte.TryParse(TextValueRealy, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out TextValueInt) && TextValueInt >= 0 && TextValueInt <= 255)
                 {
                     ret = true;
                 }
