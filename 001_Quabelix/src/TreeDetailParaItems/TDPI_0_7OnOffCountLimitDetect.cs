@@ -321,7 +321,15 @@ namespace Quabelix.TreeDetailParaItems
             {
                 ret = false;
             }
-            byte save_byte = Convert.ToByte(value_string, 16);
+            byte save_byte = 0;
+            try
+            {
+                save_byte = Convert.ToByte(value_string, 16);
+            }
+            catch (Exception)
+            {
+                ret = false;
+            }
             ret = cmd._DoCmd(ret, new List<object> { new byte[] { (byte)channel , (byte)(group_index + 1) } , (byte)ch_no , (byte)cmd_type  , (byte)save_byte}, ret_data);
 
             if (ret)
@@ -341,7 +349,7 @@ namespace Quabelix.TreeDetailParaItems
         }
         /// <summary>
         /// Input must start with "0x" or "0X". The rest must parse as one hex byte, otherwise
-        /// Convert.ToByte throws rather than this returning false.
+        /// this returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -350,7 +358,15 @@ namespace Quabelix.TreeDetailParaItems
             if ((TextValue.Contains("0x") || TextValue.Contains("0X")))
             {
                 string value_string = this.TextValue.Substring(2);
-                byte value_byte = Convert.ToByte(value_string, 16);
+                byte value_byte;
+                try
+                {
+                    value_byte = Convert.ToByte(value_string, 16);
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
                 if (value_byte >= 0x00 && value_byte <= 0xFF)
                 {
                     ret = true;
