@@ -298,11 +298,18 @@ namespace Quabelix.TreeDetailParaItems
             Boolean ret = false;
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
-                string TextValueRealy = TextValue.Substring(2);
-                Byte TextValueInt = Convert.ToByte(TextValueRealy, 16);
-                if (TextValueInt >= 0 && TextValueInt <= 255)
+                try
                 {
-                    ret = true;
+                    string TextValueRealy = TextValue.Substring(2);
+                    Byte TextValueInt = Convert.ToByte(TextValueRealy, 16);
+                    if (TextValueInt >= 0 && TextValueInt <= 255)
+                    {
+                        ret = true;
+                    }
+                }
+                catch (Exception)
+                {
+                    ret = false;
                 }
             }
             else { }
