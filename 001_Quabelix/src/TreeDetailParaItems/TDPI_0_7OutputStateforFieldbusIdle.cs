@@ -293,10 +293,14 @@ namespace Quabelix.TreeDetailParaItems
             byte subindex = (byte)0;// output
             byte m_cmdcode = (byte)0;// W
             string temp = "";
-            // With no prefix, TcpRet becomes false, but Convert.ToByte on the empty string still
-            // throws before the command runs.
+            // With no prefix, or with text that is not a single hex byte, TcpRet becomes false
+            // before the command runs.
             if (TextValue.Contains("0x")) { temp = TextValue.Substring(2); } else { TcpRet = false; }
-            byte data = Convert.ToByte(temp, 16);
+            byte data = 0;
+            try { data = Convert.ToByte(temp, 16); }
+            catch (FormatException) { TcpRet = false; }
+            catch (OverflowException) { TcpRet = false; }
+            catch (ArgumentException) { TcpRet = false; }
             TcpRet = _Command._DoCmd(TcpRet, new List<object>() { new byte[] { (byte)VChannel, (byte)(VSlot + 1) }, subindex, m_cmdcode, data }, VCommandBack);
             if (TcpRet)
             {
@@ -314,13 +318,19 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
             // Only the first two characters are dropped, so the prefix must come at the start of
-            // the text. Anything that is not hex, or is over two digits, makes Convert.ToByte
-            // throw rather than return false.
+            // the text. Anything that is not hex, or is over two digits, makes the check return
+            // false.
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string temp = TextValue.Substring(2);
-                byte val = Convert.ToByte(temp, 16);
-                if (val >= 0 && val <= 0xFF) { ret = true; }
+                try
+                {
+                    byte val = Convert.ToByte(temp, 16);
+                    if (val >= 0 && val <= 0xFF) { ret = true; }
+                }
+                catch (FormatException) { ret = false; }
+                catch (OverflowException) { ret = false; }
+                catch (ArgumentException) { ret = false; }
             }
             else { }
             return ret;
