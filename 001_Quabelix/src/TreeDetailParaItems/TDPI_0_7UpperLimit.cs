@@ -362,7 +362,7 @@ namespace Quabelix.TreeDetailParaItems
 
         /// <summary>
         /// Accepts only text that starts with a 0x or 0X prefix followed by hex digits. Text
-        /// without the prefix returns false, and text with bad digits throws from Convert.ToByte.
+        /// without the prefix or with bad digits returns false.
         /// </summary>
         bool _checkinput()
         {
@@ -371,7 +371,11 @@ namespace Quabelix.TreeDetailParaItems
             {
 
                 string divstring = TextValue.Substring(2);
-                byte savevalue = Convert.ToByte(divstring, 16);
+                byte savevalue;
+                try { savevalue = Convert.ToByte(divstring, 16); }
+                catch (FormatException) { return false; }
+                catch (OverflowException) { return false; }
+                catch (ArgumentException) { return false; }
                 if (savevalue >= 0x00 && savevalue <= 0xFF)
                 {
                     ret = true;
@@ -695,7 +699,11 @@ namespace Quabelix.TreeDetailParaItems
             {
 
                 string divstring = TextValue.Substring(2);
-                byte savevalue = Convert.ToByte(divstring, 16);
+                byte savevalue;
+                try { savevalue = Convert.ToByte(divstring, 16); }
+                catch (FormatException) { return false; }
+                catch (OverflowException) { return false; }
+                catch (ArgumentException) { return false; }
                 if (savevalue >= 0x00 && savevalue <= 0xFF)
                 {
                     ret = true;
@@ -1016,8 +1024,7 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Same prefix and parse rules as the slot save; a malformed hex digit throws rather than
-        /// returning false.
+        /// Same prefix and parse rules as the slot save; a malformed hex digit returns false.
         /// </summary>
         bool _checkinput()
         {
@@ -1026,7 +1033,11 @@ namespace Quabelix.TreeDetailParaItems
             {
 
                 string divstring = TextValue.Substring(2);
-                byte savevalue = Convert.ToByte(divstring, 16);
+                byte savevalue;
+                try { savevalue = Convert.ToByte(divstring, 16); }
+                catch (FormatException) { return false; }
+                catch (OverflowException) { return false; }
+                catch (ArgumentException) { return false; }
                 if (savevalue >= 0x00 && savevalue <= 0xFF)
                 {
                     ret = true;
