@@ -76,7 +76,7 @@ namespace Quabelix.TreeDetailParaItems
         }
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
-            if (ret) { ret = _dosaveslottcp(); }
+            if (ret) { ret = _checkinput(); if (ret) { ret = _dosaveslottcp(); } }
             return ret;
         }
         protected override bool _updateSlotMSlave(bool ret)
@@ -170,7 +170,7 @@ namespace Quabelix.TreeDetailParaItems
             return TcpRet;
         }
         /// <summary>
-        /// The TCP save does no range check, so values from 65001 to 65535 reach the module here.
+        /// The TCP save relies on _checkinput in the caller to limit the range.
         /// </summary>
         private bool _dosaveslottcp()
         {
@@ -203,9 +203,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // Text that is not a number makes Convert.ToInt32 throw instead of returning false.
-            int val = Convert.ToInt32(TextValue);
-            if (val >= 1 && val <= 65000) { ret = true; }
+            // Text that is not a number makes the check return false.
+            int val;
+            if (int.TryParse(TextValue, out val) && val >= 1 && val <= 65000) { ret = true; }
             else { }
             return ret;
         }
@@ -287,7 +287,7 @@ namespace Quabelix.TreeDetailParaItems
         }
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
-            if (ret) { ret = _dosaveslottcp(); }
+            if (ret) { ret = _checkinput(); if (ret) { ret = _dosaveslottcp(); } }
             return ret;
         }
         protected override bool _updateSlotMSlave(bool ret)
@@ -398,8 +398,8 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            int val = Convert.ToInt32(TextValue);
-            if (val >= 1 && val <= 65000) { ret = true; }
+            int val;
+            if (int.TryParse(TextValue, out val) && val >= 1 && val <= 65000) { ret = true; }
             else { }
             return ret;
         }
