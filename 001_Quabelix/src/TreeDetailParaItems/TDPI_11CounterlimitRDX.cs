@@ -66,7 +66,7 @@ namespace Quabelix.TreeDetailParaItems
             if (ret)
             {
                 // The 1–65000 range check runs before the direct-link write. The TCP save path
-                // calls no such check.
+                // runs the same check.
                 ret = this._checkinput();
                 if (ret)
                 {
@@ -100,7 +100,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                ret = this._dosaveslottcp();
+                ret = this._checkinput();
+                if (ret)
+                {
+                    ret = this._dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -278,10 +282,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // Convert.ToInt32 throws on text that is not a number. Null gives 0, which fails the
-            // range check.
-            int num = Convert.ToInt32(this.TextValue);
-            if (num >= 1 && num <= 65000)
+            // Text that is not a number, or null, fails the check.
+            int num;
+            if (int.TryParse(this.TextValue, out num) && num >= 1 && num <= 65000)
             {
                 ret = true;
             }
