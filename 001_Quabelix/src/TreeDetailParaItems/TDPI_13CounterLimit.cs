@@ -7,7 +7,7 @@ namespace Quabelix.TreeDetailParaItems
 {
     /// <summary>
     /// Settings item for the channel 13 counter limit on one slot. It reads and writes a 16-bit
-    /// value over USB or TCP, and the USB save accepts only 1 to 65000.
+    /// value over USB or TCP, and the save accepts only 1 to 65000.
     /// </summary>
     public class TDPI_13CounterLimit : TreeDetailParaItem
     {
@@ -96,7 +96,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if ( ret )
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if ( ret )
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -216,7 +220,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int d1 = 13;
             byte d2 = 0;
-            // This TCP path runs no 1 to 65000 check before sending.
+            // The caller has already run the 1 to 65000 check before sending.
             int vv = Convert.ToUInt16(TextValue, 10);
             byte d4 = (byte)(vv & 0xFF);
             byte d3 = (byte)((vv & 0xFF00) >> 8);
@@ -241,13 +245,17 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Convert.ToInt32 throws on non-numeric text instead of returning false. The bounds are
+        /// Non-numeric or empty text returns false. The bounds are
         /// inclusive.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int vv = Convert.ToInt32(TextValue);
+            int vv;
+            if ( !int.TryParse(TextValue, out vv) )
+            {
+                return false;
+            }
             if (vv >= 1 && vv <= 65000)
             {
                 ret = true;
