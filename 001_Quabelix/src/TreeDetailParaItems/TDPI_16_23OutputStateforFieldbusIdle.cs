@@ -404,8 +404,8 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Returns false when there is no prefix. Text that is not hex, or is longer than one byte,
-        /// throws from Convert.ToByte instead of returning false.
+        /// Returns false when there is no prefix, or when the text is not hex or is longer than
+        /// one byte.
         /// </summary>
         private bool _checkinput()
         {
@@ -413,10 +413,17 @@ namespace Quabelix.TreeDetailParaItems
             if (this.TextValue.Contains("0x") || this.TextValue.Contains("0X"))
             {
                 string buf = this.TextValue.Substring(2);
-                byte bufbyte = Convert.ToByte(buf, 16);
-                if (bufbyte >= 0 && bufbyte <= byte.MaxValue)
+                try
                 {
-                    bRet = true;
+                    byte bufbyte = Convert.ToByte(buf, 16);
+                    if (bufbyte >= 0 && bufbyte <= byte.MaxValue)
+                    {
+                        bRet = true;
+                    }
+                }
+                catch (Exception)
+                {
+                    bRet = false;
                 }
             }
             else
