@@ -98,13 +98,17 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Unlike the serial save, the TCP save calls no range check before the write.
+        /// Like the serial save, the TCP save runs the range check before the write.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret == true)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret == true)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -263,14 +267,13 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 1 to 65000, in the units shown in the label; non-numeric text throws rather than
-        /// returning false.
+        /// Accepts 1 to 65000, in the units shown in the label; non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int value = Convert.ToInt32(TextValue);
-            if ((value >= 1) && (value <= 65000))
+            int value;
+            if (int.TryParse(TextValue, out value) && (value >= 1) && (value <= 65000))
             {
                 ret = true;
             }
