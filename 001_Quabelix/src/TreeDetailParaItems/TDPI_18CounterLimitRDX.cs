@@ -69,8 +69,7 @@ namespace Quabelix.TreeDetailParaItems
             if (ret)
             {
                 // Range check runs before the write so the serial path never sends a value outside
-                // 1 to 65000. Convert.ToInt32 throws on empty or non-numeric text instead of
-                // returning false.
+                // 1 to 65000. Empty or non-numeric text makes the check return false.
                 ret = _checkinput();
                 if (ret)
                 {
@@ -104,8 +103,12 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                 // This TCP path goes straight to the write without calling _checkinput.
-                 ret=_dosaveslottcp();
+                 // This TCP path runs _checkinput before the write, as the serial paths do.
+                 ret = _checkinput();
+                 if (ret)
+                 {
+                     ret=_dosaveslottcp();
+                 }
             }
             return ret;
         }
@@ -261,7 +264,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool bret = false;
-            int v = Convert.ToInt32(TextValue);
+            int v;
+            if (!int.TryParse(TextValue, out v))
+            { return bret; }
             // The accepted range is 1 to 65000 inclusive; 0 and 65001 are both rejected.
             if (v >= 1 && v <= 65000)
             { bret = true; }
