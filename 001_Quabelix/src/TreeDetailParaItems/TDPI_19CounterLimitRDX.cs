@@ -68,7 +68,7 @@ namespace Quabelix.TreeDetailParaItems
             if (ret)
             {
                 // The range check runs before the write, so serial never sends a value outside 1
-                // to 65000. Convert.ToInt32 throws on empty or non-numeric text.
+                // to 65000. Empty or non-numeric text makes the check return false.
                 ret = _checkinput();
                 if (ret)
                 {
@@ -102,8 +102,12 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                 // This TCP path writes without calling _checkinput.
-                 ret=_dosaveslottcp();
+                 // This TCP path calls _checkinput before writing.
+                 ret = _checkinput();
+                 if (ret)
+                 {
+                     ret=_dosaveslottcp();
+                 }
             }
             return ret;
         }
@@ -253,7 +257,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool bret = false;
-            int v = Convert.ToInt32(TextValue);
+            int v;
+            if (!int.TryParse(TextValue, out v))
+            { return bret; }
             // Both bounds are inclusive; 0 and anything above 65000 are rejected.
             if (v >= 1 && v <= 65000)
             { bret = true; }
