@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Globalization;
 
 using Quabelix.Props;
 using System.Collections.Generic;
@@ -315,13 +316,14 @@ namespace Quabelix.TreeDetailParaItems
 
         /// <summary>
         /// The range test always passes, so the check succeeds whenever parsing succeeds. Empty,
-        /// non-numeric or out-of-range text throws rather than returning false.
+        /// non-numeric or out-of-range text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool bRet = false;
-            UInt16 curfrequence = Convert.ToUInt16(this.TextValue);
-            if (curfrequence >= 0 && curfrequence <= UInt16.MaxValue)
+            UInt16 curfrequence;
+            if (UInt16.TryParse(this.TextValue, NumberStyles.AllowLeadingWhite | NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out curfrequence)
+                && curfrequence >= 0 && curfrequence <= UInt16.MaxValue)
             {
                 bRet = true;
             }
