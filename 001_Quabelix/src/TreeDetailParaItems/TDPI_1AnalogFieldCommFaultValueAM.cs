@@ -312,13 +312,13 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Parsing is the real check. Failure throws, and any parsed value passes.
+        /// Parsing is the real check. Failure returns false, and any parsed value passes.
         /// </summary>
         private bool _checkinput()
         {
             bool bRet = false;
-            UInt16 curfrequence = Convert.ToUInt16(this.TextValue);
-            if (curfrequence >= 0 && curfrequence <= UInt16.MaxValue)
+            UInt16 curfrequence;
+            if (UInt16.TryParse(this.TextValue, out curfrequence) && curfrequence >= 0 && curfrequence <= UInt16.MaxValue)
             {
                 bRet = true;
             }
