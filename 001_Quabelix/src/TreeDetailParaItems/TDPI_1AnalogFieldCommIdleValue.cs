@@ -387,15 +387,14 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Convert.ToUInt16 throws on bad text rather than returning false, so in practice this
-        /// only ever returns true or throws.
+        /// Returns false when the text does not parse as a 16-bit unsigned value.
         /// </summary>
         private bool _checkinput()
         {
             bool bRet = false;
  
-            UInt16 nVal = Convert.ToUInt16(TextValue);
-            if (nVal >= 0 && nVal <= 65535)
+            UInt16 nVal;
+            if (UInt16.TryParse(TextValue, out nVal) && nVal >= 0 && nVal <= 65535)
             {
                 bRet = true;
             }
