@@ -319,8 +319,12 @@ namespace Quabelix.TreeDetailParaItems
 
             int nItemSelect = Item_Selected;
 
-            // With no choice made, Item_Selected is -1, which casts to 0xFF and is sent as that
-            // byte.
+            // With no choice made, Item_Selected is -1 and nothing is sent.
+            if (nItemSelect < 0)
+            {
+                return false;
+            }
+
             byteValue = (byte)(nItemSelect);
             
             
