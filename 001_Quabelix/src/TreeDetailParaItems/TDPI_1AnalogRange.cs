@@ -327,7 +327,12 @@ namespace Quabelix.TreeDetailParaItems
 
             int nItemSelect = Item_Selected;
 
-            // If nothing is selected, -1 casts to 0xFF and that code is sent to the device.
+            // If nothing is selected, no code is sent to the device.
+            if (nItemSelect < 0)
+            {
+                return false;
+            }
+
             byteValue = (byte)(nItemSelect);
             
             
