@@ -154,7 +154,7 @@ namespace Quabelix.TreeDetailParaItems
 
             Text = "";
             // Item_Selected is kept at -1 after a read, so a save made without picking an item
-            // sends code 2.
+            // writes nothing.
             Item_Selected = -1;
 
             Quabelix.AddCommand.Cmd2_37 cmd1 = new AddCommand.Cmd2_37();
@@ -256,6 +256,10 @@ namespace Quabelix.TreeDetailParaItems
             int ch = (int)TDIInfo_List.Channel.Content;
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int slave_no = (int)3;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             // Maps the selected list index back to the device code, e.g. index 4 ("4..20mA")
             // becomes 7.
             byte subrang_slave_index = (byte)(Item_Selected + 3);
