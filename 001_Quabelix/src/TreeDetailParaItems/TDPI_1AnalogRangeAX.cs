@@ -217,7 +217,11 @@ namespace Quabelix.TreeDetailParaItems
             int CmdStartValue2 = 1;
 
             // This adds the same offset of 3 back: choice 4 (4..20mA) is sent as 7. With
-            // Item_Selected at -1, the byte cast gives 0xFF, which wraps to 0x02.
+            // Item_Selected at -1 no choice was made, so nothing is sent.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte l2 = (byte)((byte)Item_Selected + 3);
 
             ret = cmd37._DoCmd(ret, new List<object>() { Channel, SlotIndex, CmdStartValue2 }, rec);
