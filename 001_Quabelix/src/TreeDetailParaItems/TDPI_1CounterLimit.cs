@@ -109,13 +109,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// This TCP save calls the write directly, without _checkinput.
+        /// This TCP save validates the range with _checkinput before calling the write.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -237,14 +241,13 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 1..65000 inclusive. Convert.ToInt32 throws on non-numeric or out-of-range text
-        /// instead of returning false.
+        /// Accepts 1..65000 inclusive. Empty, non-numeric or out-of-range text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int v1 = Convert.ToInt32(TextValue);
-            if ((v1 >= 1) &&(v1 <= 65000)) 
+            int v1;
+            if (int.TryParse(TextValue, out v1) && (v1 >= 1) &&(v1 <= 65000)) 
             {
                 ret = true;
             }
