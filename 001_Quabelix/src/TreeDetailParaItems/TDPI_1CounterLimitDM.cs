@@ -256,8 +256,10 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            int value = System.Convert.ToInt32(TextValue);
-            if (value >= 1
+            int value;
+            if (int.TryParse(TextValue, out value)
+                &&
+                value >= 1
                 &&
                 value <= 65000
                 )
