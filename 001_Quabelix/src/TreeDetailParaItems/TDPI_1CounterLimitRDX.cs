@@ -107,13 +107,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// This TCP save goes straight to the write and does not call _checkinput.
+        /// The range is checked before the TCP write, and a failed check skips sending.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -233,14 +237,13 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Valid range is 1..65000 inclusive. Unparseable text throws rather than failing the
-        /// check.
+        /// Valid range is 1..65000 inclusive. Unparseable text fails the check.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int v1 = Convert.ToInt32(TextValue);
-            if ((v1 >= 1) && (v1 <= 65000))
+            int v1;
+            if (int.TryParse(TextValue, out v1) && (v1 >= 1) && (v1 <= 65000))
             {
                 ret = true;
             }
