@@ -317,9 +317,13 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
 
-            // Convert.ToInt16 throws rather than returning false on text it cannot parse,
+            // Int16.TryParse returns false on text it cannot parse,
             // including values outside -32768 to 32767.
-            Int16 isSave = System.Convert.ToInt16(TextValue);
+            Int16 isSave;
+            if (!Int16.TryParse(TextValue, out isSave))
+            {
+                return false;
+            }
             // The lower bound of -32766 rejects -32768 and -32767, which Int16 could otherwise
             // hold.
             if (isSave >= -32766 && isSave <= 32767)
