@@ -101,13 +101,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save skips _checkinput, so only the UInt16 parse limits the value here.
+        /// The TCP save also has to pass the 1 to 65000 range check before anything is sent.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -287,15 +291,14 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts only 1 through 65000 (0xFDE8). A non-numeric entry makes Convert.ToInt32 throw
-        /// rather than return false.
+        /// Accepts only 1 through 65000 (0xFDE8). A non-numeric entry returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int setvalue = Convert.ToInt32(TextValue);
+            int setvalue;
 
-            if (setvalue >= 1 && setvalue <= 0XFDE8)
+            if (int.TryParse(TextValue, out setvalue) && setvalue >= 1 && setvalue <= 0XFDE8)
             {
                 ret = true;
             }
