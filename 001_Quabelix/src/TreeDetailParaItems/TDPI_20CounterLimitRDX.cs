@@ -104,13 +104,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save runs without the range check; only the UInt16 parse bounds the value.
+        /// The range check runs before the TCP write, as on the serial path.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -287,14 +291,14 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts only 1 through 65000 (0xFDE8); non-numeric text throws.
+        /// Accepts only 1 through 65000 (0xFDE8); non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int setvalue = Convert.ToInt32(TextValue);
+            int setvalue;
 
-            if (setvalue >= 1 && setvalue <= 0XFDE8)
+            if (int.TryParse(TextValue, out setvalue) && setvalue >= 1 && setvalue <= 0XFDE8)
             {
                 ret = true;
             }
