@@ -117,8 +117,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                // This TCP save path does not call _checkinput. A value outside 1-65000 is sent as
-                // long as it fits in UInt16.
+                // The range check must pass before anything is sent over TCP.
+                ret = _checkinput();
+            }
+            if (ret)
+            {
                 ret = _dosaveslottcp();
             }
             return ret;
@@ -325,10 +328,10 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool bRetval = false;
 
-            // This throws on empty or non-numeric text instead of returning false. The 1-65000
+            // Empty or non-numeric text returns false. The 1-65000
             // bound is stricter than UInt16, so the later ToUInt16 cannot overflow on this path.
-            int iValue = System.Convert.ToInt32(this.TextValue);
-            if (iValue >= 1 && iValue <= 65000)
+            int iValue;
+            if (int.TryParse(this.TextValue, out iValue) && iValue >= 1 && iValue <= 65000)
             {
                 bRetval = true;
             }
