@@ -112,7 +112,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                // This TCP save path has no range check. Any value that fits in UInt16 is sent.
+                // The range check must pass before _dosaveslottcp sends anything.
+                ret = _checkinput();
+            }
+            if (ret)
+            {
                 ret = _dosaveslottcp();
             }
             return ret;
@@ -313,9 +317,9 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool bRetval = false;
 
-            // This throws on empty or non-numeric text instead of returning false.
-            int iValue = System.Convert.ToInt32(this.TextValue);
-            if (iValue >= 1 && iValue <= 65000)
+            // Empty or non-numeric text returns false.
+            int iValue;
+            if (int.TryParse(this.TextValue, out iValue) && iValue >= 1 && iValue <= 65000)
             {
                 bRetval = true;
             }
