@@ -112,13 +112,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save has no range check, unlike the slot save paths.
+        /// The TCP save runs the same range check as the slot save paths.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -248,8 +252,7 @@ namespace Quabelix.TreeDetailParaItems
             int nSlot = (int)TDIInfo_List.SlotIndex.Content;
             int command = 22;
             byte sub_command = 0;
-            // Nothing here checks the range, so any value from 0 to 65535 is sent, and text
-            // outside that makes the conversion throw.
+            // The caller has run the 1 to 65000 check before this is reached.
             int inputvalue = Convert.ToUInt16(this.TextValue, 10);
             byte low_value = (byte)(inputvalue & 0xff);
             byte high_value = (byte)((inputvalue & 0xff00) >> 8);
@@ -278,14 +281,13 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 1 to 65000 inclusive. Convert.ToInt32 throws on non-numeric text instead of
-        /// returning false, and returns 0 for null, which is then rejected.
+        /// Accepts 1 to 65000 inclusive. Null, empty or non-numeric text is rejected.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int value = Convert.ToInt32(this.TextValue);
-            if (value >= 1 && value <= 65000)
+            int value;
+            if (int.TryParse(this.TextValue, out value) && value >= 1 && value <= 65000)
             {
                 ret = true;
             }
