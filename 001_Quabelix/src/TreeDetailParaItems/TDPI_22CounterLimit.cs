@@ -112,7 +112,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                // The TCP save skips the range check. Any value that fits in UInt16 is sent.
+                ret = _checkinput();
+            }
+            if (ret)
+            {
+                // The range check must pass before the TCP save.
                 ret = _dosaveslottcp();
             }
             return ret;
@@ -311,10 +315,10 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool bRetval = false;
 
-            // This throws on empty or non-numeric text instead of returning false. With the
+            // Empty or non-numeric text returns false. With the
             // 1-65000 bound, the later UInt16 conversion cannot overflow.
-            int iValue = System.Convert.ToInt32(this.TextValue);
-            if (iValue >= 1 && iValue <= 65000)
+            int iValue;
+            if (int.TryParse(this.TextValue, out iValue) && iValue >= 1 && iValue <= 65000)
             {
                 bRetval = true;
             }
