@@ -95,11 +95,11 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save calls _dosaveslottcp directly, without calling _checkinput first.
+        /// The TCP save calls _checkinput before _dosaveslottcp.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
-			if (ret) { ret = _dosaveslottcp(); }
+			if (ret) { ret = _checkinput() && _dosaveslottcp(); }
             return ret;
         }
 		
@@ -411,7 +411,7 @@ namespace Quabelix.TreeDetailParaItems
 
 		protected override bool _saveSlotMSlaveTCP(bool ret)
 		{
-			if (ret) { ret = _dosaveslottcp(); }
+			if (ret) { ret = _checkinput() && _dosaveslottcp(); }
 			return ret;
 		}
 
