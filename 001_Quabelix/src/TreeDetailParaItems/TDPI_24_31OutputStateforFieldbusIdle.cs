@@ -281,8 +281,7 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Returns true for any prefixed hex byte. Input that cannot be parsed throws instead of
-        /// returning false.
+        /// Returns true for any prefixed hex byte. Input that cannot be parsed returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -290,11 +289,17 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string v = TextValue.Substring(2);
-                byte vv = Convert.ToByte(v, 16);
-                if (vv >= 0x00 && vv <= 0xFF)
+                try
                 {
-                    ret = true;
+                    byte vv = Convert.ToByte(v, 16);
+                    if (vv >= 0x00 && vv <= 0xFF)
+                    {
+                        ret = true;
+                    }
                 }
+                catch (FormatException) { ret = false; }
+                catch (OverflowException) { ret = false; }
+                catch (ArgumentException) { ret = false; }
             }
             else
             {
