@@ -102,7 +102,12 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {                
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -232,7 +237,7 @@ namespace Quabelix.TreeDetailParaItems
             int slotIdx = (int)TDIInfo_List.SlotIndex.Content;
             int cmdctl = 0x1a;         //26
             byte reserved = 0;          //reserved
-            // No range check on the TCP save; any text that parses as UInt16, including 0, is
+            // The caller checks the range before this save; the text is parsed as UInt16 and
             // sent.
             int localval = Convert.ToUInt16(TextValue, 10);
             byte loByte = (byte)(localval & 0xff);
@@ -267,14 +272,14 @@ namespace Quabelix.TreeDetailParaItems
         }
         #region Data Check
         /// <summary>
-        /// Range 1 to 65000 matches the "1k-65000k" label; non-numeric text throws instead of
-        /// failing the check.
+        /// Range 1 to 65000 matches the "1k-65000k" label; non-numeric or empty text fails the
+        /// check.
         /// </summary>
         private bool _checkinput()//1-65000
         {
             bool ret = false;
-            int i = Convert.ToInt32(TextValue);
-            if (i >= 1 && i <= 65000)
+            int i;
+            if (int.TryParse(TextValue, out i) && i >= 1 && i <= 65000)
             {
                 ret = true;
             }
