@@ -96,13 +96,17 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// This TCP save goes straight to the write, without calling _checkinput first.
+        /// This TCP save calls _checkinput before the write, like the slot save paths.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -271,14 +275,14 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Convert.ToInt32 returns 0 for a null TextValue and throws on non-numeric text. The check
-        /// accepts 1 to 65000 inclusive.
+        /// A null, empty or non-numeric TextValue fails the check. The check accepts 1 to 65000
+        /// inclusive.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            Int32 tempvalue = Convert.ToInt32(this.TextValue);
-            if ((tempvalue >= 1) && (tempvalue <= 65000))
+            Int32 tempvalue;
+            if (Int32.TryParse(this.TextValue, out tempvalue) && (tempvalue >= 1) && (tempvalue <= 65000))
             {
                 ret = true;
             }
