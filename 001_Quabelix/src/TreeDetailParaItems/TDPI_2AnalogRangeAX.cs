@@ -223,8 +223,12 @@ namespace Quabelix.TreeDetailParaItems
             int cha = (int)TDIInfo_List.Channel.Content; //channel
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int feature = 0x02; //cq key; work around
-            // Item_Selected 0..4 maps to codes 3..7. Left at -1, (byte) wraps it to 255, and the
-            // sum wraps to 2.
+            // Item_Selected 0..4 maps to codes 3..7. With Item_Selected at -1 no range was picked,
+            // so nothing is sent.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte feature2 = (byte)((byte)Item_Selected + 3);
             ret = mCmd2_37._DoCmd(ret, new List<Object>(new Object[] { cha, slot, feature }), outputs);
             if (ret)
