@@ -103,14 +103,17 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// The TCP save calls no _checkinput, so range limits here depend on ToUInt16 alone (0 to
-        /// 65535).
+        /// The TCP save applies the same range check as the serial paths before writing.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -184,8 +187,8 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// ToUInt16 throws on empty, non-numeric or over-65535 text; _checkinput has already thrown
-        /// for text that is not a number.
+        /// ToUInt16 throws on empty, non-numeric or over-65535 text; _checkinput has already returned
+        /// false for text that is not a number.
         /// </summary>
         private bool _dosaveslot()
         {
@@ -260,14 +263,13 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Accepts 1 to 65000 inclusive. Convert.ToInt32 throws rather than returning false for
-        /// text that is not a number; null gives 0, which fails the range check.
+        /// Accepts 1 to 65000 inclusive. Text that is null, empty or not a number returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int ivalue = Convert.ToInt32(TextValue);
-            if ((ivalue >= 1) && ivalue<=65000)
+            int ivalue;
+            if (int.TryParse(TextValue, out ivalue) && (ivalue >= 1) && ivalue<=65000)
             {
                 ret = true;
             }
