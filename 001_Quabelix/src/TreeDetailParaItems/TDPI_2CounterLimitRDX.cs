@@ -99,13 +99,17 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// No range check on the TCP save; only ToUInt16 bounds the value there.
+        /// The TCP save applies the same range check as the serial paths before writing.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -250,14 +254,13 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Inclusive 1 to 65000 range; text that is not a number throws from Convert.ToInt32
-        /// instead of failing the check.
+        /// Inclusive 1 to 65000 range; text that is null, empty or not a number fails the check.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int ivalue = Convert.ToInt32(TextValue);
-            if ((ivalue >= 1) && ivalue<=65000)
+            int ivalue;
+            if (int.TryParse(TextValue, out ivalue) && (ivalue >= 1) && ivalue<=65000)
             {
                 ret = true;
             }
