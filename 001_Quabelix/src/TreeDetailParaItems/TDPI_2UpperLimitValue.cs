@@ -193,7 +193,7 @@ namespace Quabelix.TreeDetailParaItems
             int CmdStartValue = 2;
 
             // This throws on empty or non-numeric text. The save paths run _checkinput before
-            // this, so that check throws first.
+            // this, so that check returns false first.
             Int16 v1 = Convert.ToInt16(TextValue, 10);
             byte l1 = (byte)(v1 & 0x00FF);
             // The value is split into high and low bytes: 1000 (0x03E8) gives l2 = 0x03 and l1 =
@@ -249,14 +249,13 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Accepts -32766 to 32767. Text outside Int16 throws inside Convert rather than returning
-        /// false.
+        /// Accepts -32766 to 32767. Text that is not a valid Int16 returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            Int16 v1 = Convert.ToInt16(TextValue);
-            if ((v1 >= -32766) && (v1 <= 32767))
+            Int16 v1;
+            if (Int16.TryParse(TextValue, out v1) && (v1 >= -32766) && (v1 <= 32767))
             {
                 ret = true;
             }
