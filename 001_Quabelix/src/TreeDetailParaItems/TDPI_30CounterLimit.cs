@@ -125,7 +125,11 @@ namespace Quabelix.TreeDetailParaItems
 
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
             return ret;
@@ -269,7 +273,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
         /// <summary>
-        /// TCP write of the same 16-bit value. This path does not call _checkinput.
+        /// TCP write of the same 16-bit value. The caller runs _checkinput first.
         /// </summary>
         private bool _dosaveslottcp()
         {
@@ -322,10 +326,10 @@ namespace Quabelix.TreeDetailParaItems
 		{
 			bool ret = false;
 
-			int _TextValue = Convert.ToInt32(TextValue);
+			int _TextValue;
 
 
-			if ((_TextValue >= 1) && (_TextValue <= 65000))
+			if (int.TryParse(TextValue, out _TextValue) && (_TextValue >= 1) && (_TextValue <= 65000))
 			{
 				ret = true;
 			}
