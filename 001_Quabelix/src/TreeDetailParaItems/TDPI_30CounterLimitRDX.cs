@@ -121,7 +121,11 @@ namespace Quabelix.TreeDetailParaItems
 
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
             return ret;
@@ -261,7 +265,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
         /// <summary>
-        /// TCP write through the RDX command class. This path does not call _checkinput.
+        /// TCP write through the RDX command class. The caller runs _checkinput first.
         /// </summary>
         private bool _dosaveslottcp()
         {
@@ -313,7 +317,11 @@ namespace Quabelix.TreeDetailParaItems
 		{
 			bool ret = false;
 
-			int _TextValue = Convert.ToInt32(TextValue);
+			int _TextValue;
+			if (!int.TryParse(TextValue, out _TextValue))
+			{
+				return ret;
+			}
 
 
 			if ((_TextValue >= 1) && (_TextValue <= 65000))
