@@ -119,7 +119,11 @@ namespace Quabelix.TreeDetailParaItems
 
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
             return ret;
@@ -261,7 +265,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
         /// <summary>
-        /// TCP write of parameter 31. This path does not call _checkinput.
+        /// TCP write of parameter 31. The caller runs _checkinput first.
         /// </summary>
         private bool _dosaveslottcp()
         {
@@ -314,7 +318,11 @@ namespace Quabelix.TreeDetailParaItems
 		{
 			bool ret = false;
 
-			int _TextValue = Convert.ToInt32(TextValue);
+			int _TextValue;
+			if (!int.TryParse(TextValue, out _TextValue))
+			{
+				return false;
+			}
 
 
 			if ((_TextValue >= 1) && (_TextValue <= 65000))
