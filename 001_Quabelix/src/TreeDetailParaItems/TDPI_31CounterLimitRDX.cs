@@ -135,14 +135,18 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save path does not call _checkinput, so the 1 to 65000 range is not enforced
-        /// here.
+        /// The TCP save path calls _checkinput first, so the 1 to 65000 range is enforced here
+        /// too.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
 
@@ -299,7 +303,7 @@ namespace Quabelix.TreeDetailParaItems
             int sl = (int)TDIInfo_List.SlotIndex.Content;
             int cnt = 31;
             byte adr = 0;
-            // Unlike the serial path, this value has not been range checked before conversion.
+            // As on the serial path, this value has been range checked before conversion.
             int cnt_val = (int)Convert.ToUInt16(TextValue, 10);
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
@@ -332,13 +336,13 @@ namespace Quabelix.TreeDetailParaItems
         #region utilities function
 
         /// <summary>
-        /// Accepts only 1 to 65000; an empty or non-numeric TextValue makes Convert.ToInt32 throw
-        /// instead of returning false.
+        /// Accepts only 1 to 65000; an empty or non-numeric TextValue returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            Int32 cnt_val = Convert.ToInt32(TextValue);
+            Int32 cnt_val;
+            if (!Int32.TryParse(TextValue, out cnt_val)) return false;
             if ((cnt_val >= 1) && (cnt_val <= 65000)) ret = true;
             return ret;
         }
