@@ -144,9 +144,8 @@ namespace Quabelix.TreeDetailParaItems
                 if (rec.Count >= 3)
                 {
                     var l1 = (byte)rec[2];
-                    // Codes 4 to 7 pass this check but Itemm has only four entries, so they would
-                    // index past the list.
-                    if ((l1 >= 0x00) && (l1 <= 0x07))
+                    // Only codes 0 to 3 have an entry in Itemm, which holds four entries.
+                    if ((l1 >= 0x00) && (l1 <= 0x03))
                     {
                         Text = Itemm[(int)l1];
                         Item_Selected = -1;
@@ -215,7 +214,11 @@ namespace Quabelix.TreeDetailParaItems
             var SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int CmdStartValue2 = 3;
 
-            // Item_Selected is -1 when nothing is picked, and the byte cast turns that into 0xFF.
+            // Item_Selected is -1 when nothing is picked; then there is no code to write.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte l2 = (byte)Item_Selected;
 
             ret = cmd109._DoCmd(ret, new List<object>() { Channel, SlotIndex, CmdStartValue2 }, rec);
