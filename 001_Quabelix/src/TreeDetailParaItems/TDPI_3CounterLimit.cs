@@ -134,13 +134,18 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save path does not call _checkinput, so the range is not enforced here.
+        /// The range check must pass before the TCP write, so values outside 1 to 65000 are not
+        /// sent.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
 
@@ -289,7 +294,7 @@ namespace Quabelix.TreeDetailParaItems
             int sl = (int)TDIInfo_List.SlotIndex.Content;
             int cnt = 3;
             byte adr = 0;
-            // This value has not been range checked, so 0 can be sent.
+            // This value has been range checked by _checkinput before this call.
             int cnt_val = (int)Convert.ToUInt16(TextValue, 10);
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
@@ -321,13 +326,13 @@ namespace Quabelix.TreeDetailParaItems
         #region utilities function
 
         /// <summary>
-        /// Accepts only 1 to 65000; an empty or non-numeric TextValue throws rather than returning
-        /// false.
+        /// Accepts only 1 to 65000; an empty or non-numeric TextValue returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            Int32 cnt_val = Convert.ToInt32(TextValue);
+            Int32 cnt_val;
+            if (!Int32.TryParse(TextValue, out cnt_val)) return false;
             if ((cnt_val >= 1) && (cnt_val <= 65000)) ret = true;
             return ret;
         }
