@@ -115,13 +115,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save path skips _checkinput.
+        /// The range check runs before the TCP write and stops values outside 1 to 65000.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
             return ret;
@@ -240,7 +244,7 @@ namespace Quabelix.TreeDetailParaItems
             int sl = (int)TDIInfo_List.SlotIndex.Content;
             int cnt = 3;
             byte adr = 0;
-            // This value has not been range checked before conversion.
+            // This value has been range checked by the caller before conversion.
             int cnt_val = (int)Convert.ToUInt16(TextValue, 10);
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
@@ -266,12 +270,13 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts only 1 to 65000; non-numeric input throws.
+        /// Accepts only 1 to 65000; an empty or non-numeric TextValue returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            Int32 cnt_val = Convert.ToInt32(TextValue);
+            Int32 cnt_val;
+            if (!Int32.TryParse(TextValue, out cnt_val)) return false;
             if ((cnt_val >= 1) && (cnt_val <= 65000)) ret = true;
             return ret;
         }
