@@ -261,15 +261,15 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts -32766..32767. Convert.ToInt16 already throws outside the Int16 range, so only
+        /// Accepts -32766..32767. Int16.TryParse already fails outside the Int16 range, so only
         /// -32768 and -32767 are rejected by the comparison.
         /// </summary>
         private bool _checkinput()
         {
             bool result = false;
             
-            Int16 newValue = Convert.ToInt16(TextValue);
-            if (newValue >= -32766 && newValue <= 32767)
+            Int16 newValue;
+            if (Int16.TryParse(TextValue, out newValue) && newValue >= -32766 && newValue <= 32767)
             {
                 result = true;
             }
