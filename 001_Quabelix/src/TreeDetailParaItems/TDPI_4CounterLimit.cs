@@ -108,14 +108,18 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save does not call _checkInput, so it sends any value that fits in 16 bits.
+        /// The range is checked before anything is sent, as on the other save paths.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
                 //Save The Limit Value To Salve
-                ret = _doSaveSlotTCP();
+                ret = _checkInput();
+                if (ret)
+                {
+                    ret = _doSaveSlotTCP();
+                }
             }
             return ret;
         }
@@ -303,14 +307,14 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Returns true only for values from 1 to 65000. Convert.ToInt32 throws on text that is not
-        /// a number, and returns 0 for null, which fails the check.
+        /// Returns true only for values from 1 to 65000. Null, empty or non-numeric text fails
+        /// the check.
         /// </summary>
         private bool _checkInput()
         {
             bool ret = false;
-            Int32 val = Convert.ToInt32(TextValue);
-            if (val >= 1 && val <= 65000)
+            Int32 val;
+            if (Int32.TryParse(TextValue, out val) && val >= 1 && val <= 65000)
             {
                 ret = true;
 
