@@ -276,15 +276,15 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 1 to 65000, matching the range in Collection_Name. Convert.ToInt32 throws on
-        /// empty or non-numeric text instead of returning false.
+        /// Accepts 1 to 65000, matching the range in Collection_Name. Empty or non-numeric text
+        /// returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool bRetVal = false;
 
-            int iVal = Convert.ToInt32(TextValue);
-            if ((iVal >= 1) && (iVal <= 65000))
+            int iVal;
+            if (int.TryParse(TextValue, out iVal) && (iVal >= 1) && (iVal <= 65000))
             {
                 bRetVal = true;
             }
