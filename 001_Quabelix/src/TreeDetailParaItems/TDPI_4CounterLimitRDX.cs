@@ -108,14 +108,18 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save does not call _checkInput, so it sends any value that fits in 16 bits.
+        /// The TCP save calls _checkInput first, so a value out of range never reaches the device.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
                 //Save The Limit Value To Salve
-                ret = _doSaveSlotTCP();
+                ret = _checkInput();
+                if (ret)
+                {
+                    ret = _doSaveSlotTCP();
+                }
             }
             return ret;
         }
@@ -302,13 +306,13 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Returns true only for values from 1 to 65000. Text that is not a number throws.
+        /// Returns true only for values from 1 to 65000. Text that is not a number fails the check.
         /// </summary>
         private bool _checkInput()
         {
             bool ret = false;
-            Int32 val = Convert.ToInt32(TextValue);
-            if (val >= 1 && val <= 65000)
+            Int32 val;
+            if (Int32.TryParse(TextValue, out val) && val >= 1 && val <= 65000)
             {
                 ret = true;
 
