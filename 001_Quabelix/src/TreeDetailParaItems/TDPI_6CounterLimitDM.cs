@@ -264,10 +264,10 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
 
-            // Convert.ToInt32 throws on non-numeric text instead of returning false, and it
-            // returns 0 for null, which then fails the range check.
-            int xxy = Convert.ToInt32(TextValue);
-            if (xxy >= 1 && xxy <= 65000)
+            // int.TryParse returns false for non-numeric text and for null, which then fails
+            // the check below.
+            int xxy;
+            if (int.TryParse(TextValue, out xxy) && xxy >= 1 && xxy <= 65000)
             {
                 ret = true;
             }
