@@ -121,14 +121,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Unlike the command link saves, this path does not call _checkinput before sending.
+        /// Like the command link saves, this path calls _checkinput before sending.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -341,8 +344,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
             int d;
-            d = (int)Convert.ToInt32(TextValue);
-            if (1 <= d && d <= 65000)
+            if (int.TryParse(TextValue, out d) && 1 <= d && d <= 65000)
             {
                 chk = true;
             }
