@@ -241,7 +241,9 @@ namespace Quabelix.TreeDetailParaItems
             int Channel = (int)this.TDIInfo_List.Channel.Content;
             int SlotIndex = (int)this.TDIInfo_List.SlotIndex.Content;
             int BlockIndex = 7;
-            // Item_Selected is cast to a byte, so -1 (nothing picked) becomes 255.
+            // Nothing picked (-1) leaves no range code to write.
+            if (Item_Selected < 0)
+                return false;
             byte x1 = (byte)Item_Selected;
             ret = cmd1._DoCmd(ret, new List<object>{
                                                                 Channel,SlotIndex, BlockIndex,
