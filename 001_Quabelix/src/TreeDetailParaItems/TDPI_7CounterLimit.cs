@@ -117,14 +117,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Unlike the command link saves, this path does not call _checkinput before sending.
+        /// Like the command link saves, this path calls _checkinput before sending.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -337,7 +340,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
             int d;
-            d = (int)Convert.ToInt32(TextValue);
+            d = int.TryParse(TextValue, out d) ? d : 0;
             if (1 <= d && d <= 65000)
             {
                 chk = true;
