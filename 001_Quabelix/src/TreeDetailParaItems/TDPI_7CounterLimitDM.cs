@@ -292,7 +292,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            Int32 x = Convert.ToInt32(TextValue);
+            Int32 x;
+            if (!Int32.TryParse(TextValue, out x))
+                return ret;
             if (x >= 1 && x <= 65000)
             {
                 ret = true;
