@@ -371,8 +371,8 @@ namespace Quabelix.TreeDetailParaItems
             byte j1 = 0;
 
             string sv = "";
-            // Only a lowercase "0x" is accepted here, unlike the serial path. Without the prefix
-            // sv stays empty and Convert.ToByte throws.
+            // Only a lowercase "0x" is accepted here, unlike the serial path. Without the prefix,
+            // or with hex that does not fit a byte, Status is set false.
             if (TextValue.Contains("0x"))
             {
                 sv = TextValue.Substring(2);
@@ -381,7 +381,11 @@ namespace Quabelix.TreeDetailParaItems
             {
                 Status = false;
             }
-            byte ov = Convert.ToByte(sv, 16);
+            byte ov = 0;
+            if (Status && !byte.TryParse(sv, System.Globalization.NumberStyles.AllowHexSpecifier, null, out ov))
+            {
+                Status = false;
+            }
 
             // The packed byte is sent as it is. Bit k is channel 8+k, the same layout the read
             // shows.
@@ -420,12 +424,12 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
             // Input without an 0x or 0X prefix is rejected. Hex after the prefix that does not fit
-            // a byte makes Convert.ToByte throw.
+            // a byte is rejected too.
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string sv = TextValue.Substring(2);
-                byte ov = Convert.ToByte(sv,16);
-                if (ov >= 0 && ov <= 0xff)
+                byte ov;
+                if (byte.TryParse(sv, System.Globalization.NumberStyles.AllowHexSpecifier, null, out ov) && ov >= 0 && ov <= 0xff)
                 {
                     ret = true;
                 }
