@@ -306,7 +306,7 @@ namespace Quabelix.TreeDetailParaItems
             Byte dido = 0x08;
             Byte idn = 0x00;
             String v = "";
-            if (this.TextValue.Contains(@"0x"))
+            if (this.TextValue.Contains(@"0x") && this._checkinput())
                 v = this.TextValue.Substring(2);
             else
                 ret = false;
@@ -331,8 +331,8 @@ namespace Quabelix.TreeDetailParaItems
 
 
         /// <summary>
-        /// Accepts "0x" or "0X" followed by one or two hex digits. Convert.ToByte throws, and is
-        /// not caught, on bad digits, empty digits or values over 0xFF.
+        /// Accepts "0x" or "0X" followed by one or two hex digits. Returns false on bad digits,
+        /// empty digits or values over 0xFF.
         /// </summary>
         private bool _checkinput()
         {
@@ -340,11 +340,17 @@ namespace Quabelix.TreeDetailParaItems
             if (this.TextValue.Contains(@"0x") || this.TextValue.Contains(@"0X"))
             {
                 String v = this.TextValue.Substring(2);
-                Byte data = Convert.ToByte(v, 16);
-                if (data >= 0x00 && data <= 0xff)
+                try
                 {
-                    ret = true;
+                    Byte data = Convert.ToByte(v, 16);
+                    if (data >= 0x00 && data <= 0xff)
+                    {
+                        ret = true;
+                    }
                 }
+                catch (FormatException) { ret = false; }
+                catch (OverflowException) { ret = false; }
+                catch (ArgumentException) { ret = false; }
             }
             else ret = false;
             return ret;
