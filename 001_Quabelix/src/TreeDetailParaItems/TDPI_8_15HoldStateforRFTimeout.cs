@@ -167,9 +167,11 @@ namespace Quabelix.TreeDetailParaItems
                 v = this.TextValue.Substring(2);
             else
                 ret = false;
-            // Convert.ToByte throws on bad hex digits or values over 0xFF, and this path does not
+            // Bad hex digits or values over 0xFF turn ret false, and this path does not
             // run _checkinput first.
-            Byte tmp = ret ? Convert.ToByte(v, 16) : (Byte)0;
+            Byte tmp = 0;
+            if (ret)
+                ret = Byte.TryParse(v, System.Globalization.NumberStyles.HexNumber, null, out tmp);
             ret = cmdwtcppara04._DoCmd(ret,
                         new List<Object> { new Byte[] { (Byte)channel, (Byte)(slotIndex + 1) }, dido, idn, tmp },
                         receive);
