@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Quabelix.AddCommand;
 
 namespace Quabelix.TreeDetailParaItems
@@ -300,7 +301,9 @@ namespace Quabelix.TreeDetailParaItems
                 v = this.TextValue.Substring(2);
             else 
                 ret = false;
-            Byte tmp = ret ? Convert.ToByte(v, 16) : (Byte)0;
+            Byte tmp = 0;
+            if (ret)
+                ret = Byte.TryParse(v, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out tmp);
             ret = cmdwtcppara07_1byte._DoCmd(ret, 
                         new List<Object> { new Byte[] { (Byte)channel, (Byte)(slotIndex + 1) }, dido, idn, tmp }, 
                         receive);
@@ -322,8 +325,8 @@ namespace Quabelix.TreeDetailParaItems
 
 
         /// <summary>
-        /// Accepts "0x" or "0X" followed by one or two hex digits. Convert.ToByte throws, and is
-        /// not caught, on bad digits, empty digits or values over 0xFF.
+        /// Accepts "0x" or "0X" followed by one or two hex digits. Bad digits, empty digits or
+        /// values over 0xFF return false.
         /// </summary>
         private bool _checkinput()
         {
@@ -331,8 +334,8 @@ namespace Quabelix.TreeDetailParaItems
             if (this.TextValue.Contains(@"0x") || this.TextValue.Contains(@"0X"))
             {
                 String v = this.TextValue.Substring(2);
-                Byte data = Convert.ToByte(v, 16);
-                if (data >= 0x00 && data <= 0xff)
+                Byte data;
+                if (Byte.TryParse(v, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out data) && data >= 0x00 && data <= 0xff)
                 {
                     ret = true;
                 }
