@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Windows;
 
 using System.Windows.Documents;
@@ -276,9 +277,9 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Writes the whole mask in one TCP command. Only a lowercase "0x" prefix is accepted here,
-        /// but ret is overwritten by _DoCmd, so without a prefix the result depends on how _DoCmd
-        /// handles the false passed in.
+        /// Writes the whole mask in one TCP command. Only a lowercase "0x" prefix is accepted here;
+        /// without a prefix, or with text that is not a hex byte, no command is sent and false is
+        /// returned.
         /// </summary>
         private bool _dosaveslottcp()
         {
@@ -300,7 +301,8 @@ namespace Quabelix.TreeDetailParaItems
                 ret = false;
             }
             // With no prefix, hexstringbyprefix is empty.
-            Byte sitextvalue = Convert.ToByte(hexstringbyprefix, 16);
+            Byte sitextvalue;
+            if (!Byte.TryParse(hexstringbyprefix, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out sitextvalue)) ret = false;
 
             List<Object> datatoset = new List<Object>();
             datatoset.Add(new byte[] { (byte)swclotindex, (byte)(swclslot + 1) });
@@ -308,7 +310,7 @@ namespace Quabelix.TreeDetailParaItems
             datatoset.Add((byte)swcliostart);
             datatoset.Add(swclioend);
             datatoset.Add(sitextvalue);
-            ret = comdtcp1_write._DoCmd(ret, datatoset, ReceiveData);
+            if (ret) ret = comdtcp1_write._DoCmd(ret, datatoset, ReceiveData);
 
             if (ret)
             {
@@ -327,7 +329,7 @@ namespace Quabelix.TreeDetailParaItems
         }
         /// <summary>
         /// Returns true only for "0x"/"0X" followed by text that parses as a byte. Invalid hex text
-        /// throws instead of returning false.
+        /// returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -335,8 +337,8 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 String hexstringbyprefix = TextValue.Substring(2);
-                Byte sitextvalue = Convert.ToByte(hexstringbyprefix, 16);
-                if ((sitextvalue >= 0) && (sitextvalue <= 0xFF)) ret = true;
+                Byte sitextvalue;
+                if (Byte.TryParse(hexstringbyprefix, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out sitextvalue)) ret = true;
             }
             else
             {
