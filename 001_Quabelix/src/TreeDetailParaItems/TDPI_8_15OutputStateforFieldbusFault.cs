@@ -292,8 +292,10 @@ namespace Quabelix.TreeDetailParaItems
             {
                 ret = false;
             }
-            // With no lowercase "0x" prefix, the text to parse is empty.
-            Byte sitextvalue = Convert.ToByte(hexstringbyprefix, 16);
+            // With no lowercase "0x" prefix, or text that is not a hex byte, ret turns false.
+            Byte sitextvalue = 0;
+            if (ret)
+                ret = Byte.TryParse(hexstringbyprefix, System.Globalization.NumberStyles.AllowHexSpecifier, null, out sitextvalue);
 
             List<Object> datatoset = new List<Object>();
             datatoset.Add(new byte[] { (byte)swclotindex, (byte)(swclslot + 1) });
@@ -319,8 +321,7 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Accepts "0x" or "0X" followed by a byte in hex. Bad hex throws instead of returning
-        /// false.
+        /// Accepts "0x" or "0X" followed by a byte in hex. Bad hex returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -328,8 +329,8 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 String hexstringbyprefix = TextValue.Substring(2);
-                Byte sitextvalue = Convert.ToByte(hexstringbyprefix, 16);
-                if ((sitextvalue >= 0) && (sitextvalue <= 0xFF)) ret = true;
+                Byte sitextvalue;
+                if (Byte.TryParse(hexstringbyprefix, System.Globalization.NumberStyles.AllowHexSpecifier, null, out sitextvalue)) ret = true;
             }
             else
             {
