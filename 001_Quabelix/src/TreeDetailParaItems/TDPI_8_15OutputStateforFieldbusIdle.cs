@@ -302,7 +302,7 @@ namespace Quabelix.TreeDetailParaItems
         }
         /// <summary>
         /// Writes the whole channel 8 to 15 byte in one TCP request; a missing lowercase "0x"
-        /// prefix marks the request as failed, though conversion still runs.
+        /// prefix or text that is not a hex byte marks the request as failed.
         /// </summary>
         bool _dosaveslottcp()
         {
@@ -322,8 +322,11 @@ namespace Quabelix.TreeDetailParaItems
             {
                 ret = false;
             }
-            byte data;
-            data = Convert.ToByte(data_string, 16);
+            byte data = 0;
+            if (ret)
+            {
+                ret = Byte.TryParse(data_string, System.Globalization.NumberStyles.AllowHexSpecifier, null, out data);
+            }
 
 
 
@@ -361,10 +364,25 @@ namespace Quabelix.TreeDetailParaItems
             if(TextValue.Contains("0x")|| TextValue.Contains("0X"))
             {
                 string temp = TextValue.Substring(2);
-                byte data = Convert.ToByte(temp, 16);
-                if(data>=0 &&data <= 0xff)
+                try
                 {
-                    ret = true;
+                    byte data = Convert.ToByte(temp, 16);
+                    if(data>=0 &&data <= 0xff)
+                    {
+                        ret = true;
+                    }
+                }
+                catch (FormatException)
+                {
+                    ret = false;
+                }
+                catch (OverflowException)
+                {
+                    ret = false;
+                }
+                catch (ArgumentException)
+                {
+                    ret = false;
                 }
             }
             else
