@@ -173,7 +173,8 @@ namespace Quabelix.TreeDetailParaItems
             {
                 ret = false; 
             }
-            Byte sitextvalue = Convert.ToByte(hexstringbyprefix, 16);
+            Byte sitextvalue;
+            if (!Byte.TryParse(hexstringbyprefix, System.Globalization.NumberStyles.HexNumber, null, out sitextvalue)) ret = false;
 
             List<Object> datatoset = new List<Object>();
             datatoset.Add(new byte[] { (byte)swclotindex, (byte)(swclslot + 1) });
