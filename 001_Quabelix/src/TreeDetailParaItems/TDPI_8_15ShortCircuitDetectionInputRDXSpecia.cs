@@ -40,7 +40,7 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                ret = _doupdateslot();
+                ret = _doupdateslottcp();
             }
             return ret;
         }
