@@ -92,7 +92,11 @@ namespace Quabelix.TreeDetailParaItems
             if (ret)
             {
 
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
 
             }
             return ret;
@@ -260,13 +264,13 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Allowed range is 1 to 65000; non-numeric text makes Convert.ToInt32 throw.
+        /// Allowed range is 1 to 65000; non-numeric text returns false.
         /// </summary>
         bool _checkinput()
         {
             bool ret = false;
-            int data = Convert.ToInt32(TextValue);
-            if (data >= 1 && data <= 65000)
+            int data;
+            if (int.TryParse(TextValue, out data) && data >= 1 && data <= 65000)
             {
                 ret = true;
             }
