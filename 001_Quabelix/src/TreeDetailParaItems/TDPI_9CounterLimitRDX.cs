@@ -92,7 +92,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -259,9 +263,9 @@ namespace Quabelix.TreeDetailParaItems
         bool _checkinput()
         {
             bool ret = false;
-            int data = Convert.ToInt32(TextValue);
-            // Accepted range is 1 to 65000 inclusive.
-            if (data >= 1 && data <= 65000)
+            int data;
+            // Accepted range is 1 to 65000 inclusive; non-numeric text returns false.
+            if (int.TryParse(TextValue, out data) && data >= 1 && data <= 65000)
             {
                 ret = true;
             }
