@@ -196,7 +196,7 @@ namespace Quabelix.TreeDetailParaItems
             int Channel = (int)this.TDIInfo_List.Channel.Content;
             int SlotIndex = (int)this.TDIInfo_List.SlotIndex.Content;
             int BlockIndex = 0x00;
-            // With nothing selected, -1 becomes 255 and is sent as the format code.
+            // With nothing selected, the format code read back from the device is written again.
             byte x1 = (byte)Item_Selected;
             ret = cmd1._DoCmd(ret, new List<object>{
                                                                 Channel,SlotIndex, BlockIndex,
@@ -214,7 +214,7 @@ namespace Quabelix.TreeDetailParaItems
                     byte Hi, Lo;
                     Hi = (byte)vars[0];
                     Lo = (byte)vars[1];
-                    byte maj = x1;
+                    byte maj = Item_Selected < 0 ? (byte)vars[2] : x1;
 
 
                     List<object> vars2 = new List<object>();
