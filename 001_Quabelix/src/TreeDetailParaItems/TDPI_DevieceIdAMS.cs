@@ -221,14 +221,13 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 0 to 16777215 inclusive. Empty or non-numeric text makes Convert.ToInt32 throw
-        /// instead of returning false.
+        /// Accepts 0 to 16777215 inclusive. Empty or non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int num = Convert.ToInt32(this.TextValue);
-            if (num >= 0 && num <= 16777215)
+            int num;
+            if (int.TryParse(this.TextValue, out num) && num >= 0 && num <= 16777215)
             {
                 ret = true;
             }
