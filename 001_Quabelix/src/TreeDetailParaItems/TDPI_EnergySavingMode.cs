@@ -182,6 +182,10 @@ namespace Quabelix.TreeDetailParaItems
             byte dadr = 0xFE;
             byte cn = 0;
 
+            if (Item_Selected < 0 || Item_Selected > 3)
+            {
+                return (false);
+            }
             byte fr_1 = (byte)Item_Selected;
 
             ret = cmd._DoCmd(ret, new List<Object>()
