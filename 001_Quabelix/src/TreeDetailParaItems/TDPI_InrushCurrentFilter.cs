@@ -183,6 +183,10 @@ namespace Quabelix.TreeDetailParaItems
             int ExpectAnswerType = 0x00;
             // Item_Selected must be 0 or 1. Any larger value shifted left by 7 would lose bits on
             // the byte cast, and -1 becomes 255, which sets bit 7.
+            if (Item_Selected != 0 && Item_Selected != 1)
+            {
+                return false;
+            }
             byte sv = (byte)Item_Selected;
 
             // Read-modify-write: the other seven bits of the byte belong to other settings and
