@@ -182,10 +182,10 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            int irange = System.Convert.ToInt32(TextValue);
-            // Accepts 0 to 9999 inclusive; text that is not a number throws from Convert.ToInt32
-            // instead of returning false.
-            if ((irange >= 0)&&(irange <= 9999))
+            int irange;
+            bool isnumber = int.TryParse(TextValue, out irange);
+            // Accepts 0 to 9999 inclusive; text that is not a number returns false.
+            if (isnumber && (irange >= 0)&&(irange <= 9999))
             {
                 ret = true;
             }
