@@ -165,7 +165,11 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)(TDIInfo_List.SlotIndex.Content);
             byte sub0 = 0xFE;
             byte sub1 = 0x00;
-            // A selection of -1 becomes 0xFF when cast to a byte.
+            // With nothing selected (-1) no flag byte is written.
+            if (Item_Selected != 0 && Item_Selected != 1)
+            {
+                return false;
+            }
             byte index = (byte)(Item_Selected);
 
             m_Result = tcpmd._DoCmd(m_Result, new List<object> { new byte[] { (byte)mat, (byte)(slot + 1) }, sub0, sub1, index }, liRc);
