@@ -186,15 +186,14 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 0..999 only. Convert.ToInt32 throws on empty or non-numeric text instead of
-        /// returning false.
+        /// Accepts 0..999 only. Empty or non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
             
-              int Val = Convert.ToInt32(TextValue);
-              if ((Val >= 0) && (Val <= 999))
+              int Val;
+              if (int.TryParse(TextValue, out Val) && (Val >= 0) && (Val <= 999))
               {
                   ret = true;
               }
