@@ -183,7 +183,11 @@ namespace Quabelix.TreeDetailParaItems
 
             byte tcpnum = 0xfe;      //平台
             byte tcppara = 0;
-            // With nothing selected, -1 casts to 0xFF and that byte is what gets sent.
+            // With nothing selected (-1) no value is sent.
+            if (Item_Selected != 0 && Item_Selected != 1)
+            {
+                return false;
+            }
             byte val = (byte)Item_Selected;
 
             ISOk = TCPCmd._DoCmd(ISOk, new List<object> { new byte[] { (byte)channl, (byte)(slotidx + 1) }, tcpnum, tcppara, val }, WriteVal);
