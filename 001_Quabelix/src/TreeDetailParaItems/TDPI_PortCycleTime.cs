@@ -75,13 +75,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Unlike the slot MSlave path, this one saves without the 0..191 range check.
+        /// Like the slot MSlave path, this one saves only after the 0..191 range check.
         /// </summary>
         protected override bool _saveSlotMaster(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslot();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslot();
+                }
             }
 
             return ret;
@@ -302,13 +306,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Allows 0..191. Empty or non-numeric text throws here.
+        /// Allows 0..191. Empty or non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
 
-            int Val = Convert.ToInt32(TextValue);
+            int Val;
+            if (!int.TryParse(TextValue, out Val))
+            {
+                return false;
+            }
             if (Val >= 0 && Val <= 191)
             {
                 ret = true;
