@@ -183,8 +183,8 @@ namespace Quabelix.TreeDetailParaItems
                     int val = (byte)ReadVal[1];
 
                     // A reported size of 6 shows index 3, "6byte". An odd size falls to the lower
-                    // entry, and any size above the list's top entry throws an index error.
-                    Text = Itemm[val / 2];
+                    // entry, and any size above the list's top entry is shown as its byte count.
+                    Text = (val / 2 < Itemm.Count) ? Itemm[val / 2] : val + "byte";
                     Item_Selected = -1;
                 }
             }
@@ -260,8 +260,12 @@ namespace Quabelix.TreeDetailParaItems
 
             byte val = 0;
 
-            // Index to byte count: index 4 is sent as 8 bytes. Index -1 (no selection) casts to
-            // 0xFE.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Index to byte count: index 4 is sent as 8 bytes. Index -1 (no selection) is refused
+            // above.
             val = (byte)(Item_Selected * 2);
 
             ISOk = CmdModeGet._DoCmd(ISOk,
@@ -318,9 +322,13 @@ namespace Quabelix.TreeDetailParaItems
             byte tcpnum = 0x00;      //平台
             byte tcppara = 0;
             byte val = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             val = (byte)(Item_Selected * 2);
 
-            // TCP write of the same doubled byte count, with no range check on the selection.
+            // TCP write of the same doubled byte count.
             ISOk = TCPCmd._DoCmd(ISOk, new List<object> { new byte[] { (byte)channl, (byte)(slotidx + 1) }, tcpnum, tcppara, (byte)val }, WriteVal);
 
             if (ISOk)
