@@ -195,7 +195,7 @@ namespace Quabelix.TreeDetailParaItems
                     int size = (byte)outputDatas[1];
                     // The size is halved to get the list index, so 6 bytes maps to entry 3,
                     // "6byte". An odd size drops down to the even entry below it.
-                    this.Text = this.Itemm[size / 2];
+                    this.Text = (size / 2 < this.Itemm.Count) ? this.Itemm[size / 2] : size + "byte";
                     this.Item_Selected = -1;
                 }
             }
@@ -271,6 +271,10 @@ namespace Quabelix.TreeDetailParaItems
             #endregion
 
             List<Object> outputDatas = new List<object>();
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             ret = cmd_read._DoCmd(ret,
                    new List<Object>() { channnelID, slotID, preAddress, parameterType },
                    outputDatas);
@@ -282,8 +286,8 @@ namespace Quabelix.TreeDetailParaItems
                     Byte HighPre = 0x00;
                     Byte parameter_type = (byte)0x03;
                     #endregion
-                    // A list index of 5 becomes 10 bytes. Item_Selected must not be -1 here,
-                    // because -2 cast to a byte would wrap to 254.
+                    // A list index of 5 becomes 10 bytes. Item_Selected is not -1 here; that was
+                    // refused before the read.
                     HighPre = (byte)(this.Item_Selected * 2);
                     Byte Size = (byte)outputDatas[2];
 
@@ -337,6 +341,10 @@ namespace Quabelix.TreeDetailParaItems
             byte size = (byte)0x00;
             #endregion
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             size = (byte)(this.Item_Selected * 2);
             List<Object> outputDatas = new List<object>();
             ret = cmd._DoCmd(ret,
