@@ -320,7 +320,7 @@ namespace Quabelix.TreeDetailParaItems
             byte CmdType = 0xFE;
             byte ItemType = (byte)0;
 
-            // With no valid selection 0 is written, which the read side would reject as unknown.
+            // With no valid selection nothing is written and "--" is shown, as in the serial write.
             int Item = 0;
             ///----SetItem--------
             if (this.Item_Selected == 0)
@@ -341,6 +341,8 @@ namespace Quabelix.TreeDetailParaItems
             }
             else
             {
+                Text = "--";
+                return bRet;
             }
             // Example: 6000 = 0x1770 gives byte1 0x17 and byte0 0x70.
             byte byte0 = (byte)(Item & 0xFF);
