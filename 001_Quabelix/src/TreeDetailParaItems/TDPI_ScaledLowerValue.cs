@@ -253,9 +253,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // Text that does not parse throws here instead of returning false.
-            Int16 value = Convert.ToInt16(this.TextValue);
-            if (value >= -32767 && value <= 32766)
+            // Text that does not parse returns false.
+            Int16 value;
+            if (Int16.TryParse(this.TextValue, out value) && value >= -32767 && value <= 32766)
             {
                 ret = true;
 
