@@ -314,16 +314,16 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Convert.ToInt16 throws on empty, non-numeric or out-of-range text rather than returning
-        /// false. Any value it does parse below -32766 is rejected.
+        /// Empty, non-numeric or out-of-range text returns false. Any value that does parse below
+        /// -32766 is rejected.
         /// </summary>
         private bool _checkinput()
         {
             bool res = false;
 
-            Int16 ans = Convert.ToInt16(TextValue);
+            Int16 ans;
 
-            if (ans >= -32766 && ans <= 32767)
+            if (Int16.TryParse(TextValue, out ans) && ans >= -32766 && ans <= 32767)
             {
                 res = true;
             }
