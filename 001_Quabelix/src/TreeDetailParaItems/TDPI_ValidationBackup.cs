@@ -195,9 +195,8 @@ namespace Quabelix.TreeDetailParaItems
                 {
                     int value = (byte)recv[1];
 
-                    // A code above 4 is past the end of the five-entry list and Itemm[value]
-                    // throws.
-                    Text = Itemm[value];
+                    // A code above 4 is past the end of the five-entry list and shows "--".
+                    Text = value < Itemm.Count ? Itemm[value] : "--";
                     Item_Selected = -1;
                 }
             }
@@ -243,7 +242,7 @@ namespace Quabelix.TreeDetailParaItems
                     // as in the serial reply.
                     byte value = (byte)recv[0];
 
-                    Text = Itemm[(int)value];
+                    Text = value < Itemm.Count ? Itemm[(int)value] : "--";
                     Item_Selected = -1;
                 }
             }
@@ -273,13 +272,17 @@ namespace Quabelix.TreeDetailParaItems
 
 
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             ret = cmd2_72._DoCmd(ret, new List<object> { ch, slotID, addr, addr_para }, recv);
             if (ret)
             {
                 if (recv.Count >= 3)
                 {
-                    // The list index becomes the device code; if nothing was picked, -1 casts to
-                    // 0xFF.
+                    // The list index becomes the device code; nothing picked (-1) was refused
+                    // before the read.
                     byte A_para = (byte)Item_Selected;
                     byte B_para = (byte)recv[2]; //channel mode
                     byte addr_para_t = addr_para;
@@ -330,6 +333,10 @@ namespace Quabelix.TreeDetailParaItems
             byte addr2 = 0;
 
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             // TCP write sends only the code, so no read is needed before it.
             byte addr_para = (byte)Item_Selected;
 
