@@ -245,9 +245,13 @@ namespace Quabelix.TreeDetailParaItems
             byte addr_para = 0x07;
 
 
-            // Convert.ToUInt16 throws on empty, non-numeric or out-of-range text, so a bad entry
-            // stops the save with an exception and does not return false.
-            int value_tmp = Convert.ToUInt16(TextValue, 10);
+            // Empty, non-numeric or out-of-range text is rejected and the save returns false.
+            ushort value_parsed;
+            if (!UInt16.TryParse(TextValue, out value_parsed))
+            {
+                return false;
+            }
+            int value_tmp = value_parsed;
             // Split into bytes: 4660 gives high 0x12 and low 0x34, sent high first.
             byte value_tmp2 = (byte)(value_tmp & 0x00ff);
             byte value_tmp3 = (byte)((value_tmp & 0xff00) >> 8);
@@ -331,12 +335,15 @@ namespace Quabelix.TreeDetailParaItems
         //Checkinput
         private bool _checkinput()
         {
-            // Accepts 0..65535, the range of the two bytes sent; Convert.ToInt32 throws on
-            // non-numeric text, not returning false.
+            // Accepts 0..65535, the range of the two bytes sent; non-numeric text returns false.
             bool ret = false;
 
 
-            int con_tmp = Convert.ToInt32(TextValue);
+            int con_tmp;
+            if (!int.TryParse(TextValue, out con_tmp))
+            {
+                return false;
+            }
 
 
             if (con_tmp >= 0 && con_tmp <= 65535)
