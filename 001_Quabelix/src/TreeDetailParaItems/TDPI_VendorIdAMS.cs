@@ -244,8 +244,8 @@ namespace Quabelix.TreeDetailParaItems
             byte addr2 = 0x00;
 
 
-            // Throws on text outside 0..65535; _checkinput runs first on the TCP save path but
-            // throws on non-numeric text too.
+            // Throws on text outside 0..65535; _checkinput runs first on the TCP save path and
+            // rejects non-numeric text.
             int value_tmp = Convert.ToUInt16(TextValue, 10);
             byte value_tmp2 = (byte)(value_tmp & 0x00ff);
             // Example: 513 gives high 0x02 and low 0x01.
@@ -286,7 +286,11 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = false;
 
 
-            int con_tmp = Convert.ToInt32(TextValue);
+            int con_tmp;
+            if (!int.TryParse(TextValue, out con_tmp))
+            {
+                return ret;
+            }
 
 
             if (con_tmp >= 0 && con_tmp <= 65535)
