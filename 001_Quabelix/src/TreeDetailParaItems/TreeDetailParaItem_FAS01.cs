@@ -379,6 +379,8 @@ namespace Quabelix.TreeDetailParaItems
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret == false) { return ret; }
+            ret = _checkinput();
+            if (!ret) { return ret; }
             ret = _dosaveslottcp();
             return ret;
         }
@@ -500,8 +502,7 @@ namespace Quabelix.TreeDetailParaItems
             int slotnum = (int)TDIInfo_List.SlotIndex.Content;
             byte gridnum = 16;
             byte fmt = 0x00;
-            // This TCP save path does not call _checkinput, so the only bound here is the UInt16
-            // range of the parse.
+            // _checkinput has already limited the value to 1 to 65000 on this path too.
             int tmpval = Convert.ToUInt16(TextValue, 10);
             byte value1 = (byte)(tmpval & 0x00FF);
             byte value2 = (byte)((tmpval & 0xFF00) >> 8);
@@ -539,7 +540,8 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = false;
             // The entry is parsed as a whole decimal number and accepted only from 1 to 65000, the
             // range named in Collection_Name.
-            int numValue = Convert.ToInt32(TextValue);
+            int numValue;
+            if (!int.TryParse(TextValue, out numValue)) { return ret; }
             if (numValue >= 1 && numValue <= 65000)
             {
                 ret = true;
@@ -671,6 +673,8 @@ namespace Quabelix.TreeDetailParaItems
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret == false) { return ret; }
+            ret = _checkinput();
+            if (!ret) { return ret; }
             ret = _dosaveslottcp();
             return ret;
         }
@@ -824,7 +828,8 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = false;
             // Only whole decimal numbers from 1 to 65000 are accepted; anything else returns false
             // and stops the save.
-            int numValue = Convert.ToInt32(TextValue);
+            int numValue;
+            if (!int.TryParse(TextValue, out numValue)) { return ret; }
             if (numValue >= 1 && numValue <= 65000)
             {
                 ret = true;
