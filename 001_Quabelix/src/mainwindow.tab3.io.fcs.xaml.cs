@@ -28,6 +28,10 @@ namespace Quabelix
         {
             get 
             {
+                if (collection_data_storage_list_rf.Count <= 11)
+                {
+                    return false;
+                }
                 if (collection_data_storage_list_rf[11][0] == 0)
                 {
                     fif2f3 = false;
