@@ -645,7 +645,7 @@ namespace Quabelix.AddCommand
             return ret;
         }
         /// <summary>
-        /// Appends to Data, so calling it twice on the same instance adds two target bytes.
+        /// Clears Data first, so calling it twice on the same instance still sends one target byte.
         /// </summary>
         protected bool _toSlotTargetBit(List<object> obj)
         {
@@ -655,6 +655,7 @@ namespace Quabelix.AddCommand
                 int iSlotNum =  (Int32)(obj[0]);
                 this.SlotNumber = (byte)iSlotNum;
                 int iTarget = (Int32)(obj[1]);
+                this.Data.Clear();
                 this.Data.Add((byte)iTarget);
             }
             catch (Exception e)
@@ -690,6 +691,7 @@ namespace Quabelix.AddCommand
                 int iSlotNum = (Int32)(obj[1]);
                 SlotNumber = (byte)iSlotNum;
                 int iTarget = (Int32)(obj[2]);
+                Data.Clear();
                 Data.Add((byte)iTarget);
             }
             catch (Exception e)
