@@ -22,8 +22,8 @@ namespace Quabelix.AddCommand
            {
                // obj[0] must be a boxed int, and only its low byte is sent.
                int b = (int)obj[0];
-               // Appends without clearing, so reusing this instance stacks mode bytes from earlier
-               // sends.
+               // Data is cleared first, so reusing this instance sends only this mode byte.
+               Data.Clear();
                Data.Add((byte)b);
            }
            catch (Exception ex)
