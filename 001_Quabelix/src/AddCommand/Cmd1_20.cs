@@ -25,6 +25,7 @@ namespace Quabelix.AddCommand
 
                 // Each element must be a boxed int. A Byte or other type throws on unboxing.
                 // Values above 255 are truncated by the cast.
+                this.Data.Clear();
                 foreach (int obj_b in obj)
                 {
                     this.Data.Add((Byte)obj_b);
