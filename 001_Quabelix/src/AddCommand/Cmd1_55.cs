@@ -22,8 +22,9 @@ namespace Quabelix.AddCommand
             try
             {
                 Int32 adrs = (Int32)obj[0];
-                // Only the low byte of the argument is sent; each call on the same instance
-                // appends another byte.
+                // Only the low byte of the argument is sent; Data is cleared first, so each call
+                // on the same instance sends one byte.
+                Data.Clear();
                 Data.Add( (byte)adrs);
             }
             catch (Exception e)
