@@ -12,7 +12,7 @@ namespace Quabelix.AddCommand
         }
 
         /// <summary>
-        /// obj needs a slot int and a value int. The value is appended without clearing Data.
+        /// obj needs a slot int and a value int. The value replaces whatever Data held.
         /// </summary>
         protected override bool _getDataForSending(List<object> obj)
         {
@@ -23,6 +23,7 @@ namespace Quabelix.AddCommand
                 // The slot wraps above 255, for example 256 becomes 0.
                 this.SlotNumber = (Byte)slot;
                 int block3_val = (int)obj[1];
+                this.Data.Clear();
                 this.Data.Add((Byte)block3_val);
                
             }
