@@ -27,7 +27,8 @@ namespace Quabelix.AddCommand
 
                 this.SlotNumber = (Byte)tmp;
                 tmp = (Int32)obj[1];
-                // Data is not cleared, so a second send from one instance carries two bytes.
+                // Data is cleared first, so a second send from one instance carries one byte.
+                this.Data.Clear();
                 this.Data.Add((Byte)tmp);
             }
             catch (Exception err)
