@@ -23,7 +23,8 @@ namespace Quabelix.AddCommand
                 int slot = (int)obj[0];
                 this.SlotNumber = (Byte)slot;
                 int data= (int)obj[1];
-                // Appended without clearing, so reuse of one instance grows the payload.
+                // Data is cleared first, so reuse of one instance sends one byte.
+                this.Data.Clear();
                 this.Data.Add((Byte)data);
             }
             catch (Exception err)
