@@ -15,7 +15,7 @@ namespace Quabelix.AddCommand
 
 
     /// <summary>
-    /// obj[0] must be a boxed int, sent as one byte. Data is not cleared first.
+    /// obj[0] must be a boxed int, sent as one byte. Data is cleared first.
     /// </summary>
     protected override bool _getDataForSending(List<object> obj)
     {
@@ -24,6 +24,7 @@ namespace Quabelix.AddCommand
       {
         int tmp = (Int32)obj[0];
 
+        this.Data.Clear();
         this.Data.Add((Byte)tmp);
       }
       catch (Exception err)
