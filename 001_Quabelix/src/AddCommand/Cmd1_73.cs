@@ -24,7 +24,8 @@ namespace Quabelix.AddCommand
             {
                 int tmp = (Int32)obj[0];
 
-                // Data is not cleared, so repeated sends from one instance append more bytes.
+                // Data is cleared first, so repeated sends from one instance send one byte.
+                this.Data.Clear();
                 this.Data.Add((Byte)tmp);
             }
             catch (Exception err)
