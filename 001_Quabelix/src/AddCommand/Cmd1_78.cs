@@ -25,8 +25,9 @@ namespace Quabelix.AddCommand
             try
             {
 
-                // Every element must be a Prop_Text. The value bytes are appended in list order to
-                // whatever Data already holds.
+                // Every element must be a Prop_Text. Data is cleared first, then the value bytes
+                // are added in list order.
+                Data.Clear();
                 foreach (Prop_Text obj_pr in obj)
                 {
                     Prop_Text tmp = obj_pr;
