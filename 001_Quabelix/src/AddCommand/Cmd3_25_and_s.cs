@@ -82,7 +82,8 @@ namespace Quabelix.AddCommand
             try
             {
                 int w_value = (int)objlist[0];
-                // Data is never cleared, so each call adds one more byte to the payload.
+                // Data is cleared first, so each call sends one byte.
+                Data.Clear();
                 Data.Add((byte)w_value);
             }
             catch (Exception e)
@@ -122,7 +123,9 @@ namespace Quabelix.AddCommand
             try
             {
                 // Every element must be a boxed int. If one fails to cast, the bytes already added
-                // stay in Data and false is returned. Data is not cleared between calls.
+                // stay in Data and false is returned. Data is cleared first, so each call sends
+                // only its own bytes.
+                Data.Clear();
                 foreach (int i in objlist)
                 Data.Add((byte)i);
             }
