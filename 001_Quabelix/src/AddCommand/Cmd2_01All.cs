@@ -109,10 +109,12 @@ namespace Quabelix.AddCommand
                             // not contain them.
                             if (propx.Prop_SaveSpec_RF.SaveSpec_Block == ReadingRFSession)
                             {
-                                // Every matching prop goes through bit extraction, including those
-                                // with RF_Block_First and RF_Block_Last both 0 that the inner
-                                // command stores whole.
-                                int wordLooked = trans._Trans_Byte_To_Bit(RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset],
+                                // Props with RF_Block_First and RF_Block_Last both 0 take the whole
+                                // byte, as the inner command stores them; the others go through bit
+                                // extraction.
+                                int wordLooked = (propx.RF_Block_First == 0 && propx.RF_Block_Last == 0)
+                                                 ? RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset]
+                                                 : trans._Trans_Byte_To_Bit(RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset],
                                                      propx.Prop_SaveSpec_RF.SaveSpec_StartBit,
                                                      propx.Prop_SaveSpec_RF.SaveSpec_EndBit);
                                 // Narrowing to byte drops any extracted bits above the lowest
