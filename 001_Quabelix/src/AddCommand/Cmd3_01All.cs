@@ -99,7 +99,9 @@ namespace Quabelix.AddCommand
                             {
                                 // An out-of-range offset throws and leaves the remaining props
                                 // unset.
-                                int wordLooked = trans._Trans_Byte_To_Bit(RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset],
+                                int wordLooked = (propx.RF_Block_First == 0 && propx.RF_Block_Last == 0)
+                                                 ? RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset]
+                                                 : trans._Trans_Byte_To_Bit(RecvDataDumped[propx.Prop_SaveSpec_RF.SaveSpec_Offset],
                                                      propx.Prop_SaveSpec_RF.SaveSpec_StartBit,
                                                      propx.Prop_SaveSpec_RF.SaveSpec_EndBit);
                                 // Only the low eight bits of the extracted field are stored.
