@@ -92,23 +92,18 @@ namespace Quabelix.Tabs
         public EventError Eventerror
         {
             get { return (EventError)memberList[0]; }
-            // This setter only rebinds a local variable, so memberList keeps its original
-            // EventError.
             set
             {
-                EventError pre = (EventError)memberList[0];
-                pre = value;
+                memberList[0] = value;
             }
         }
 
         public EventTag Eventtag
         {
             get { return (EventTag)memberList[1]; }
-            // Same as above: the stored EventTag is never replaced.
             set
             {
-                EventTag pre = (EventTag)memberList[1];
-                pre = value;
+                memberList[1] = value;
             }
         }
 
@@ -327,10 +322,9 @@ namespace Quabelix.Tabs
                         if (s == System.Windows.MessageBoxResult.Yes)
                         {
                             byte sele = 0;
-                            // The _Real_Channel result is discarded. An invalid index saves
-                            // channel 0, and no message is shown either way.
+                            // An invalid index is not saved. No message is shown either way.
                             bool ret = this.ChannelText._Real_Channel(this.Channel_Selected, ref sele);
-                            ret = this.Eventerror._SaveEventCH(sele);
+                            ret = ret && this.Eventerror._SaveEventCH(sele);
 
                             this.channel_selected_before = this.Channel_Selected;
                         }
@@ -363,8 +357,11 @@ namespace Quabelix.Tabs
                     {
                         byte sele = 0;
                         bool ret = this.ChannelText._Real_Channel(this.Channel_Selected, ref sele);
-                        ret = this.Eventerror._SaveEventCH(sele);
-                        this.channel_selected_before = this.Channel_Selected;
+                        ret = ret && this.Eventerror._SaveEventCH(sele);
+                        if (ret)
+                        {
+                            this.channel_selected_before = this.Channel_Selected;
+                        }
                     }
                 }
 
