@@ -64,11 +64,9 @@ namespace Quabelix.Tabs
             {
                 return (TabIocc_Collection_Rx)memberList[(int)Collections.Iocc_Rx];
             }
-            // The setter only rebinds a local variable, so assigning has no effect on memberList.
             set
             {
-                TabIocc_Collection_Rx collect = (TabIocc_Collection_Rx)memberList[(int)Collections.Iocc_Rx];
-                collect = value;
+                memberList[(int)Collections.Iocc_Rx] = value;
             }
         }
         /// <summary>
@@ -82,8 +80,7 @@ namespace Quabelix.Tabs
             }
             set
             {
-                TabIocc_Collection_Ry collect = (TabIocc_Collection_Ry)memberList[(int)Collections.Iocc_Ry];
-                collect = value;
+                memberList[(int)Collections.Iocc_Ry] = value;
             }
         }
         /// <summary>
@@ -97,8 +94,7 @@ namespace Quabelix.Tabs
             }
             set
             {
-                TabIocc_Collection_Rwr collect = (TabIocc_Collection_Rwr)memberList[(int)Collections.Iocc_Rwr];
-                collect = value;
+                memberList[(int)Collections.Iocc_Rwr] = value;
             }
         }
         /// <summary>
@@ -112,8 +108,7 @@ namespace Quabelix.Tabs
             }
             set
             {
-                TabIocc_Collection_Rww collect = (TabIocc_Collection_Rww)memberList[(int)Collections.Iocc_Rww];
-                collect = value;
+                memberList[(int)Collections.Iocc_Rww] = value;
             }
         }
         #region _eachtab_do_when执行继承自TAB类
