@@ -217,6 +217,7 @@ namespace Quabelix.Tabs
                 _get_tab3_io_display_mode();
             }
             Quabelix.AddCommand.Cmd1_01All cmd101 = new Quabelix.AddCommand.Cmd1_01All();
+            ret = false;
             // The main-info read must come before the tree. The tree takes the master input/output
             // numbers and the living-slave count from the AddCom collection.
             if (cmd101._MakeNfcReady())
@@ -234,7 +235,7 @@ namespace Quabelix.Tabs
                 if (TAB.If_Master_Common) { this._update_maininfo_lostslave(ret); }
             }
             // A failed read shows a red title on the progress bar. If the close-range link could
-            // not be readied, ret stays whatever the caller passed in.
+            // not be readied, ret is false too.
             if (!ret)
             {
                 this.progressbar._Update_Title(DisplayString.showstr.GetString("rstr_message_tab1tunnelreaderr"),
