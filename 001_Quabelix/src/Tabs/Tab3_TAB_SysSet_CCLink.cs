@@ -178,8 +178,8 @@ namespace Quabelix.Tabs
         private bool _updateTunnelDataIfOnline(bool ret)
         {
             Cmd1_01All _readall = new Cmd1_01All();
-            // If the NFC link fails to open, ret keeps the caller's value; the link is closed
-            // either way.
+            // If the NFC link fails to open, ret is false; the link is closed either way.
+            ret = false;
             if (_readall._MakeNfcReady() == true)
             {
                 //init progressbar
