@@ -759,14 +759,13 @@ namespace Quabelix.Tabs
             bool ret_do = false;
             List<object> lstback = new List<object>();
             // The reply is a bitmap of DiagnoseLength bytes with one bit per channel, least
-            // significant bit first. The command result is not checked, and a short reply throws
-            // on the indexing below.
+            // significant bit first. A failed command or a short reply counts as offline.
             result = new Cmd1_08()._DoCmd(result, new List<object>() { this.mastr.DiagnoseLength }, lstback);
             if (slavemember != null)
             {
                 // Channels beyond the configured maximum count as offline without reading the
                 // bitmap.
-                if (slavemember.TheSlave.ChannelIndex > max_slave)
+                if (slavemember.TheSlave.ChannelIndex > max_slave || !result || slavemember.TheSlave.ChannelIndex / 8 >= lstback.Count)
                 {
                     ret_do = false;
                 }
