@@ -356,9 +356,8 @@ namespace Quabelix.Tabs
             List<object> ret_505 = new List<object>();
             Cmd1_08 rf1 = new Cmd1_08();
             List<object> paralist = new List<object>() { MasterDiagnoseLength };
-            // Its return value is ignored, so ret still holds the caller's value when the bits are
-            // parsed.
-            rf1._DoCmd(ret, paralist, ret_505);
+            // The result is stored in ret, so a failed command skips the bit parsing.
+            ret = rf1._DoCmd(ret, paralist, ret_505);
             _updatepb();
             if (ret)
             {
@@ -491,8 +490,8 @@ namespace Quabelix.Tabs
             List<object> ret_507 = new List<object>();
             Cmd1_09 rf1 = new Cmd1_09();
             List<object> paralist = new List<object>() { MasterDiagnoseLength };
-            // Its return value is ignored, so the local ret is still true here.
-            rf1._DoCmd(ret, paralist, ret_507);
+            // The result is stored in ret, so a failed command skips the bit parsing.
+            ret = rf1._DoCmd(ret, paralist, ret_507);
 
             if (ret)
             {
