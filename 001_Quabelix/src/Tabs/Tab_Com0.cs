@@ -127,14 +127,14 @@ namespace Quabelix.Tabs
                     Cmd1_01All nfc = new Cmd1_01All();
                     if (nfc._MakeNfcReady())
                     {
-                        _save_ftp_address();
+                        ret = _save_ftp_address();
                     }
                     nfc._CloseNFC();
                 }
             }
             return ret;
         }
-        void _save_ftp_address()
+        bool _save_ftp_address()
         {
             GeLog._LogLog(this.ToString() + " if online write ftp address to tunnel ");
             // The currently selected index is sent as the only input element. The command produces
@@ -149,6 +149,7 @@ namespace Quabelix.Tabs
             }
             else
             { }
+            return ret;
         }
         /// <summary>
         /// Only members that implement ICanClearAllData are cleared, and the others keep their
