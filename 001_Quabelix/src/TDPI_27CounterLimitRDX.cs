@@ -123,14 +123,17 @@ namespace Quabelix . TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save does not call _checkinput, so its range is limited only by the UInt16
-        /// parse.
+        /// The range check runs before the TCP write.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -319,11 +322,10 @@ namespace Quabelix . TreeDetailParaItems
         {
             bool ret = false;
 
-            // Convert.ToInt32 throws on non-numeric text, and with a null TextValue it returns 0,
-            // which fails the range test.
-            int _vh = System.Convert.ToInt32(TextValue);
+            // Non-numeric or null text fails the test.
+            int _vh;
             // Accepted range is 1 to 65000 inclusive; 0 and anything larger are rejected.
-            if (_vh >= 1 && _vh <= 65000)
+            if (int.TryParse(TextValue, out _vh) && _vh >= 1 && _vh <= 65000)
             {
                 ret = true;
             }
