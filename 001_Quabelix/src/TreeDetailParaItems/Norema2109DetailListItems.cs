@@ -219,8 +219,8 @@ namespace Quabelix.TreeDetailParaItems
     }
 
     /// <summary>
-    /// Reads and writes the counter limit of parameter 25 on one slot, within 1 to 65000. Only the
-    /// direct-link saves run _checkinput, so the TCP save sends whatever TextValue parses to.
+    /// Reads and writes the counter limit of parameter 25 on one slot, within 1 to 65000. Every
+    /// save runs _checkinput first.
     /// </summary>
     public class TDPI_25CounterLimit : TreeDetailParaItem
     {
@@ -260,6 +260,7 @@ namespace Quabelix.TreeDetailParaItems
         override protected bool _saveSlotMasterTCP(bool ret) { if (ret) { } return ret; }
         override protected bool _saveSlotMSlaveTCP(bool ret)
         {
+            if (ret) ret = _checkinput();
             if (ret) ret = _dosaveslottcp();
             return ret;
         }
@@ -400,8 +401,7 @@ namespace Quabelix.TreeDetailParaItems
             byte valTmp = 25;
             byte tmpData = 0x00;
 
-            // This path has no range check, so 0 and 65001 to 65535 pass through to the device.
-            // Text outside UInt16 makes ToUInt16 throw.
+            // The caller runs _checkinput first, so only 1 to 65000 reaches this point.
             int valInt = Convert.ToUInt16(TextValue, 10);
 
             byte valL = (byte)(
@@ -439,15 +439,14 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Accepts only 1 to 65000 inclusive. ToInt32 throws on empty or non-numeric input instead
-        /// of returning false.
+        /// Accepts only 1 to 65000 inclusive. Empty or non-numeric input returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int tmp = Convert.ToInt32(this.TextValue);
+            int tmp;
 
-            if (tmp >= 1 && (tmp <= 65000))
+            if (int.TryParse(this.TextValue, out tmp) && tmp >= 1 && (tmp <= 65000))
             {
                 ret = true;
             }
@@ -507,6 +506,7 @@ namespace Quabelix.TreeDetailParaItems
         override protected bool _saveSlotMasterTCP(bool ret) { if (ret) { } return ret; }
         override protected bool _saveSlotMSlaveTCP(bool ret)
         {
+            if (ret) ret = _checkinput();
             if (ret) ret = _dosaveslottcp();
             return ret;
         }
@@ -673,9 +673,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            int tmp = Convert.ToInt32(this.TextValue);
+            int tmp;
 
-            if (tmp >= 1 && (tmp <= 65000))
+            if (int.TryParse(this.TextValue, out tmp) && tmp >= 1 && (tmp <= 65000))
             {
                 ret = true;
             }
