@@ -325,16 +325,16 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Convert.ToInt32 throws on empty or non-numeric text rather than returning false. Zero is
-        /// rejected, since the label's range starts at 1k.
+        /// Empty or non-numeric text returns false. Zero is rejected, since the label's range
+        /// starts at 1k.
         /// </summary>
         private bool _checkinput()
         {
             bool res = false;
 
-            int ans = Convert.ToInt32(TextValue);
+            int ans;
 
-            if (ans >= 1 && ans <= 65000)
+            if (int.TryParse(TextValue, out ans) && ans >= 1 && ans <= 65000)
             {
                 res = true;
             }
