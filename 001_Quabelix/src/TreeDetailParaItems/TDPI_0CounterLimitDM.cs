@@ -326,14 +326,14 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Accepts 1 to 0xFDE8 (65000). Convert.ToInt32 throws on text that is not a number.
+        /// Accepts 1 to 0xFDE8 (65000). Text that is not a number returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
 
-            int data = Convert.ToInt32(this.TextValue);
-            if ((data >= 0x0001) && (data <= 0xFDE8))
+            int data;
+            if (int.TryParse(this.TextValue, out data) && (data >= 0x0001) && (data <= 0xFDE8))
             {
                 ret = true;
             }
