@@ -326,16 +326,16 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Convert.ToInt32 throws on empty or non-numeric text. Only 1 to 65000 passes, which also
-        /// fits in the unsigned 16-bit value written later.
+        /// Empty or non-numeric text returns false. Only 1 to 65000 passes, which also fits in the
+        /// unsigned 16-bit value written later.
         /// </summary>
         private bool _checkinput()
         {
             bool res = false;
 
-            int ans = Convert.ToInt32(TextValue);
+            int ans;
 
-            if (ans >= 1 && ans <= 65000)
+            if (int.TryParse(TextValue, out ans) && ans >= 1 && ans <= 65000)
             {
                 res = true;
             }
