@@ -298,10 +298,9 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
 
-            // The 16-bit range is enforced by this conversion, which throws rather than returning
-            // false for bad text.
-            UInt16 ValueSet = Convert.ToUInt16(TextValue);
-            if (ValueSet >= 0 && ValueSet <= 0xffff)
+            // The 16-bit range is enforced by this parse, which returns false for bad text.
+            UInt16 ValueSet;
+            if (UInt16.TryParse(TextValue, out ValueSet) && ValueSet >= 0 && ValueSet <= 0xffff)
             {
                 ret = true;
             }
