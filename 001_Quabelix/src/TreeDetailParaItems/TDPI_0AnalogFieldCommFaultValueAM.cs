@@ -287,10 +287,9 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
 
-            // The conversion enforces the 16-bit range by throwing on bad text, not by returning
-            // false.
-            UInt16 ValueSet = Convert.ToUInt16(TextValue);
-            if (ValueSet >= 0 && ValueSet <= 0xffff)
+            // The parse enforces the 16-bit range and returns false for bad text.
+            UInt16 ValueSet;
+            if (UInt16.TryParse(TextValue, out ValueSet) && ValueSet >= 0 && ValueSet <= 0xffff)
             {
                 ret = true;
             }
