@@ -288,9 +288,9 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
 
-            // The range rule comes from this conversion, which throws on text outside 0 to 65535.
-            UInt16 ValueSet = Convert.ToUInt16(TextValue);
-            if (ValueSet >= 0 && ValueSet <= 0xffff)
+            // The range rule comes from this parse, which fails on text outside 0 to 65535.
+            UInt16 ValueSet;
+            if (UInt16.TryParse(TextValue, out ValueSet) && ValueSet >= 0 && ValueSet <= 0xffff)
             {
                 ret = true;
             }
