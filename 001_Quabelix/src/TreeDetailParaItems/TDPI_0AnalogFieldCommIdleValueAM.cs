@@ -307,14 +307,14 @@ namespace Quabelix.TreeDetailParaItems
 
         /// <summary>
         /// Because parsing as UInt16 already rejects values outside 0..65535, the range test itself
-        /// cannot fail; bad text throws instead.
+        /// cannot fail; bad text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
 
-            UInt16 num = Convert.ToUInt16(TextValue);
-            if (num >= 0 && num <= 65535)
+            UInt16 num;
+            if (UInt16.TryParse(TextValue, out num) && num >= 0 && num <= 65535)
             {
                 ret = true;
             }
