@@ -273,14 +273,14 @@ namespace Quabelix.TreeDetailParaItems
 
         }
         /// <summary>
-        /// Convert.ToInt16 throws on non-numeric or out-of-range text rather than returning false;
-        /// within range only -32768 and -32767 are refused.
+        /// Non-numeric or out-of-range text returns false; within range only -32768 and -32767 are
+        /// refused.
         /// </summary>
         private bool _checkinput()
         {
             bool chk = false;
-            short result = System.Convert.ToInt16(TextValue);
-            if(result >= -32766 && result <= 32767 )
+            short result;
+            if(short.TryParse(TextValue, out result) && result >= -32766 && result <= 32767 )
             {
                 chk = true;
             }else
@@ -542,8 +542,8 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool chk = false;
-            short result = System.Convert.ToInt16(TextValue);
-            if (result >= -32766 && result <= 32767)
+            short result;
+            if (short.TryParse(TextValue, out result) && result >= -32766 && result <= 32767)
             {
                 chk = true;
             }
@@ -812,8 +812,8 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool chk = false;
-            short result = System.Convert.ToInt16(TextValue);
-            if (result >= -32766 && result <= 32767)
+            short result;
+            if (short.TryParse(TextValue, out result) && result >= -32766 && result <= 32767)
             {
                 chk = true;
             }
