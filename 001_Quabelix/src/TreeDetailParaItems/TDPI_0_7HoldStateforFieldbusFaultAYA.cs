@@ -300,7 +300,7 @@ namespace Quabelix.TreeDetailParaItems
 
 		/// <summary>
 		/// Accepts 0x or 0X followed by hex that fits in a byte. A non-hex or too-large value
-		/// throws instead of returning false.
+		/// returns false.
 		/// </summary>
 		bool _checkinput()
 		{
@@ -308,7 +308,15 @@ namespace Quabelix.TreeDetailParaItems
 			if (TextValue.Contains("0x") || TextValue.Contains("0X"))
 			{
 				string tex = TextValue.Substring(2);
-				byte cal = Convert.ToByte(tex, 16);
+				byte cal;
+				try
+				{
+					cal = Convert.ToByte(tex, 16);
+				}
+				catch (Exception)
+				{
+					return false;
+				}
 				if (cal >= (byte)0 && cal <= 255)
 				{
 					ret = true;
