@@ -384,7 +384,7 @@ namespace Quabelix.TreeDetailParaItems
 
         /// <summary>
         /// Accepts text starting with 0x or 0X followed by hex that fits a byte. Any other text
-        /// returns false, except that bad hex after the prefix throws instead of returning false.
+        /// returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -394,7 +394,23 @@ namespace Quabelix.TreeDetailParaItems
             {
                 string _text = TextValue.Substring(2);
 
-                byte _bTextValue = Convert.ToByte(_text, 16);
+                byte _bTextValue;
+                try
+                {
+                    _bTextValue = Convert.ToByte(_text, 16);
+                }
+                catch (FormatException)
+                {
+                    return false;
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
+                catch (ArgumentException)
+                {
+                    return false;
+                }
 
                 if ((_bTextValue >= 0x00) && (_bTextValue <= 0xFF))
                 {
