@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -364,8 +365,7 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// A prefix is required, and Convert.ToByte throws on bad hex or on values above 0xFF
-        /// instead of returning false.
+        /// A prefix is required, and bad hex or values above 0xFF return false.
         /// </summary>
         private bool _checkinput()
         {
@@ -375,9 +375,9 @@ namespace Quabelix.TreeDetailParaItems
             {
                 string str = TextValue.Substring(2);
 
-                byte value = Convert.ToByte(str, 16);
+                byte value;
 
-                if ((value >= 0) && (value <= 255))
+                if (byte.TryParse(str, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out value))
                 {
                     ret = true;
                 }
