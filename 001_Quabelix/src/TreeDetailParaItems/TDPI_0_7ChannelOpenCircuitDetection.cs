@@ -355,9 +355,10 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x")) valueS = TextValue.Substring(2);
             else 다음진행 = false;
 
-            // Parsing happens only when the prefix was found, so Convert.ToByte never sees an
-            // unchecked string here.
-            byte value = 다음진행 ? Convert.ToByte(valueS, 16) : (byte)0;
+            // Text that is not one hex byte after the prefix also sends no command and returns
+            // false.
+            byte value;
+            if (!byte.TryParse(valueS, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out value)) 다음진행 = false;
 
 
             다음진행 = 받은명령값81._DoCmd(다음진행,
@@ -389,9 +390,17 @@ namespace Quabelix.TreeDetailParaItems
             {
                     string tmps = TextValue.Substring(2);
 
-                // Convert.ToByte throws on non-hex or values above 0xFF, so the range test below
-                // always passes when reached.
-                byte value = Convert.ToByte(tmps, 16);
+                // Non-hex text or values above 0xFF return false, so the range test below always
+                // passes when reached.
+                byte value;
+                try
+                {
+                    value = Convert.ToByte(tmps, 16);
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
 
 
                 if (0 <= value
