@@ -257,8 +257,12 @@ namespace Quabelix.TreeDetailParaItems
             int arg3 = (int)0x00;
 
             // The selection is captured before the read, because a successful write resets
-            // Item_Selected to -1.
+            // Item_Selected to -1. With no selection nothing is written.
             int filterV = Item_Selected;
+            if (filterV < 0)
+            {
+                return false;
+            }
 
 
             ret = cmd._DoCmd(ret, new List<object> { arg1, arg2, arg3 }, ret_List);
@@ -269,8 +273,6 @@ namespace Quabelix.TreeDetailParaItems
                     byte iType = (byte)ret_List[0];
                     byte eRG = (byte)ret_List[1];
 
-                    // With nothing selected this becomes 0xFF, since -1 is cast straight to a
-                    // byte.
                     byte filterValue = (byte)filterV;
 
                     ret_List = new List<object> { };
@@ -319,6 +321,10 @@ namespace Quabelix.TreeDetailParaItems
             byte arg3 = (byte)0x00;
             byte arg4 = (byte)0x00;
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte filterValue = (byte)Item_Selected;
 
 
