@@ -217,8 +217,12 @@ namespace Quabelix.TreeDetailParaItems
             int Channel = (int)TDIInfo_List.SlotIndex.Content;
             int index_no = 0x00;
             // Turns the list index back into the device code: index 4, "4..20mA", becomes 0x07. A
-            // pending -1 gives 0xFF + 3 = 0x02.
+            // pending -1 gives 0xFF + 3 = 0x02, which is not written.
             byte data0 = (byte)((byte)Item_Selected + 0x03);
+            if ((data0 < 0x03) || (data0 > 0x07))
+            {
+                ret = false;
+            }
             List<object> recv_read = new List<object>();
 
             // Reads first so that the first two bytes of the current record go back unchanged with
@@ -273,6 +277,10 @@ namespace Quabelix.TreeDetailParaItems
             byte index_no = 0x00;
             // Uses the same index + 3 encoding as the serial save.
             byte cmd1 = (byte)((byte)Item_Selected + 0x03);
+            if ((cmd1 < 0x03) || (cmd1 > 0x07))
+            {
+                ret = false;
+            }
  
             ret = cmd._DoCmd(ret, new List<object>() { new byte[2] { (byte)Slot, (byte)(Channel + 1) }, commanandchannel, index_no, cmd1 }, Recv);
 
