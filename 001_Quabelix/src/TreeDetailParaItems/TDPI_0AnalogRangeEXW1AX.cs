@@ -292,8 +292,12 @@ namespace Quabelix.TreeDetailParaItems
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int Command = 0x00;
             // With no selection, Item_Selected is -1 and this gives 0x02, which is outside the
-            // accepted 0x03..0x07 range.
+            // accepted 0x03..0x07 range, so the save fails without writing.
             byte recvedip = (byte)(this.Item_Selected + 0x03);
+            if ((recvedip < 0x03) || (recvedip > 0x07))
+            {
+                ret = false;
+            }
 
             ret = cmd2_128._DoCmd(ret,
                 new List<Object> { Channel, SlotIndex, Command }, cmdreturninfo
@@ -356,8 +360,12 @@ namespace Quabelix.TreeDetailParaItems
             byte Parameter = 0x00;
             byte exPara = 0x00;
             // The selected index is cast to a byte first, so -1 becomes 0xFF and the sum wraps to
-            // 0x02.
+            // 0x02, which is not written.
             byte dstL = (byte)((byte)this.Item_Selected + 0x03);
+            if ((dstL < 0x03) || (dstL > 0x07))
+            {
+                ret = false;
+            }
 
             ret = tcpcmd._DoCmd(ret,
                 new List<Object> { new byte[2] { (byte)Channel, (byte)(SlotIndex + 1) }, Parameter, exPara, dstL }, cmdreturninfo
