@@ -246,7 +246,11 @@ namespace Quabelix.TreeDetailParaItems
             int Command = 0x00;
 
             List<Object> cmdreturninfo = new List<Object>();
-            // With no selection, -1 casts to 0xFF.
+            // With no selection nothing is written.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte Wvalue = (byte)Item_Selected;
 
             ret = cmd2_83._DoCmd(ret,
@@ -312,6 +316,10 @@ namespace Quabelix.TreeDetailParaItems
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             byte Parameter = 0x00;
             byte exPara = 0x00; 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte dstL = (byte)Item_Selected;
 
             ret = tcpcmd._DoCmd(ret,
