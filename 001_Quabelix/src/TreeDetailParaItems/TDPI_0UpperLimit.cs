@@ -215,8 +215,12 @@ namespace Quabelix.TreeDetailParaItems
             int _Channel1 = (int)this.TDIInfo_List.Channel.Content;
             int _slot = (int)this.TDIInfo_List.SlotIndex.Content;
             int sbst1 = 0;
-            // Item_Selected is expected to be 0 or 1 here; a value of -1 would become 0xFF in the
-            // cast.
+            // Item_Selected is expected to be 0 or 1 here; with no selection (-1) nothing is
+            // written.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte _enable = (byte)Item_Selected;
             cmdret = _cmd_0x2_x53._DoCmd(cmdret, new List<object>() { _Channel1, _slot, sbst1 }, _list);
             if (cmdret)
@@ -270,6 +274,10 @@ namespace Quabelix.TreeDetailParaItems
             int _Channel1 = (int)this.TDIInfo_List.Channel.Content;
             int _slot = (int)this.TDIInfo_List.SlotIndex.Content;
             int sbst1 = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte _enable = (byte)Item_Selected;
             byte _Index = 0;
             cmdret = _cmd_0x2_x51._DoCmd(cmdret, new List<object>() { new byte[] { (byte)_Channel1, (byte)(_slot + 1) }, (byte)sbst1, _Index, _enable }, _list);
