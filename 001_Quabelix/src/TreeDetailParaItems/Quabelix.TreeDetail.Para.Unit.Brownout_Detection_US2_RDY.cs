@@ -238,8 +238,11 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = true;
             int channel = (int)TDIInfo_List.Channel.Content;
             const int pageindex = 1;
-            // Item_Selected is cast to byte without a range check, so the caller must make sure it
-            // is 0 or 1 before a save.
+            // With no selection (-1) nothing is written; otherwise Item_Selected is 0 or 1.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte para = (byte)Item_Selected;
             List<object> cmdpara = new List<object>();
             // The page is read first so the write only changes one bit of it. Without this read,
@@ -255,7 +258,7 @@ namespace Quabelix.TreeDetailParaItems
                     byte o1 = (byte)((byte)cmdpara[1] &127);
                     // Because bit 7 of o1 is already cleared, the addition acts as a bitwise OR of
                     // the new bit. Item_Selected must be 0 or 1 here; any other value carries into
-                    // bits that are not bit 7, and -1 casts to 0xFF.
+                    // bits that are not bit 7.
                     byte d1 = (byte)(o1 + (byte)(para << 7));
                     // Byte 2 is echoed back exactly as read, because the write command takes both
                     // data bytes of the page.
@@ -305,6 +308,10 @@ namespace Quabelix.TreeDetailParaItems
             int slotaddress = (int)TDIInfo_List.SlotIndex.Content;
             byte paraid = 0xfe;
             byte paraindex = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte para = (byte)Item_Selected;
             ret = objCmdw._DoCmd(ret, new List<object> { new byte[] { (byte)channel, (byte)slotaddress }, paraid, paraindex,para }, cmdpara); 
             if (ret)
@@ -593,6 +600,10 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = true;
             int channel = (int)TDIInfo_List.Channel.Content;
             const int pageindex = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte para = (byte)Item_Selected;
             List<object> cmdpara = new List<object>();
             // The page is read with Cmd2_43 but written with Cmd2_119. Both must refer to page 0,
@@ -643,6 +654,10 @@ namespace Quabelix.TreeDetailParaItems
             int slotaddress = (int)TDIInfo_List.SlotIndex.Content;
             byte paraid = 0xfe;
             byte paraindex = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte para = (byte)Item_Selected;
             ret = objCmdw._DoCmd(ret, new List<object> { new byte[] { (byte)channel, (byte)slotaddress }, paraid, paraindex, para }, cmdpara); 
             if (ret)
@@ -948,6 +963,10 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = true;
             int channel = (int)TDIInfo_List.Channel.Content;
             const int pageindex = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte para = (byte)Item_Selected;
             List<object> cmdpara = new List<object>();
             ret = objCmdr._DoCmd(ret, new List<object> { channel, pageindex }, cmdpara);
@@ -995,6 +1014,10 @@ namespace Quabelix.TreeDetailParaItems
             int slotaddress = (int)TDIInfo_List.SlotIndex.Content;
             byte paraid = 0xfe;
             byte paraindex = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte para = (byte)Item_Selected;
             ret = objCmdw._DoCmd(ret, new List<object> { new byte[] { (byte)channel, (byte)slotaddress }, paraid, paraindex, para }, cmdpara);
             if (ret)
@@ -1197,7 +1220,11 @@ namespace Quabelix.TreeDetailParaItems
             int slotaddress = (int)TDIInfo_List.SlotIndex.Content;
             byte paraid = 0xfe;
             byte paraindex = 0;
-            // Item_Selected must be 0 or 1 before a save, because -1 would be sent as 0xFF.
+            // Item_Selected must be 0 or 1 before a save; with no selection (-1) nothing is sent.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte para = (byte)Item_Selected;
             ret = objCmdw._DoCmd(ret, new List<object> { new byte[] { (byte)channel, (byte)slotaddress }, paraid, paraindex, para }, cmdpara);
             if (ret)
