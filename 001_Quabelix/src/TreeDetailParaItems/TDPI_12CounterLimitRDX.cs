@@ -95,7 +95,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if ( ret )
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if ( ret )
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -213,7 +217,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int d1 = 12;
             byte d2 = 0;
-            // This TCP path runs no 1 to 65000 check before sending.
+            // The 1 to 65000 check runs in the caller before this is reached.
             int vv = Convert.ToUInt16(TextValue, 10);
             byte d4 = (byte)(vv & 0xFF);
             byte d3 = (byte)((vv & 0xFF00) >> 8);
@@ -238,13 +242,17 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Convert.ToInt32 throws on non-numeric text instead of returning false. The bounds are
+        /// Non-numeric or empty text returns false. The bounds are
         /// inclusive.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            int vv = Convert.ToInt32(TextValue);
+            int vv;
+            if ( !int.TryParse(TextValue, out vv) )
+            {
+                return false;
+            }
             if (vv >= 1 && vv <= 65000)
             {
                 ret = true;
