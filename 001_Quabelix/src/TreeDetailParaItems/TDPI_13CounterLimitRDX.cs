@@ -118,14 +118,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save path does not call _checkinput, so it sends whatever TextValue parses to as
-        /// a 16-bit value.
+        /// The TCP save path runs _checkinput first, so only 1 to 65000 is sent.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
             return ret;
@@ -295,8 +298,12 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // Convert.ToInt32 throws rather than returning false on empty or non-numeric text.
-            int setval = Convert.ToInt32(TextValue);
+            // Empty or non-numeric text returns false.
+            int setval;
+            if (!int.TryParse(TextValue, out setval))
+            {
+                return false;
+            }
             if (setval >= 1 && setval <= 65000)
             {
                 ret = true;
