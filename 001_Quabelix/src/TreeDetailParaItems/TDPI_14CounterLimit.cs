@@ -72,7 +72,7 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// _checkinput must pass first; it throws on non-numeric text instead of returning false.
+        /// _checkinput must pass first; it returns false on non-numeric text.
         /// </summary>
         protected override bool _saveSlotMaster(bool ret)
         {
@@ -112,13 +112,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save skips the 1 to 65000 check, so any value that fits in 16 bits is sent.
+        /// The TCP save runs the 1 to 65000 check first, as the serial save does.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
             return ret;
@@ -282,7 +286,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
             // The range 1 to 65000 is inclusive; 0 and 65001 are rejected.
-            int setval = Convert.ToInt32(TextValue);
+            int setval;
+            if (!int.TryParse(TextValue, out setval))
+            {
+                return false;
+            }
             if (setval >= 1 && setval <= 65000)
             {
                 ret = true;
