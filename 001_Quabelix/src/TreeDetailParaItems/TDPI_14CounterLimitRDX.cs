@@ -111,13 +111,17 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// No range check on the TCP path; only the 16-bit parse limits the value.
+        /// The TCP path runs the same range check before the write.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
 
             return ret;
@@ -279,8 +283,12 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // Convert.ToInt32 throws on bad text; only 1 to 65000 inclusive passes.
-            int setval = Convert.ToInt32(TextValue);
+            // Bad text returns false; only 1 to 65000 inclusive passes.
+            int setval;
+            if (!int.TryParse(TextValue, out setval))
+            {
+                return false;
+            }
             if (setval >= 1 && setval <= 65000)
             {
                 ret = true;
