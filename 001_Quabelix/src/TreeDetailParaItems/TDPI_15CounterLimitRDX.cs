@@ -92,13 +92,15 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// This path calls no _checkinput. Any value that ToUInt16 accepts, 0 to 65535, is sent.
+        /// The range check runs before sending, so only 1 to 65000 is sent.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                    ret = _dosaveslottcp();
             }
             return ret;
         }
@@ -283,13 +285,16 @@ namespace Quabelix.TreeDetailParaItems
         #endregion
 
         /// <summary>
-        /// Convert.ToInt32 throws on non-numeric text. A null TextValue gives 0, which fails the
-        /// range check.
+        /// Null, empty or non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool retok = false;
-            int val = System.Convert.ToInt32(TextValue);
+            int val;
+            if (!int.TryParse(TextValue, out val))
+            {
+                return false;
+            }
             // Inclusive bounds: 1 and 65000 pass, while 0 and 65001 fail.
             if (val >= 1 && val <= 65000)
             {
