@@ -68,7 +68,7 @@ namespace Quabelix.TreeDetailParaItems
             if (ret)
             {
                 // The range check runs first so serial writes stay within 1 to 65000.
-                // Convert.ToInt32 throws on empty or non-numeric text.
+                // Empty or non-numeric text makes the check return false.
                 ret = _checkinput();
                 if (ret)
                 {
@@ -102,8 +102,12 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                 // This TCP path writes without calling _checkinput.
-                 ret=_dosaveslottcp();
+                 // This TCP path calls _checkinput before writing.
+                 ret = _checkinput();
+                 if (ret)
+                 {
+                     ret=_dosaveslottcp();
+                 }
             }
             return ret;
         }
@@ -259,7 +263,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool bret = false;
-            int v = Convert.ToInt32(TextValue);
+            int v;
+            if (!int.TryParse(TextValue, out v))
+            { return bret; }
             // Both bounds are inclusive, so 1 and 65000 pass.
             if (v >= 1 && v <= 65000)
             { bret = true; }
