@@ -106,7 +106,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -225,7 +229,7 @@ namespace Quabelix.TreeDetailParaItems
             int nSlot = (int)TDIInfo_List.SlotIndex.Content;
             int command = 23;
             byte sub_command = 0;
-            // The TCP save skips _checkinput, so 0 and values from 65001 to 65535 are also sent.
+            // The caller has run the 1 to 65000 check before this is reached.
             int inputvalue = Convert.ToUInt16(this.TextValue, 10);
             byte low_value = (byte)(inputvalue & 0xff);
             byte high_value = (byte)((inputvalue & 0xff00) >> 8);
@@ -258,8 +262,8 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            int value = Convert.ToInt32(this.TextValue);
-            if (value >= 1 && value <= 65000)
+            int value;
+            if (int.TryParse(this.TextValue, out value) && value >= 1 && value <= 65000)
             {
                 ret = true;
             }
@@ -373,7 +377,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -492,7 +500,7 @@ namespace Quabelix.TreeDetailParaItems
             int nSlot = (int)TDIInfo_List.SlotIndex.Content;
             int command = 23;
             byte sub_command = 0;
-            // Nothing here checks the range, so this throws on text outside 0 to 65535.
+            // The caller has run the 1 to 65000 check before this is reached.
             int inputvalue = Convert.ToUInt16(this.TextValue, 10);
             byte low_value = (byte)(inputvalue & 0xff);
             byte high_value = (byte)((inputvalue & 0xff00) >> 8);
@@ -521,10 +529,9 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // The Int32 parse throws on non-numeric text, so that case never reaches the false
-            // return.
-            int value = Convert.ToInt32(this.TextValue);
-            if (value >= 1 && value <= 65000)
+            // Non-numeric text also returns false.
+            int value;
+            if (int.TryParse(this.TextValue, out value) && value >= 1 && value <= 65000)
             {
                 ret = true;
             }
