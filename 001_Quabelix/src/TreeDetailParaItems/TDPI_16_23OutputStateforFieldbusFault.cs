@@ -340,8 +340,8 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts text with an "0x" or "0X" prefix that parses as a byte. Other text either
-        /// returns false or throws.
+        /// Accepts text with an "0x" or "0X" prefix that parses as a byte. Other text returns
+        /// false.
         /// </summary>
         private bool _checkinput()
         {
@@ -349,10 +349,17 @@ namespace Quabelix.TreeDetailParaItems
             if ((this.TextValue.Contains("0x") == true) || (this.TextValue.Contains("0X") == true))
             {
                 string new_text = this.TextValue.Substring(2);
-                byte new_hold_state = Convert.ToByte(new_text, 16);
-                if ((new_hold_state >= 0x00) && (new_hold_state <= 0xFF))
+                try
                 {
-                    ret = true;
+                    byte new_hold_state = Convert.ToByte(new_text, 16);
+                    if ((new_hold_state >= 0x00) && (new_hold_state <= 0xFF))
+                    {
+                        ret = true;
+                    }
+                }
+                catch (Exception)
+                {
+                    ret = false;
                 }
             }
             else
