@@ -376,7 +376,23 @@ namespace Quabelix.TreeDetailParaItems
 
                 // ToByte throws on text that is not hex or is larger than 0xFF, so the check below
                 // only sees valid bytes.
-                byte tempvalue = System.Convert.ToByte(tempstr, 16);
+                byte tempvalue;
+                try
+                {
+                    tempvalue = System.Convert.ToByte(tempstr, 16);
+                }
+                catch (FormatException)
+                {
+                    return false;
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
+                catch (ArgumentException)
+                {
+                    return false;
+                }
                 if (tempvalue >= 0x00 && tempvalue <= 0xff)
                 {
                     ret = true;
