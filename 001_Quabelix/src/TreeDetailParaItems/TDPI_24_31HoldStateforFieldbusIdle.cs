@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
@@ -274,8 +275,8 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Accepts only text with a "0x" or "0X" prefix. Non-hex text still throws from
-        /// Convert.ToByte and is not turned into false.
+        /// Accepts only text with a "0x" or "0X" prefix. Text that cannot be parsed as one hex
+        /// byte returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -283,8 +284,8 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string v = TextValue.Substring(2);
-                byte vv = Convert.ToByte(v, 16);
-                if (vv >= 0x00 && vv <= 0xFF)
+                byte vv;
+                if (byte.TryParse(v, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out vv) && vv >= 0x00 && vv <= 0xFF)
                 {
                     ret = true;
                 }
