@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Quabelix.AddCommand;
 using Quabelix.TCPParameterComand;
@@ -267,8 +268,7 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Returns true for any byte with a "0x" or "0X" prefix. Bad hex throws rather than
-        /// returning false.
+        /// Returns true for any byte with a "0x" or "0X" prefix. Bad hex returns false.
         /// </summary>
         private bool _checkinput()
         {
@@ -277,8 +277,8 @@ namespace Quabelix.TreeDetailParaItems
             if (TextValue.Contains("0x") || TextValue.Contains("0X"))
             {
                 string v = TextValue.Substring(2);
-                byte vv = Convert.ToByte(v, 16);
-                if (vv >= 0x00 && vv <= 0xFF)
+                byte vv;
+                if (byte.TryParse(v, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out vv) && vv >= 0x00 && vv <= 0xFF)
                 {
                     ret = true;
                 }
