@@ -383,14 +383,14 @@ namespace Quabelix.TreeDetailParaItems
 
         /// <summary>
         /// A value that parses always passes, because every UInt16 lies in 0..65535; bad text
-        /// throws instead.
+        /// returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool bRet = false;
  
-            UInt16 nVal = Convert.ToUInt16(TextValue);
-            if (nVal >= 0 && nVal <= 65535)
+            UInt16 nVal;
+            if (UInt16.TryParse(TextValue, out nVal) && nVal >= 0 && nVal <= 65535)
             {
                 bRet = true;
             }
