@@ -292,14 +292,15 @@ namespace Quabelix.TreeDetailParaItems
 
 
         /// <summary>
-        /// Accepts -32766..32767; text outside the Int16 range or not a number throws from ToInt16
-        /// instead of returning false.
+        /// Accepts -32766..32767; text outside the Int16 range or not a number returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            Int16 value = System.Convert.ToInt16(TextValue);
-            if (value >= -32766
+            Int16 value;
+            if (Int16.TryParse(TextValue, out value)
+                &&
+                value >= -32766
                 &&
                 value <= 32767
                 )
