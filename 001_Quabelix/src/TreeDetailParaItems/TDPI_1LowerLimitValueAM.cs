@@ -284,10 +284,11 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // Text outside the Int16 range or not a number throws here rather than failing the
-            // check.
-            Int16 value = System.Convert.ToInt16(TextValue);
-            if (value >= -32766
+            // Text outside the Int16 range or not a number fails the check.
+            Int16 value;
+            if (Int16.TryParse(TextValue, out value)
+                &&
+                value >= -32766
                 &&
                 value <= 32767
                 )
