@@ -309,7 +309,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
 
-            Int16 isSave = System.Convert.ToInt16(TextValue);
+            Int16 isSave;
+            if (!Int16.TryParse(TextValue, out isSave))
+            {
+                return false;
+            }
             // The accepted range is -32766 to 32767 and matches the label at line 323.
             if (isSave >= -32766 && isSave <= 32767)
             {
