@@ -91,13 +91,17 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// This TCP save does not call _checkinput before writing.
+        /// This TCP save calls _checkinput before the write, like the slot save paths.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -260,14 +264,13 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Null parses to 0 and so fails. Non-numeric text throws. The check accepts 1 to 65000
-        /// inclusive.
+        /// Null, empty or non-numeric text fails. The check accepts 1 to 65000 inclusive.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            Int32 tempvalue = Convert.ToInt32(this.TextValue);
-            if ((tempvalue >= 1) && (tempvalue <= 65000))
+            Int32 tempvalue;
+            if (Int32.TryParse(this.TextValue, out tempvalue) && (tempvalue >= 1) && (tempvalue <= 65000))
             {
                 ret = true;
             }
