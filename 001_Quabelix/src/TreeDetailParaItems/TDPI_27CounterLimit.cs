@@ -102,7 +102,12 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {                
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -230,8 +235,8 @@ namespace Quabelix.TreeDetailParaItems
             int slotIdx = (int)TDIInfo_List.SlotIndex.Content;
             int cmdctl = 0x1b;         //27
             byte reserved = 0;          //reserved
-            // The TCP save skips _checkinput, so values outside 1 to 65000 that fit a UInt16 are
-            // sent.
+            // The TCP save checks the value through _checkinput first, so only 1 to 65000 reach
+            // the device.
             int localval = Convert.ToUInt16(TextValue, 10);
             byte loByte = (byte)(localval & 0xff);
             byte hiByte = (byte)((localval & 0xff00) >> 8);
@@ -265,13 +270,13 @@ namespace Quabelix.TreeDetailParaItems
         }
         #region Data Check
         /// <summary>
-        /// Valid range is 1 to 65000; non-numeric text throws instead of returning false.
+        /// Valid range is 1 to 65000; non-numeric or empty text returns false.
         /// </summary>
         private bool _checkinput()//1-65000
         {
             bool ret = false;
-            int i = Convert.ToInt32(TextValue);
-            if (i >= 1 && i <= 65000 )
+            int i;
+            if (int.TryParse(TextValue, out i) && i >= 1 && i <= 65000 )
             {
                 ret = true;
             }
