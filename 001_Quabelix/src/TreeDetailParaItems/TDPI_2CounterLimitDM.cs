@@ -257,8 +257,8 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool isok = false;
-            int num = System.Convert.ToInt32(TextValue);
-            if (num >= 1 && num <= 65000)
+            int num;
+            if (int.TryParse(TextValue, out num) && num >= 1 && num <= 65000)
             {
                 isok = true;
             }
