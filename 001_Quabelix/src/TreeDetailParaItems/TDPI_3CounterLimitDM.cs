@@ -278,14 +278,13 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 1..65000 inclusive. Convert.ToInt32 throws on non-numeric text and returns 0 for
-        /// null, which is then rejected.
+        /// Accepts 1..65000 inclusive. Null, empty or non-numeric text is rejected.
         /// </summary>
         private bool _checkinput()
         {
             bool result = false;
-            Int32 newValue = Convert.ToInt32(TextValue);
-            if (newValue >= 1 && newValue <= 65000)
+            Int32 newValue;
+            if (Int32.TryParse(TextValue, out newValue) && newValue >= 1 && newValue <= 65000)
             {
                 result = true;
             }
