@@ -252,14 +252,14 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 1 to 65000. Non-numeric text throws instead of returning false.
+        /// Accepts 1 to 65000. Empty or non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool bRetVal = false;
 
-            int iVal = Convert.ToInt32(TextValue);
-            if ((iVal >= 1) && (iVal <= 65000))
+            int iVal;
+            if (int.TryParse(TextValue, out iVal) && (iVal >= 1) && (iVal <= 65000))
             {
                 bRetVal = true;
             }
