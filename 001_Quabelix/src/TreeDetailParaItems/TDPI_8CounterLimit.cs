@@ -9,8 +9,8 @@ namespace Quabelix.TreeDetailParaItems
     public class TDPI_8CounterLimit : TreeDetailParaItem
     {
         /// <summary>
-        /// Page for the 16-bit counter limit of sub-channel 8. The serial save paths check the
-        /// range 1 to 65000 first; the TCP save path does not.
+        /// Page for the 16-bit counter limit of sub-channel 8. The serial and TCP save paths check
+        /// the range 1 to 65000 first.
         /// </summary>
         public override string Collection_Name
         {
@@ -104,7 +104,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             if (ret)
             {
-                ret = this._dosaveslottcp();
+                ret = this._checkinput();
+                if (ret)
+                {
+                    ret = this._dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -233,7 +237,7 @@ namespace Quabelix.TreeDetailParaItems
             byte ch_no = 0x08;
             byte cmd_type = 0x00;
 
-            // No range check runs here, so 0 and 65001 to 65535 reach the device.
+            // The caller has already checked the range 1 to 65000.
             int Limit_VALUE = Convert.ToUInt16(this.TextValue, 10);
             byte Limit_l = (byte)(Limit_VALUE & 0xFF);
             byte Limit_h = (byte)((Limit_VALUE & 0xFF00) >> 8);
@@ -259,16 +263,15 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Accepts 1 to 65000. Convert.ToInt32 throws on empty or non-numeric text instead of
-        /// returning false.
+        /// Accepts 1 to 65000. Empty or non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
 
-            int __4byte_int = Convert.ToInt32(this.TextValue);
+            int __4byte_int;
 
-            if (__4byte_int >= 1 && __4byte_int <= 65000)
+            if (int.TryParse(this.TextValue, out __4byte_int) && __4byte_int >= 1 && __4byte_int <= 65000)
             {
                 ret = true;
             }
