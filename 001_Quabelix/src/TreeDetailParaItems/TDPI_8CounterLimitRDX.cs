@@ -152,13 +152,18 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// The TCP save path skips _checkinput, so its range is not checked here.
+        /// The TCP save path calls _checkinput first, so the 1 to 65000 range is enforced here
+        /// too.
         /// </summary>
         protected override bool _saveSlotMSlaveTCP(bool ret)
         {
             if (ret)
             {
-                ret = _dosaveslottcp();
+                ret = _checkinput();
+                if (ret)
+                {
+                    ret = _dosaveslottcp();
+                }
             }
             return ret;
         }
@@ -326,7 +331,7 @@ namespace Quabelix.TreeDetailParaItems
             byte j = 8;
             byte j1 = 0;
 
-            // The same 0 to 65535 parse applies here, with no range check before it.
+            // The same parse applies here, after the same range check.
             int lcolimit = Convert.ToUInt16(TextValue, 10);
             byte bv0 = (byte)(lcolimit & 0x00ff);
             byte bv1 = (byte)((lcolimit & 0x00ff00) >> 8);
@@ -370,10 +375,10 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
 
-            // Non-numeric input makes Convert.ToInt32 throw rather than return false.
-            int v = Convert.ToInt32(TextValue);
+            // Empty or non-numeric input returns false.
+            int v;
             // The accepted range is 1 to 65000 inclusive, and both ends are allowed.
-            if (v <= 65000 && v >= 1)
+            if (int.TryParse(TextValue, out v) && v <= 65000 && v >= 1)
             {
                 ret = true;
             }
