@@ -201,8 +201,8 @@ namespace Quabelix.TreeDetailParaItems
             var SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int CmdStartValue = 2;
 
-            // Convert.ToInt16 throws on empty, non-numeric or out-of-range text rather than
-            // returning false.
+            // Convert.ToInt16 throws on empty, non-numeric or out-of-range text; _checkinput has
+            // already returned false for such text.
             Int16 v1 = Convert.ToInt16(TextValue,10);
             byte l1 = (byte)(v1 & 0x00FF);
             // The masked value is shifted down to the high byte, so -2 (0xFFFE) splits into l2 =
@@ -260,14 +260,14 @@ namespace Quabelix.TreeDetailParaItems
             return ret;
         }
         /// <summary>
-        /// Accepts -32766 to 32767, the range shown in Collection_Name. Parsing throws before the
-        /// check for text outside Int16.
+        /// Accepts -32766 to 32767, the range shown in Collection_Name. Text that is not a valid
+        /// Int16 returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool ret = false;
-            Int16 v1 = Convert.ToInt16(TextValue);
-            if ((v1 >= -32766) && (v1 <= 32767))
+            Int16 v1;
+            if (Int16.TryParse(TextValue, out v1) && (v1 >= -32766) && (v1 <= 32767))
             {
                 ret = true;
             }
