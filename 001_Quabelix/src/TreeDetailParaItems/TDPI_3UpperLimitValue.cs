@@ -199,7 +199,7 @@ namespace Quabelix.TreeDetailParaItems
             int cha = (int)TDIInfo_List.Channel.Content; //channel
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int feature = 0x03; //value1
-            // Throws outside the Int16 range. _checkinput runs first with the same conversion.
+            // Throws outside the Int16 range. _checkinput runs first and rejects such text.
             Int16 valueLow = Convert.ToInt16(TextValue, 10);//-32766-32767
             // -100 is sent as high 0xFF, low 0x9C.
             byte retLow = (byte)(valueLow & 0xFF); //low
@@ -262,15 +262,15 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts -32766..32767. Conversion throws for non-numeric text or values out of the Int16
-        /// range, and null gives 0, which passes.
+        /// Accepts -32766..32767. Int16.TryParse already fails for non-numeric text or values out
+        /// of the Int16 range.
         /// </summary>
         private bool _checkinput()
         {
             bool result = false;
             
-            Int16 newValue = Convert.ToInt16(TextValue);
-            if (newValue >= -32766 && newValue <= 32767)
+            Int16 newValue;
+            if (Int16.TryParse(TextValue, out newValue) && newValue >= -32766 && newValue <= 32767)
             {
                 result = true;
             }
