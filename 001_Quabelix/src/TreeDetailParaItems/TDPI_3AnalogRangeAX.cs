@@ -214,8 +214,12 @@ namespace Quabelix.TreeDetailParaItems
             int iChannelIndex = (int)TDIInfo_List.Channel.Content;
             int iSlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int iIndex = 3;
-            // Item_Selected is 0-based, so the code is the index plus 3. With no selection (-1),
-            // the byte cast wraps, and the result is 2, which is outside the valid codes.
+            // Item_Selected is 0-based, so the code is the index plus 3. With no selection (-1)
+            // there is no code to write, so nothing is sent.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte Byte4 = (byte)((byte)Item_Selected + 3);
 
             bRetVal = cmd._DoCmd(bRetVal, new List<object> { iChannelIndex, iSlotIndex, iIndex }, listBack);
