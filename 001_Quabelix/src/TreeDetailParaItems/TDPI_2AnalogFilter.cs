@@ -203,7 +203,12 @@ namespace Quabelix.TreeDetailParaItems
             int Slot = (int)TDIInfo_List.Channel.Content;
             int Channel = (int)TDIInfo_List.SlotIndex.Content;
             int index_no = 0x02;
-            // Item_Selected is sent as the raw filter code with no offset; -1 becomes 0xFF.
+            // Item_Selected is sent as the raw filter code with no offset; at -1 nothing was
+            // picked, so nothing is sent.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte data0 = (byte)Item_Selected;
             List<object> recv_read = new List<object>();
 
