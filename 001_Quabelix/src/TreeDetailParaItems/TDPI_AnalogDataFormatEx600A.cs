@@ -215,7 +215,8 @@ namespace Quabelix.TreeDetailParaItems
             int iObj = 0;
             byte dataformat;
             // The selection index is sent as the format code unchanged, so index 2 becomes code 2;
-            // this only holds while Itemm keeps the four-entry order.
+            // this only holds while Itemm keeps the four-entry order. With nothing selected, the
+            // format code read back from the device is written again.
             dataformat = (byte)Item_Selected;
 
             ret = cmder_get._DoCmd(ret, new List<object> { channel, slotno, iObj }, outpara);
@@ -228,7 +229,7 @@ namespace Quabelix.TreeDetailParaItems
                     byte count;
                     count = (byte)outpara[1];
                     byte objid;
-                    objid = dataformat;
+                    objid = Item_Selected < 0 ? (byte)outpara[2] : dataformat;
                     List<object> outpara2 = new List<object>();
                     outpara2.Clear();
                     // Attribute and count come from the read reply, and the new code goes in the
