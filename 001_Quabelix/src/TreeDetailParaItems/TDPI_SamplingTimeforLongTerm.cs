@@ -281,7 +281,7 @@ namespace Quabelix.TreeDetailParaItems
             int Cid = TDIInfo_List.Channel.Content;
             int Sid = TDIInfo_List.SlotIndex.Content;
             int DataIndex = (int)0;
-            // With no valid selection Item stays 0 and a zero interval is written.
+            // With no valid selection nothing is written and "--" is shown.
             int Item = 0;
             ///----SetItem--------
             if (this.Item_Selected == 0)
@@ -310,6 +310,8 @@ namespace Quabelix.TreeDetailParaItems
             }
             else
             {
+                Text = "--";
+                return bRet;
             }
             // Split into low and high byte; 43200 = 0xA8C0 gives byte1 0xA8 and byte0 0xC0.
             byte byte0 = (byte)(Item & 0xFF);
@@ -393,7 +395,10 @@ namespace Quabelix.TreeDetailParaItems
                 Item = 43200;//30days
             }
             else
-            { }
+            {
+                Text = "--";
+                return bRet;
+            }
             byte byte0 = (byte)(Item & 0xFF);
             byte byte1 = (byte)((Item & 0xFF00) >> 8);
             {
