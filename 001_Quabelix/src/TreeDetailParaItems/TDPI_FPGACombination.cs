@@ -167,6 +167,10 @@ namespace Quabelix.TreeDetailParaItems
             int uiChannel = (int)TDIInfo_List.Channel.Content;
             int uiSlot = (int)TDIInfo_List.SlotIndex.Content;
             int uiSelect = 0;//0 output
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             // Item_Selected is expected to be 0 (Disable) or 1 (Enable), matching the Itemm order.
             byte ucStatus = (byte)Item_Selected;
 
@@ -447,6 +451,10 @@ namespace Quabelix.TreeDetailParaItems
             int uiChannel = (int)TDIInfo_List.Channel.Content;
             int uiSlot = (int)TDIInfo_List.SlotIndex.Content;
             int uiSelect = 0;//0 output
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte ucStatus = (byte)Item_Selected;
 
             #region //Cmd_82
@@ -506,6 +514,10 @@ namespace Quabelix.TreeDetailParaItems
             int uiSlot = (int)TDIInfo_List.SlotIndex.Content;
             byte uiMSlave = 0xFE;//0 master 0xFE slave
             byte uiSelect = (byte)0;//0 output
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte ucStatus = (byte)Item_Selected;
 
             ret = CMD_82._DoCmd(ret,
@@ -746,6 +758,10 @@ namespace Quabelix.TreeDetailParaItems
             List<object> adResponseData = new List<object>();
             int uiChannel = (int)TDIInfo_List.Channel.Content;
             int uiSlot = (int)TDIInfo_List.SlotIndex.Content;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte ucStatus = (byte)Item_Selected;
 
             #region //Cmd_82
@@ -852,6 +868,10 @@ namespace Quabelix.TreeDetailParaItems
             int uiSlot = (int)TDIInfo_List.SlotIndex.Content;
             byte uiMSlave = 0xFE;//0 master 0xFE slave
             byte uiSelect = (byte)0;//0 output
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte ucStatus = (byte)Item_Selected;
 
             ret = CMD_82._DoCmd(ret,
