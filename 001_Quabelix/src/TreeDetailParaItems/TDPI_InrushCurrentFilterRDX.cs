@@ -244,6 +244,10 @@ namespace Quabelix.TreeDetailParaItems
             List<Object> rr = new List<object>();
             int ichannel = (int)((TDI_Info)TDIInfo_List).Channel.Content;
             int islot = (int)((TDI_Info)TDIInfo_List).SlotIndex.Content;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte fr_3 = (byte)Item_Selected;
 
             ret = cmd._DoCmd(ret, new List<object>()
@@ -308,6 +312,10 @@ namespace Quabelix.TreeDetailParaItems
             byte dadr = 0xFE;
             byte cn = 0;
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte fr_1 = (byte)Item_Selected;
 
             ret = cmd._DoCmd(ret, new List<Object>()
