@@ -246,8 +246,12 @@ namespace Quabelix.TreeDetailParaItems
             int Channel = (int)TDIInfo_List.Channel.Content;
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int ExpectAnswerType = 0x00;
-            // Item_Selected must be 0 or 1. At -1 the cast gives 255, and shifting 255 left by 3
-            // sets bits above bit 3, corrupting the other flags.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected must be 0 or 1; -1 (nothing picked) is refused above, since its byte
+            // shifted left by 3 would corrupt the other flags.
             byte sv = (byte)Item_Selected;
 
             ret2 = commandr._DoCmd(ret2, new List<object>() { Channel, SlotIndex, ExpectAnswerType }, comm_ret);
@@ -304,6 +308,10 @@ namespace Quabelix.TreeDetailParaItems
             int Channel = (int)TDIInfo_List.Channel.Content;
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int ExpectAnswerType = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte sv = (byte)Item_Selected;
 
             ret2 = commandr._DoCmd(ret2, new List<object>() { Channel, SlotIndex, ExpectAnswerType }, comm_ret);
@@ -352,8 +360,11 @@ namespace Quabelix.TreeDetailParaItems
             byte PValue1 = 0xfe;
             byte PValue2 = 0x00;
             
-            // The selection is sent as a plain byte, 0 or 1. A selection of -1 would be sent as
-            // 255.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // The selection is sent as a plain byte, 0 or 1; a selection of -1 is refused above.
             byte byte5 = (byte)Item_Selected;
             ret2 = commandw._DoCmd(ret2, new List<object>() { new byte[] { (byte)Channel, (byte)SlotIndex }, PValue1, PValue2, byte5 }, comm_ret);
             //Request: 0100 01 8E 0100 01 0D0001 8E 04 0E 00 00 00 85 
