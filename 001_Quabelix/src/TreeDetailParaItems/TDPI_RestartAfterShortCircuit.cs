@@ -142,8 +142,12 @@ namespace Quabelix.TreeDetailParaItems
             int slotID = (int)this.TDIInfo_List.SlotIndex.Content;
             int preAddress = (int)0x0;
             #endregion
-            // Item_Selected must be 0 or 1. A larger index would reach bits above bit 6, and -1
-            // would become 255.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected must be 0 or 1. A larger index would reach bits above bit 6; -1 is
+            // refused above.
             byte waterConTemp = (byte)Item_Selected;
             
 
