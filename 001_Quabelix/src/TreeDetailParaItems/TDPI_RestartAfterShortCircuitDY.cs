@@ -166,8 +166,12 @@ namespace Quabelix.TreeDetailParaItems
             int Cid = TDIInfo_List.Channel.Content;
             int Sid = TDIInfo_List.SlotIndex.Content;
             int DataIndex = (int)0;
-            // Item_Selected must be 0 or 1 here; -1 casts to 0xFF and the shift below would set
-            // bits outside bit 4.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected must be 0 or 1 here, or the shift below would set bits outside bit 4;
+            // -1 is refused above.
             byte value = (byte)this.Item_Selected;
             {
                 bRet = cmd82._DoCmd(bRet, new List<object>() { Cid, Sid, DataIndex }, retPacket);
