@@ -196,9 +196,8 @@ namespace Quabelix.TreeDetailParaItems
                 if (!(outputDatas.Count < 1))
                 {
                     byte byteId = (byte)outputDatas[0];
-                    // Only 0 or 1 maps to an entry. Any other reply byte would index past the
-                    // two-item list.
-                    this.Text = this.Itemm[(int)byteId];
+                    // Only 0 or 1 maps to an entry. Any other reply byte shows "--".
+                    this.Text = byteId < this.Itemm.Count ? this.Itemm[(int)byteId] : "--";
                     this.Item_Selected = -1;
                 }
             }
@@ -219,8 +218,11 @@ namespace Quabelix.TreeDetailParaItems
             int slotID = (int)this.TDIInfo_List.SlotIndex.Content;
             int preAddress = (int)0x0;
             #endregion
-            // Must be 0 or 1 before the shift. An index of -1 would become 255 and corrupt the
-            // byte.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Must be 0 or 1 before the shift. An index of -1 is refused above.
             byte waterConTemp = (byte)Item_Selected;
 
 
@@ -282,6 +284,10 @@ namespace Quabelix.TreeDetailParaItems
             int slotID = (int)this.TDIInfo_List.SlotIndex.Content;
             byte highAddress = (byte)0xFE;
             byte lowAddress = (byte)0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte waterConTemp = (byte)Item_Selected;
             #endregion            
             List<Object> outputDatas = new List<object>();
