@@ -234,8 +234,12 @@ namespace Quabelix.TreeDetailParaItems
 
             int item = 0;
 
-            // Item_Selected is expected to be 0 or 1 here. A value of -1 casts to 0xFF, and its
-            // shifted bits spill over the other bits of the byte.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected is expected to be 0 or 1 here; -1 is refused above, since its shifted
+            // bits would spill over the other bits of the byte.
             byte current = (byte)Item_Selected;
 
             b = cmd1._DoCmd(b, new List<object>() { CH, slotindex, item }, cmd_return);
