@@ -176,6 +176,10 @@ namespace Quabelix.TreeDetailParaItems
 
             int item = 0;
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte current = (byte)Item_Selected;
 
             b = cmd1._DoCmd(b, new List<object>() { CH, slotindex, item }, cmd_return);
