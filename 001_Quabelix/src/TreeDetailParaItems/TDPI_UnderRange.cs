@@ -142,8 +142,12 @@ namespace Quabelix.TreeDetailParaItems
             int ch = (int)TDIInfo_List.Channel.Content;
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int bank = 0;
-            // Item_Selected must be 0 or 1 here; -1 would cast to 0xFF and, shifted left by 2,
-            // corrupt the bits above bit 2.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected must be 0 or 1 here; -1 is refused above, since it would corrupt the
+            // bits above bit 2 once shifted left by 2.
             byte val_M = (byte)Item_Selected;
 
             // The current byte is read first so the write changes only bit 2, as a
@@ -294,6 +298,10 @@ namespace Quabelix.TreeDetailParaItems
             int key_ch = (int)TDIInfo_List.Channel.Content;
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int key_bank = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             // Item_Selected must be 0 or 1; see the slot save.
             byte val_M = (byte)Item_Selected;
 
@@ -348,6 +356,10 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             byte rw1 = 254;
             byte rw2 = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte Value = (byte)Item_Selected;
             // The slot number is sent without adding 1, matching the TCP read.
             ret = cmd2_08._DoCmd(ret, new List<object>() { new byte[] { (byte)ch, (byte)slot }, rw1, rw2, Value }, str);
