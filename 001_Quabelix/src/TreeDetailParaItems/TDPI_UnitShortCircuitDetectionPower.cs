@@ -241,7 +241,11 @@ namespace Quabelix.TreeDetailParaItems
             byte ch = System.Convert.ToByte(TDIInfo_List.Channel.Content);
             byte slave = 0x00;
             byte idx = 0x61;
-            // With no selection (-1), the cast gives 255.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // No selection (-1) is refused above.
             byte value = (byte)this.Item_Selected;
             List<object> RetList = new List<object>();
 
@@ -294,6 +298,10 @@ namespace Quabelix.TreeDetailParaItems
             byte bid = Convert.ToByte(TDIInfo_List.SlotIndex.Content);
             byte idx = 0xFE;
             byte dlidx = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte value = (byte)this.Item_Selected;
             ret = cmd._DoCmd(ret, new List<Object> { new byte[] { ch, bid }, idx, dlidx, value }, RetList);
             if (ret)
