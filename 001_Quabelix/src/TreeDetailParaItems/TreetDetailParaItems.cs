@@ -249,9 +249,12 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // Text that is not a number makes Convert.ToInt32 throw, so the write step is never
-            // reached.
-            Int32 inputvalue = Convert.ToInt32(TextValue);
+            // Text that is not a number returns false, so the write step is never reached.
+            Int32 inputvalue;
+            if (!Int32.TryParse(TextValue, out inputvalue))
+            {
+                return false;
+            }
             // Only 20 to 60000 inclusive is accepted. The bounds themselves pass.
             if ((inputvalue < 20) || (inputvalue > 60000))
             {
@@ -509,6 +512,10 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = true;
             Int32 v1 = (Int32)TDIInfo_List.Channel.Content;
             Int32 v2 = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             // Item_Selected is expected to be 0 or 1 here, the index into Itemm.
             Byte v = (byte)Item_Selected;
             List<object> output = new List<object>();
@@ -565,6 +572,10 @@ namespace Quabelix.TreeDetailParaItems
             Int32 slotArg = (Int32)TDIInfo_List.SlotIndex.Content;
             Byte slaveUnit = 0xfe;//所有模块
             Byte paraStart = 0x00;//起始参数地址
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             Byte v = (byte)Item_Selected;
             ret = tcp00._DoCmd(ret, new List<object>() { new Byte[] { (Byte)channelArg, (Byte)slotArg }, slaveUnit, paraStart, v }, output);
             if (ret)
@@ -590,6 +601,10 @@ namespace Quabelix.TreeDetailParaItems
             List<object> output = new List<object>();
             Byte slaveUnit = 0xfe;//所有模块
             Byte paraStart = 0x00;//参数地址
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             Byte v = (byte)Item_Selected;
             ret = tcp00._DoCmd(ret, new List<object>() { new Byte[2], slaveUnit, paraStart, v }, output);
             if (ret)
@@ -841,6 +856,10 @@ namespace Quabelix.TreeDetailParaItems
             bool ret = true;
             Int32 v1 = (Int32)TDIInfo_List.Channel.Content;
             Int32 v2 = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             Byte v = (byte)Item_Selected;
             List<object> output = new List<object>();
             ret = cmd2_85._DoCmd(ret, new List<object>() { v1, v2 }, output);
@@ -884,6 +903,10 @@ namespace Quabelix.TreeDetailParaItems
             Int32 slotArg = (Int32)TDIInfo_List.SlotIndex.Content;
             Byte slaveUnit = 0xfe;//所有模块
             Byte paraStart = 0x00;//起始参数地址
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             Byte v = (byte)Item_Selected;
             ret = tcp02._DoCmd(ret, new List<object>() { new Byte[] { (Byte)channelArg, (Byte)slotArg }, slaveUnit, paraStart, v }, output);
             if (ret)
@@ -1112,6 +1135,10 @@ namespace Quabelix.TreeDetailParaItems
             // The write uses the same 0x01 argument as the read, so the read-modify-write works on
             // the same byte.
             Int32 v2 = 0x01;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             Byte v = (byte)Item_Selected;
             List<object> output = new List<object>();
             ret = cmd2_85._DoCmd(ret, new List<object>() { v1, v2 }, output);
@@ -1155,6 +1182,10 @@ namespace Quabelix.TreeDetailParaItems
             Int32 slotArg = (Int32)TDIInfo_List.SlotIndex.Content;
             Byte slaveUnit = 0xfe;//所有模块
             Byte paraStart = 0x00;//起始参数地址
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             Byte v = (byte)Item_Selected;
             ret = tcp05._DoCmd(ret, new List<object>() { new Byte[] { (Byte)channelArg, (Byte)slotArg }, slaveUnit, paraStart, v }, output);
             if (ret)
