@@ -165,10 +165,9 @@ namespace Quabelix.TreeDetailParaItems
                 }
                 else
                 {
-                    // The state value sits in buf[1]; a value above 2 makes Itemm throw an index
-                    // error because nothing checks the range.
+                    // The state value sits in buf[1]; a value above 2 has no entry and shows "--".
                     int buf2 = (byte)buf[1];
-                    Text = Itemm[buf2];
+                    Text = buf2 < Itemm.Count ? Itemm[buf2] : "--";
                     Item_Selected = -1;
                 }//end of if Buf count
             }
@@ -213,10 +212,9 @@ namespace Quabelix.TreeDetailParaItems
                 }
                 else
                 {
-                    // The TCP reply carries the state in buf[0]; a value above 2 makes Itemm throw
-                    // an index error.
+                    // The TCP reply carries the state in buf[0]; a value above 2 shows "--".
                     byte y = (byte)buf[0];
-                    Text = Itemm[(int)y];
+                    Text = y < Itemm.Count ? Itemm[(int)y] : "--";
                     Item_Selected = -1;
                 }//end of if Buf count
             }
@@ -239,8 +237,12 @@ namespace Quabelix.TreeDetailParaItems
             int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             int subindex = 0;
             Byte index = 0x0A;
-            // Item_Selected is -1 when nothing is picked, and the byte cast turns that into 0xFF,
-            // which is then sent as the state.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected is -1 when nothing is picked; that is refused above, so only a listed
+            // state is sent.
             byte targetS0 = (byte)Item_Selected;
 
             ret = cmd._DoCmd(ret, new List<object>() { 
@@ -308,6 +310,10 @@ namespace Quabelix.TreeDetailParaItems
             int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             Byte index1 = 0x00;
             Byte index2 = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             Byte para1 = (byte)Item_Selected;
 
 
