@@ -146,7 +146,7 @@ namespace Quabelix.TreeDetailParaItems
             //Get the current content To show
             this.Itemm = new List<string>();
             // List order is the device code: 0 shows "Clear/PD Out valid", 2 shows "Hold"; a code
-            // above 2 throws on lookup.
+            // above 2 shows "--".
             this.Itemm.Add("Clear/PD Out valid");
             this.Itemm.Add("Clear/PD Out invalid");
             this.Itemm.Add("Hold");
@@ -176,7 +176,7 @@ namespace Quabelix.TreeDetailParaItems
                     // The setting is in reply byte 1; byte 2 is kept for the save path.
                     int value = (byte)recv[1];
 
-                    Text = Itemm[value];
+                    Text = value < Itemm.Count ? Itemm[value] : "--";
                     Item_Selected = -1;
                 }
             }
@@ -219,7 +219,7 @@ namespace Quabelix.TreeDetailParaItems
                     // The TCP reply carries the state alone in byte 0.
                     byte value = (byte)recv[0];
 
-                    Text = Itemm[(int)value];
+                    Text = value < Itemm.Count ? Itemm[(int)value] : "--";
                     Item_Selected = -1;
                 }
             }
@@ -251,12 +251,17 @@ namespace Quabelix.TreeDetailParaItems
 
 
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             ret = cmd2_72._DoCmd(ret, new List<object> { ch, slotID, addr, addr_para }, recv);
             if (ret)
             {
                 if (recv.Count >= 3)
                 {
-                    // -1 with nothing picked casts to 0xFF and is sent as is.
+                    // The chosen state is sent as is; nothing picked (-1) was refused before the
+                    // read.
                     byte A_para = (byte)Item_Selected;
                     byte B_para = (byte)recv[2]; //channel mode
                     byte addr_para_t = addr_para;
@@ -307,6 +312,10 @@ namespace Quabelix.TreeDetailParaItems
             byte addr2 = 0;
 
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             // TCP write sends only the chosen state, so no read comes first.
             byte addr_para = (byte)Item_Selected;
 
