@@ -181,6 +181,10 @@ namespace Quabelix.TreeDetailParaItems
             int channel = (int)TDIInfo_List.Channel.Content;
             int slotno = (int)TDIInfo_List.SlotIndex.Content;
             int nPointNo = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             // The selection index is sent unchanged, so index 3 writes code 3 ("20ms").
             byte status = (byte)Item_Selected;
             ret = cmder_get._DoCmd(ret, new List<object> { channel, slotno, nPointNo }, outpara);
