@@ -245,7 +245,11 @@ namespace Quabelix.TreeDetailParaItems
             int ichannel = (int)((TDI_Info)TDIInfo_List).Channel.Content;
             int islot = (int)((TDI_Info)TDIInfo_List).SlotIndex.Content;
 
-            // The selected index becomes the new second byte; -1 would wrap to 255.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // The selected index becomes the new second byte.
             byte fr_3 = (byte)Item_Selected;
 
             ret = cmd._DoCmd(ret, new List<object>()
@@ -309,6 +313,10 @@ namespace Quabelix.TreeDetailParaItems
             byte dadr = 0xFE;
             byte cn = 0;
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte fr_1 = (byte)Item_Selected;
 
             ret = cmd._DoCmd(ret, new List<Object>()
