@@ -182,8 +182,11 @@ namespace Quabelix.TreeDetailParaItems
             int Channel = (int)TDIInfo_List.Channel.Content;
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int ExpectAnswerType = 0x00;
-            // Item_Selected must be 0 to 3 here. At -1 the cast gives 255, which would be written
-            // to the device as the value.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected must be 0 to 3 here; -1 (nothing picked) is refused above.
             byte sv = (byte)Item_Selected;
 
             // The current setting is read first so that the first two reply bytes can be echoed
