@@ -243,7 +243,11 @@ namespace Quabelix.TreeDetailParaItems
             int ichannel = (int)((TDI_Info)TDIInfo_List).Channel.Content;
             int islot = (int)((TDI_Info)TDIInfo_List).SlotIndex.Content;
 
-            // The selected index is written as the third byte; -1 would wrap to 255.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // The selected index is written as the third byte.
             byte fr_2 = (byte)Item_Selected;
 
             ret = cmd._DoCmd(ret, new List<object>()
@@ -304,6 +308,10 @@ namespace Quabelix.TreeDetailParaItems
             byte dadr = 0xFE;
             byte cn = 0;
 
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte fr_1 = (byte)Item_Selected;
 
             ret = cmd._DoCmd(ret, new List<Object>()
