@@ -178,8 +178,11 @@ namespace Quabelix.TreeDetailParaItems
             int slotindex = (int)TDIInfo_List.SlotIndex.Content;
             Byte index1 = 0xFE;
             Byte index2 = 0x00;
-            // With nothing picked, -1 becomes 0xFF; nothing checks it against the two valid values
-            // before it is sent.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // With nothing picked (-1) the save is refused above, so only 0 or 1 is sent.
             Byte para1 = (byte)Item_Selected;
 
 
