@@ -161,7 +161,11 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)(TDIInfo_List.SlotIndex.Content);
             byte sub0 = 0xFE;
             byte sub1 = 0x00;
-            // As on the other items, a selection of -1 would be sent as 0xFF.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // As on the other items, a selection of -1 is refused above.
             byte index = (byte)(Item_Selected);
 
             m_Result = tcpmd._DoCmd(m_Result, new List<object> { new byte[] { (byte)mat, (byte)(slot + 1) }, sub0, sub1, index }, liRc);
