@@ -152,11 +152,10 @@ namespace Quabelix.TreeDetailParaItems
             {
                 if (rdata.Count >= 3)
                 {
-                    // Only 0 and 1 are valid here; any other byte would throw when Itemm is
-                    // indexed.
+                    // Only 0 and 1 are valid here; any other byte shows "--".
                     int Index = (byte)rdata[1];
 
-                    Text = Itemm[Index];
+                    Text = Index < Itemm.Count ? Itemm[Index] : "--";
                     Item_Selected = -1;
                 }
                 else
@@ -199,7 +198,7 @@ namespace Quabelix.TreeDetailParaItems
                     // The first reply byte indexes Itemm directly, so 0 shows "Power ON" and 1
                     // shows "Power OFF".
                     byte param = (byte)liRc[0];
-                    Text = Itemm[param];
+                    Text = param < Itemm.Count ? Itemm[param] : "--";
 
                     Item_Selected = -1;
                }
@@ -222,7 +221,11 @@ namespace Quabelix.TreeDetailParaItems
             int cmdclass = 0;
             byte pajamatype = 0x01;
 
-            // Item_Selected is -1 when nothing is chosen, and the byte cast turns that into 0xFF.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected is -1 when nothing is chosen; that is refused above.
             byte index = (byte)(Item_Selected);
 
             cret = cmd2_72._DoCmd(cret, new List<Object> { mat, slot, cmdclass, pajamatype }, rdata);
@@ -280,6 +283,10 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)(TDIInfo_List.SlotIndex.Content);
              byte sub0 = 0;
             byte sub1 = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte Index = (byte)(Item_Selected);
             m_Result = tcpmd._DoCmd(m_Result, new List<object>{new byte[] { (byte)mat, (byte)(slot + 1) }, sub0, sub1,Index}, liRc);
             if (m_Result)
