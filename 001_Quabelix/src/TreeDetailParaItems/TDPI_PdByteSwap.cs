@@ -138,10 +138,10 @@ namespace Quabelix.TreeDetailParaItems
             {
                 if (rdata.Count >= 3)
                 {
-                    // A byte above 3 would throw when Itemm is indexed.
+                    // A byte above 3 has no entry and shows "--".
                     int Index = (byte)rdata[1];
 
-                    Text = Itemm[Index];
+                    Text = Index < Itemm.Count ? Itemm[Index] : "--";
                     Item_Selected = -1;
                 }
                 else
@@ -183,9 +183,8 @@ namespace Quabelix.TreeDetailParaItems
                 {
 
                     byte param = (byte)liRc[0];
-                    // Indexes Itemm without a range check, so valid replies are limited to 0
-                    // through 3.
-                    Text = Itemm[param];
+                    // Valid replies are 0 through 3; any other byte shows "--".
+                    Text = param < Itemm.Count ? Itemm[param] : "--";
 
                     Item_Selected = -1;
                }
@@ -208,7 +207,11 @@ namespace Quabelix.TreeDetailParaItems
             int cmdclass = 0;
             byte pajamatype = 0x00;
 
-            // A selection of -1 would be sent as 0xFF.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // A selection of -1 is refused above.
             byte index = (byte)(Item_Selected);
 
             cret = cmd2_72._DoCmd(cret, new List<Object> { mat, slot, cmdclass, pajamatype }, rdata);
@@ -265,6 +268,10 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)(TDIInfo_List.SlotIndex.Content);
              byte sub0 = 0;
             byte sub1 = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte Index = (byte)(Item_Selected);
             m_Result = tcpmd._DoCmd(m_Result, new List<object>{new byte[] { (byte)mat, (byte)(slot + 1) }, sub0, sub1,Index}, liRc);
             if (m_Result)
