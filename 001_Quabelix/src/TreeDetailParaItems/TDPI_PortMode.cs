@@ -155,8 +155,8 @@ namespace Quabelix.TreeDetailParaItems
                 {
                     int val = (byte)ReadVal[1];
 
-                    // A mode byte above 4 is not checked and throws an index error.
-                    Text = Itemm[val];
+                    // A mode byte above 4 has no entry and shows "--".
+                    Text = val < Itemm.Count ? Itemm[val] : "--";
                     Item_Selected = -1;
                 }
             }
@@ -194,7 +194,7 @@ namespace Quabelix.TreeDetailParaItems
                 {
                     byte val = (byte)ReadVal[0];
 
-                    Text = Itemm[(int)val];
+                    Text = val < Itemm.Count ? Itemm[(int)val] : "--";
                     Item_Selected = -1;
                 }
             }
@@ -219,7 +219,11 @@ namespace Quabelix.TreeDetailParaItems
             int per = 0;
             byte addr = 0x04;
 
-            // The list index is sent as the mode code; no selection (-1) becomes 0xFF.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // The list index is sent as the mode code; no selection (-1) is refused above.
             byte val = (byte)Item_Selected;
             
 
@@ -277,6 +281,10 @@ namespace Quabelix.TreeDetailParaItems
 
             byte tcpnum = 0x00;      //平台
             byte tcppara = 0;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte val = (byte)Item_Selected;
 
             ISOk = TCPCmd._DoCmd(ISOk, new List<object> { new byte[] { (byte)channl, (byte)(slotidx + 1) }, tcpnum, tcppara, val }, WriteVal);
