@@ -441,7 +441,11 @@ namespace Quabelix.TreeDetailParaItems
 
             List<Object> rec = new List<object>();
             byte t1 = 0xFE, t2 = 0x00;
-            // An unselected value of -1 is sent as 255.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // An unselected value of -1 is refused above.
             byte val = (byte)Item_Selected;
             if (Quabelix.Tabs.TAB.machine_type == Quabelix.MasterSlave.MachineTypeManager.MACHINE_TYPES.ETHERCATMASTER)
             {
