@@ -355,7 +355,11 @@ namespace Quabelix.TreeDetailParaItems
             int ch = (int)TDIInfo_List.Channel.Content;
             int ss = 0;
             byte type = 98;
-            // A value of -1, meaning nothing selected, is sent as 255.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // A value of -1, meaning nothing selected, is refused above.
             byte val = (byte)(Item_Selected);
             List<Object> rec = new List<object>();
             ret = ccmd1._DoCmd(ret, new List<Object>() { ch, ss, type }, rec);
@@ -407,6 +411,10 @@ namespace Quabelix.TreeDetailParaItems
             int ss = (int)TDIInfo_List.SlotIndex.Content;
             byte t1 = 0xFE;
             byte t2 = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte val = (byte)Item_Selected;
             ret = ccmd._DoCmd(ret, new List<Object>() { new byte[2] { (byte)ch, (byte)ss }, t1, t2, val }, rec);
 
@@ -437,6 +445,10 @@ namespace Quabelix.TreeDetailParaItems
 
             List<Object> rec = new List<object>();
             byte t1 = 0xFE, t2 = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte val = (byte)Item_Selected;
             if (Quabelix.Tabs.TAB.machine_type == Quabelix.MasterSlave.MachineTypeManager.MACHINE_TYPES.ETHERCATMASTER)
             {
