@@ -328,6 +328,10 @@ namespace Quabelix.TreeDetailParaItems
             int ss = (int)TDIInfo_List.SlotIndex.Content;
             byte t1 = 0xFE;
             byte t2 = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte val = (byte)Item_Selected;
             ret = ccmd._DoCmd(ret, new List<Object>() { new byte[2] { (byte)ch, (byte)ss }, t1, t2, val }, rec);
 
