@@ -249,7 +249,11 @@ namespace Quabelix.TreeDetailParaItems
             byte ch = System.Convert.ToByte(TDIInfo_List.Channel.Content);
             byte slave = 0x00;
             byte idx = 0x63;
-            // Item_Selected is -1 when nothing is chosen, and the cast turns that into 255.
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
+            // Item_Selected is -1 when nothing is chosen; that is refused above.
             byte value = (byte)this.Item_Selected;
             List<object> RetList = new List<object>();
 
@@ -302,6 +306,10 @@ namespace Quabelix.TreeDetailParaItems
             byte bid = Convert.ToByte(TDIInfo_List.SlotIndex.Content);
             byte idx = 0xFE;
             byte dlidx = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte value = (byte)this.Item_Selected;
             ret = cmd._DoCmd(ret, new List<Object> { new byte[] { ch, bid }, idx, dlidx, value }, RetList);
             if (ret)
