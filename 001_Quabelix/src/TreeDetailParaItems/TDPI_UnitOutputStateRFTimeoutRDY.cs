@@ -293,6 +293,10 @@ namespace Quabelix.TreeDetailParaItems
             byte bid = Convert.ToByte(TDIInfo_List.SlotIndex.Content);
             byte idx = 0xFE;
             byte dlidx = 0x00;
+            if (Item_Selected < 0)
+            {
+                return false;
+            }
             byte value = (byte)this.Item_Selected;
             ret = cmd._DoCmd(ret, new List<Object> { new byte[] { ch, bid }, idx, dlidx, value }, RetList);
             if (ret)
