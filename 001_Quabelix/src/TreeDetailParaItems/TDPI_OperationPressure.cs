@@ -166,7 +166,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool ret = false;
 
-            int setval = System.Convert.ToInt32(TextValue);
+            int setval;
+            if (!int.TryParse(TextValue, out setval))
+            {
+                return false;
+            }
             // The accepted range is 0 to 1050 inclusive.
             if (setval >= 0 && setval <= 1050)
             {
