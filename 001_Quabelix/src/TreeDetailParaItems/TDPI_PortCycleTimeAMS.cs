@@ -230,8 +230,12 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // Throws on empty or non-numeric text instead of returning false.
-            int value = Convert.ToInt32(TextValue);
+            // Empty or non-numeric text returns false.
+            int value;
+            if (!int.TryParse(TextValue, out value))
+            {
+                return false;
+            }
             // The accepted range is 0 to 191, inclusive at both ends, so 191 passes and 192 is
             // rejected.
             if (value >= 0 && value <= 191)
