@@ -192,7 +192,11 @@ namespace Quabelix.TreeDetailParaItems
         {
             bool res = false;
 
-            Int32 ans = Convert.ToInt32(TextValue);
+            Int32 ans;
+            if (!Int32.TryParse(TextValue, out ans))
+            {
+                return false;
+            }
 
             switch ((MAIN_TYPE)TDIInfo_List.AmsType.Content)
             {
