@@ -167,8 +167,12 @@ namespace Quabelix.TreeDetailParaItems
             bool bref = false;
             bool bcheck = false;
 
-            // Non-numeric text throws here rather than failing the check.
-            int idata = Convert.ToInt32(this.TextValue);
+            // Non-numeric text fails the check.
+            int idata;
+            if (!int.TryParse(this.TextValue, out idata))
+            {
+                return false;
+            }
             #region
             // Each AMS type doubles the previous range: 5 to 525, 10 to 1050, 20 to 2100 and 40 to
             // 4200. Any other AMS type matches no case and the value is rejected.
