@@ -160,12 +160,16 @@ namespace Quabelix.TreeDetailParaItems
         }
 
         /// <summary>
-        /// Accepts 0 to 9999 inclusive. Non-numeric text throws instead of returning false.
+        /// Accepts 0 to 9999 inclusive. Non-numeric text returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool bref = false;
-            int idata = Convert.ToInt32(this.TextValue);
+            int idata;
+            if (!int.TryParse(this.TextValue, out idata))
+            {
+                return false;
+            }
             if (idata >= 0 && idata <= 9999)
             {
                 bref = true;
