@@ -156,8 +156,12 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            // ToInt32 throws on empty or non-numeric text rather than returning false.
-            Int32 value = Convert.ToInt32(TextValue);
+            // Empty or non-numeric text returns false.
+            Int32 value;
+            if (!Int32.TryParse(TextValue, out value))
+            {
+                return false;
+            }
 
             // Accepted range is 0 to 9999 inclusive.
             if ((value >= 0) && (value <= 9999))
