@@ -145,7 +145,11 @@ namespace Quabelix.TreeDetailParaItems
         private bool _checkinput()
         {
             bool ret = false;
-            Int32 value = Convert.ToInt32(TextValue);
+            Int32 value;
+            if (!Int32.TryParse(TextValue, out value))
+            {
+                return false;
+            }
 
             // Accepted range is 0 to 1050 inclusive.
             if ((value >= 0) && (value <= 1050))
