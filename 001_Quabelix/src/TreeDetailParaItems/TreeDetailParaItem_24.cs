@@ -1040,9 +1040,12 @@ namespace Quabelix.TreeDetailParaItems
             int idfunction = 0;
             byte pb = 0x08;
 
-            // TextValue must parse as a base-10 int; empty or non-numeric text throws a
-            // FormatException here.
-            int dat = Convert.ToInt32(TextValue, 10);
+            // TextValue must parse as a base-10 int; empty or non-numeric text fails the save.
+            int dat;
+            if (!int.TryParse(TextValue, out dat))
+            {
+                return false;
+            }
             byte b1 = (byte)((dat & 0x000000ff) >> 0);
             byte b2 = (byte)((dat & 0x0000ff00) >> 8);
             byte b3 = (byte)((dat & 0x00ff0000) >> 16);
@@ -1106,13 +1109,17 @@ namespace Quabelix.TreeDetailParaItems
         }
         /// <summary>
         /// Valid IDs are 0..0xFFFFFF (16777215), so b4 is always zero once this check has passed. A
-        /// non-numeric value throws instead of returning false.
+        /// non-numeric value returns false.
         /// </summary>
         private bool _checkinput()
         {
             bool bRet = false;
 
-            int id = Convert.ToInt32(TextValue);
+            int id;
+            if (!int.TryParse(TextValue, out id))
+            {
+                return false;
+            }
             if ((id < 0) || (id > 0xffffff)) { }
             else
             {
