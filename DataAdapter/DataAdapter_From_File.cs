@@ -6,7 +6,8 @@ using Quabelix.ToolKits;
 namespace Quabelix.DataAdapter
 {
     /// <summary>
-    /// Reads a settings file in the format the export writes (QUABELIX_MainWindow.5.xaml.cs): one
+    /// Reads a settings file in the format the export writes
+    /// (QUABELIX_MainWindow.TabSetupAndImportExport.cs): one
     /// row per line, bytes as two-digit hex separated by spaces, starting with row 1. Row 0 is not
     /// in the file and is given as 16 zero bytes. Rows are indexed by block number, as the RF
     /// adapter's lists are, so they can be written to the unit as they are.
