@@ -1,8 +1,8 @@
 namespace Quabelix.AddCommand
 {
     /// <summary>
-    /// CMD1 codes of the IO-Link and SIO commands in FlCmdForIolink.cs. The number in a name is
-    /// the decimal command code (region "2-73(0x49)", CMD_118/CMD_119 in Cmd2_85.cs).
+    /// CMD1 codes of the IO-Link and SIO commands in Cmd2_53_to_73_and_89_to_99.cs. The number in a name is
+    /// the decimal command code (region "2-73(0x49)", CMD_118/CMD_119 in Cmd2_74_to_88.cs).
     /// </summary>
     public enum FlCmdCode : byte
     {
@@ -19,7 +19,7 @@ namespace Quabelix.AddCommand
     }
 
     /// <summary>
-    /// CMD2 codes of the commands in FlCmdForIolink.cs.
+    /// CMD2 codes of the commands in Cmd2_53_to_73_and_89_to_99.cs.
     /// </summary>
     public enum FlCmdSubCode : byte
     {
