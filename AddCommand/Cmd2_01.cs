@@ -42,7 +42,7 @@ namespace Quabelix.AddCommand
            {
                // This test is on the list itself, which is never an IPropRf, so every exception is
                // logged with the fatal message.
-               if (!(obj as object is IPropRf))
+               if (!(obj is IPropRf))
                {
                    GeLog._LogLog("not a iproprf in "+(this).ToString(), GeLog.LogLevels.FatalError);
                }

@@ -22,7 +22,7 @@ namespace Quabelix.AddCommand
            {
                // obj[0] is the channel and obj[1] the slot, both boxed ints narrowed to bytes.
                byte b = (byte)(int)obj[0];
-               ChannelNumber = (byte) b;
+               ChannelNumber = b;
                b = (byte) (int) obj[1];
                // If obj[1] is missing, the channel has already been changed when the exception is
                // thrown.

@@ -476,8 +476,8 @@ namespace Quabelix.AddCommand
 
                 this.ChannelNumber = (byte)_channel;
                 this.Data.Add((byte)_cur_mode);
-                this.Data.Add((byte)_cur_out_mode);
-                this.Data.Add((byte)_cur_power_supply);
+                this.Data.Add(_cur_out_mode);
+                this.Data.Add(_cur_power_supply);
             }
             catch (System.Exception ex)
             {
@@ -522,7 +522,7 @@ namespace Quabelix.AddCommand
                 this.ChannelNumber = (byte)_channel;
                 this.SlotNumber = (byte)_slot;
 
-                this.Data.Add((byte)_out_mode);
+                this.Data.Add(_out_mode);
 
             }
             catch (System.Exception ex)
@@ -566,7 +566,7 @@ namespace Quabelix.AddCommand
                 this.ChannelNumber = (byte)_channel;
                 this.SlotNumber = (byte)_slot;
 
-                this.Data.Add((byte)_out_mode);
+                this.Data.Add(_out_mode);
 
                 this.Data.Add((byte)obj[3]);
                 this.Data.Add((byte)obj[4]);
@@ -613,7 +613,7 @@ namespace Quabelix.AddCommand
                 this.ChannelNumber = (byte)_channel;
                 this.SlotNumber = (byte)_slot;
 
-                this.Data.Add((byte)_out_mode);
+                this.Data.Add(_out_mode);
 
             }
             catch (System.Exception ex)
@@ -657,7 +657,7 @@ namespace Quabelix.AddCommand
                 this.ChannelNumber = (byte)_channel;
                 this.SlotNumber = (byte)_slot;
 
-                this.Data.Add((byte)_out_mode);
+                this.Data.Add(_out_mode);
 
                 this.Data.Add((byte)obj[3]);
                 this.Data.Add((byte)obj[4]);
@@ -747,7 +747,7 @@ namespace Quabelix.AddCommand
 
                 this.ChannelNumber = (byte)_channel;
                 this.SlotNumber = (byte)_slot;
-                this.Data.Add((byte)_cur_mode);
+                this.Data.Add(_cur_mode);
                 this.Data.Add((byte)obj[3]);
                 this.Data.Add((byte)obj[4]);
             }
@@ -833,7 +833,7 @@ namespace Quabelix.AddCommand
 
                 this.ChannelNumber = (byte)_channel;
                 this.SlotNumber = (byte)_slot;
-                this.Data.Add((byte)_cur_mode);
+                this.Data.Add(_cur_mode);
                 this.Data.Add((byte)obj[3]);
                 this.Data.Add((byte)obj[4]);
             }

@@ -85,8 +85,8 @@ namespace Quabelix.AddCommand
 
                 this.ChannelNumber = (byte)_channel;
                 this.Data.Add((byte)_slot);
-                this.Data.Add((byte)_cur_mode);
-                this.Data.Add((byte)_cur_out_mode);
+                this.Data.Add(_cur_mode);
+                this.Data.Add(_cur_out_mode);
             }
             catch (System.Exception ex)
             {
