@@ -134,10 +134,10 @@ namespace Quabelix.DataAdapter
                 if (err)
                 {
                     result = true;
-                    if (err_count == 15)
+                    if (err_count == Quabelix.NoWire.modFelicaLib.ERR_BUSY)
                     {
                         LastStatus = "busy";
-                        Quabelix.NoWire.modFelicaLib.ClrErrorStatus(15);
+                        Quabelix.NoWire.modFelicaLib.ClrErrorStatus(Quabelix.NoWire.modFelicaLib.ERR_BUSY);
                     }
                     else
                     {
@@ -177,7 +177,7 @@ namespace Quabelix.DataAdapter
         internal void _Clear_ERR_Status()
         {
             // Clears flag 14 before the library-wide error reset.
-            Quabelix.NoWire.modFelicaLib.ClrErrorStatus(14);
+            Quabelix.NoWire.modFelicaLib.ClrErrorStatus(Quabelix.NoWire.modFelicaLib.ERR_NOREPLY);
             Quabelix.NoWire.modFelicaLib.Nfc_ClrErr();
         }
 

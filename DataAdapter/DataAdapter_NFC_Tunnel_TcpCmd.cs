@@ -52,7 +52,7 @@ namespace Quabelix.DataAdapter
             int nearest_16_bytes = _find_nearest_16bytes_for_num(Frame.Count);
 
             // _write 16 bytes
-            Quabelix.NoWire.modFelicaLib.nfc_tunnel_write(0xAB0, Quabelix.NoWire.modFelicaLib.AddCmdSendFrame, nearest_16_bytes);
+            Quabelix.NoWire.modFelicaLib.nfc_tunnel_write(Quabelix.NoWire.modFelicaLib.TUNNEL_REQUEST_AREA, Quabelix.NoWire.modFelicaLib.AddCmdSendFrame, nearest_16_bytes);
 
             bool result = false;
             // The result depends only on the status flags read after the write, not on any return
@@ -77,7 +77,7 @@ namespace Quabelix.DataAdapter
 
             try
             {
-                result = Quabelix.NoWire.modFelicaLib.nfc_tunnel_read(0xAC0, (byte)nearest_16_bytes);
+                result = Quabelix.NoWire.modFelicaLib.nfc_tunnel_read(Quabelix.NoWire.modFelicaLib.TUNNEL_REPLY_AREA, (byte)nearest_16_bytes);
                 result = Quabelix.NoWire.modFelicaLib.Nfc_tunnel_DealRecvBuffer();
 
                 // Reply bytes are copied only when no error flag is set. On error the previous
@@ -142,12 +142,12 @@ namespace Quabelix.DataAdapter
                 if (err)
                 {
                     result = true;
-                    if (err_count == 15)
+                    if (err_count == Quabelix.NoWire.modFelicaLib.ERR_BUSY)
                     {
                         LastStatus = "busy";
                         // Only the busy flag is cleared here, so a later check will not report it
                         // again unless it is set anew. Other flags stay set.
-                        Quabelix.NoWire.modFelicaLib.ClrErrorStatus(15);
+                        Quabelix.NoWire.modFelicaLib.ClrErrorStatus(Quabelix.NoWire.modFelicaLib.ERR_BUSY);
                     }
                     else
                     {
