@@ -46,7 +46,7 @@ namespace Quabelix.DataAdapter
         {
             if (ret)
             {
-                ret = _read_area(block_index_slvdata[regiorfree], readtimes * 5 * Num_Of_Bytes_in_one_Slave[regiorfree], buf);
+                ret = _read_area(block_index_slvdata[regiorfree], readtimes * NUM_OF_SLAVES_IN_ONE_BLOCK * Num_Of_Bytes_in_one_Slave[regiorfree], buf);
                 if (!ret)
                 {
                     Error_Status = ErrorTypes.ErrReadSlvDataByBlock;

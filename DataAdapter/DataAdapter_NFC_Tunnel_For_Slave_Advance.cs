@@ -37,7 +37,7 @@ namespace Quabelix.DataAdapter
         private List<byte> databuf_free_slave_slvdata = new List<byte>();
         protected readonly int[] block_index_slvnum = new int[] { 0, 0x500 };
         protected readonly int[] block_index_slvdata = new int[] { 0x40, 0x540 };
-        private readonly int[] TCP_SLAVE_BLOCK_BYTE_NUM = new int[] { Num_Of_Bytes_in_one_Slave[0] * 5, Num_Of_Bytes_in_one_Slave[1] * 5 };
+        private readonly int[] TCP_SLAVE_BLOCK_BYTE_NUM = new int[] { Num_Of_Bytes_in_one_Slave[0] * NUM_OF_SLAVES_IN_ONE_BLOCK, Num_Of_Bytes_in_one_Slave[1] * NUM_OF_SLAVES_IN_ONE_BLOCK };
         private List<byte> data_regi_slave_slvnum = new List<byte>();
         private List<byte> data_regi_slave_slvdata = new List<byte>();
         private List<byte> data_free_slave_slvnum = new List<byte>();
@@ -54,9 +54,9 @@ namespace Quabelix.DataAdapter
             // Pre-sizes the buffers: one count byte per list, and 32 * 5 * 26 = 4160 record bytes
             // per list.
             this._make_buf_data_area(this.data_regi_slave_slvnum, 1);
-            this._make_buf_data_area(this.data_regi_slave_slvdata, Num_Of_Bytes_in_one_Slave[0] * 5 * NUM_OF_BLOCKS_OF_SLAVEAREA);
+            this._make_buf_data_area(this.data_regi_slave_slvdata, Num_Of_Bytes_in_one_Slave[0] * NUM_OF_SLAVES_IN_ONE_BLOCK * NUM_OF_BLOCKS_OF_SLAVEAREA);
             this._make_buf_data_area(this.data_free_slave_slvnum, 1);
-            this._make_buf_data_area(this.data_free_slave_slvdata, Num_Of_Bytes_in_one_Slave[1] * 5 * NUM_OF_BLOCKS_OF_SLAVEAREA);
+            this._make_buf_data_area(this.data_free_slave_slvdata, Num_Of_Bytes_in_one_Slave[1] * NUM_OF_SLAVES_IN_ONE_BLOCK * NUM_OF_BLOCKS_OF_SLAVEAREA);
             this._make_buf_data_area(this.data_func, NUM_OF_BYTES_IN_ONE_FUNCDATA * NUM_OF_BLOCKS_OF_FUNCAREA);
         }
 
@@ -119,7 +119,7 @@ namespace Quabelix.DataAdapter
                 tmplist.Clear();
                 switch (regiorfree)
                 {
-                    case 0:
+                    case SLAVE_REGI:
                     {
                         Tcp3880_1 cmdReadRegiNum = new Tcp3880_1();
                         ret = cmdReadRegiNum._DoCmd(ret, null, tmplist);
@@ -157,13 +157,13 @@ namespace Quabelix.DataAdapter
             {
                 // Ceiling of slaves / 5, for example 12 slaves give 3 blocks. A count of 0 gives 0
                 // blocks.
-                if ((num_of_slaves % 5) == 0)
+                if ((num_of_slaves % NUM_OF_SLAVES_IN_ONE_BLOCK) == 0)
                 {
-                    readtimes = (byte) (num_of_slaves / 5);
+                    readtimes = (byte) (num_of_slaves / NUM_OF_SLAVES_IN_ONE_BLOCK);
                 }
                 else
                 {
-                    readtimes = (byte) ((num_of_slaves / 5) + 1);
+                    readtimes = (byte) ((num_of_slaves / NUM_OF_SLAVES_IN_ONE_BLOCK) + 1);
                 }
                 base._updatepb();
             }
@@ -191,7 +191,7 @@ namespace Quabelix.DataAdapter
                     tmplist.Clear();
                     switch (regiorfree)
                     {
-                        case 0:
+                        case SLAVE_REGI:
                         {
                             List<object> l = new List<object> {
                                 (byte) i
@@ -230,7 +230,7 @@ namespace Quabelix.DataAdapter
             base.nfc_ok = base._make_nfc_ready(true);
             // Always writes into the registered list (index 0), whatever regiorfree the caller
             // passed.
-            this._save_to_nfc(ref base.nfc_ok, 0, realslavenum);
+            this._save_to_nfc(ref base.nfc_ok, SLAVE_REGI, realslavenum);
             base._clr_nfc_running();
         }
 
@@ -284,13 +284,13 @@ namespace Quabelix.DataAdapter
             remainbytes = 0;
             if (ret)
             {
-                if ((num_of_slaves % 5) == 0)
+                if ((num_of_slaves % NUM_OF_SLAVES_IN_ONE_BLOCK) == 0)
                 {
-                    writetimes = (byte) (num_of_slaves / 5);
+                    writetimes = (byte) (num_of_slaves / NUM_OF_SLAVES_IN_ONE_BLOCK);
                 }
                 else
                 {
-                    writetimes = (byte) ((num_of_slaves / 5) + 1);
+                    writetimes = (byte) ((num_of_slaves / NUM_OF_SLAVES_IN_ONE_BLOCK) + 1);
                 }
                 base._updatepb();
             }
@@ -333,14 +333,14 @@ namespace Quabelix.DataAdapter
             // Pads each block to five records and zero-fills records past the end of the list. For
             // example, 7 slaves give 2 blocks, and the second holds slaves 5 and 6 followed by 96
             // zero bytes. Every supplied record must have at least 32 bytes.
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < NUM_OF_SLAVES_IN_ONE_BLOCK; j++)
             {
                 for (int k = 0; k < Slave_Bytes[regiorfree]; k++)
                 {
                     wrslv.Add(0);
-                    if ((i * 5) + j < this.slavedump_for_reread_check.Count)
+                    if ((i * NUM_OF_SLAVES_IN_ONE_BLOCK) + j < this.slavedump_for_reread_check.Count)
                     {
-                        wrslv[(j * Slave_Bytes[regiorfree]) + k] = this.slavedump_for_reread_check[(i * 5) + j][k];
+                        wrslv[(j * Slave_Bytes[regiorfree]) + k] = this.slavedump_for_reread_check[(i * NUM_OF_SLAVES_IN_ONE_BLOCK) + j][k];
                     }
                 }
             }
@@ -359,7 +359,7 @@ namespace Quabelix.DataAdapter
             {
                 for (int j = 0; j < Num_Of_Bytes_in_one_Slave[regiorfree]; j++)
                 {
-                    wrslv[num] = this.slavedump_for_reread_check[(writetimes * 5) + i][j];
+                    wrslv[num] = this.slavedump_for_reread_check[(writetimes * NUM_OF_SLAVES_IN_ONE_BLOCK) + i][j];
                     num++;
                 }
             }
@@ -562,12 +562,12 @@ namespace Quabelix.DataAdapter
             bool flag = true;
             flag = base._make_nfc_ready(flag);
             int readtimes = 0;
-            flag = this._read_slvnum_tcp(flag, 0);
+            flag = this._read_slvnum_tcp(flag, SLAVE_REGI);
             // The number of blocks is sized from the records written, not from the count just read
             // back.
             this._calc_para_for_transmistion_tcp(flag, realnum, out readtimes);
             this._clear_read_buffer_tcp(this.databuf_regi_slave_slvdata);
-            flag = this._read_slvdata_byblock_tcp(flag, readtimes, this.databuf_regi_slave_slvdata, 0);
+            flag = this._read_slvdata_byblock_tcp(flag, readtimes, this.databuf_regi_slave_slvdata, SLAVE_REGI);
             base._close_nfc_connection();
             // Data is replaced only on a full reread; on failure it keeps the earlier contents.
             if (flag)
@@ -767,8 +767,8 @@ namespace Quabelix.DataAdapter
             base.nfc_ok = base._make_nfc_ready(true);
             // The free list is read only if the registered list succeeded, because ret is chained
             // from one call to the next.
-            base.nfc_ok = this._update_from_nfc_tcp(base.nfc_ok, 0, this.databuf_regi_slave_slvdata);
-            base.nfc_ok = this._update_from_nfc_tcp(base.nfc_ok, 1, this.databuf_free_slave_slvdata);
+            base.nfc_ok = this._update_from_nfc_tcp(base.nfc_ok, SLAVE_REGI, this.databuf_regi_slave_slvdata);
+            base.nfc_ok = this._update_from_nfc_tcp(base.nfc_ok, SLAVE_FREE, this.databuf_free_slave_slvdata);
             base._close_nfc_connection();
             // Published data is replaced only when both lists were read; a failed update keeps the
             // earlier lists.
