@@ -122,8 +122,7 @@ namespace Quabelix.ToolKits
             SetCursor(Cursors.Arrow);
             switch (sn)
             {
-                // Case 0 matches MessageTypes.Timeout.
-                case 0:
+                case (int)MessageTypes.Timeout:
                     MessageBox.Show(
                         Quabelix.LanguageResource.DisplayString.showstr.GetString("rstr_message_err_readererr")
                         + Environment.NewLine
