@@ -597,8 +597,7 @@ namespace Quabelix.AddCommand
         public bool _MakeNfcReady()
         {
             DataAdapter.DataAdapter_NFC_Tunnel_AddCmd dadua = new DataAdapter_NFC_Tunnel_AddCmd();
-            bool nfcopenstatus = dadua._MakeNfcReady();
-            return nfcopenstatus;
+            return dadua._MakeNfcReady();
         }
         public void _CloseNFC()
         {

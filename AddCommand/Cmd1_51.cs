@@ -20,8 +20,7 @@ namespace Quabelix.AddCommand
         /// </summary>
         protected override bool _getDataForSending(List<object> obj)
         {
-            bool result = _toSlotTargetBit(obj);
-            return result;
+            return _toSlotTargetBit(obj);
         }
     }
 

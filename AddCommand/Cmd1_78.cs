@@ -30,8 +30,7 @@ namespace Quabelix.AddCommand
                 Data.Clear();
                 foreach (Prop_Text obj_pr in obj)
                 {
-                    Prop_Text tmp = obj_pr;
-                    Data.Add(tmp.Prop_Value);
+                    Data.Add(obj_pr.Prop_Value);
                 }
             }
             catch (Exception err)

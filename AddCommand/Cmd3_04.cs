@@ -42,8 +42,7 @@ namespace Quabelix.AddCommand
         }
         static void _check_diagnose_status(UInt32 masterstatusdata, List<string> masterstatus)
         {
-            var ussssss = masterstatusdata;
-            switch (ussssss)
+            switch (masterstatusdata)
             {
                 case 1:
                     {

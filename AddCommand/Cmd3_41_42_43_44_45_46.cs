@@ -34,8 +34,7 @@ namespace Quabelix.AddCommand
         /// </summary>
         public int giveResult1or2or3()
         {
-            int m = 0;
-            return m;
+            return 0;
         }
         protected override bool _giveDataOrganized(List<Object> objlist)
         {
@@ -45,8 +44,7 @@ namespace Quabelix.AddCommand
                 // The received bytes are not read here. The list always ends up holding the single
                 // int 0.
                 objlist.Clear();
-                int result1or2or3 = giveResult1or2or3();
-                objlist.Add(result1or2or3);
+                objlist.Add(giveResult1or2or3());
             }
             catch (Exception e)
             {
@@ -82,8 +80,7 @@ namespace Quabelix.AddCommand
         /// </summary>
         public int giveResult1or2or3()
         {
-            int m = 0;
-            return m;
+            return 0;
         }
         protected override bool _giveDataOrganized(List<Object> objlist)
         {
@@ -92,8 +89,7 @@ namespace Quabelix.AddCommand
             {
                 // The reply is ignored, and the list always holds a single 0.
                 objlist.Clear();
-                int result1or2or3 = giveResult1or2or3();
-                objlist.Add(result1or2or3);
+                objlist.Add(giveResult1or2or3());
             }
             catch (Exception e)
             {
@@ -129,8 +125,7 @@ namespace Quabelix.AddCommand
         /// </summary>
         public int giveResult1or2or3()
         {
-            int m = 0;
-            return m;
+            return 0;
         }
         protected override bool _giveDataOrganized(List<Object> objlist)
         {
@@ -139,8 +134,7 @@ namespace Quabelix.AddCommand
             {
                 // The reply is ignored, and the list always holds a single 0.
                 objlist.Clear();
-                int result1or2or3 = giveResult1or2or3();
-                objlist.Add(result1or2or3);
+                objlist.Add(giveResult1or2or3());
             }
             catch (Exception e)
             {
@@ -176,8 +170,7 @@ namespace Quabelix.AddCommand
         /// </summary>
         public int giveResult1or2or3()
         {
-            int m = 0;
-            return m;
+            return 0;
         }
         protected override bool _giveDataOrganized(List<Object> objlist)
         {
@@ -186,8 +179,7 @@ namespace Quabelix.AddCommand
             {
                 // The reply is ignored, and the list always holds a single 0.
                 objlist.Clear();
-                int result1or2or3 = giveResult1or2or3();
-                objlist.Add(result1or2or3);
+                objlist.Add(giveResult1or2or3());
             }
             catch (Exception e)
             {
@@ -223,8 +215,7 @@ namespace Quabelix.AddCommand
         /// </summary>
         public int giveResult1or2or3()
         {
-            int m = 0;
-            return m;
+            return 0;
         }
         protected override bool _giveDataOrganized(List<Object> objlist)
         {
@@ -233,8 +224,7 @@ namespace Quabelix.AddCommand
             {
                 // The reply is ignored, and the list always holds a single 0.
                 objlist.Clear();
-                int result1or2or3 = giveResult1or2or3();
-                objlist.Add(result1or2or3);
+                objlist.Add(giveResult1or2or3());
             }
             catch (Exception e)
             {
@@ -270,8 +260,7 @@ namespace Quabelix.AddCommand
         /// </summary>
         public int giveResult1or2or3()
         {
-            int m = 0;
-            return m;
+            return 0;
         }
         protected override bool _giveDataOrganized(List<Object> objlist)
         {
@@ -280,8 +269,7 @@ namespace Quabelix.AddCommand
             {
                 // The reply is ignored, and the list always holds a single 0.
                 objlist.Clear();
-                int result1or2or3 = giveResult1or2or3();
-                objlist.Add(result1or2or3);
+                objlist.Add(giveResult1or2or3());
             }
             catch (Exception e)
             {

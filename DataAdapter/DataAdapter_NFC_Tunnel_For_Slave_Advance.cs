@@ -430,8 +430,7 @@ namespace Quabelix.DataAdapter
                 {
                     return;
                 }
-                byte tt = (byte) tmplist[0];
-                regi_is_committed_by_mcu = tt;
+                regi_is_committed_by_mcu = (byte) tmplist[0];
                 Thread.Sleep(200);
                 // The counter is checked after the sleep and passes 10 on the 12th read, so the
                 // wait is about 12 polls of 200 ms, roughly 2.4 s. Any value other than 1 ends the
@@ -492,8 +491,7 @@ namespace Quabelix.DataAdapter
                 ret = this._read_regi_status(ret, tmplist);
                 if (ret && (tmplist.Count > 0))
                 {
-                    byte tt = (byte) tmplist[0];
-                    this.lastregistatus = tt;
+                    this.lastregistatus = (byte) tmplist[0];
                 }
                 else
                 {

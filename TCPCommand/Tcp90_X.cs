@@ -14,8 +14,7 @@ namespace Quabelix.TCPCommand
         protected override bool _getDataForSending(List<object> obj)
         {
             // The SubIndex is taken from the arguments by the base _toSubindex.
-            bool result = _toSubindex(obj);
-            return result;
+            return _toSubindex(obj);
 
 
         }

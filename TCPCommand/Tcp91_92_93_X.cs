@@ -25,8 +25,7 @@ namespace Quabelix.TCPCommand
         {
             // The first list item must be a boxed byte; a second boxed byte, if present, overrides
             // the reply length given in the constructor.
-            bool ret = _toSubindex(obj);
-            return ret;
+            return _toSubindex(obj);
         }
     }
     /// <summary>
@@ -50,8 +49,7 @@ namespace Quabelix.TCPCommand
         /// <returns>success or not</returns>
         protected override bool _getDataForSending(List<object> obj)
         {
-            bool ret = _toSubindex(obj);
-            return ret;
+            return _toSubindex(obj);
         }
     }
     /// <summary>
@@ -75,8 +73,7 @@ namespace Quabelix.TCPCommand
         /// <returns>success or not</returns>
         protected override bool _getDataForSending(List<object> obj)
         {
-            bool ret=_toSubindex(obj);
-            return ret;
+            return _toSubindex(obj);
         }
     }
 }

@@ -829,9 +829,7 @@ namespace Quabelix.TCPCommand
         {
             DataAdapter_NFC_Tunnel_AddCmd dataadda = new DataAdapter_NFC_Tunnel_AddCmd();
 
-            bool ret = dataadda._MakeNfcReady();
-
-            return ret;
+            return dataadda._MakeNfcReady();
         }
         /// <summary>
         /// Close NFC tunnel
@@ -855,13 +853,11 @@ namespace Quabelix.TCPCommand
             try
             {
                 // Unboxing requires an actual byte; a boxed int throws and is logged as a failure.
-                byte b = (byte)(obj[0]);
-                this.SubIndex = b;
+                this.SubIndex = (byte)(obj[0]);
 
                 if (obj.Count > 1)
                 {
-                    byte rc = (byte)(obj[1]);
-                    this.NumOfReplyChars = rc;
+                    this.NumOfReplyChars = (byte)(obj[1]);
                 }
             }
             catch (Exception ex)

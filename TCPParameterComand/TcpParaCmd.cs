@@ -915,8 +915,7 @@ namespace Quabelix.TCPParameterComand
         public bool _MakeNfcReady()
         {
             DataAdapter.DataAdapter_NFC_Tunnel_AddCmd gecmd = new DataAdapter.DataAdapter_NFC_Tunnel_AddCmd();
-            bool retb = gecmd._MakeNfcReady();
-            return retb;
+            return gecmd._MakeNfcReady();
         }
 
         public void _CloseNFC()
