@@ -64,10 +64,10 @@ namespace Quabelix.AddCommand
                 }
                 else
                 { 
-                var u = new ToolKits.Tool_TransKits_Bit();
+                var trans = new ToolKits.Tool_TransKits_Bit();
                 // The start and end bits choose which bits of the byte at the offset are
                 // extracted.
-                int tmp = u._Trans_Byte_To_Bit(RecvDataDumped[p.Prop_SaveSpec_RF.SaveSpec_Offset],
+                int tmp = trans._Trans_Byte_To_Bit(RecvDataDumped[p.Prop_SaveSpec_RF.SaveSpec_Offset],
                     p.Prop_SaveSpec_RF.SaveSpec_StartBit, p.Prop_SaveSpec_RF.SaveSpec_EndBit);
                 // The extracted value is stored as a byte, so anything above 255 keeps only its
                 // low byte.

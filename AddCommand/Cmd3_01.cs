@@ -66,8 +66,8 @@ namespace Quabelix.AddCommand
                 }
                 else
                 {
-                    Tool_TransKits_Bit ttt = new Tool_TransKits_Bit();
-                    int abyte = ttt._Trans_Byte_To_Bit(
+                    Tool_TransKits_Bit trans = new Tool_TransKits_Bit();
+                    int abyte = trans._Trans_Byte_To_Bit(
                         RecvDataDumped[inprop.Prop_SaveSpec_RF.SaveSpec_Offset],
                         inprop.Prop_SaveSpec_RF.SaveSpec_StartBit, inprop.Prop_SaveSpec_RF.SaveSpec_EndBit);
                     inprop.Prop_Value = (byte)abyte;

@@ -66,15 +66,15 @@ namespace Quabelix.DataAdapter
         private void _make_buf_data_area(List<byte> block, int num)
         {
             Quabelix.ToolKits.GeLog._LogLog(this.ToString() + "  _make_buf_data_area ");
-            int num2 = 0;
+            int added = 0;
             while (true)
             {
-                if (num2 >= num)
+                if (added >= num)
                 {
                     return;
                 }
                 block.Add(0);
-                num2++;
+                added++;
             }
         }
 
@@ -242,9 +242,9 @@ namespace Quabelix.DataAdapter
             int remainbytes = 0;
             // Block count comes from the number of records supplied, while the count written to
             // the controller is realslavenum. The reread check later requires the two to match.
-            int num4 = this.slavedump_for_reread_check.Count;
+            int num_of_records = this.slavedump_for_reread_check.Count;
             ret = this._write_slvnum_tcp(ret, realslavenum, regiorfree);
-            this._calc_para_for_transmistion(ret, num4, out writetimes, out remineslaves, out remainbytes, regiorfree);
+            this._calc_para_for_transmistion(ret, num_of_records, out writetimes, out remineslaves, out remainbytes, regiorfree);
             ret = this._write_slvdata_byblock_tcp(ret, writetimes, regiorfree);
             ret = this._write_regi_is_over_flag(ret);
             ret = this._wait_for_regi_is_over_commited(ret);

@@ -540,26 +540,26 @@ namespace Quabelix.TCPParameterComand
                         // For a multi-read, the per-entry blocks start after the 10 fixed header
                         // bytes. Each block has 5 echo bytes, 4 return code bytes, a 2-byte
                         // big-endian length, then that many data bytes.
-                        int ss = 10;
+                        int pos = 10;
                        
-                        for (int jkl = 0; jkl < Indexs.Length/2; jkl++)
+                        for (int entry = 0; entry < Indexs.Length/2; entry++)
                         {
-                            int xunhuan = (RecvFrame[ss + 5 + RSP_RETURN_CODE_LEN] << 8) + RecvFrame[ss + 5 + RSP_RETURN_CODE_LEN + 1];
-                            int inde = ss + 5;
-                            int wash =ss + 5+RSP_RETURN_CODE_LEN +RSP_RETURN_DATA_LEN;
-                            ss = ss + 5 + RSP_RETURN_CODE_LEN + RSP_RETURN_DATA_LEN + xunhuan;
+                            int datalen = (RecvFrame[pos + 5 + RSP_RETURN_CODE_LEN] << 8) + RecvFrame[pos + 5 + RSP_RETURN_CODE_LEN + 1];
+                            int codepos = pos + 5;
+                            int datapos =pos + 5+RSP_RETURN_CODE_LEN +RSP_RETURN_DATA_LEN;
+                            pos = pos + 5 + RSP_RETURN_CODE_LEN + RSP_RETURN_DATA_LEN + datalen;
                             // Data is copied only when the return code is all zero. A code ending
                             // 0x80 0x12 records a single 0xff marker for that entry, and other
                             // codes add nothing, so the output can be shorter than the entry
                             // count.
-                            if (RecvFrame[inde] == 0x00 && RecvFrame[inde + 1] == 0x00 && RecvFrame[inde + 2] == 0x00 && RecvFrame[inde + 3] == 0x00)
+                            if (RecvFrame[codepos] == 0x00 && RecvFrame[codepos + 1] == 0x00 && RecvFrame[codepos + 2] == 0x00 && RecvFrame[codepos + 3] == 0x00)
                             {
-                                for (int p = 0; p < xunhuan; p++)
+                                for (int p = 0; p < datalen; p++)
                                 {
-                                    RecvDataDumped.Add(RecvFrame[wash + p]);
+                                    RecvDataDumped.Add(RecvFrame[datapos + p]);
                                 }
                             }
-                            else if (RecvFrame[inde + 2] == 0x80 && RecvFrame[inde + 3] == 0x12)
+                            else if (RecvFrame[codepos + 2] == 0x80 && RecvFrame[codepos + 3] == 0x12)
                             {
                                 RecvDataDumped.Add(0xff);  
                             }
@@ -759,16 +759,16 @@ namespace Quabelix.TCPParameterComand
         /// </summary>
         bool _verifyReplied()
         {
-            bool rrr = true;
+            bool ret = true;
             if (this.RecvFrame.Count == (this.RespondsModel_For_Checking.Count + this.NumOfReplyCharsUseful))
             {
-                rrr = _start_each_byte_check();
+                ret = _start_each_byte_check();
             }
             else
             {
-                rrr = false;
+                ret = false;
             }
-            return rrr;
+            return ret;
         }
 
         bool _start_each_byte_check()
@@ -821,29 +821,29 @@ namespace Quabelix.TCPParameterComand
             {
                 try
                 {
-                    int kkk = 0;
+                    int pos = 0;
                     List<byte> lireplys = new List<byte>();
                     lireplys.Clear();
                     List<byte> lierrorcodes = new List<byte>();
                     lierrorcodes.Clear();
                     // A multi-read is checked against the 10 fixed header bytes plus the 5 echo
                     // bytes of each entry. Return codes are collected separately.
-                    for (kkk = 0; kkk <= 9; kkk++)
+                    for (pos = 0; pos <= 9; pos++)
                     {
-                        lireplys.Add(RecvFrame[kkk]);
+                        lireplys.Add(RecvFrame[pos]);
                     }
                     for (int jj = 0; jj < Indexs.Length / 2; jj++)
                     {
                         for (int kk = 0; kk < 5; kk++)
                         {
-                            lireplys.Add(RecvFrame[kkk + kk]);
+                            lireplys.Add(RecvFrame[pos + kk]);
                         }
                         for (int kk = 0; kk < 4; kk++)
                         {
-                            lierrorcodes.Add(RecvFrame[kkk + 5 + kk]);
+                            lierrorcodes.Add(RecvFrame[pos + 5 + kk]);
                         }
-                        int xun =( RecvFrame[kkk + 5 + RSP_RETURN_CODE_LEN] << 8) + RecvFrame[kkk + 5 + RSP_RETURN_CODE_LEN + 1];
-                        kkk = kkk + 5 +RSP_RETURN_CODE_LEN+ RSP_RETURN_DATA_LEN + xun;
+                        int datalen =( RecvFrame[pos + 5 + RSP_RETURN_CODE_LEN] << 8) + RecvFrame[pos + 5 + RSP_RETURN_CODE_LEN + 1];
+                        pos = pos + 5 +RSP_RETURN_CODE_LEN+ RSP_RETURN_DATA_LEN + datalen;
                     }
                     foreach (byte s in RespondsModel_For_Checking)
                     {
