@@ -744,7 +744,7 @@ namespace Quabelix
         {
             bool ret = true;
             DataAdapter_From_File dfr = new DataAdapter_From_File();
-            ret = dfr._GetTagFromDataList(listdata, TAB.machine_name);
+            ret = dfr._WriteTagToDataList(listdata, TAB.machine_name);
             return ret;
         }
         /// <summary>

@@ -92,7 +92,7 @@ namespace Quabelix.DataAdapter
         /// Sets the tag row (block 3, 16 ASCII bytes, zero-padded, as the offline tag edit writes
         /// it) to the machine name, the tag a unit has from the factory.
         /// </summary>
-        public bool _GetTagFromDataList(List<List<byte>> rows, string machineName)
+        public bool _WriteTagToDataList(List<List<byte>> rows, string machineName)
         {
             bool ret = rows.Count > TAG_ROW && machineName != null;
             if (ret)

@@ -102,7 +102,7 @@ namespace Quabelix.Tests
             Assert.All(rows[8], b => Assert.Equal(0xFF, b));
             Assert.Equal(0, rows[7][0] & 0x80);
 
-            Assert.True(file._GetTagFromDataList(rows, "EtherNet/IP master"));
+            Assert.True(file._WriteTagToDataList(rows, "EtherNet/IP master"));
             Assert.Equal(Encoding.ASCII.GetBytes("EtherNet/IP mast"), rows[3]);
         }
 
