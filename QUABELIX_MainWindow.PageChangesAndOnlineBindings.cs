@@ -94,7 +94,7 @@ namespace Quabelix
 
             rb_SysSet.IsChecked = true;
 
-            tab3cclinksys._ClearAll(); // new added for C0161. display too long. should remove all.
+            tab3cclinksys._ClearAll(); // display too long. should remove all.
             _refreshTab3Do();
         }
 
@@ -104,7 +104,7 @@ namespace Quabelix
 
             rb_SysSet_CCLink.IsChecked = true;
 
-            tab3sys._ClearAll(); // new added for C0161. display too long. should remove all.
+            tab3sys._ClearAll(); // display too long. should remove all.
             _refreshTab3Do();
         }
 
@@ -712,7 +712,7 @@ namespace Quabelix
         }
         #endregion
 
-        #region @@@@@union step 1 - data visible / enable / qm items in left side;
+        #region @@@@@machine type - data visible / enable / qm items in left side;
 
         private void _bind_machinetype()
         {
@@ -826,7 +826,7 @@ namespace Quabelix
 
         #endregion
 
-        #region @@@@@union step 3
+        #region @@@@@master slave - radio text / slave items
         /// <summary>
         /// Both bindings follow If_Master. The converters supply the radio captions, so the labels
         /// change when the role changes.
