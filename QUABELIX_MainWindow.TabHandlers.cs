@@ -315,7 +315,7 @@ namespace Quabelix
             // anything that is not a column header is ignored.
             if (e.OriginalSource is GridViewColumnHeader)
             { 
-                GridViewColumn column = (headerClicked).Column as GridViewColumn;
+                GridViewColumn column = (headerClicked).Column;
                 if (column != null)
                 {
                     // The sort property is taken from the column's DisplayMemberBinding path, so

@@ -247,7 +247,7 @@ namespace Quabelix
                 mt = _eatator._TellMachineTypeByString(pid, idencode);
             }
             bool spc;
-            _edator._TellStandOrSpcByMachineType((MachineTypeManager.MACHINE_TYPES)mt, out spc);
+            _edator._TellStandOrSpcByMachineType(mt, out spc);
 
 
             // Inverted on purpose: the caller treats true as "special unit" and shows a warning

@@ -763,35 +763,35 @@ namespace Quabelix
             // FindName returns null for a name not in the XAML, and the assignment then throws.
             // All callers build names from 2403–2481 or ch1–ch14.
             Button tchan = grid_button_CH.FindName(chname) as Button;
-            tchan.Background = (SolidColorBrush)scbyellow;
+            tchan.Background = scbyellow;
         }
         private void _change_ch_to_gray(string chname)
         {
             Button tchan = grid_button_CH.FindName(chname) as Button;
-            tchan.Background = (SolidColorBrush)scbgray;
+            tchan.Background = scbgray;
         }
         private void _change_ch_to_high(string chname)
         {
             Button tchan = grid_button_CH.FindName(chname) as Button;
-            tchan.Background = (SolidColorBrush)scbhigh;
+            tchan.Background = scbhigh;
         }
 
         private void _change_ch_to_high_green(string chname)
         {
             Button tchan = grid_button_CH.FindName(chname) as Button;
-            tchan.Background = (SolidColorBrush)scbhighgreen;
+            tchan.Background = scbhighgreen;
         }
 
         private void _change_path_to_black(string pathname)
         {
             System.Windows.Shapes.Path tchan = cancas_fcs.FindName(pathname) as System.Windows.Shapes.Path;
-            tchan.Stroke = (SolidColorBrush)scbblack;
+            tchan.Stroke = scbblack;
         }
 
         private void _change_path_to_gray(string pathname)
         {
             System.Windows.Shapes.Path tchan = cancas_fcs.FindName(pathname) as System.Windows.Shapes.Path;
-            tchan.Stroke = (SolidColorBrush)scbgray;
+            tchan.Stroke = scbgray;
         }
         private bool _check_ch(string chname)
         {

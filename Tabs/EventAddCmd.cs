@@ -69,10 +69,10 @@ namespace Quabelix.Tabs
             string timestap = "";
             uint ptime = time;
             // Elapsed seconds shown as days and time, e.g. 90061 gives "1days 01:01:01".
-            uint ndays = (uint)ptime / (24 * 60 * 60);
-            uint nhours = (uint)(ptime - (ndays * 24 * 60 * 60)) / (60 * 60);
-            uint nminutes = (uint)(ptime - (ndays * 60 * 60 * 24) - (nhours * 60 * 60)) / 60;
-            uint nseconds = (uint)(ptime - (ndays * 60 * 60 * 24) - (nhours * 60 * 60) - (nminutes * 60));
+            uint ndays = ptime / (24 * 60 * 60);
+            uint nhours = (ptime - (ndays * 24 * 60 * 60)) / (60 * 60);
+            uint nminutes = (ptime - (ndays * 60 * 60 * 24) - (nhours * 60 * 60)) / 60;
+            uint nseconds = (ptime - (ndays * 60 * 60 * 24) - (nhours * 60 * 60) - (nminutes * 60));
             string shours=nhours.ToString();
             string sminues=nminutes.ToString();
             string sseconds=nseconds.ToString();

@@ -238,7 +238,7 @@ namespace Quabelix.Tabs
         {
             get
             {
-                int last = (int)ConstantValues.ToModule.nfc;
+                int last = ConstantValues.ToModule.nfc;
                 int mlast = new Collection_Tool_RF()._Calc_block_last(memberList);
                 return (mlast > last) ? mlast : last;
             }

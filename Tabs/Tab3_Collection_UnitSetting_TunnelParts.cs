@@ -62,7 +62,7 @@ namespace Quabelix.Tabs
                                                     (byte)7
                                                     ) 
                           { Prop_Content = new PropDef_ValueType_ComboBox()
-                                           { Options = (List<string>)(new List<string>() { "0", "1", "2", "3" }) } });
+                                           { Options = new List<string>() { "0", "1", "2", "3" } } });
 
             // Hold/clear options are localized strings, so the chosen index, not the text, is what
             // gets stored.
@@ -74,7 +74,7 @@ namespace Quabelix.Tabs
                                                     (byte)7
                                                     ) 
                           { Prop_Content = new PropDef_ValueType_ComboBox() 
-                                           { Options = (List<string>)(new List<string>() { showstr.GetString("rstr_combo_clear"), showstr.GetString("rstr_combo_hcssoftcontrol"), showstr.GetString("rstr_combo_hold") }) } });
+                                           { Options = new List<string>() { showstr.GetString("rstr_combo_clear"), showstr.GetString("rstr_combo_hcssoftcontrol"), showstr.GetString("rstr_combo_hold") } } });
         }
         #endregion Inherit Functions
 
@@ -93,12 +93,12 @@ namespace Quabelix.Tabs
         //-----------Spec Functions
         public Prop_ComboBox Wireless_Power_Tunnel
         {
-            get { return (Prop_ComboBox)ComboBox_List[index_wireless_power]; }
+            get { return ComboBox_List[index_wireless_power]; }
             set { ComboBox_List[index_wireless_power] = value; }
         }
         public Prop_ComboBox Hold_Clear_Tunnel
         {
-            get { return (Prop_ComboBox)ComboBox_List[index_hold_clear]; }
+            get { return ComboBox_List[index_hold_clear]; }
             set { ComboBox_List[index_hold_clear] = value; }
         }
 

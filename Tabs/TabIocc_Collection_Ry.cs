@@ -169,7 +169,7 @@ namespace Quabelix.Tabs
                     _updatepb();
                     ret = get_offset(ret, mastr);
                     _updatepb();
-                    TabIoccMaster master_tiocc = (TabIoccMaster)mastr;
+                    TabIoccMaster master_tiocc = mastr;
                     // The wrapped station list is rebuilt from RegistedSlaveList on every pass, so
                     // stations removed since the last read do not linger.
                     master_tiocc.registedSlaveList_New.Clear();

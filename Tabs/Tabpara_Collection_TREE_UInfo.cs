@@ -133,7 +133,7 @@ namespace Quabelix.Tabs
             Zhildren.Clear();
             foreach (ITakePartInTreeView itc in RootItems)
             {
-                Zhildren.Add((ITakePartInTreeView)itc);
+                Zhildren.Add(itc);
             }
         }
         /// <summary>
@@ -370,7 +370,7 @@ namespace Quabelix.Tabs
                     {
                         byte itm = (byte)itm_object;
                         Tool_TransKits_Bit tsj = new Tool_TransKits_Bit();
-                        for (int i = 0; i < (int)8; i++)
+                        for (int i = 0; i < 8; i++)
                         {
                             int ret_bit = tsj._Trans_Byte_To_Bit(itm, i);
                             ret_processed.Add(ret_bit);
@@ -378,7 +378,7 @@ namespace Quabelix.Tabs
                     }
                     // Starts at 1 to skip the master. A non-slave entry would fail this cast and
                     // end the check as false.
-                    for (int i = 1; i < (int)RootItems.Count; i++)
+                    for (int i = 1; i < RootItems.Count; i++)
                     {
                         Slave aslv = (Slave)RootItems[i];
                         // A channel beyond the returned bits is marked as an error, not as lost.
@@ -505,13 +505,13 @@ namespace Quabelix.Tabs
                     {
                         byte itm = (byte)itm_object;
                         Tool_TransKits_Bit tsj = new Tool_TransKits_Bit();
-                        for (int i = 0; i < (int)8; i++)
+                        for (int i = 0; i < 8; i++)
                         {
                             int ret_bit = tsj._Trans_Byte_To_Bit(itm, i);
                             ret_processed.Add(ret_bit);
                         }
                     }
-                    for (int i = 1; i < (int)RootItems.Count; i++)
+                    for (int i = 1; i < RootItems.Count; i++)
                     {
                         Slave aslv = (Slave)RootItems[i];
                         // A channel beyond the returned bits is skipped without marking.

@@ -288,7 +288,7 @@ namespace Quabelix.Tabs
 
             // Each byte is shifted into place and the results are added; no byte overlaps another,
             // so this equals a bitwise OR.
-            ret = (UInt32)((UInt32)(morelow & 0xff) + (UInt32)((UInt32)(low & 0xff) << 8) + (UInt32)((UInt32)(high & 0xff) << 16) + (UInt32)((UInt32)(morehigh & 0xff) << 24));
+            ret = ((UInt32)(morelow & 0xff) + ((UInt32)(low & 0xff) << 8) + ((UInt32)(high & 0xff) << 16) + ((UInt32)(morehigh & 0xff) << 24));
             return ret;
         }
 
