@@ -61,8 +61,7 @@ namespace Quabelix
         static public String _TellInitFileName(MachineTypeManager.MACHINE_TYPES machinetype)
         {
             string init_fileName = "dontneed";
-            bool bu = _tellInitFileDic.ContainsKey(machinetype);
-            if (bu && _tellInitFileDic[machinetype] != "dontneed")
+            if (_tellInitFileDic.ContainsKey(machinetype) && _tellInitFileDic[machinetype] != "dontneed")
             {
                 init_fileName = _tellInitFileDic[machinetype];
                 // EIPMASTER yields "ini\ini0.wsc".

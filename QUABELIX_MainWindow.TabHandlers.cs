@@ -236,11 +236,7 @@ namespace Quabelix
             string slvpidstr = "";
             if (file_read.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                List<List<byte>> temp;
-
-                
-                temp= tabwirlog.Wirelesslog.no_dummy_slavepid;
-                foreach (List<byte> n in temp)
+                foreach (List<byte> n in tabwirlog.Wirelesslog.no_dummy_slavepid)
                 {
                     // Empty entries are skipped so that reading n[0] cannot run past the end.
                     if (n.Count > 0)
@@ -555,8 +551,7 @@ namespace Quabelix
         /// </summary>
         public void _Give_Message(MessageTypes mt)
         {
-            int get = (int)mt;
-            this._GiveMessage(get);
+            this._GiveMessage((int)mt);
         }
 
 

@@ -217,10 +217,9 @@ namespace Quabelix.Tabs
                     DateTime st2 = new DateTime(1900, 1, 1, 0, 0, 0);
                     long l_1900 = st2.ToFileTimeUtc();
 
-                    long l1 = l_1900;
                     // A value at or below the 1900 FILETIME means the unit counts from zero
                     // instead of holding a real date, so it is shown as uptime.
-                    if (ll <= l1)
+                    if (ll <= l_1900)
                     {
                         long ltime = (ll - l_1601);
                         // FILETIME ticks are 100 ns, so ticks*100/1e9 gives seconds; for example
