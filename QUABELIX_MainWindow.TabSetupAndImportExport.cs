@@ -799,9 +799,9 @@ namespace Quabelix
         /// </summary>
         private bool _checkIfDoIPSettingModeExchange(List<List<byte>> import_data)
         {
-            bool AA,BB;
+            bool mst, slv;
             bool ret = false;
-            MachineTypeManager.MACHINE_TYPES ip_master = mtm._TellMachineTypeByLLB(import_data, out AA, out BB);
+            MachineTypeManager.MACHINE_TYPES ip_master = mtm._TellMachineTypeByLLB(import_data, out mst, out slv);
             bool if_ip_setting_rule = mgm._TellIfDHCPModeImportRule(ip_master, tab_com.Machine_Type);
             if (if_ip_setting_rule)
             {
@@ -825,9 +825,9 @@ namespace Quabelix
         /// </summary>
         private bool _checkIfDoSlvNumExchange(List<List<byte>> import_data)
         {
-            bool AA,BB;
+            bool mst, slv;
             bool ret = false;
-            MachineTypeManager.MACHINE_TYPES ty_slv_num_import = mtm._TellMachineTypeByLLB(import_data, out AA, out BB);
+            MachineTypeManager.MACHINE_TYPES ty_slv_num_import = mtm._TellMachineTypeByLLB(import_data, out mst, out slv);
             bool if_slv_num_rule = mgm._TellIfSlaveNumImportRule(ty_slv_num_import, tab_com.Machine_Type);
             if (if_slv_num_rule)
             {
@@ -861,9 +861,9 @@ namespace Quabelix
         /// </summary>
         private bool _checkIfDoAnaFiltIntervalExchange(List<List<byte>> import_data)
         {
-            bool AA,BB;
+            bool mst, slv;
             bool ret = false;
-            MachineTypeManager.MACHINE_TYPES ty_ana_filt_import = mtm._TellMachineTypeByLLB(import_data, out AA, out BB);
+            MachineTypeManager.MACHINE_TYPES ty_ana_filt_import = mtm._TellMachineTypeByLLB(import_data, out mst, out slv);
             bool if_ana_filt_rule = mgm._TellIfAnaFIltInternalImportRule(ty_ana_filt_import, tab_com.Machine_Type);
             if (if_ana_filt_rule)
             {
@@ -882,9 +882,9 @@ namespace Quabelix
         /// </summary>
         private bool _checkIfDoIOSizeExchange(List<List<byte>> import_data)
         {
-            bool AA,BB;
+            bool mst, slv;
             bool ret = false;
-            MachineTypeManager.MACHINE_TYPES ty_io_size_import = mtm._TellMachineTypeByLLB(import_data, out AA, out BB);
+            MachineTypeManager.MACHINE_TYPES ty_io_size_import = mtm._TellMachineTypeByLLB(import_data, out mst, out slv);
             bool if_io_size_rule = mgm._TellIfIOSizeImportRule(ty_io_size_import, tab_com.Machine_Type);
             if (if_io_size_rule)
             {

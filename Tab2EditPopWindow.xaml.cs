@@ -235,19 +235,19 @@ namespace Quabelix
             bool result = false;
 
 
-            MachineTypeManager _eatator = new MachineTypeManager();
-            MachineStandardManager _edator = new MachineStandardManager();
+            MachineTypeManager mtm = new MachineTypeManager();
+            MachineStandardManager msm = new MachineStandardManager();
 
-            MachineTypeManager.MACHINE_TYPES mt = _eatator._TellMachineTypeByString(pid, 0);
+            MachineTypeManager.MACHINE_TYPES mt = mtm._TellMachineTypeByString(pid, 0);
 
             if (mt == MachineTypeManager.MACHINE_TYPES.NOTSUPPORT)
             { //first we can't identify it;
                 int idencode = 00;
                 _getIdentifyCode(out idencode);
-                mt = _eatator._TellMachineTypeByString(pid, idencode);
+                mt = mtm._TellMachineTypeByString(pid, idencode);
             }
             bool spc;
-            _edator._TellStandOrSpcByMachineType(mt, out spc);
+            msm._TellStandOrSpcByMachineType(mt, out spc);
 
 
             // Inverted on purpose: the caller treats true as "special unit" and shows a warning

@@ -347,11 +347,11 @@ namespace Quabelix
             for (int i = 0; i < CHANNELTOTAL; i++)
             {
                 string button = "btn_fcs_" + (CHANNELSTART + i).ToString();
-                Button amaze = grid_button_CH.FindName(button) as Button;
+                Button btn = grid_button_CH.FindName(button) as Button;
                 // Background is compared by brush reference, not by color. Only channel buttons
                 // painted with this window's scbhigh or scbyellow instances count as on (flag 0).
                 // A button left with any other brush, including its XAML default, counts as off.
-                if (amaze.Background == scbhigh || amaze.Background == scbyellow)
+                if (btn.Background == scbhigh || btn.Background == scbyellow)
                 {
                     chdata.Add(0);
                 }

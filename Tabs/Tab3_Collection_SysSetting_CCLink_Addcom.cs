@@ -318,10 +318,10 @@ namespace Quabelix.Tabs
         private bool _be_sure_save_nowtime()
         {
             bool ret = true;
-            var abc = System.Windows.MessageBoxButton.YesNo;
+            var btnMessageBox = System.Windows.MessageBoxButton.YesNo;
             // The default button is No, so a dismissed or closed dialog counts as a refusal.
-            var xyz = System.Windows.MessageBox.Show(DisplayString.showstr.GetString("rstr_message_areyousure_savenowtime"), DisplayString.showstr.GetString("rstr_title_popwin_alert"), abc, MessageBoxImage.Asterisk, MessageBoxResult.No);
-            switch (xyz)
+            var rsltMessageBox = System.Windows.MessageBox.Show(DisplayString.showstr.GetString("rstr_message_areyousure_savenowtime"), DisplayString.showstr.GetString("rstr_title_popwin_alert"), btnMessageBox, MessageBoxImage.Asterisk, MessageBoxResult.No);
+            switch (rsltMessageBox)
             {
                 case MessageBoxResult.Yes:
                     ret = true;

@@ -598,13 +598,13 @@ namespace Quabelix.Tabs
         {
             if (ret)
             {
-                DataAdapter_NFC_Tunnel tuntun = new DataAdapter_NFC_Tunnel();
+                DataAdapter_NFC_Tunnel tunnel_adpt = new DataAdapter_NFC_Tunnel();
                 // This is a fixed 16-byte payload whose first byte is 0x01 and whose other bytes
                 // are zero. It is written unchanged to block 2656 on every reset.
                 List<Byte> dd = new List<Byte>() { 0x01, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0 };
                 // This uses the tunnel write that has no timeout, so this call waits until the
                 // adapter returns.
-                this.resetok = tuntun._Save_Tunnel_Data_without_timeout(2656, dd);
+                this.resetok = tunnel_adpt._Save_Tunnel_Data_without_timeout(2656, dd);
                 if (resetok)
                 {
                     ret = true;
