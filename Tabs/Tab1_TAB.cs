@@ -313,7 +313,7 @@ namespace Quabelix.Tabs
             this.update_ip_submask_in_out_from_tunnel_ok = false;
             DataAdapter_NFC_Tunnel tunnel_adpt = new DataAdapter_NFC_Tunnel();
             List<byte> retdata = new List<byte>();
-            // 2672 is the tunnel data length requested from the adapter. retdata is filled by the
+            // 2672 is the tunnel address of the 16 bytes read. retdata is filled by the
             // call and assigned to UInfo_Tunnel only on success.
             this.update_ip_submask_in_out_from_tunnel_ok = tunnel_adpt._Update_Tunnel_Data(2672, retdata);
             if (this.update_ip_submask_in_out_from_tunnel_ok)
