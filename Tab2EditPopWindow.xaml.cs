@@ -1976,9 +1976,9 @@ namespace Quabelix
                 AdModuleForTab2 ad = new AdModuleForTab2(mStructur);
                 List<object> dataAD = mStructur.slot_data;
 
-                List<List<object>> pwj = ad.getAD(dataAD, wsc, slot_no, io_size, mStructur.io);
+                List<List<object>> lines = ad.getAD(dataAD, wsc, slot_no, io_size, mStructur.io);
 
-                foreach (var ind in pwj)
+                foreach (var ind in lines)
                 {
                     addSpForEachLine(ind);
                 }
@@ -2005,23 +2005,23 @@ namespace Quabelix
         private void _addTextForEachCol(Object objlist, StackPanel sp)
         {
             List<Object> objlist2 = (List<Object>)objlist;
-            foreach (Object obgb in objlist2)
+            foreach (Object col in objlist2)
             {
-                if (obgb is string)
+                if (col is string)
                 {
                     //有string
-                    _addTextForEachCol_TITLE(sp, obgb);
+                    _addTextForEachCol_TITLE(sp, col);
                 }
-                else if (obgb is double)
+                else if (col is double)
                 {
                     if (_checkIfAtUnit())
-                        _addTextForEachCol_DATA_AT(sp, obgb);
+                        _addTextForEachCol_DATA_AT(sp, col);
                     else
-                        _addTextForEachCol_DATA(sp, obgb);
+                        _addTextForEachCol_DATA(sp, col);
                 }
-                else if (obgb is int)
+                else if (col is int)
                 {
-                    _addTextForEachCol_RAWDATA(sp, obgb);
+                    _addTextForEachCol_RAWDATA(sp, col);
                 }
                 else
                 {
@@ -2032,9 +2032,9 @@ namespace Quabelix
 
         #region display AD data region
 
-        private void _addTextForEachCol_DATA_AT(StackPanel sp, Object obgb)
+        private void _addTextForEachCol_DATA_AT(StackPanel sp, Object col)
         {
-            String s = String.Format("{0:F1}", (double)obgb);
+            String s = String.Format("{0:F1}", (double)col);
             TextBoxWithNo txtbox = new TextBoxWithNo();
             txtbox.OldString = s;
             txtbox.Margin = new Thickness(10, 5, 0, 0);
@@ -2050,9 +2050,9 @@ namespace Quabelix
             txtbox.LostFocus += new RoutedEventHandler(tbFocusLost);
             sp.Children.Add(txtbox);
         }
-        private void _addTextForEachCol_RAWDATA(StackPanel sp, Object obgb)
+        private void _addTextForEachCol_RAWDATA(StackPanel sp, Object col)
         {
-            TextBoxWithNo txtbox = new TextBoxWithNo((int)obgb);
+            TextBoxWithNo txtbox = new TextBoxWithNo((int)col);
             txtbox.Margin = new Thickness(10, 5, 0, 0);
             Binding binding = new Binding();
             binding.Path = new PropertyPath("IsChecked");
@@ -2065,9 +2065,9 @@ namespace Quabelix
             txtbox.LostFocus += new RoutedEventHandler(tbFocusLost);
             sp.Children.Add(txtbox);
         }
-        private void _addTextForEachCol_DATA(StackPanel sp, Object obgb)
+        private void _addTextForEachCol_DATA(StackPanel sp, Object col)
         {
-            String s = String.Format("{0:F}", (double)obgb);
+            String s = String.Format("{0:F}", (double)col);
             TextBoxWithNo txtbox = new TextBoxWithNo();
             txtbox.OldString = s;
             txtbox.Margin = new Thickness(10, 5, 0, 0);
@@ -2087,10 +2087,10 @@ namespace Quabelix
         {
         }
 
-        private static void _addTextForEachCol_TITLE(StackPanel sp, Object obgb)
+        private static void _addTextForEachCol_TITLE(StackPanel sp, Object col)
         {
             TextBlock tb = new TextBlock();
-            tb.Text = (string)obgb;
+            tb.Text = (string)col;
             tb.VerticalAlignment = VerticalAlignment.Center;
             tb.Margin = new Thickness(10, 5, 0, 0);
             tb.FontSize = 12;
