@@ -755,7 +755,7 @@ namespace Quabelix.MasterSlave
             treeitemindex_offset = TreeTextListFromAddCom.Count;
             /////////////////////////////////////////////
             TreeTextListFromAddCom.Add(new TDI_IO_offset());
-            TreeTextListFromAddCom.Add(new TDI_IO_sizzzz());
+            TreeTextListFromAddCom.Add(new TDI_IO_size());
             TreeTextListFromAddCom.Add(new TDI_IO_used());
             TreeTextListFromAddCom.Add(new TDI_IO_available());
             TreeTextListFromAddCom.Add(new TDI_InputData());

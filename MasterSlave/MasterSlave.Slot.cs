@@ -332,7 +332,7 @@ namespace Quabelix.MasterSlave
             TreeTextListFromAddCom.Add(new TDI_UnitStatus());
             TreeTextListFromAddCom.Add(new TDI_HCS());
             TreeTextListFromAddCom.Add(new TDI_IO_offset());
-            TreeTextListFromAddCom.Add(new TDI_IO_sizzzz());
+            TreeTextListFromAddCom.Add(new TDI_IO_size());
             TreeTextListFromAddCom.Add(new TDI_InputData(this));
             TreeTextListFromAddCom.Add(new TDI_OutputData(this));
             // Every item receives the same InfoForTDI instance, which _transStatusToTDI fills in

@@ -126,7 +126,7 @@ namespace Quabelix.MasterSlave
             {
                 show = true;
             }
-            else if (tdi is TDI_IO_sizzzz)
+            else if (tdi is TDI_IO_size)
             {
                 show = true;
             }

@@ -11,7 +11,7 @@ namespace Quabelix.TreeDetailItems
     /// Tree detail entry that shows a unit's input and output data sizes as "in / out bytes", with
     /// the label taken from the localized string table.
     /// </summary>
-    public class TDI_IO_sizzzz : TreeDetailItem
+    public class TDI_IO_size : TreeDetailItem
     {
 
         public override String Collection_Name
