@@ -208,9 +208,8 @@ namespace Quabelix.MasterSlave
 
             _addTagEditButton(lowersp);
             bool isnotadmodule;
-            // Despite the name, the value is true when the unit is not an analog module. Non-Slot
-            // units always count as "not AD".
-            isnotadmodule = _checkIfAdModule();
+            // Non-Slot units always count as "not AD".
+            isnotadmodule = _checkIfNotAdModule();
             if (isnotadmodule)
             {
                 _addAdvanceDetailButtonIfNotAdModule(lowersp);
@@ -239,7 +238,7 @@ namespace Quabelix.MasterSlave
             {
             }
         }
-        private bool _checkIfAdModule()
+        private bool _checkIfNotAdModule()
         {
             bool isnotadmodule = true;
             if (detailFromUnit is Slot)
