@@ -123,8 +123,8 @@ namespace Quabelix.MasterSlave
             int lo7_pidcode = temp + pid2_6bit;
             byte temp_byte = (byte)(lo7_pidcode & 0xff);
             string bin_lo7 = Convert.ToString(temp_byte, 2).PadLeft(8, '0');
-            ResourceManager rmanzz = new ResourceManager(typeof(MachineNameTable));
-            machineName = rmanzz.GetString("p" + bin_lo7);
+            ResourceManager rm = new ResourceManager(typeof(MachineNameTable));
+            machineName = rm.GetString("p" + bin_lo7);
 
             if (machineName == null)
             {

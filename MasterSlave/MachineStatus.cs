@@ -217,12 +217,12 @@ namespace Quabelix.MasterSlave
         static bool _checkIfChanged(List<object> status, bool if_mst, bool if_slv, MachineTypeManager.MACHINE_TYPES machine_type, string pid)
         {
             bool ans_changed = false;
-            bool changed_if_mst = ((bool)status[0] == if_mst);
-            bool changed_if_slv = ((bool)status[1] == if_slv);
+            bool same_if_mst = ((bool)status[0] == if_mst);
+            bool same_if_slv = ((bool)status[1] == if_slv);
             // The machine type is stored as a boxed enum, so both sides are compared as int.
-            bool changed_machine_type = ((int)status[2] == (int)machine_type);
-            bool changed_pid = ((string)status[3] == pid);
-            if (changed_if_mst && changed_if_slv && changed_machine_type && changed_pid)
+            bool same_machine_type = ((int)status[2] == (int)machine_type);
+            bool same_pid = ((string)status[3] == pid);
+            if (same_if_mst && same_if_slv && same_machine_type && same_pid)
             {
                 ans_changed = false;
             }

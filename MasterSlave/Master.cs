@@ -251,9 +251,9 @@ namespace Quabelix.MasterSlave
         {
             bool ret = true;
             MachineStandardManager msm = new MachineStandardManager();
-            bool ifSPC = true;
-            ret = msm._TellStandOrSpcByMachineType(MachineType, out ifSPC);
-            if (!ifSPC)
+            bool ifStandard = true;
+            ret = msm._TellStandOrSpcByMachineType(MachineType, out ifStandard);
+            if (!ifStandard)
             {
                 bool hadFind = _checkAdUnit(slot_list);
                 if (hadFind)

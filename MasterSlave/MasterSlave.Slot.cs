@@ -235,10 +235,10 @@ namespace Quabelix.MasterSlave
             TypeNameId = unit_info[0];
             // ResourceManager.GetString returns null for a missing key, so an unlisted type id
             // falls back to the unknown-type text.
-            string sss = unittablename.GetString("SlotType" + slotnostr);
-            if (sss != null)
+            string slot_type_name = unittablename.GetString("SlotType" + slotnostr);
+            if (slot_type_name != null)
             {
-                InfoForTDI.PNAME.Content = sss;
+                InfoForTDI.PNAME.Content = slot_type_name;
             }
             else
             {

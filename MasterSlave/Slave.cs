@@ -1374,21 +1374,21 @@ namespace Quabelix.MasterSlave
         /// </summary>
         public int GetSlaveCode()
         {
-            int return_equal = 0;
+            int slave_code = 0;
 
-            bool return_equal_2 = false;
+            bool layout_ok = false;
 
             List<Byte> _this = new List<byte>();
-            return_equal_2 = _make_to_regitype_data_list(_this, this.Slave_Data_List);
-            if (return_equal_2 == true)
+            layout_ok = _make_to_regitype_data_list(_this, this.Slave_Data_List);
+            if (layout_ok == true)
             {
                 for (int i = 1; i < 23; i++) // from 1 to 22
                 {
-                    return_equal += _this[i];
+                    slave_code += _this[i];
                 }
             }
 
-            return return_equal;
+            return slave_code;
         }
 
         /// <summary>

@@ -187,23 +187,23 @@ namespace Quabelix.MasterSlave
         {
             get
             {
-                bool bZero = true;
+                bool bDummy = true;
                 if (Slave_Data_List.Count != 0)
                 {
                     for (int i = 4; i < 8; i++)
                     {
                         if (Slave_Data_List[i] != 255)
                         {
-                            bZero = false;
+                            bDummy = false;
                             break;
                         }
                     }
                 }
                 else
                 {
-                    bZero = false;
+                    bDummy = false;
                 }
-                return bZero;
+                return bDummy;
             }
         }
 

@@ -64,12 +64,12 @@ namespace Quabelix.Props
         /// The add order fixes the index each getter reads: 0 block, 1 byte offset, 2 start bit, 3
         /// end bit.
         /// </summary>
-        public PropDef_SaveType_RF(int a,int b,int c,int d)
+        public PropDef_SaveType_RF(int blockindex,int byteindex,int startbit,int endbit)
         {
-            prop_SaveSpec_List.Add(a);
-            prop_SaveSpec_List.Add(b);
-            prop_SaveSpec_List.Add(c);
-            prop_SaveSpec_List.Add(d);
+            prop_SaveSpec_List.Add(blockindex);
+            prop_SaveSpec_List.Add(byteindex);
+            prop_SaveSpec_List.Add(startbit);
+            prop_SaveSpec_List.Add(endbit);
         }
  	    public int SaveSpec_Block
         {

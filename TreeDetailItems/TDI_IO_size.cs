@@ -44,7 +44,7 @@ namespace Quabelix.TreeDetailItems
         /// </summary>
         protected override Boolean _doAfterUpdate()
         {
-            bool _ret_fail = true;
+            bool _ret = true;
 
             try
             {
@@ -54,10 +54,10 @@ namespace Quabelix.TreeDetailItems
             }
             catch (Exception _e)
             {
-                _ret_fail = false;
+                _ret = false;
                 GeLog._LogLog("Fatal error in update io size " + ToString() + _e.ToString(), GeLog.LogLevels.FatalError);
             }
-            return _ret_fail;
+            return _ret;
         }
 
         protected override Boolean _updateMaster()
