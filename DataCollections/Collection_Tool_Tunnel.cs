@@ -31,7 +31,7 @@ namespace Quabelix.DataCollections
             // Unlike the write path, this query does not check the offset against clist.Count, so
             // an offset past the end throws when the query is enumerated.
             var tpropds = from p in plist2
-                          let value = (Byte)clist[p.Prop_SaveSpec_Tunnel.SaveSpec_Offset]
+                          let value = clist[p.Prop_SaveSpec_Tunnel.SaveSpec_Offset]
                           let result = new Tool_TransKits_Bit()._Trans_Byte_To_Bit(value, p.Prop_SaveSpec_Tunnel.SaveSpec_StartBit, p.Prop_SaveSpec_Tunnel.SaveSpec_EndBit)
                           select new { propd = p, prop_value = (Byte)result };
 

@@ -652,7 +652,7 @@ namespace Quabelix.MasterSlave
             {
                 if (pts.Prop_SaveSpec.SaveSpec_Offset < Slave_Data_List.Count)
                 {
-                    byte tempByte = Slave_Data_List[(int)pts.Prop_SaveSpec.SaveSpec_Offset];
+                    byte tempByte = Slave_Data_List[pts.Prop_SaveSpec.SaveSpec_Offset];
                     Quabelix.ToolKits.Tool_TransKits_Bit tkb = new Quabelix.ToolKits.Tool_TransKits_Bit();
                     pts.Prop_Value = (byte)tkb._Trans_Byte_To_Bit(tempByte, pts.Prop_SaveSpec.SaveSpec_StartBit, pts.Prop_SaveSpec.SaveSpec_EndBit);
                 }
@@ -704,10 +704,10 @@ namespace Quabelix.MasterSlave
                 // Offsets within the last nine bytes are never written back.
                 if (pts.Prop_SaveSpec.SaveSpec_Offset < Slave_Data_List.Count - CONTROL_SAVE_MEMBERLIST_LENGTH)
                 {
-                    byte tempByte = Slave_Data_List[(int)pts.Prop_SaveSpec.SaveSpec_Offset];
+                    byte tempByte = Slave_Data_List[pts.Prop_SaveSpec.SaveSpec_Offset];
                     Quabelix.ToolKits.Tool_TransKits_Bit tkb = new Quabelix.ToolKits.Tool_TransKits_Bit();
                     tempByte = (byte)tkb._Trans_Bit_To_Byte(tempByte, pts.Prop_SaveSpec.SaveSpec_StartBit, pts.Prop_SaveSpec.SaveSpec_EndBit, pts.Prop_Value);
-                    Slave_Data_List[(int)pts.Prop_SaveSpec.SaveSpec_Offset] = tempByte;
+                    Slave_Data_List[pts.Prop_SaveSpec.SaveSpec_Offset] = tempByte;
                 }
             }
         }

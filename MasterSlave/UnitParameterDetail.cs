@@ -945,8 +945,8 @@ namespace Quabelix.MasterSlave
         /// </summary>
         private void _askItemsToClear(object sender, RoutedEventArgs e)
         {
-            Button aa = (Button)sender as Button;
-            StackPanel save_sp_child_textblock = (StackPanel)(aa.Parent as StackPanel);
+            Button aa = (Button)sender;
+            StackPanel save_sp_child_textblock = aa.Parent as StackPanel;
             TextBlock ws_tbck = (TextBlock)save_sp_child_textblock.Children[0];
             string buttontext = ws_tbck.Text;
                        
