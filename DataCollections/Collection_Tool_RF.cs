@@ -182,10 +182,10 @@ namespace Quabelix.DataCollections
         public void _Init_Collection_Data_RF(List<List<byte>> collection_data_storage_list)
         {
             collection_data_storage_list.Clear();
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < PropDef_SaveType_RF.NUM_OF_RF_DUMPED; i++)
             {
                 collection_data_storage_list.Add(new List<byte>());
-                for (int j = 0; j < 16; j++)
+                for (int j = 0; j < PropDef_SaveType_RF.NUM_OF_RF_BLOCK_DATA; j++)
                 {
                     collection_data_storage_list[i].Add(0xFF);
                 }

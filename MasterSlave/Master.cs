@@ -939,14 +939,14 @@ namespace Quabelix.MasterSlave
             List<Slave> tobereMovedOutFromFreeList = new List<Slave>();
             foreach (Slave lsl in RegistedSlaveList)
             {
-                // The text of MemberList[4] is the matching key. Every free slave with the same
+                // The SlaveId member's text is the matching key. Every free slave with the same
                 // text is removed, after the loops finish.
-                Prop_Text_Tunnel lslp = (Prop_Text_Tunnel)lsl.MemberList[4];
+                Prop_Text_Tunnel lslp = (Prop_Text_Tunnel)lsl.MemberList[(int)Slave.Prop_Indexs.SlaveId];
                 string lkstr = lslp.Prop_Content.Text;
                 bool ifInFree = false;
                 foreach (Slave sl in SlaveList_Free)
                 {
-                    Prop_Text_Tunnel slp = (Prop_Text_Tunnel)sl.MemberList[4];
+                    Prop_Text_Tunnel slp = (Prop_Text_Tunnel)sl.MemberList[(int)Slave.Prop_Indexs.SlaveId];
                     if (lkstr == slp.Prop_Content.Text)
                     {
                         tobereMovedOutFromFreeList.Add(sl);
@@ -1049,14 +1049,14 @@ namespace Quabelix.MasterSlave
         }
         private void _give_message(int sn)
         {
-            if (sn != 0)
+            if (sn != (int)DataAdapter_NFC.ErrorTypes.ErrAllClear)
             {
                 try
                 {
                     // Status 0 gives no message. Status 7 is shown in yellow and all others in
                     // red. A missing progress bar or an index with no text is logged and
                     // swallowed.
-                    if (sn == 7)
+                    if (sn == (int)DataAdapter_NFC.ErrorTypes.ErrReadSlvNum)
                     {
                         progressbar._Update_Title(DataAdapter_NFC.Error_Infomation[sn], Color.FromRgb(255, 255, 0));
                     }
@@ -1110,7 +1110,7 @@ namespace Quabelix.MasterSlave
             }
             else
             {
-                ioMode = 1;
+                ioMode = REGACY_MODE;
                 ret = true;
             }
             nextTcp._CloseNFC();

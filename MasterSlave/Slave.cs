@@ -1634,7 +1634,7 @@ namespace Quabelix.MasterSlave
             }
             set
             {
-                Prop_Text tt = (Prop_Text)(memberList[0]);
+                Prop_Text tt = (Prop_Text)(memberList[index_channel_display]);
                 tt = value;
             }
         }
@@ -1686,11 +1686,11 @@ namespace Quabelix.MasterSlave
         {
             get
             {
-                return Text_List[3];
+                return Text_List[index_tbl_registed];
             }
             set
             {
-                Prop_Text tt = (Prop_Text)(memberList[3]);
+                Prop_Text tt = (Prop_Text)(memberList[index_tbl_registed]);
                 tt = value;
             }
         }

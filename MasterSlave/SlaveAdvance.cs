@@ -336,7 +336,7 @@ namespace Quabelix.MasterSlave
             set
             {
                 // This setter only rebinds a local variable and does not change the list.
-                Prop_Text p = (Prop_Text)memberList[0];
+                Prop_Text p = (Prop_Text)memberList[index_channel_display];
                 p = value;
             }
         }
@@ -449,7 +449,7 @@ namespace Quabelix.MasterSlave
                     {
                         ifRegisted = DisplayString.showstr.GetString("rstr_tbox_slvmessage_failed");//"注册失败";
                     }
-                    else if (Slave_Data_List[23] == 1)
+                    else if (Slave_Data_List[APP_WANTS_USE_ONE_BYTE_TO_SAVE_FLAG] == 1)
                     {
                         ifRegisted = DisplayString.showstr.GetString("rstr_tbox_slvmessage_wait");//"等待确认";
                     }
@@ -570,7 +570,7 @@ namespace Quabelix.MasterSlave
         {
             set
             {
-                Slave_Data_List[(int)23] = value;
+                Slave_Data_List[APP_WANTS_USE_ONE_BYTE_TO_SAVE_FLAG] = value;
             }
         }
         #endregion

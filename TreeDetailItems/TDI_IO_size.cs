@@ -50,7 +50,7 @@ namespace Quabelix.TreeDetailItems
             {
                 // Text_List[0] must hold the input size and Text_List[1] the output size, e.g. 8
                 // and 4 give "8 / 4 bytes" with the localized bytes label.
-                Text = Text_List[0].Prop_Content.Text + " / " + Text_List[1].Prop_Content.Text + " " + DisplayString.showstr.GetString("rstr_tbox_bytes");
+                Text = Text_List[index_in_points].Prop_Content.Text + " / " + Text_List[index_out_points].Prop_Content.Text + " " + DisplayString.showstr.GetString("rstr_tbox_bytes");
             }
             catch (Exception _e)
             {
@@ -69,8 +69,8 @@ namespace Quabelix.TreeDetailItems
                 // Content is unboxed as int and then narrowed to Byte, so a size above 255 wraps
                 // (256 shows as 0). A Content that is not a boxed int throws InvalidCastException,
                 // which is caught and turns the result into false.
-                Text_List[0].Prop_Value = (Byte)(int)TDIInfo_List.InNum.Content;
-                Text_List[1].Prop_Value = (Byte)(int)TDIInfo_List.OutNum.Content;
+                Text_List[index_in_points].Prop_Value = (Byte)(int)TDIInfo_List.InNum.Content;
+                Text_List[index_out_points].Prop_Value = (Byte)(int)TDIInfo_List.OutNum.Content;
             }
             catch (Exception _e)
             {
@@ -86,8 +86,8 @@ namespace Quabelix.TreeDetailItems
             bool _ret = true;
             try
             {
-                Text_List[0].Prop_Value = (Byte)(int)TDIInfo_List.InNum.Content;
-                Text_List[1].Prop_Value = (Byte)(int)TDIInfo_List.OutNum.Content;
+                Text_List[index_in_points].Prop_Value = (Byte)(int)TDIInfo_List.InNum.Content;
+                Text_List[index_out_points].Prop_Value = (Byte)(int)TDIInfo_List.OutNum.Content;
             }
             catch (Exception _e)
             {
@@ -102,8 +102,8 @@ namespace Quabelix.TreeDetailItems
             bool _ret = true;
             try
             {
-                Text_List[0].Prop_Value = (Byte)(int)TDIInfo_List.InNum.Content;
-                Text_List[1].Prop_Value = (Byte)(int)TDIInfo_List.OutNum.Content;
+                Text_List[index_in_points].Prop_Value = (Byte)(int)TDIInfo_List.InNum.Content;
+                Text_List[index_out_points].Prop_Value = (Byte)(int)TDIInfo_List.OutNum.Content;
             }
             catch (Exception _e)
             {
@@ -143,8 +143,8 @@ namespace Quabelix.TreeDetailItems
 
             try
             {
-                Text_List[0].Prop_Value = (Byte)(int)TDIInfo_List.InNum.Content;
-                Text_List[1].Prop_Value = (Byte)(int)TDIInfo_List.OutNum.Content;
+                Text_List[index_in_points].Prop_Value = (Byte)(int)TDIInfo_List.InNum.Content;
+                Text_List[index_out_points].Prop_Value = (Byte)(int)TDIInfo_List.OutNum.Content;
             }
             catch (Exception _e)
             {
