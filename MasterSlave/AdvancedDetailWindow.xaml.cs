@@ -280,11 +280,10 @@ namespace Quabelix.MasterSlave
         /// <param name="hcs_prop"></param>
         private void _refreshHCSUI(Prop_ComboBox_RF hcs_prop)
         {
-            Prop_ComboBox_RF _hcbprop = hcs_prop;
             // Values 0, 1 and 2 match the option order clear, hold, soft control given in
             // _checkHCSAllDo. The flag that turns on is set last, so two bound radio buttons are
             // never checked at once. Any other value leaves all four flags as they were.
-            switch (_hcbprop.Prop_Value)
+            switch (hcs_prop.Prop_Value)
             {
                 case 0:
                     ifCustom = false;
@@ -313,8 +312,7 @@ namespace Quabelix.MasterSlave
             if (this.ownerUnit is IHaveChannelAndSlotIndex)
             {
                 // Only units with a channel index send a parameter. Others send an empty list.
-                var args = new List<object>() { ((IHaveChannelAndSlotIndex)(this.ownerUnit)).ChannelIndex };
-                para0 = args;
+                para0 = new List<object>() { ((IHaveChannelAndSlotIndex)(this.ownerUnit)).ChannelIndex };
             }
             ret = cmd._DoCmd(true, para0, diagsta_all_or_each);
             if (ret)
@@ -529,8 +527,6 @@ namespace Quabelix.MasterSlave
         private bool _slotHCSupdate(Slot the_slot, int byte_index)
         {
             var treeid = the_slot.TreeId;
-            var slotindex = the_slot.SlotIndex;
-            var channelindex = the_slot.ChannelIndex;
 
             StackPanel panel = new StackPanel() { Orientation = Orientation.Vertical, HorizontalAlignment = HorizontalAlignment.Left };
 

@@ -425,8 +425,7 @@ namespace Quabelix.MasterSlave
                 {
                     // Unboxes a byte. An empty reply or a different boxed type throws, and the
                     // catch turns that into false.
-                    byte i = (byte)num_of_slots[0];
-                    ZhildNum = i;
+                    ZhildNum = (byte)num_of_slots[0];
                 }
                 catch (Exception er)
                 {
@@ -512,8 +511,7 @@ namespace Quabelix.MasterSlave
 
         private string decideNameByMachineType()
         {
-            string temp_name = MachineName;
-            return temp_name;
+            return MachineName;
         }
         public string TreeId
         {

@@ -135,8 +135,6 @@ namespace Quabelix.MasterSlave
         {
             get
             {
-                ObservableCollection<ITakePartInTreeView> ret = zhildren;
-
                 return zhildren;
             }
             set
@@ -657,17 +655,15 @@ namespace Quabelix.MasterSlave
         private bool _getLowerUnitQuatity(AddCmd cmd, List<object> num_of_slots, int chanin)
         {
 
-            AddCmd add_cmd = cmd;
             bool ret = true;
-            ret = add_cmd._DoCmd(true, new List<object>() { chanin }, num_of_slots);
+            ret = cmd._DoCmd(true, new List<object>() { chanin }, num_of_slots);
             if (ret)
             {
                 try
                 {
                     // The reply must box an int. Any other type, or an empty reply, logs the error
                     // and keeps the old ZhildNum.
-                    int znum = ((int)num_of_slots[0]);
-                    ZhildNum = znum;
+                    ZhildNum = (int)num_of_slots[0];
                 }
                 catch (Exception e)
                 {

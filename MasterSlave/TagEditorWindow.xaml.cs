@@ -331,8 +331,7 @@ namespace Quabelix.MasterSlave
             string valueStr = tbox_NewTag.Text;
             char[] aCharList = valueStr.ToCharArray();
             List<byte> valueList = new List<byte>();
-            int totalLen = maxLength;
-            for (int chri = 0; chri < totalLen; chri++)
+            for (int chri = 0; chri < maxLength; chri++)
             {
                 if (chri < aCharList.Length)
                 {

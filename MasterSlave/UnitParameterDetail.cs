@@ -1042,8 +1042,6 @@ namespace Quabelix.MasterSlave
                                     // never writes an empty value.
                                     if (ptt.TextValue != "" && ptt.Text != ptt.TextValue)
                                     {
-                                        string temp = ptt.Text;
-                                        
                                         ret = _askItemToSave(ret, (TreeDetailParaItem)paralist[k][l]);
                                         if (!ret) saveWritesOk = false;
                                         if (ret)

@@ -113,11 +113,9 @@ namespace Quabelix.Props
                 }
                 else if (value >= this.IndexMax)
                 {
-                    int dummy = value;
-
                     GeLog._LogLog(this.ToString() + " " +
                                     DisplayString.showstr.GetString("rstr_message_combo_select_error")
-                                    + dummy.ToString() + " / " + this.IndexMax.ToString(),
+                                    + value.ToString() + " / " + this.IndexMax.ToString(),
                                     GeLog.LogLevels.PredefinedError);
 
                     // An out-of-range index clears the selection but leaves value_Storage holding
