@@ -44,21 +44,21 @@ namespace Quabelix.AnalogModule
         /// 将写入到模块的信息转化为原始数据的格式
         /// </summary>
         /// <param name="savelist"></param>
-        /// <param name="p1">wsc 机器的通道</param>
-        /// <param name="p2">原始槽位的位置</param>
-        /// <param name="p3">io_size 模块大小</param>
-        /// <param name="p4">槽位号</param>
+        /// <param name="wsc">wsc 机器的通道</param>
+        /// <param name="slot_no">原始槽位的位置</param>
+        /// <param name="io_size">io_size 模块大小</param>
+        /// <param name="start_position">槽位号</param>
         /// <param name="data_write">转化后的数据</param>
         /// <param name="overRange">转化的数据是否越界</param>
         /// <returns></returns>
-        internal static bool _EnforceAD(List<List<object>> savelist, int p1, int p2, int p3, int p4, List<object> data_write,ref bool overRange)
+        internal static bool _EnforceAD(List<List<object>> savelist, int wsc, int slot_no, int io_size, int start_position, List<object> data_write,ref bool overRange)
         {
             // Static, so it needs no InfoStructur. The caller supplies all slot and size values as
-            // p1 to p4.
+            // arguments.
             AnalogSlotData aDObject = new AnalogSlotData();
            // overRange is set by the converter. The caller must check it as well as the returned
            // flag.
-           bool result= aDObject._makeDataForWrite(savelist, p1, p2, p3, p4, data_write,ref overRange);
+           bool result= aDObject._makeDataForWrite(savelist, wsc, slot_no, io_size, start_position, data_write,ref overRange);
            return result;
         }
     }

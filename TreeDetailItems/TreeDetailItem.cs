@@ -311,27 +311,27 @@ namespace Quabelix.TreeDetailItems
                 int channel = (int)TDIInfo_List.Channel.Content;
                 // The channel is put in front of the members so the command gets it as its first
                 // argument; the returned values still land in MemberList itself.
-                List<object> pp = new List<object>(MemberList);
-                pp.Insert(0, channel);
-                ret = cmd._DoCmd(ret, pp, MemberList);
+                List<object> inputs = new List<object>(MemberList);
+                inputs.Insert(0, channel);
+                ret = cmd._DoCmd(ret, inputs, MemberList);
                 if (ret)
                 {
                     foreach (var item in MemberList)
                     {
                         if (item is Prop_Text_RF)
                         {
-                            Prop_Text_RF uu = (Prop_Text_RF)item;
+                            Prop_Text_RF text_rf = (Prop_Text_RF)item;
                             // Props with a value of zero are skipped, so empty parts of the tag
                             // add nothing to the joined text.
-                            if (uu.Prop_Value != 0)
-                                sb.Append(uu.Text);
+                            if (text_rf.Prop_Value != 0)
+                                sb.Append(text_rf.Text);
                         }
                     }
                     // The last member is the "TAG" prop added after the fifteen text props, so it
                     // receives the joined tag text.
-                    IText ret3 = (IText)MemberList[MemberList.Count - 1];
-                    ret3.Text = sb.ToString();
-                    Text = ret3.Text;
+                    IText tag_prop = (IText)MemberList[MemberList.Count - 1];
+                    tag_prop.Text = sb.ToString();
+                    Text = tag_prop.Text;
                 }
             }
             catch (Exception ex)
@@ -360,18 +360,18 @@ namespace Quabelix.TreeDetailItems
                     {
                         if (item is Prop_Text_RF)
                         {
-                            Prop_Text_RF uu = (Prop_Text_RF)item;
-                            if (uu.Prop_Value != 0)
-                                sb.Append(uu.Text);
+                            Prop_Text_RF text_rf = (Prop_Text_RF)item;
+                            if (text_rf.Prop_Value != 0)
+                                sb.Append(text_rf.Text);
                         }                        
                         tempcount++;
                     }
                     DebugKits._DummyMethod (tempcount);
                     // Same joining as for a module slave: the text of the non-zero props goes into
                     // the final "TAG" prop and then into Text.
-                    IText ret3 = (IText)MemberList[MemberList.Count - 1];
-                    ret3.Text = sb.ToString();
-                    Text = ret3.Text ;
+                    IText tag_prop = (IText)MemberList[MemberList.Count - 1];
+                    tag_prop.Text = sb.ToString();
+                    Text = tag_prop.Text ;
                 }
             }
             catch (Exception ex)
