@@ -45,7 +45,7 @@ namespace Quabelix.AddCommand
         // No sibling class or caller gives these values; none is sent by a job the program runs
         // (Cmd2_53/54/67/73 have no callers, Cmd2_89-92 only TDPI items nothing creates).
         // The split device-id reads take the next free entries after their tables: port table
-        // 0..8 (device id 8, TreeDetailParaItem_24), slot table 0..0x0B (TDPI_IOLinkStateforRFTimeout).
+        // 0..8 (device id 8, TDPI_DeviceIdStatus), slot table 0..0x0B (TDPI_IOLinkStateforRFTimeout).
         RDPORT_DIA_DEVICE_ID_BYTE_0_1 = 0x09,
         RDPORT_DIA_DEVICE_ID_BYTE_2_3 = 0x0A,
         RDSLOT_PARA_DEVICE_ID_BYTE_0_1 = 0x0C,
