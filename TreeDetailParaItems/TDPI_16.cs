@@ -171,7 +171,7 @@ namespace Quabelix.TreeDetailParaItems
             ret = cmd._DoCmd(ret, new List<object>() { 
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
                     (byte)gridnum,      //點
-                    (byte)fmt },
+                    fmt },
                    Datlist);
             if (ret == true)
             {
@@ -236,7 +236,7 @@ namespace Quabelix.TreeDetailParaItems
             ret = cmd._DoCmd(ret, new List<object>() {
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
                     (byte)gridnum,      //點
-                    (byte)fmt,      //強制復位
+                    fmt,      //強制復位
                     (byte)0
                 },
                 Datlist);
@@ -441,8 +441,8 @@ namespace Quabelix.TreeDetailParaItems
 
             ret = cmd._DoCmd(ret, new List<object>() { 
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
-                    (byte)gridnum,      //點
-                    (byte)fmt },
+                    gridnum,      //點
+                    fmt },
                    Datlist);
             if (ret == true)
             {
@@ -509,8 +509,8 @@ namespace Quabelix.TreeDetailParaItems
 
             ret = cmd._DoCmd(ret, new List<object>() {
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
-                    (byte)gridnum,      //點
-                    (byte)fmt,      //強制復位
+                    gridnum,      //點
+                    fmt,      //強制復位
                     value2,value1
                 },
                 Datlist);
@@ -735,8 +735,8 @@ namespace Quabelix.TreeDetailParaItems
 
             ret = cmd._DoCmd(ret, new List<object>() { 
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
-                    (byte)gridnum,      //點
-                    (byte)fmt },
+                    gridnum,      //點
+                    fmt },
                    Datlist);
             if (ret == true)
             {
@@ -799,8 +799,8 @@ namespace Quabelix.TreeDetailParaItems
 
             ret = cmd._DoCmd(ret, new List<object>() {
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
-                    (byte)gridnum,      //點
-                    (byte)fmt,      //強制復位
+                    gridnum,      //點
+                    fmt,      //強制復位
                     value2,value1
                 },
                 Datlist);
@@ -1004,7 +1004,7 @@ namespace Quabelix.TreeDetailParaItems
             ret = cmd._DoCmd(ret, new List<object>() { 
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
                     (byte)gridnum,      //點
-                    (byte)fmt },
+                    fmt },
                    Datlist);
             if (ret == true)
             {
@@ -1065,7 +1065,7 @@ namespace Quabelix.TreeDetailParaItems
             ret = cmd._DoCmd(ret, new List<object>() {
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
                     (byte)gridnum,      //點
-                    (byte)fmt,      //強制復位
+                    fmt,      //強制復位
                     (byte)0
                 },
                 Datlist);
@@ -1249,7 +1249,7 @@ namespace Quabelix.TreeDetailParaItems
             ret = cmd._DoCmd(ret, new List<object>() { 
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
                     (byte)gridnum,      //點
-                    (byte)fmt },
+                    fmt },
                    Datlist);
             if (ret == true)
             {
@@ -1308,7 +1308,7 @@ namespace Quabelix.TreeDetailParaItems
             ret = cmd._DoCmd(ret, new List<object>() {
                     new byte[] { (byte)chnum, (byte)(slotnum + 1) },  //Loop/設備號碼
                     (byte)gridnum,      //點
-                    (byte)fmt,      //強制復位
+                    fmt,      //強制復位
                     (byte)0
                 },
                 Datlist);

@@ -187,7 +187,7 @@ namespace Quabelix.TreeDetailParaItems
 
                     // Example: with bits01 = 0xA5 and status 0, the result is 0x25. With status 1,
                     // it is 0xA5.
-                    byte newbits01 = (byte)(bits27 + (((byte)ucStatus) << 7));
+                    byte newbits01 = (byte)(bits27 + (ucStatus << 7));
                     // Byte 2 is sent back unchanged so that this write leaves it as it was.
                     byte curAmsStatus = (byte)adResponseData[2];
 
@@ -467,7 +467,7 @@ namespace Quabelix.TreeDetailParaItems
                     byte bits01 = (byte)adResponseData[1];
                     byte bits27 = (byte)(bits01 & (byte)0x7f);
 
-                    byte newbits01 = (byte)(bits27 + (((byte)ucStatus) << 7));
+                    byte newbits01 = (byte)(bits27 + (ucStatus << 7));
                     byte curAmsStatus = (byte)adResponseData[2];
 
                     List<object> CMD_77Ret = new List<object>();
@@ -778,7 +778,7 @@ namespace Quabelix.TreeDetailParaItems
                     byte bits27 = (byte)(bits01 & (byte)0x7f);
 
                     // Example: with bits01 = 0x7F and status 1, the result is 0xFF.
-                    byte newbits01 = (byte)(bits27 + (((byte)ucStatus) << 7));
+                    byte newbits01 = (byte)(bits27 + (ucStatus << 7));
                     byte curAmsStatus = (byte)adResponseData[2];
 
                     List<object> CMD_77Ret = new List<object>();
