@@ -388,7 +388,7 @@ namespace Quabelix.Tabs
             slaves_in_regi_but_not_in_free_list.Clear();
 
             List<MasterSlave.SlaveAdvance> frees_to_remove = new List<MasterSlave.SlaveAdvance>();
-            // A registered unit is matched to free units by the channel text in MemberList[4];
+            // A registered unit is matched to free units by the slave id text in MemberList[4];
             // every free unit sharing that text is dropped from the free list, and a registered
             // unit with no such match is recorded as registered but not seen in the free list.
             foreach (var regi_slave in RegistedSlaveList)
