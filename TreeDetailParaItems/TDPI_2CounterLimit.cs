@@ -198,7 +198,7 @@ namespace Quabelix.TreeDetailParaItems
             int ch = (int)TDIInfo_List.Channel.Content;
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int dataindex = 2;
-            int i_datavalue = System.Convert.ToUInt16(TextValue,10);
+            int i_datavalue = System.Convert.ToUInt16(TextValue);
             byte blsb = (byte)(i_datavalue&0xFF);
             // Splits the value big-endian, e.g. 65000 = 0xFDE8 gives bmsb 0xFD, blsb 0xE8, and the
             // bytes are sent MSB first.
@@ -236,7 +236,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int dataindex = 2;
             byte group = 0x00;
-            int i_datavalue = System.Convert.ToUInt16(TextValue, 10);
+            int i_datavalue = System.Convert.ToUInt16(TextValue);
             byte blsb = (byte)(i_datavalue & 0xFF);
             byte bmsb = (byte)((i_datavalue & 0xFF00) >> 8);
 

@@ -253,7 +253,7 @@ namespace Quabelix.TreeDetailParaItems
             int ch = (int)TDIInfo_List.Channel.Content;
             int sl = (int)TDIInfo_List.SlotIndex.Content;
             int cnt = 3;
-            int cnt_val = (int)Convert.ToUInt16(TextValue,10);
+            int cnt_val = (int)Convert.ToUInt16(TextValue);
             // Splits the value into two bytes, so 1000 becomes hi 0x03 and low 0xE8.
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
@@ -295,7 +295,7 @@ namespace Quabelix.TreeDetailParaItems
             int cnt = 3;
             byte adr = 0;
             // This value has been range checked by _checkinput before this call.
-            int cnt_val = (int)Convert.ToUInt16(TextValue, 10);
+            int cnt_val = (int)Convert.ToUInt16(TextValue);
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
             ret = cmd._DoCmd(ret, new List<object>() { new byte[] { (byte)ch, (byte)(sl+1) }, (byte)cnt, (byte)adr, hi_val, low_val}, outobj);

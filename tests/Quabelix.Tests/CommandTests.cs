@@ -6,6 +6,8 @@ using Quabelix.MasterSlave;
 using Quabelix.Tabs;
 using Quabelix.TCPCommand;
 using Quabelix.TCPParameterComand;
+using Quabelix.TreeDefinition;
+using Quabelix.TreeDetailParaItems;
 using Xunit;
 
 namespace Quabelix.Tests
@@ -125,6 +127,24 @@ namespace Quabelix.Tests
             ParaR other = new ParaR();
             other.Frame(new byte[] { 2, 7 }, (byte)2, (byte)0);
             Assert.False(other.Reply(reply, data));
+        }
+
+        // "100 " passes the counter limit check (int.TryParse takes the blanks) and must reach the
+        // command, not throw in the save's conversion. Headless the send then stops in
+        // DataAdapter_NFC (WPF), so only the conversion is checked here.
+        [Fact]
+        public void CounterLimitSave_TakesTheBlanksTheCheckLetThrough()
+        {
+            foreach (TreeDetailParaItem item in new TreeDetailParaItem[] { new TDPI_2CounterLimit(), new TDPI_3CounterLimit() })
+            {
+                item.TDIInfo_List.Channel.Content = 2;
+                item.TDIInfo_List.SlotIndex.Content = 5;
+                item.TextValue = "100 ";
+                item.TDIInfo_List.UnitType.Content = TreeDef.TreeConstructTypes.SLOT_MASTER;
+                Assert.IsNotType<System.FormatException>(Record.Exception(() => item._Save(true)));
+                item.TDIInfo_List.UnitType.Content = TreeDef.TreeConstructTypes.SLOT_MSLAVE;
+                Assert.IsNotType<System.FormatException>(Record.Exception(() => item._SaveTCP(true)));
+            }
         }
 
         // A CC-Link master found by a page's read: the slave commands made after it go to
