@@ -251,7 +251,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // ToUInt16 matches the unsigned range. The check before it has already limited input
             // to at most 65000.
-            UInt16 su16 = Convert.ToUInt16(TextValue, 10);
+            UInt16 su16 = Convert.ToUInt16(TextValue);
             byte lsb = (byte)(su16 & 0x00ff);
             byte msb = (byte)((su16 & 0xff00) >> 8);
 
@@ -298,7 +298,7 @@ namespace Quabelix.TreeDetailParaItems
             byte lsb = (byte)0x00;
             byte msb = (byte)0x00;
 
-            UInt16 su16 = Convert.ToUInt16(TextValue, 10);
+            UInt16 su16 = Convert.ToUInt16(TextValue);
             byte lsb1 = (byte)(su16 & 0x00ff);
             byte msb1 = (byte)((su16 & 0xff00) >> 8);
 

@@ -251,7 +251,7 @@ namespace Quabelix.TreeDetailParaItems
             int Channel = (int)TDIInfo_List.Channel.Content;
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int Command = 0x08;
-            int Hvalue = Convert.ToUInt16(this.TextValue, 10);
+            int Hvalue = Convert.ToUInt16(this.TextValue);
             byte LowValue = (byte)(Hvalue & 0xFF);
             // Example: 1000 becomes high byte 0x03 and low byte 0xE8, sent high byte first.
             byte HighValue = (byte)((Hvalue & 0xFF00) >> 8);
@@ -299,7 +299,7 @@ namespace Quabelix.TreeDetailParaItems
             byte Parameter = 0x00;
             byte exPara = 0x00;
 
-            int src = System.Convert.ToUInt16(this.TextValue, 10);
+            int src = System.Convert.ToUInt16(this.TextValue);
             byte dstL = (byte)(src & 0xFF);
             byte dstH = (byte)((src & 0xFF00) >> 8);
 

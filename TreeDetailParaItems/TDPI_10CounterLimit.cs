@@ -151,7 +151,7 @@ namespace Quabelix.TreeDetailParaItems
             int VParaIndex = 10;
             // Convert.ToUInt16 throws on values over 65535 or on text that is not a number, so
             // _checkinput must run first to limit the range.
-            UInt16 counts = (UInt16)(Convert.ToUInt16(TextValue, 10));
+            UInt16 counts = (UInt16)(Convert.ToUInt16(TextValue));
             byte low = (byte)(counts & 0xFF);
             // For example, 65000 becomes high 0xFD and low 0xE8.
             byte high = (byte)((counts & 0xFF00) >> 8);
@@ -182,7 +182,7 @@ namespace Quabelix.TreeDetailParaItems
             int VPara = 10;
             byte subindex = (byte)0;// output
             {
-                UInt16 counts = (UInt16)(Convert.ToUInt16(TextValue, 10));
+                UInt16 counts = (UInt16)(Convert.ToUInt16(TextValue));
                 byte low = (byte)(counts & 0xFF);
                 byte high = (byte)((counts & 0xFF00) >> 8);
                 TcpRet = _Command._DoCmd(TcpRet, new List<object>() { new byte[] { (byte)VChannel, (byte)(VSlot + 1) }, (byte)VPara, subindex, high, low }, VCommandBack);
@@ -352,7 +352,7 @@ namespace Quabelix.TreeDetailParaItems
             int VSlot = (int)TDIInfo_List.SlotIndex.Content;
             int VParaIndex = 10;
             // Throws above 65535. _checkinput limits serial input to 65000.
-            UInt16 counts = (UInt16)(Convert.ToUInt16(TextValue, 10));
+            UInt16 counts = (UInt16)(Convert.ToUInt16(TextValue));
             byte low = (byte)(counts & 0xFF);
             byte high = (byte)((counts & 0xFF00) >> 8);
             TcpRet = _Command._DoCmd(TcpRet, new List<object>() { VChannel, VSlot, VParaIndex, high, low }, VSaveList);
@@ -377,7 +377,7 @@ namespace Quabelix.TreeDetailParaItems
             int VPara = 10;
             byte subindex = (byte)0;// output
             {
-                UInt16 counts = (UInt16)(Convert.ToUInt16(TextValue, 10));
+                UInt16 counts = (UInt16)(Convert.ToUInt16(TextValue));
                 byte low = (byte)(counts & 0xFF);
                 byte high = (byte)((counts & 0xFF00) >> 8);
                 // The byte order is high then low. For example, 1000 is sent as 0x03 0xE8.

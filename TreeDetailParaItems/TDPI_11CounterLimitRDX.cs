@@ -209,7 +209,7 @@ namespace Quabelix.TreeDetailParaItems
             int CHNum = 11;
             // Parsed as a base-10 UInt16, so text above 65535 or not a number throws instead of
             // returning false.
-            int num = Convert.ToUInt16(this.TextValue, 10);
+            int num = Convert.ToUInt16(this.TextValue);
             // The limit is sent as a high byte then a low byte. Example: 1000 is 0x03E8, giving d1
             // = 0x03 and d0 = 0xE8.
             byte d0 = (byte)(num & 0xFF);
@@ -249,7 +249,7 @@ namespace Quabelix.TreeDetailParaItems
             int SlotIndex = (int)base.TDIInfo_List.SlotIndex.Content;
             byte CHNum = 11;
             byte ZeroData = 0; // ダミー
-            int num = Convert.ToUInt16(this.TextValue, 10);
+            int num = Convert.ToUInt16(this.TextValue);
             byte d0 = (byte)(num & 0xFF);
             byte d1 = (byte)((num & 0xFF00) >> 8);
             ret = TcpPara02_W._DoCmd(ret,

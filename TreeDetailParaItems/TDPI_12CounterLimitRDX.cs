@@ -182,7 +182,7 @@ namespace Quabelix.TreeDetailParaItems
             int d1 = 12;
             // ToUInt16 throws on text that is not a number or is above 65535. 65000 fits in two
             // bytes.
-            int vv = Convert.ToUInt16(TextValue, 10);
+            int vv = Convert.ToUInt16(TextValue);
             // Splits the value high byte first. Example: 500 gives d2 0x01 and d3 0xF4.
             byte d3 = (byte)(vv & 0xFF);
             byte d2 = (byte)((vv & 0xFF00) >> 8);
@@ -218,7 +218,7 @@ namespace Quabelix.TreeDetailParaItems
             int d1 = 12;
             byte d2 = 0;
             // The 1 to 65000 check runs in the caller before this is reached.
-            int vv = Convert.ToUInt16(TextValue, 10);
+            int vv = Convert.ToUInt16(TextValue);
             byte d4 = (byte)(vv & 0xFF);
             byte d3 = (byte)((vv & 0xFF00) >> 8);
             ret = obj._DoCmd( ret, new List<object> { new byte[] { (byte)ch, (byte)(slot + 1) }, (byte)d1, d2, d3, d4 }, retusbdata );

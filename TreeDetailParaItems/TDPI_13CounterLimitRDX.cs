@@ -224,7 +224,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // ToUInt16 throws on empty, non-numeric or over-65535 text, so a bad value stops here
             // before anything is sent.
-            var setval = Convert.ToUInt16(TextValue, 10);
+            var setval = Convert.ToUInt16(TextValue);
             // The value is split high then low for the command; 65000 becomes 0xFD and 0xE8.
             byte setvall = (byte)(setval & 0x00FF);
             byte setvalh = (byte)((setval & 0xFF00) >> 8);
@@ -264,7 +264,7 @@ namespace Quabelix.TreeDetailParaItems
             int iitemadd = 13;
 
             byte subcodeadd = 0;
-            var setval = Convert.ToUInt16(TextValue, 10);
+            var setval = Convert.ToUInt16(TextValue);
             byte setvall = (byte)(setval & 0x00FF);
             byte setvalh = (byte)((setval & 0xFF00) >> 8);
 

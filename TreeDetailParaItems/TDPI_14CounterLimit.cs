@@ -214,7 +214,7 @@ namespace Quabelix.TreeDetailParaItems
             int iitemadd = 14;
 
             // Parsing throws on empty or non-numeric text and above 65535.
-            var setval = Convert.ToUInt16(TextValue, 10);
+            var setval = Convert.ToUInt16(TextValue);
             byte setvall = (byte)(setval & 0x00FF);
             byte setvalh = (byte)((setval & 0xFF00) >> 8);
 
@@ -251,7 +251,7 @@ namespace Quabelix.TreeDetailParaItems
             int iitemadd = 14;
 
             byte subcodeadd = 0;
-            var setval = Convert.ToUInt16(TextValue, 10);
+            var setval = Convert.ToUInt16(TextValue);
             byte setvall = (byte)(setval & 0x00FF);
             byte setvalh = (byte)((setval & 0xFF00) >> 8);
 

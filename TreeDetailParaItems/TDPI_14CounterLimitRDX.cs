@@ -212,7 +212,7 @@ namespace Quabelix.TreeDetailParaItems
             int iitemadd = 14;
 
             // Throws on empty, non-numeric, or above 65535 input before any command is built.
-            var setval = Convert.ToUInt16(TextValue, 10);
+            var setval = Convert.ToUInt16(TextValue);
             // Low and high bytes are sent high first; 1000 becomes 0x03 then 0xE8.
             byte setvall = (byte)(setval & 0x00FF);
             byte setvalh = (byte)((setval & 0xFF00) >> 8);
@@ -250,7 +250,7 @@ namespace Quabelix.TreeDetailParaItems
             int iitemadd = 14;
 
             byte subcodeadd = 0;
-            var setval = Convert.ToUInt16(TextValue, 10);
+            var setval = Convert.ToUInt16(TextValue);
             byte setvall = (byte)(setval & 0x00FF);
             byte setvalh = (byte)((setval & 0xFF00) >> 8);
 

@@ -206,7 +206,7 @@ namespace Quabelix.TreeDetailParaItems
             int addr = 15;
             // ToUInt16 throws on non-numeric text or on values outside 0 to 65535. Empty text
             // gives 0.
-            int val = System.Convert.ToUInt16(TextValue, 10);
+            int val = System.Convert.ToUInt16(TextValue);
             // Split into high byte a and low byte b. For example, 65000 gives a=0xFD and b=0xE8,
             // sent in the order a, b.
             byte b = (byte)((val & 0xff));
@@ -252,7 +252,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             byte addr = 15;
             byte item = 0x0;
-            int val = System.Convert.ToUInt16(TextValue, 10);
+            int val = System.Convert.ToUInt16(TextValue);
             byte b = (byte)((val & 0xff));
             byte a = (byte)((val & 0xff00) >> 8);
             #endregion

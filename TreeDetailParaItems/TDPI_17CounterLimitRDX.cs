@@ -201,7 +201,7 @@ namespace Quabelix.TreeDetailParaItems
             Int32 slotindex = (Int32)TDIInfo_List.SlotIndex.Content;
             Int32 ch_index = (17);
             // Convert.ToUInt16 throws on text that is not a number from 0 to 65535.
-            UInt16 value = Convert.ToUInt16(TextValue, 10);
+            UInt16 value = Convert.ToUInt16(TextValue);
             // Example: 65000 is 0xFDE8, so the low byte is 0xE8 and the high byte is 0xFD.
             Byte value_l = (byte)((value & 0x00FF));
             Byte value_h = (byte)((value & 0xFF00) >> 8);
@@ -236,7 +236,7 @@ namespace Quabelix.TreeDetailParaItems
             Int32 channel = (Int32)TDIInfo_List.Channel.Content;
             Int32 slotindex = (Int32)TDIInfo_List.SlotIndex.Content;
             Int32 ch_index = (17);
-            UInt16 value = Convert.ToUInt16(TextValue, 10);
+            UInt16 value = Convert.ToUInt16(TextValue);
             Byte value_l = (byte)((value & 0x00FF));
             Byte value_h = (byte)((value & 0xFF00) >> 8);
 

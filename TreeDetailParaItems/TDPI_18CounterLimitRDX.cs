@@ -200,7 +200,7 @@ namespace Quabelix.TreeDetailParaItems
             int cmdidx = 18;
             // Convert.ToUInt16 throws above 65535 or on non-numeric text. The value is split high
             // byte first: 65000 gives 0xFD then 0xE8.
-            int cmddat = Convert.ToUInt16(TextValue, 10);
+            int cmddat = Convert.ToUInt16(TextValue);
             byte cmddat_low = (byte)(cmddat & 0xFF);
             byte cmddat_high = (byte)((cmddat & 0xFF00)>>8);
 
@@ -237,7 +237,7 @@ namespace Quabelix.TreeDetailParaItems
 
             int cmdidx = 18;
             byte cmddat1 = 0;
-            int cmddat = Convert.ToUInt16(TextValue, 10);
+            int cmddat = Convert.ToUInt16(TextValue);
             byte cmddat_low = (byte)(cmddat & 0xFF);
             byte cmddat_high = (byte)((cmddat & 0xFF00) >> 8);
             bret = cmd_call._DoCmd(bret, new List<Object>() { new byte[]{(byte)ch, (byte)(ss+1)}, (byte)cmdidx, cmddat1, cmddat_high, cmddat_low }, retData);

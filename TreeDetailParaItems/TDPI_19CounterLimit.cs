@@ -200,7 +200,7 @@ namespace Quabelix.TreeDetailParaItems
             int cmdidx = 19;
             // Convert.ToUInt16 throws above 65535 or on non-numeric text. Example: 1000 is sent as
             // high 0x03 then low 0xE8.
-            int cmddat = Convert.ToUInt16(TextValue, 10);
+            int cmddat = Convert.ToUInt16(TextValue);
             byte cmddat_low = (byte)(cmddat & 0xFF);
             byte cmddat_high = (byte)((cmddat & 0xFF00)>>8);
 
@@ -236,7 +236,7 @@ namespace Quabelix.TreeDetailParaItems
 
             int cmdidx = 19;
             byte cmddat1 = 0;
-            int cmddat = Convert.ToUInt16(TextValue, 10);
+            int cmddat = Convert.ToUInt16(TextValue);
             byte cmddat_low = (byte)(cmddat & 0xFF);
             byte cmddat_high = (byte)((cmddat & 0xFF00) >> 8);
             bret = cmd_call._DoCmd(bret, new List<Object>() { new byte[]{(byte)ch, (byte)(ss+1)}, (byte)cmdidx, cmddat1, cmddat_high, cmddat_low }, retData);

@@ -225,7 +225,7 @@ namespace Quabelix.TreeDetailParaItems
             int slave_index = 0x09;
             // ToUInt16 throws for text outside 0..65535, which _checkinput already rules out for
             // the save paths.
-            UInt16 threshold = System.Convert.ToUInt16(TextValue, 10);
+            UInt16 threshold = System.Convert.ToUInt16(TextValue);
             byte threshold_lb = (byte)(threshold & 0x00ff);
             // Example: 65000 (0xFDE8) gives high byte 0xFD and low byte 0xE8.
             byte threshold_hb = (byte)((threshold & 0xff00) >> 8);
@@ -287,7 +287,7 @@ namespace Quabelix.TreeDetailParaItems
             int slave_index = 9;
             byte onlyread = (byte)0;
 
-            UInt16 threshold = System.Convert.ToUInt16(TextValue, 10);
+            UInt16 threshold = System.Convert.ToUInt16(TextValue);
             byte threshold_lb = (byte)(threshold & 0x00ff);
             byte threshold_hb = (byte)((threshold & 0xff00) >> 8);
             ret = cmd2._DoCmd(ret,

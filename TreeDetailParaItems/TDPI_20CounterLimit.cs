@@ -213,7 +213,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Throws if TextValue is not a number or lies outside 0 to 65535, so an unparsable
             // entry fails as an exception instead of a false return.
-            int setvalue = Convert.ToUInt16(TextValue, 10);
+            int setvalue = Convert.ToUInt16(TextValue);
             // The value splits into two bytes, e.g. 65000 (0xFDE8) gives valueH 0xFD and valueL
             // 0xE8; valueH is sent first.
             byte valueL = (byte)((setvalue & 0x00ff) >> 0);
@@ -255,7 +255,7 @@ namespace Quabelix.TreeDetailParaItems
 
             byte ipage = 0;
 
-            int setvalue = Convert.ToUInt16(TextValue, 10);
+            int setvalue = Convert.ToUInt16(TextValue);
             byte valueL = (byte)((setvalue & 0x00ff) >> 0);
             byte valueH = (byte)((setvalue & 0xff00) >> 8);
 

@@ -217,7 +217,7 @@ namespace Quabelix.TreeDetailParaItems
             int unit = 20;
 
             // Throws on input that is not a number or falls outside 0 to 65535.
-            int setvalue = Convert.ToUInt16(TextValue, 10);
+            int setvalue = Convert.ToUInt16(TextValue);
             byte valueL = (byte)((setvalue & 0x00ff) >> 0);
             // High byte, e.g. 1000 gives valueH 0x03 and valueL 0xE8.
             byte valueH = (byte)((setvalue & 0xff00) >> 8);
@@ -256,7 +256,7 @@ namespace Quabelix.TreeDetailParaItems
 
             byte ipage = 0;
 
-            int setvalue = Convert.ToUInt16(TextValue, 10);
+            int setvalue = Convert.ToUInt16(TextValue);
             byte valueL = (byte)((setvalue & 0x00ff) >> 0);
             byte valueH = (byte)((setvalue & 0xff00) >> 8);
 

@@ -239,7 +239,7 @@ namespace Quabelix.TreeDetailParaItems
             int iItemNo = 21;
             // This throws FormatException on empty or non-numeric text and OverflowException above
             // 65535.
-            UInt16 iValue = System.Convert.ToUInt16(this.TextValue, 10);
+            UInt16 iValue = System.Convert.ToUInt16(this.TextValue);
 
             // The value is split big-endian for the wire. For example, 65000 = 0xFDE8 gives
             // high=0xFD and low=0xE8, and high is sent first.
@@ -287,7 +287,7 @@ namespace Quabelix.TreeDetailParaItems
             byte addr = (byte)(21);
             byte nodeid = (byte)(0);
 
-            UInt16 iValue = System.Convert.ToUInt16(this.TextValue, 10);
+            UInt16 iValue = System.Convert.ToUInt16(this.TextValue);
 
             byte low = (byte)(iValue & 0x00FF);
             byte high = (byte)((iValue & 0xFF00) >> 8);

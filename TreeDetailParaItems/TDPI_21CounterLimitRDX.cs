@@ -230,7 +230,7 @@ namespace Quabelix.TreeDetailParaItems
 
             int iItemNo = 21;
             // This throws on empty or non-numeric text and on values above 65535.
-            UInt16 iValue = System.Convert.ToUInt16(this.TextValue, 10);
+            UInt16 iValue = System.Convert.ToUInt16(this.TextValue);
 
             // Split high/low for the wire. For example, 1000 = 0x03E8 gives high 0x03 and low
             // 0xE8.
@@ -277,7 +277,7 @@ namespace Quabelix.TreeDetailParaItems
             byte addr = (byte)(21);
             byte sys = (byte)(0);
 
-            UInt16 iValue = System.Convert.ToUInt16(this.TextValue, 10);
+            UInt16 iValue = System.Convert.ToUInt16(this.TextValue);
 
             byte low = (byte)(iValue & 0x00FF);
             byte high = (byte)((iValue & 0xFF00) >> 8);

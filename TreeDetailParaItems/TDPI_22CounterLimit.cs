@@ -189,7 +189,7 @@ namespace Quabelix.TreeDetailParaItems
             int iItemNo = 22;       //Ch-2
 
             // This throws on empty or non-numeric text and on values above 65535.
-            UInt16 iValue = System.Convert.ToUInt16(this.TextValue, 10);
+            UInt16 iValue = System.Convert.ToUInt16(this.TextValue);
 
             byte low = (byte)(iValue & 0x00FF);         //Lo
             byte high = (byte)((iValue & 0xFF00) >> 8); //Hi
@@ -275,7 +275,7 @@ namespace Quabelix.TreeDetailParaItems
             byte addr = (byte)(22);
             byte nodeid = (byte)(0);
 
-            UInt16 iValue = System.Convert.ToUInt16(this.TextValue, 10);
+            UInt16 iValue = System.Convert.ToUInt16(this.TextValue);
 
             byte low = (byte)(iValue & 0x00FF);
             byte high = (byte)((iValue & 0xFF00) >> 8);

@@ -203,7 +203,7 @@ namespace Quabelix.TreeDetailParaItems
 			int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
 			int CmdCode = 24;
 			// Convert.ToUInt16 throws on text that is not a number or lies outside 0 to 65535.
-			int iTextValue = Convert.ToUInt16(TextValue, 10);
+			int iTextValue = Convert.ToUInt16(TextValue);
 			// Split into bytes, with the high byte sent first. Example: 65000 = 0xFDE8, so Limit2
 			// = 0xFD and Limit1 = 0xE8.
 			byte Limit1 = (byte)(iTextValue & 0x00ff);
@@ -252,7 +252,7 @@ namespace Quabelix.TreeDetailParaItems
 			byte CmdCode = 24;
 			byte R_W = 0x00;
 			
-			int iTextValue = Convert.ToUInt16(TextValue, 10);
+			int iTextValue = Convert.ToUInt16(TextValue);
 			byte Limit1 = (byte)(iTextValue & 0x00ff);
 			byte Limit2 = (byte)((iTextValue & 0xff00) >> 8);
 			ret = cmd._DoCmd(
@@ -511,7 +511,7 @@ namespace Quabelix.TreeDetailParaItems
 			int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
 			int CmdCode = 24;
 			// Example: 1 becomes 0x00 0x01 and 65000 becomes 0xFD 0xE8, high byte first.
-			int iTextValue = Convert.ToUInt16(TextValue, 10);
+			int iTextValue = Convert.ToUInt16(TextValue);
 			byte Limit1 = (byte)(iTextValue & 0x00ff);
 			byte Limit2 = (byte)((iTextValue & 0xff00) >> 8);
 
@@ -557,7 +557,7 @@ namespace Quabelix.TreeDetailParaItems
 			byte CmdCode = 24;
 			byte R_W = 0x00;
 			
-			int iTextValue = Convert.ToUInt16(TextValue, 10);
+			int iTextValue = Convert.ToUInt16(TextValue);
 			byte Limit1 = (byte)(iTextValue & 0x00ff);
 			byte Limit2 = (byte)((iTextValue & 0xff00) >> 8);
 			ret = cmd._DoCmd(

@@ -201,7 +201,7 @@ namespace Quabelix.TreeDetailParaItems
             int cmdctl = 0x1a;//26
             //HH LL 전송 순서 주의
             //HIBYTE LOBYTE
-            int localval = Convert.ToUInt16(TextValue, 10);
+            int localval = Convert.ToUInt16(TextValue);
             byte loByte = (byte)(localval & 0xff);
             // For 1000 (0x03E8) this gives hiByte 0x03 and loByte 0xE8; the device expects the
             // high byte first.
@@ -243,7 +243,7 @@ namespace Quabelix.TreeDetailParaItems
             byte reserved = 0;          //reserved
             // The TCP save checks the value through _checkinput first, so only 1 to 65000 reach
             // the device.
-            int localval = Convert.ToUInt16(TextValue, 10);
+            int localval = Convert.ToUInt16(TextValue);
             byte loByte = (byte)(localval & 0xff);             
             byte hiByte = (byte)((localval & 0xff00) >> 8);
             bRet = tcpW_2byte._DoCmd(bRet, new List<object>

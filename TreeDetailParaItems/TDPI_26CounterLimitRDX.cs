@@ -199,7 +199,7 @@ namespace Quabelix.TreeDetailParaItems
             int cmdctl = 0x1a;//26
             //HH LL 전송 순서 주의
             //HIBYTE LOBYTE
-            int localval = Convert.ToUInt16(TextValue, 10);
+            int localval = Convert.ToUInt16(TextValue);
             byte loByte = (byte)(localval & 0xff);
             // Example: 65000 is 0xFDE8, sent as hiByte 0xFD then loByte 0xE8.
             byte hiByte = (byte)((localval & 0xff00) >> 8);
@@ -239,7 +239,7 @@ namespace Quabelix.TreeDetailParaItems
             byte reserved = 0;          //reserved
             // The caller checks the range before this save; the text is parsed as UInt16 and
             // sent.
-            int localval = Convert.ToUInt16(TextValue, 10);
+            int localval = Convert.ToUInt16(TextValue);
             byte loByte = (byte)(localval & 0xff);
             byte hiByte = (byte)((localval & 0xff00) >> 8);
             bRet = tcpW_2byte._DoCmd(bRet, new List<object>

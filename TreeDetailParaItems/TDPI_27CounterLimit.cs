@@ -197,7 +197,7 @@ namespace Quabelix.TreeDetailParaItems
             int cmdctl = 0x1b;//27
             //HH LL 전송 순서 주의
             //HIBYTE LOBYTE
-            int localval = Convert.ToUInt16(TextValue, 10);
+            int localval = Convert.ToUInt16(TextValue);
             byte loByte = (byte)(localval & 0xff);
             // Example: 500 is 0x01F4, sent as 0x01 then 0xF4, high byte first.
             byte hiByte = (byte)((localval & 0xff00) >> 8);
@@ -237,7 +237,7 @@ namespace Quabelix.TreeDetailParaItems
             byte reserved = 0;          //reserved
             // The TCP save checks the value through _checkinput first, so only 1 to 65000 reach
             // the device.
-            int localval = Convert.ToUInt16(TextValue, 10);
+            int localval = Convert.ToUInt16(TextValue);
             byte loByte = (byte)(localval & 0xff);
             byte hiByte = (byte)((localval & 0xff00) >> 8);
             bRet = tcpW_2byte._DoCmd(bRet, new List<object>

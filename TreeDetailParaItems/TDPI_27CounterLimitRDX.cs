@@ -237,7 +237,7 @@ namespace Quabelix . TreeDetailParaItems
             byte MasterOrSlave = (byte)27;
             // ToUInt16 throws on text that is empty, non-numeric or above 65535, so the caller
             // must validate first.
-            UInt32 _value = System.Convert.ToUInt16(TextValue, 10);
+            UInt32 _value = System.Convert.ToUInt16(TextValue);
             // VH takes the low byte and VL the high byte; the values are sent as VL then VH, so
             // the order on the wire is high then low, e.g. 500 goes as 0x01,0xF4.
             byte VH = (byte)(_value & 0xff);
@@ -285,7 +285,7 @@ namespace Quabelix . TreeDetailParaItems
             byte StorageZel = (byte)0x00;
 
             // The same byte split as the serial save: 1000 goes out as 0x03 then 0xE8.
-            UInt32 _value = System.Convert.ToUInt16(TextValue, 10);
+            UInt32 _value = System.Convert.ToUInt16(TextValue);
             byte VH = (byte)(_value & 0xff);
             byte VL = (byte)((_value & 0xff00) >> 8);
             ret = cmd1._DoCmd(ret, new List<object> 

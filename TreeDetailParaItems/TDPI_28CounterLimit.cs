@@ -219,7 +219,7 @@ namespace Quabelix . TreeDetailParaItems
             byte MasterOrSlave = (byte)28;
             // Throws on empty text or text above 65535; the serial path runs _checkinput before
             // this point.
-            UInt32 _value = System.Convert.ToUInt16(TextValue, 10);
+            UInt32 _value = System.Convert.ToUInt16(TextValue);
             // VH is the low byte and VL the high; sending VL then VH puts the high byte first,
             // e.g. 65000 goes as 0xFD,0xE8.
             byte VH = (byte)(_value & 0xff);
@@ -265,7 +265,7 @@ namespace Quabelix . TreeDetailParaItems
             byte Slot = (byte)TDIInfo_List.SlotIndex.Content;
             byte MasterOrSlave = (byte)28;
             byte StorageZel = (byte)0x00;
-            UInt32 _value = System.Convert.ToUInt16(TextValue, 10);
+            UInt32 _value = System.Convert.ToUInt16(TextValue);
             byte VH = (byte)(_value & 0xff);
             byte VL = (byte)((_value & 0xff00) >> 8);
             ret = cmd1._DoCmd(ret, new List<object> 

@@ -215,7 +215,7 @@ namespace Quabelix . TreeDetailParaItems
             byte Slot = (byte)TDIInfo_List.SlotIndex.Content;
             byte MasterOrSlave = (byte)28;
             // Throws on empty or out-of-range text; callers on the serial path check first.
-            UInt32 _value = System.Convert.ToUInt16(TextValue, 10);
+            UInt32 _value = System.Convert.ToUInt16(TextValue);
             // Bytes go out high first: 300 is sent as 0x01,0x2C.
             byte VH = (byte)(_value & 0xff);
             byte VL = (byte)((_value & 0xff00) >> 8);
@@ -260,7 +260,7 @@ namespace Quabelix . TreeDetailParaItems
             byte Slot = (byte)TDIInfo_List.SlotIndex.Content;
             byte MasterOrSlave = (byte)28;
             byte StorageZel = (byte)0x00;
-            UInt32 _value = System.Convert.ToUInt16(TextValue, 10);
+            UInt32 _value = System.Convert.ToUInt16(TextValue);
             byte VH = (byte)(_value & 0xff);
             byte VL = (byte)((_value & 0xff00) >> 8);
             ret = cmd1._DoCmd(ret, new List<object> 

@@ -201,7 +201,7 @@ namespace Quabelix.TreeDetailParaItems
             int Slotparam = 29;
             // Convert.ToUInt16 throws FormatException on non-digit text and OverflowException
             // outside 0 to 65535.
-            int temp = Convert.ToUInt16(this.TextValue, 10);
+            int temp = Convert.ToUInt16(this.TextValue);
             // Splits into low and high bytes, and the high byte is sent first. For example, 65000
             // gives 0xFD then 0xE8.
             byte Value1 = (byte)(temp & 0x00ff);
@@ -241,7 +241,7 @@ namespace Quabelix.TreeDetailParaItems
             byte Slotparam = 29;
             byte item1 = (byte)0x0;
             // Parse rules are the same as the slot save: non-digits or values above 65535 throw.
-            int temp = Convert.ToUInt16(this.TextValue, 10);
+            int temp = Convert.ToUInt16(this.TextValue);
             byte Slotparamvalue1 = (byte)(temp & 0x00ff);
             byte Slotparamvalue2 = (byte)((temp & 0xff00) >> 8);
             ret = cmd._DoCmd(ret,

@@ -192,7 +192,7 @@ namespace Quabelix.TreeDetailParaItems
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int Slotparam = 29;
             // Convert.ToUInt16 throws on non-digit text or values above 65535.
-            int temp = Convert.ToUInt16(this.TextValue, 10);
+            int temp = Convert.ToUInt16(this.TextValue);
             // The high byte is sent first. For example, 65000 is sent as 0xFD, 0xE8.
             byte Value1 = (byte)(temp & 0x00ff);
             byte Value2 = (byte)((temp & 0xff00) >> 8);
@@ -230,7 +230,7 @@ namespace Quabelix.TreeDetailParaItems
             byte Slotparam = 29;
             byte item1 = (byte)0x0;
             // Parse rules are the same as the slot save. Out-of-range text throws here.
-            int temp = Convert.ToUInt16(this.TextValue, 10);
+            int temp = Convert.ToUInt16(this.TextValue);
             byte Slotparamvalue1 = (byte)(temp & 0x00ff);
             byte Slotparamvalue2 = (byte)((temp & 0xff00) >> 8);
             ret = cmd._DoCmd(ret,

@@ -181,7 +181,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // _checkinput has already limited the value to 1..65000, so ToUInt16 cannot overflow
             // here.
-            int num = System.Convert.ToUInt16(TextValue,10);
+            int num = System.Convert.ToUInt16(TextValue);
             byte value1 = (byte)(num & 0x00ff);
             // High byte first: 65000 is sent as value2 0xFD, then value1 0xE8.
             byte value2 = (byte)((num & 0xff00) >> 8);
@@ -226,7 +226,7 @@ namespace Quabelix.TreeDetailParaItems
             byte commanandchannel = (byte)0x0A;
             byte index_no = 0x00;
 
-            int num = System.Convert.ToUInt16(TextValue, 10);
+            int num = System.Convert.ToUInt16(TextValue);
             byte value1 = (byte)(num & 0x00ff);
             byte value2 = (byte)((num & 0xff00) >> 8);
 

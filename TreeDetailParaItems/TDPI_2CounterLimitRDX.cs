@@ -192,7 +192,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int dataindex = 2;
             // Throws on empty text or values over 65535 before anything is sent.
-            int i_datavalue = System.Convert.ToUInt16(TextValue,10);
+            int i_datavalue = System.Convert.ToUInt16(TextValue);
             byte blsb = (byte)(i_datavalue&0xFF);
             // E.g. 1000 = 0x03E8 gives bmsb 0x03, blsb 0xE8.
             byte bmsb = (byte)((i_datavalue&0xFF00)>>8);
@@ -228,7 +228,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int dataindex = 2;
             byte group = 0x00;
-            int i_datavalue = System.Convert.ToUInt16(TextValue, 10);
+            int i_datavalue = System.Convert.ToUInt16(TextValue);
             byte blsb = (byte)(i_datavalue & 0xFF);
             byte bmsb = (byte)((i_datavalue & 0xFF00) >> 8);
 

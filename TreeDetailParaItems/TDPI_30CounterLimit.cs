@@ -240,7 +240,7 @@ namespace Quabelix.TreeDetailParaItems
 			int _Channel = (int)TDIInfo_List.Channel.Content;
 			int _SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
 			int _param = 30;//0x1E
-			UInt16 _TextValue = Convert.ToUInt16(TextValue,10);
+			UInt16 _TextValue = Convert.ToUInt16(TextValue);
 			// Big-endian split. Example: 300 gives DataH 0x01 and DataL 0x2C, and DataH is sent
 			// first.
 			byte _DataL = (byte)(_TextValue & 0x00FF);
@@ -285,7 +285,7 @@ namespace Quabelix.TreeDetailParaItems
             int _SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int _param = 30;//0x1E
             byte _datal = 0x00;
-            UInt16 _TextValue = Convert.ToUInt16(TextValue, 10);
+            UInt16 _TextValue = Convert.ToUInt16(TextValue);
             byte _DataL = (byte)(_TextValue & 0x00FF);
             byte _DataH = (byte)((_TextValue & 0xFF00) >> 8); 
 

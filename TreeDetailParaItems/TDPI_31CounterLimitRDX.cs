@@ -260,7 +260,7 @@ namespace Quabelix.TreeDetailParaItems
             int ch = (int)TDIInfo_List.Channel.Content;
             int sl = (int)TDIInfo_List.SlotIndex.Content;
             int cnt = 31;
-            int cnt_val = (int)Convert.ToUInt16(TextValue,10);
+            int cnt_val = (int)Convert.ToUInt16(TextValue);
             // Splits the value into two bytes, so 65000 becomes hi 0xFD and low 0xE8.
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
@@ -304,7 +304,7 @@ namespace Quabelix.TreeDetailParaItems
             int cnt = 31;
             byte adr = 0;
             // As on the serial path, this value has been range checked before conversion.
-            int cnt_val = (int)Convert.ToUInt16(TextValue, 10);
+            int cnt_val = (int)Convert.ToUInt16(TextValue);
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
             ret = cmd._DoCmd(ret, new List<object>() { new byte[] { (byte)ch, (byte)(sl + 1) }, (byte)cnt, (byte)adr, hi_val, low_val}, outobj);

@@ -216,7 +216,7 @@ namespace Quabelix.TreeDetailParaItems
             int feature = 0x0B;//cq key; work around
             // Convert.ToUInt16 throws on text above 65535 or below 0. _checkinput has already
             // limited the value to 1..65000.
-            int valueLow = Convert.ToUInt16(TextValue, 10);
+            int valueLow = Convert.ToUInt16(TextValue);
             // Split big-endian for the command: 1000 becomes high 0x03, low 0xE8.
             byte retLow = (byte)(valueLow & 0xFF); //low
             byte retHigh = (byte)((valueLow & 0xFF00) >> 8);//high
@@ -253,7 +253,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int feature = 0x0B;//cq key; work around
             byte type = 0x00;
-            int valueLow = Convert.ToUInt16(TextValue, 10);
+            int valueLow = Convert.ToUInt16(TextValue);
             byte retLow = (byte)(valueLow & 0xFF); //low
             byte retHigh = (byte)((valueLow & 0xFF00) >> 8);//high
             ret = mTcpPara08_W_2byte._DoCmd(ret,

@@ -214,7 +214,7 @@ namespace Quabelix.TreeDetailParaItems
             int ch = (int)TDIInfo_List.Channel.Content;
             int sl = (int)TDIInfo_List.SlotIndex.Content;
             int cnt = 3;
-            int cnt_val = (int)Convert.ToUInt16(TextValue, 10);
+            int cnt_val = (int)Convert.ToUInt16(TextValue);
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
             ret = cmd._DoCmd(ret, new List<object>() { ch, sl, cnt, hi_val, low_val }, outobj);
@@ -245,7 +245,7 @@ namespace Quabelix.TreeDetailParaItems
             int cnt = 3;
             byte adr = 0;
             // This value has been range checked by the caller before conversion.
-            int cnt_val = (int)Convert.ToUInt16(TextValue, 10);
+            int cnt_val = (int)Convert.ToUInt16(TextValue);
             byte low_val = (byte)(cnt_val & 0xFF);
             byte hi_val = (byte)((cnt_val & 0xFF00) >> 8);
             ret = cmd._DoCmd(ret, new List<object>() { new byte[] { (byte)ch, (byte)(sl + 1) }, (byte)cnt, (byte)adr, hi_val, low_val }, outobj);

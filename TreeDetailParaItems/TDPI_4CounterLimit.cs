@@ -227,7 +227,7 @@ namespace Quabelix.TreeDetailParaItems
             int ucAddr = 0x04;
             // Parses the entry as a base-10 16-bit number. Text that is not a number, or a value
             // above 65535, throws instead of returning false.
-            Int32 val = Convert.ToUInt16(TextValue, 10);
+            Int32 val = Convert.ToUInt16(TextValue);
             byte lowbyte = (byte)((((Int32)val) & 0xFF));
             // The value is split high byte first. For example 65000 gives 0xFD and 0xE8.
             byte highbyte = (byte)((((Int32)val) >> 8) & 0xFF);
@@ -277,7 +277,7 @@ namespace Quabelix.TreeDetailParaItems
             byte ucAddr = (byte)0x04;
             byte ucValuetmp = (byte)0;
 
-            Int32 val = Convert.ToUInt16(TextValue, 10);
+            Int32 val = Convert.ToUInt16(TextValue);
             byte lowbyte = (byte)((((Int32)val) & 0xFF));
             byte highbyte = (byte)((((Int32)val) >> 8) & 0xFF);
             inData.Add(new byte[] { (byte)ch, (byte)(frameIndex + 1) });

@@ -215,7 +215,7 @@ namespace Quabelix.TreeDetailParaItems
             int iIndex = 12;
             // ToUInt16 throws on empty or non-numeric text and on values above 65535. _checkinput
             // runs first on the slot save paths.
-            int iValue = Convert.ToUInt16(TextValue, 10);
+            int iValue = Convert.ToUInt16(TextValue);
             byte iLowerByte = (byte)(iValue & 0xff);
             byte iHigherByte = (byte)((iValue & 0xff00) >> 8);
             bRetVal = cmd._DoCmd(bRetVal, new List<object> { iChannelIndex, iSlotIndex, iIndex, iHigherByte, iLowerByte }, listBack);
@@ -250,7 +250,7 @@ namespace Quabelix.TreeDetailParaItems
             int iSlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             int iIndex = 12;
             byte bHigherClear = 0x00;
-            int iValue = Convert.ToUInt16(TextValue, 10);
+            int iValue = Convert.ToUInt16(TextValue);
             byte iLowerByte = (byte)(iValue & 0xff);
             byte iHigherByte = (byte)((iValue & 0xff00) >> 8);
             bRetVal = tcp08_2byteread._DoCmd(bRetVal, new List<object> { new byte[] { (byte)iChannelIndex, (byte)(iSlotIndex + 1) }, (byte)iIndex, bHigherClear, iHigherByte, iLowerByte }, listBack);

@@ -247,7 +247,7 @@ namespace Quabelix.TreeDetailParaItems
             int paranoWork = 6; // Counter Limit Value
 
             // After _checkinput the value is 1 to 65000, which fits in an unsigned 16-bit number.
-            int valWork = Convert.ToUInt16(TextValue, 10);
+            int valWork = Convert.ToUInt16(TextValue);
             // Example: 65000 is 0xFDE8, giving a high byte of 0xFD and a low byte of 0xE8.
             byte low_byte = (byte)((valWork) & 0xFF);
             byte high_byte = (byte)((valWork & 0xFF00) >> 8);
@@ -293,7 +293,7 @@ namespace Quabelix.TreeDetailParaItems
             chno = (int)TDIInfo_List.Channel.Content;
             int slotid = (int)TDIInfo_List.SlotIndex.Content;
 
-            int valWork = Convert.ToUInt16(TextValue, 10);
+            int valWork = Convert.ToUInt16(TextValue);
             byte low_byte = (byte)((valWork) & 0xFF);
             byte high_byte = (byte)((valWork & 0xFF00) >> 8);
 

@@ -190,7 +190,7 @@ namespace Quabelix.TreeDetailParaItems
             int Thttype = 0x0E;
             // Convert.ToUInt16 throws on text that is not a number or is above 65535; _checkinput
             // runs first on both save paths.
-            int value0 = Convert.ToUInt16(TextValue, 10);
+            int value0 = Convert.ToUInt16(TextValue);
             byte value1 = (byte)(value0 & 0x00FF);
             // The high byte is sent before the low byte; for example 1000 is sent as 0x03 then
             // 0xE8.
@@ -230,7 +230,7 @@ namespace Quabelix.TreeDetailParaItems
             int sIndex = (int)TDIInfo_List.SlotIndex.Content;
             int parameterNo = 0x0E;
             byte numberofdata = 0x00;
-            int value0 = Convert.ToUInt16(TextValue, 10);
+            int value0 = Convert.ToUInt16(TextValue);
 
             byte value1 = (byte)(value0 & 0x00FF);
             byte value2 = (byte)((value0 & 0xFF00) >> 8);

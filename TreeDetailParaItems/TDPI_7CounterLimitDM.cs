@@ -206,7 +206,7 @@ namespace Quabelix.TreeDetailParaItems
             int BlockIndex = 15;
             // Parsed as a decimal UInt16; with the earlier 1 to 65000 check it always fits in the
             // two bytes sent.
-            int x = Convert.ToUInt16(this.TextValue, 10);
+            int x = Convert.ToUInt16(this.TextValue);
             byte Lo, Hi;
             Lo = (byte)((x & 0x00ff) );
             // Sent high byte first to match the order used when reading, for example 65000 gives
@@ -255,7 +255,7 @@ namespace Quabelix.TreeDetailParaItems
             byte maj = 0x00;
             byte Hi, Lo;
             // This path has no range check of its own, so input above 65535 throws during parsing.
-            int x = Convert.ToUInt16(this.TextValue, 10);
+            int x = Convert.ToUInt16(this.TextValue);
             Lo = (byte)((x & 0x00ff));
             Hi = (byte)((x & 0xff00) >> 8);
 

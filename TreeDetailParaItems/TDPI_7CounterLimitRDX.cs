@@ -199,7 +199,7 @@ namespace Quabelix.TreeDetailParaItems
             int ch_no = 7;
 
             // Convert.ToUInt16 throws on empty text, non-digits, or values above 65535.
-            int Limit_VALUE = Convert.ToUInt16(this.TextValue, 10);
+            int Limit_VALUE = Convert.ToUInt16(this.TextValue);
             byte Limit_l = (byte)(Limit_VALUE & 0xFF);
             // The high byte is sent first. Example: 1000 = 0x03E8 gives Limit_h 0x03 and Limit_l
             // 0xE8.
@@ -240,7 +240,7 @@ namespace Quabelix.TreeDetailParaItems
             byte cmd_type = 0x00;
 
             // The caller has already checked the range 1 to 65000.
-            int Limit_VALUE = Convert.ToUInt16(this.TextValue, 10);
+            int Limit_VALUE = Convert.ToUInt16(this.TextValue);
             byte Limit_l = (byte)(Limit_VALUE & 0xFF);
             byte Limit_h = (byte)((Limit_VALUE & 0xFF00) >> 8);
             ret = cmd._DoCmd(ret, new List<object> { new byte[] { (byte)channel , (byte)(group_index + 1) } , (byte)ch_no , (byte)cmd_type  , (byte)Limit_h ,  (byte)Limit_l}, ret_data);

@@ -199,7 +199,7 @@ namespace Quabelix.TreeDetailParaItems
             int ch_no = 8;
 
             // Convert.ToUInt16 throws on empty text, non-digits, or values above 65535.
-            int Limit_VALUE = Convert.ToUInt16(this.TextValue, 10);
+            int Limit_VALUE = Convert.ToUInt16(this.TextValue);
             byte Limit_l = (byte)(Limit_VALUE & 0xFF);
             // High byte first. Example: 65000 = 0xFDE8 gives Limit_h 0xFD and Limit_l 0xE8.
             byte Limit_h = (byte)((Limit_VALUE & 0xFF00) >> 8);
@@ -238,7 +238,7 @@ namespace Quabelix.TreeDetailParaItems
             byte cmd_type = 0x00;
 
             // The caller has already checked the range 1 to 65000.
-            int Limit_VALUE = Convert.ToUInt16(this.TextValue, 10);
+            int Limit_VALUE = Convert.ToUInt16(this.TextValue);
             byte Limit_l = (byte)(Limit_VALUE & 0xFF);
             byte Limit_h = (byte)((Limit_VALUE & 0xFF00) >> 8);
             ret = cmd._DoCmd(ret, new List<object> { new byte[] { (byte)channel , (byte)(group_index + 1) } , (byte)ch_no , (byte)cmd_type  , (byte)Limit_h ,  (byte)Limit_l}, ret_data);

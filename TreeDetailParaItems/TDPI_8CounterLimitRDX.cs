@@ -278,7 +278,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int x = 8;
             // Text that is not a decimal number from 0 to 65535 makes Convert.ToUInt16 throw.
-            int lcolimit = Convert.ToUInt16(TextValue, 10);
+            int lcolimit = Convert.ToUInt16(TextValue);
             // The limit is split into bytes. For example, 1000 = 0x03E8 gives bv1 = 0x03 and bv0 =
             // 0xE8.
             byte bv0 = (byte)(lcolimit & 0x00ff);
@@ -332,7 +332,7 @@ namespace Quabelix.TreeDetailParaItems
             byte j1 = 0;
 
             // The same parse applies here, after the same range check.
-            int lcolimit = Convert.ToUInt16(TextValue, 10);
+            int lcolimit = Convert.ToUInt16(TextValue);
             byte bv0 = (byte)(lcolimit & 0x00ff);
             byte bv1 = (byte)((lcolimit & 0x00ff00) >> 8);
 

@@ -187,7 +187,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot_index = (int)TDIInfo_List.SlotIndex.Content;
             int ch_index = 9;    //总通道号9
             // Parsing as UInt16 throws for text outside 0 to 65535 or non-decimal text.
-            int dot_time = Convert.ToUInt16(TextValue,10);    
+            int dot_time = Convert.ToUInt16(TextValue);    
             byte dot_time_l = (byte)(dot_time & 0xff);
             // Sent high byte first to match the read order. Example: 65000 splits into 0xFD, 0xE8.
             byte dot_time_h = (byte)((dot_time & 0xff00) >> 8);
@@ -232,7 +232,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot_index = (int)TDIInfo_List.SlotIndex.Content;
             int ch_index = 9;    //总通道号9
             byte ble_para = 0;        //固定为0
-            int value = Convert.ToUInt16(TextValue,10);
+            int value = Convert.ToUInt16(TextValue);
             byte value_l = (byte)(value&0xff);
             byte value_h = (byte)((value&0xff00)>>8);
 

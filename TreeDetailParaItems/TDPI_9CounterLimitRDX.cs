@@ -185,7 +185,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot_index = (int)TDIInfo_List.SlotIndex.Content;
             int ch_index = 9;    //总通道号9
             // UInt16 parsing throws for text outside 0 to 65535.
-            int dot_time = Convert.ToUInt16(TextValue,10);    
+            int dot_time = Convert.ToUInt16(TextValue);    
             byte dot_time_l = (byte)(dot_time & 0xff);
             // Example: 1000 is sent as high 0x03, low 0xE8.
             byte dot_time_h = (byte)((dot_time & 0xff00) >> 8);
@@ -230,7 +230,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot_index = (int)TDIInfo_List.SlotIndex.Content;
             int ch_index = 9;    //总通道号9
             byte ble_para = 0;        //固定为0
-            int value = Convert.ToUInt16(TextValue, 10);
+            int value = Convert.ToUInt16(TextValue);
             byte value_l = (byte)(value & 0xff);
             byte value_h = (byte)((value & 0xff00) >> 8);
 
