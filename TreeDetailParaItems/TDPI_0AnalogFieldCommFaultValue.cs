@@ -221,7 +221,7 @@ namespace Quabelix.TreeDetailParaItems
             int ParaIndex = 0;
             // Empty or non-numeric text throws FormatException. A negative value or one above
             // 65535 throws OverflowException.
-            UInt16 ValueSet = Convert.ToUInt16(TextValue, 10);
+            UInt16 ValueSet = Convert.ToUInt16(TextValue);
 
             //transfer to two bytes
             byte byteLow = (byte)(ValueSet & 0x00ff);

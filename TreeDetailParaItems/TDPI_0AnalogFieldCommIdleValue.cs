@@ -211,7 +211,7 @@ namespace Quabelix.TreeDetailParaItems
             int ParaIndex = 0;
             // Empty or non-numeric text throws FormatException. Values outside 0 to 65535 throw
             // OverflowException.
-            UInt16 ValueSet = Convert.ToUInt16(TextValue, 10);
+            UInt16 ValueSet = Convert.ToUInt16(TextValue);
 
             //transfer to two bytes
             byte byteLow = (byte)(ValueSet & 0x00ff);

@@ -238,7 +238,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Convert.ToUInt16 throws on empty, non-numeric or out-of-range text rather than
             // returning false.
-            UInt16 currentValue = Convert.ToUInt16(TextValue, 10);
+            UInt16 currentValue = Convert.ToUInt16(TextValue);
             byte lowValue = (byte)(currentValue & 0x00FF);
             // Split example: 300 gives high 0x01 and low 0x2C.
             byte highValue = (byte)((currentValue & 0xFF00) >> 8);

@@ -182,7 +182,7 @@ namespace Quabelix.TreeDetailParaItems {
             int nPara = 0x02;
             // A value that is not a base-10 number, or one outside the Int16 range, throws here
             // instead of returning false.
-            Int16 Val = System.Convert.ToInt16(this.TextValue, 10);
+            Int16 Val = System.Convert.ToInt16(this.TextValue);
             byte LSB = (byte)(Val & 0xFF);
             // Splits the value high byte first. Example: 300 is 0x012C, giving MSB 0x01 and LSB
             // 0x2C.

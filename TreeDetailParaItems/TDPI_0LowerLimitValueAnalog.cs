@@ -174,7 +174,7 @@ namespace Quabelix.TreeDetailParaItems {
             int nPara = 0;
             // A value that is not a base-10 number, or one outside the Int16 range, throws here
             // instead of returning false.
-            Int16 Val = System.Convert.ToInt16(this.TextValue, 10);
+            Int16 Val = System.Convert.ToInt16(this.TextValue);
             byte LSB = (byte)(Val & 0xFF);
             byte MSB = (byte)((Val & 0xFF00) >> 8);
             ret = cmd._DoCmd(ret, new List<object>() { ch, slot, nPara, MSB, LSB }, output);
@@ -204,7 +204,7 @@ namespace Quabelix.TreeDetailParaItems {
             byte nID1 = 0;
             // Signed parse, unlike the unsigned parse in the other lower limit items, so negative
             // input is accepted.
-            Int16 Val = System.Convert.ToInt16(this.TextValue, 10);
+            Int16 Val = System.Convert.ToInt16(this.TextValue);
             byte LSB = (byte)(Val & 0xFF);
             // Splits the value high byte first. Example: -100 is 0xFF9C, giving MSB 0xFF and LSB
             // 0x9C.

@@ -207,7 +207,7 @@ namespace Quabelix.TreeDetailParaItems
             int sbst1 = 0;
             // Convert.ToInt16 throws on text outside -32768 to 32767 or not decimal; it is not
             // caught here.
-            int _inputValue = System.Convert.ToInt16(TextValue, 10);
+            int _inputValue = System.Convert.ToInt16(TextValue);
             // Splits into two bytes from the two's-complement form: -2 gives low 0xFE and high
             // 0xFF.
             byte sbst2 = (byte)(_inputValue & 0x00FF);
@@ -480,7 +480,7 @@ namespace Quabelix.TreeDetailParaItems
             // Write must use the same sub-index 2 as the read so the value written is the one
             // shown.
             int sbst1 = 2;
-            int _inputValue = System.Convert.ToInt16(TextValue, 10);
+            int _inputValue = System.Convert.ToInt16(TextValue);
             byte sbst2 = (byte)(_inputValue & 0x00FF);
             byte sbst3 = (byte)((_inputValue & 0xff00) >> 8);
             cmdret = _cmd_0x2_x71._DoCmd(cmdret, new List<object>() { _Channel1, _slot, sbst1, sbst3, sbst2 }, _list);
@@ -747,7 +747,7 @@ namespace Quabelix.TreeDetailParaItems
             int _Channel1 = (int)this.TDIInfo_List.Channel.Content;
             int _slot = (int)this.TDIInfo_List.SlotIndex.Content;
             int sbst1 = 0;
-            int _inputValue = System.Convert.ToInt16(TextValue, 10);
+            int _inputValue = System.Convert.ToInt16(TextValue);
             byte sbst2 = (byte)(_inputValue & 0x00FF);
             byte sbst3 = (byte)((_inputValue & 0xff00) >> 8);
             cmdret = _cmd_0x2_x71._DoCmd(cmdret, new List<object>() { _Channel1, _slot, sbst1, sbst3, sbst2 }, _list);
@@ -785,7 +785,7 @@ namespace Quabelix.TreeDetailParaItems
             int _slot = (int)this.TDIInfo_List.SlotIndex.Content;
             int sbst1 = 0;
             byte _Index = 0;
-            int _inputValue = System.Convert.ToInt16(TextValue, 10);
+            int _inputValue = System.Convert.ToInt16(TextValue);
             byte sbst2 = (byte)(_inputValue & 0x00FF);
             byte sbst3 = (byte)((_inputValue & 0xff00) >> 8);
             cmdret = _cmd_0x2_x56._DoCmd(cmdret, new List<object>() { new byte[] { (byte)_Channel1, (byte)(_slot + 1) }, (byte)sbst1, _Index, sbst3, sbst2 }, _list);

@@ -467,7 +467,7 @@ namespace Quabelix.TreeDetailParaItems
             int gridnum = 16;
             // Parsed as base-10 UInt16, so the value fits in two bytes; _checkinput has already
             // kept it within 1 to 65000 on the serial save path.
-            int tmpval = Convert.ToUInt16(TextValue,10);
+            int tmpval = Convert.ToUInt16(TextValue);
             // value1 is the low byte and value2 the high byte; 65000 (0xFDE8) gives value1 0xE8
             // and value2 0xFD.
             byte value1 = (byte)(tmpval & 0x00FF);
@@ -503,7 +503,7 @@ namespace Quabelix.TreeDetailParaItems
             byte gridnum = 16;
             byte fmt = 0x00;
             // _checkinput has already limited the value to 1 to 65000 on this path too.
-            int tmpval = Convert.ToUInt16(TextValue, 10);
+            int tmpval = Convert.ToUInt16(TextValue);
             byte value1 = (byte)(tmpval & 0x00FF);
             byte value2 = (byte)((tmpval & 0xFF00) >> 8);
 
@@ -758,7 +758,7 @@ namespace Quabelix.TreeDetailParaItems
             int chnum = (int)TDIInfo_List.Channel.Content;
             int slotnum = (int)TDIInfo_List.SlotIndex.Content;
             int gridnum = 16;
-            int tmpval = Convert.ToUInt16(TextValue,10);
+            int tmpval = Convert.ToUInt16(TextValue);
             byte value1 = (byte)(tmpval & 0x00FF);
             // 1000 (0x03E8) gives value1 0xE8 and value2 0x03; value2 is sent first.
             byte value2 = (byte)((tmpval & 0xFF00) >> 8);
@@ -792,7 +792,7 @@ namespace Quabelix.TreeDetailParaItems
             int slotnum = (int)TDIInfo_List.SlotIndex.Content;
             byte gridnum = 16;
             byte fmt = 0x00;
-            int tmpval = Convert.ToUInt16(TextValue,10);
+            int tmpval = Convert.ToUInt16(TextValue);
             byte value1 = (byte)(tmpval & 0x00FF);
             // value2 is the high byte and goes out before value1 in the frame.
             byte value2 = (byte)((tmpval & 0xFF00) >> 8);

@@ -230,7 +230,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
             // Decimal text in the range 0 to 65535. Anything else throws from Convert.ToUInt16.
-            UInt16 value = Convert.ToUInt16(this.TextValue, 10);
+            UInt16 value = Convert.ToUInt16(this.TextValue);
             byte valuelow = (byte)(value & 0xFF);
             // The value is split high byte first, matching the read order. For example, 500
             // becomes 0x01 then 0xF4.

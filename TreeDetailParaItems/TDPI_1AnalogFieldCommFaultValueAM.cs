@@ -229,7 +229,7 @@ namespace Quabelix.TreeDetailParaItems
 
 
             // Decimal text only. Values above 65535, negative values or empty text throw.
-            UInt16 value = Convert.ToUInt16(this.TextValue, 10);
+            UInt16 value = Convert.ToUInt16(this.TextValue);
             byte valuelow = (byte)(value & 0xFF);
             // The high byte is sent first. For example, 1000 becomes 0x03 then 0xE8.
             byte valuehigh = (byte)((value & 0xFF00) >> 8);

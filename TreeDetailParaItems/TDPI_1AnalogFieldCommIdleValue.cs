@@ -296,7 +296,7 @@ namespace Quabelix.TreeDetailParaItems
             
             /// 获得参数值
 
-            int Value = Convert.ToUInt16(TextValue, 10);
+            int Value = Convert.ToUInt16(TextValue);
 
             // Low and high bytes are split from the 16-bit value, e.g. 300 gives high 0x01 and low
             // 0x2C.

@@ -294,7 +294,7 @@ namespace Quabelix.TreeDetailParaItems
             
             /// 获得参数值
 
-            int Value = Convert.ToUInt16(TextValue, 10);
+            int Value = Convert.ToUInt16(TextValue);
 
             byte byteValueLow = (byte)(Value&0xff);
             byte byteValueHigh = (byte)((Value >> 8) & 0xff);
