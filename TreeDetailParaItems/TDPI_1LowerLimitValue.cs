@@ -226,7 +226,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int slave_index = 0x01;
 
-            Int16 threshold = System.Convert.ToInt16(TextValue, 10);
+            Int16 threshold = System.Convert.ToInt16(TextValue);
             byte threshold_lb = (byte)(threshold & 0x00ff);
             // The mask keeps the two's complement bits, e.g. -2 (0xFFFE) gives high 0xFF and low
             // 0xFE.
@@ -264,7 +264,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // ToUInt16 throws for any negative entry, so this path takes only 0..32767 of the
             // allowed range.
-            UInt16 threshold = System.Convert.ToUInt16(TextValue, 10);
+            UInt16 threshold = System.Convert.ToUInt16(TextValue);
             byte threshold_lb = (byte)(threshold & 0x00ff);
             byte threshold_hb = (byte)((threshold & 0xff00) >> 8);
             ret = cmd2._DoCmd(ret,

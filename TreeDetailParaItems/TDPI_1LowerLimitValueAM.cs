@@ -219,7 +219,7 @@ namespace Quabelix.TreeDetailParaItems
             int slave_index = 0x03;
 
             // Example: -100 (0xFF9C) is sent as high 0xFF then low 0x9C.
-            Int16 threshold = System.Convert.ToInt16(TextValue, 10);
+            Int16 threshold = System.Convert.ToInt16(TextValue);
             byte threshold_lb = (byte)(threshold & 0x00ff);
             byte threshold_hb = (byte)((threshold & 0xff00) >> 8);
             ret = cmd1._DoCmd(ret, new List<object> { ch, slot, slave_index, threshold_hb, threshold_lb }, ret_list);
@@ -254,7 +254,7 @@ namespace Quabelix.TreeDetailParaItems
             byte onlyread = (byte)0;
 
             // ToUInt16 throws for negative text, so negative limits cannot go through this path.
-            UInt16 threshold = System.Convert.ToUInt16(TextValue, 10);
+            UInt16 threshold = System.Convert.ToUInt16(TextValue);
             byte threshold_lb = (byte)(threshold & 0x00ff);
             byte threshold_hb = (byte)((threshold & 0xff00) >> 8);
             ret = cmd2._DoCmd(ret,

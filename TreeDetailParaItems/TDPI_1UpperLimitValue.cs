@@ -236,7 +236,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Convert.ToInt16 throws on empty, non-numeric or out-of-range text rather than
             // returning false.
-            int temp = System.Convert.ToInt16(TextValue,10);
+            int temp = System.Convert.ToInt16(TextValue);
             // The names are swapped: tempHigh holds the low byte and tempLow the high byte, so
             // tempLow goes first and the value is sent big-endian. For example -2 is 0xFFFE, sent
             // as 0xFF and then 0xFE.
@@ -281,7 +281,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // ToUInt16 rejects negative input with an exception, so this path accepts only 0 to
             // 65535.
-            int tempvalue =System.Convert.ToUInt16(TextValue,10)  ;
+            int tempvalue =System.Convert.ToUInt16(TextValue)  ;
             byte lowvalue = (byte)((tempvalue & 0x00FF));
             byte highvalue =(byte) ((tempvalue & 0xFF00) >> 8);
 

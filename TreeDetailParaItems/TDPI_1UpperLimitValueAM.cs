@@ -232,7 +232,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Convert.ToInt16 throws on empty, non-numeric or out-of-range text rather than
             // returning false.
-            int temp = System.Convert.ToInt16(TextValue,10);
+            int temp = System.Convert.ToInt16(TextValue);
             // The names are swapped: the high byte, held in tempLow, is sent first. For example
             // 300 is 0x012C, sent as 0x01 and then 0x2C.
             byte tempHigh = (byte)(temp & 0x00FF);
@@ -275,7 +275,7 @@ namespace Quabelix.TreeDetailParaItems
             byte idhigh = 0x0;
 
             // ToUInt16 rejects negative input with an exception.
-            int tempvalue =System.Convert.ToUInt16(TextValue,10)  ;
+            int tempvalue =System.Convert.ToUInt16(TextValue)  ;
             byte lowvalue = (byte)((tempvalue & 0x00FF));
             byte highvalue =(byte) ((tempvalue & 0xFF00) >> 8);
 

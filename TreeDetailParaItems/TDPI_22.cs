@@ -186,7 +186,7 @@ namespace Quabelix.TreeDetailParaItems
             int command = 22;
             // Convert.ToUInt16 throws on empty, non-numeric or out-of-range text, so this relies
             // on _checkinput having passed first.
-            int inputvalue = Convert.ToUInt16(this.TextValue, 10);
+            int inputvalue = Convert.ToUInt16(this.TextValue);
             byte low_value = (byte)(inputvalue & 0xff);
             // Split big-endian, high byte first. For example, 1000 = 0x03E8 is sent as high 0x03
             // and low 0xE8.
@@ -253,7 +253,7 @@ namespace Quabelix.TreeDetailParaItems
             int command = 22;
             byte sub_command = 0;
             // The caller has run the 1 to 65000 check before this is reached.
-            int inputvalue = Convert.ToUInt16(this.TextValue, 10);
+            int inputvalue = Convert.ToUInt16(this.TextValue);
             byte low_value = (byte)(inputvalue & 0xff);
             byte high_value = (byte)((inputvalue & 0xff00) >> 8);
            

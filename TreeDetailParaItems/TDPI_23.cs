@@ -195,7 +195,7 @@ namespace Quabelix.TreeDetailParaItems
             int command = 23;
             // This throws unless the text is a decimal from 0 to 65535, and the slot save only
             // calls it after the 1 to 65000 check.
-            int inputvalue = Convert.ToUInt16(this.TextValue, 10);
+            int inputvalue = Convert.ToUInt16(this.TextValue);
             byte low_value = (byte)(inputvalue & 0xff);
             byte high_value = (byte)((inputvalue & 0xff00) >> 8);
             ret = cmd2_79._DoCmd(ret, new List<object> { ch, slot_index, command, high_value, low_value }, readdatas);
@@ -230,7 +230,7 @@ namespace Quabelix.TreeDetailParaItems
             int command = 23;
             byte sub_command = 0;
             // The caller has run the 1 to 65000 check before this is reached.
-            int inputvalue = Convert.ToUInt16(this.TextValue, 10);
+            int inputvalue = Convert.ToUInt16(this.TextValue);
             byte low_value = (byte)(inputvalue & 0xff);
             byte high_value = (byte)((inputvalue & 0xff00) >> 8);
            
@@ -465,7 +465,7 @@ namespace Quabelix.TreeDetailParaItems
             int ch = (int)TDIInfo_List.Channel.Content;
             int slot_index = (int)TDIInfo_List.SlotIndex.Content;
             int command = 23;
-            int inputvalue = Convert.ToUInt16(this.TextValue, 10);
+            int inputvalue = Convert.ToUInt16(this.TextValue);
             // Low byte first here, but it is sent after the high byte in the command list.
             byte low_value = (byte)(inputvalue & 0xff);
             byte high_value = (byte)((inputvalue & 0xff00) >> 8);
@@ -501,7 +501,7 @@ namespace Quabelix.TreeDetailParaItems
             int command = 23;
             byte sub_command = 0;
             // The caller has run the 1 to 65000 check before this is reached.
-            int inputvalue = Convert.ToUInt16(this.TextValue, 10);
+            int inputvalue = Convert.ToUInt16(this.TextValue);
             byte low_value = (byte)(inputvalue & 0xff);
             byte high_value = (byte)((inputvalue & 0xff00) >> 8);
            

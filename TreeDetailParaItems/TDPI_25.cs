@@ -351,7 +351,7 @@ namespace Quabelix.TreeDetailParaItems
             // ToUInt16 throws on empty or non-numeric text, and on values outside 0 to 65535,
             // before any command is sent. The 1 to 65000 range itself is enforced only by
             // _checkinput.
-            int valInt = Convert.ToUInt16(TextValue, 10);
+            int valInt = Convert.ToUInt16(TextValue);
 
             // The value is split high byte then low byte. For example, 65000 (0xFDE8) gives
             // valH=0xFD and valL=0xE8.
@@ -402,7 +402,7 @@ namespace Quabelix.TreeDetailParaItems
             byte tmpData = 0x00;
 
             // The caller runs _checkinput first, so only 1 to 65000 reaches this point.
-            int valInt = Convert.ToUInt16(TextValue, 10);
+            int valInt = Convert.ToUInt16(TextValue);
 
             byte valL = (byte)(
                 (valInt & 0x00ff)
@@ -591,7 +591,7 @@ namespace Quabelix.TreeDetailParaItems
             int slotno = (int)TDIInfo_List.SlotIndex.Content;
             int valTmp = 25;
 
-            int valInt = Convert.ToUInt16(TextValue, 10);
+            int valInt = Convert.ToUInt16(TextValue);
 
             byte valL = (byte)(
                 (valInt & 0x00ff)
@@ -637,7 +637,7 @@ namespace Quabelix.TreeDetailParaItems
             byte valTmp = 25;
             byte tmpData = 0x00;
 
-            int valInt = Convert.ToUInt16(TextValue, 10);
+            int valInt = Convert.ToUInt16(TextValue);
 
             byte valL = (byte)(
                 (valInt & 0x00ff)

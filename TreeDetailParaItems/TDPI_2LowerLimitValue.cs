@@ -203,7 +203,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Convert.ToInt16 throws on empty, non-numeric or out-of-range text; _checkinput has
             // already returned false for such text.
-            Int16 v1 = Convert.ToInt16(TextValue,10);
+            Int16 v1 = Convert.ToInt16(TextValue);
             byte l1 = (byte)(v1 & 0x00FF);
             // The masked value is shifted down to the high byte, so -2 (0xFFFE) splits into l2 =
             // 0xFF and l1 = 0xFE. It is sent high byte first.
@@ -240,7 +240,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Convert.ToUInt16 throws on any negative entry, so this path cannot carry the
             // negative part of the range.
-            int v1 = Convert.ToUInt16(TextValue, 10);
+            int v1 = Convert.ToUInt16(TextValue);
             byte l1 = (byte)(v1 & 0x00FF);
             byte l2 = (byte)((v1 & 0xFF00) >> 8);
 

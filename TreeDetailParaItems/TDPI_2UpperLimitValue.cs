@@ -194,7 +194,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // This throws on empty or non-numeric text. The save paths run _checkinput before
             // this, so that check returns false first.
-            Int16 v1 = Convert.ToInt16(TextValue, 10);
+            Int16 v1 = Convert.ToInt16(TextValue);
             byte l1 = (byte)(v1 & 0x00FF);
             // The value is split into high and low bytes: 1000 (0x03E8) gives l2 = 0x03 and l1 =
             // 0xE8, sent as l2 then l1.
@@ -229,7 +229,7 @@ namespace Quabelix.TreeDetailParaItems
             byte NullPara = 0x00;
 
             // This throws for negative text because of the unsigned parse.
-            int v1 = Convert.ToUInt16(TextValue, 10);
+            int v1 = Convert.ToUInt16(TextValue);
             byte l1 = (byte)(v1 & 0x00FF);
             byte l2 = (byte)((v1 & 0xFF00) >> 8);
 

@@ -198,7 +198,7 @@ namespace Quabelix.TreeDetailParaItems
             int feature = 0x03; //value1
             // Convert.ToInt16 throws outside -32768..32767. This runs only after _checkinput has
             // accepted the same text.
-            Int16 valueLow = Convert.ToInt16(TextValue, 10);//-32766-32767
+            Int16 valueLow = Convert.ToInt16(TextValue);//-32766-32767
             // Masking keeps the two's-complement bits: -2 is sent as high 0xFF, low 0xFE.
             byte retLow = (byte)(valueLow & 0xFF); //low
             byte retHigh = (byte)((valueLow & 0xFF00) >> 8);//high
@@ -236,7 +236,7 @@ namespace Quabelix.TreeDetailParaItems
             byte type = 0x00;
             // Convert.ToUInt16 throws for any negative text, so negative limits cannot be sent on
             // this path.
-            int valueLow = Convert.ToUInt16(TextValue, 10);
+            int valueLow = Convert.ToUInt16(TextValue);
             byte retLow = (byte)(valueLow & 0xFF); //low
             byte retHigh = (byte)((valueLow & 0xFF00) >> 8);//high
             ret = mTcpPara08_W_2byte._DoCmd(ret,

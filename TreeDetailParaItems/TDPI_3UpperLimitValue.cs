@@ -200,7 +200,7 @@ namespace Quabelix.TreeDetailParaItems
             int slot = (int)TDIInfo_List.SlotIndex.Content;
             int feature = 0x03; //value1
             // Throws outside the Int16 range. _checkinput runs first and rejects such text.
-            Int16 valueLow = Convert.ToInt16(TextValue, 10);//-32766-32767
+            Int16 valueLow = Convert.ToInt16(TextValue);//-32766-32767
             // -100 is sent as high 0xFF, low 0x9C.
             byte retLow = (byte)(valueLow & 0xFF); //low
             byte retHigh = (byte)((valueLow & 0xFF00) >> 8);//high
@@ -237,7 +237,7 @@ namespace Quabelix.TreeDetailParaItems
             int feature = 0x00;//cq key; work around
             byte type = 0x00;
             // Convert.ToUInt16 throws on negative text, so this path cannot carry negative limits.
-            int valueLow = Convert.ToUInt16(TextValue, 10);
+            int valueLow = Convert.ToUInt16(TextValue);
             byte retLow = (byte)(valueLow & 0xFF); //low
             byte retHigh = (byte)((valueLow & 0xFF00) >> 8);//high
             ret = mTcpPara08_W_2byte._DoCmd(ret,

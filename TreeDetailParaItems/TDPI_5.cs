@@ -240,7 +240,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Parsing is base 10. Text that is not a number, or a number outside 0..65535, makes
             // Convert throw instead of returning false.
-            int u16val = Convert.ToUInt16(this.TextValue, 10);
+            int u16val = Convert.ToUInt16(this.TextValue);
             byte tempByte1 = (byte)((u16val & 0xff));
             // The value is split into high and low bytes and sent high first. Example: 65000 gives
             // tempByte2 = 0xFD (253) and tempByte1 = 0xE8 (232).
@@ -286,7 +286,7 @@ namespace Quabelix.TreeDetailParaItems
 
             byte mode = (byte)0;
 
-            int u16val = Convert.ToUInt16(this.TextValue, 10);
+            int u16val = Convert.ToUInt16(this.TextValue);
             byte tempByte1 = (byte)((u16val & 0xff));
             byte tempByte2 = (byte)((u16val & 0xff00) >> 8);
 
@@ -561,7 +561,7 @@ namespace Quabelix.TreeDetailParaItems
             int slotIndex = (int)(this.TDIInfo_List.SlotIndex.Content);
             int onoffIndex = 5;
 
-            int u16val = Convert.ToUInt16(this.TextValue, 10);
+            int u16val = Convert.ToUInt16(this.TextValue);
             byte tempByte1 = (byte)((u16val & 0xff));
             byte tempByte2 = (byte)((u16val & 0xff00) >> 8);
             retcode = cmd2_79._DoCmd(retcode, new List<object>() { channel, slotIndex, onoffIndex, tempByte2, tempByte1 }, rParameters);//write
@@ -604,7 +604,7 @@ namespace Quabelix.TreeDetailParaItems
 
             byte mode = (byte)0;
 
-            int u16val = Convert.ToUInt16(this.TextValue, 10);
+            int u16val = Convert.ToUInt16(this.TextValue);
             byte tempByte1 = (byte)((u16val & 0xff));
             byte tempByte2 = (byte)((u16val & 0xff00) >> 8);
 

@@ -1084,7 +1084,7 @@ namespace Quabelix.TreeDetailParaItems
             byte pr = 0;
 
             // The ID is sent as four big-endian bytes. Example: 1000 gives 00 00 03 E8.
-            int dat = Convert.ToInt32(TextValue, 10);
+            int dat = Convert.ToInt32(TextValue);
             byte b1 = (byte)((dat & 0x000000ff) >> 0);
             byte b2 = (byte)((dat & 0x0000ff00) >> 8);
             byte b3 = (byte)((dat & 0x00ff0000) >> 16);
