@@ -196,7 +196,7 @@ namespace Quabelix.TreeDetailParaItems
             byte nObj = 0;
             byte emptyByte = 0;
 
-            int value = Convert.ToInt32(this.TextValue, 10);
+            int value = Convert.ToInt32(this.TextValue);
             byte value0 = (byte)(value & 0x000000ff);
             byte value1 = (byte)((value & 0x0000ff00) >> 8);
             byte value2 = (byte)((value & 0x00ff0000) >> 16);

@@ -143,7 +143,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // ToUInt16 throws on values above 65535; the 0 to 9999 check runs first, so here the
             // value always fits.
-            int temptext = System.Convert.ToUInt16(TextValue, 10);
+            int temptext = System.Convert.ToUInt16(TextValue);
             Byte para1 = (Byte)(temptext & 0x00FF);
             // The high byte goes out first to match the big-endian read: 500 is sent as 0x01,
             // 0xF4.

@@ -137,7 +137,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Parses the text as decimal. ToUInt16 throws on negative values or values above
             // 65535, but _checkinput has already limited the value to 0..1050.
-            int setint = System.Convert.ToUInt16(TextValue, 10);//10진수로
+            int setint = System.Convert.ToUInt16(TextValue);//10진수로
             byte  setdata0 = (byte)(setint & 0x00FF);
             byte  setdata1 = (byte)((setint & 0xFF00) >> 8);
 

@@ -160,7 +160,7 @@ namespace Quabelix.TreeDetailParaItems
             byte tcppara = 0;
             // Convert.ToUInt16 throws on text that is not a number from 0 to 65535; in this item
             // _checkinput has already limited it to 0..999.
-            int val = Convert.ToUInt16(TextValue, 10);
+            int val = Convert.ToUInt16(TextValue);
             byte LSB = (byte)((val) & 0xff);
             // Sent high byte first to match the read: 300 goes out as MSB 0x01, LSB 0x2C.
             byte MSB = (byte)((val & 0xff00)>>8);

@@ -228,7 +228,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Parsed before the device read, so text that is not a number throws before anything
             // is sent.
-            int val = Convert.ToUInt16(TextValue, 10);
+            int val = Convert.ToUInt16(TextValue);
 
             ISOk = CmdModeGet._DoCmd(ISOk,
                 new List<object> { channl, slotidx, per, addr }, ReadVal);
@@ -285,7 +285,7 @@ namespace Quabelix.TreeDetailParaItems
             byte tcppara = 0;
             // Sent as one byte; a value above 255 would be cut to its low byte, which _checkinput
             // prevents by allowing only 0..191.
-            int val = Convert.ToUInt16(TextValue, 10);
+            int val = Convert.ToUInt16(TextValue);
 
             ISOk = TCPCmd._DoCmd(ISOk, new List<object> { new byte[] { (byte)channl, (byte)(slotidx + 1) }, tcpnum, tcppara, (byte)val }, WriteVal);
 

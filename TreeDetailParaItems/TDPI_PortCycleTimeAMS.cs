@@ -203,7 +203,7 @@ namespace Quabelix.TreeDetailParaItems
             int SlotIndex = (int)TDIInfo_List.SlotIndex.Content;
             byte PValue1 = 0x00;
             byte PValue2 = 0x00;
-            int setv = Convert.ToUInt16(TextValue, 10);
+            int setv = Convert.ToUInt16(TextValue);
             // Safe to narrow here because _checkinput limits the value to 0 to 191.
             byte Value1 = (byte)setv;
             

@@ -187,7 +187,7 @@ namespace Quabelix.TreeDetailParaItems
             int Sid = TDIInfo_List.SlotIndex.Content;
             byte DataIndex = (byte)0;
             // Convert.ToInt16 throws on text that is empty, non-numeric or outside -32768..32767.
-            Int16 value = (Int16)Convert.ToInt16(this.TextValue, 10);
+            Int16 value = (Int16)Convert.ToInt16(this.TextValue);
             byte byte0 = (byte)(value & 0xFF);
             // Masking keeps the two's-complement bytes; -200 gives byte1 0xFF and byte0 0x38.
             byte byte1 = (byte)((value & 0xFF00) >> 8);
@@ -226,7 +226,7 @@ namespace Quabelix.TreeDetailParaItems
             int Sid = TDIInfo_List.SlotIndex.Content;
             byte CmdType = (byte)0x00;
             byte ItemType = (byte)0x00;//标度变换下限
-            Int16 value = (Int16)Convert.ToInt16(this.TextValue, 10);
+            Int16 value = (Int16)Convert.ToInt16(this.TextValue);
             byte byte0 = (byte)(value & 0xFF);
             byte byte1 = (byte)((value & 0xFF00) >> 8);
 

@@ -247,7 +247,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Negative input yields its two's-complement bytes. For example, -2 is sent as msb
             // 0xFF and lsb 0xFE.
-            int su16 = Convert.ToInt16(TextValue, 10);
+            int su16 = Convert.ToInt16(TextValue);
             byte lsb = (byte)(su16 & 0x00ff);
             byte msb = (byte)((su16 & 0xff00) >> 8);
 
@@ -291,7 +291,7 @@ namespace Quabelix.TreeDetailParaItems
             byte lsb = (byte)0x00;
             byte msb = (byte)0x00;
 
-            int su16 = Convert.ToInt16(TextValue, 10);
+            int su16 = Convert.ToInt16(TextValue);
             byte lsb1 = (byte)(su16 & 0x00ff);
             byte msb1 = (byte)((su16 & 0xff00) >> 8);
 

@@ -138,7 +138,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // TextValue must be a decimal number from 0 to 65535. Anything else makes Convert
             // throw before the command is sent.
-            int ivalue = (int)(Convert.ToUInt16(TextValue, 10));
+            int ivalue = (int)(Convert.ToUInt16(TextValue));
             byte iv1 = (byte)(ivalue & 0xff);
             // The value is split high/low and sent high byte first. For example, 1500 becomes iv2
             // = 0x05 and iv1 = 0xDC.

@@ -162,7 +162,7 @@ namespace Quabelix.TreeDetailParaItems
             byte lsb = (byte)0xFE;
             byte msb = (byte)0x00;
 
-            UInt16 su16 = Convert.ToUInt16(TextValue, 10);
+            UInt16 su16 = Convert.ToUInt16(TextValue);
             byte lsb1 = (byte)(su16 & 0x00ff);
             byte msb1 = (byte)((su16 & 0xff00) >> 8);
 

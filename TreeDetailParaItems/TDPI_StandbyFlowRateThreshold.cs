@@ -135,7 +135,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // TextValue must parse as 0 to 65535. Every range accepted by _checkinput fits,
             // including the largest at 4200.
-            int ivalue = (int)(Convert.ToUInt16(TextValue, 10));
+            int ivalue = (int)(Convert.ToUInt16(TextValue));
             byte iv1 = (byte)(ivalue & 0xff);
             // The high byte is sent first. For example, 4200 gives iv2 = 0x10 and iv1 = 0x68.
             byte iv2 = (byte)((ivalue & 0xff00) >> 8);

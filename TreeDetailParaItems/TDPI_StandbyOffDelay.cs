@@ -134,7 +134,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Values up to 9999 fit in the two bytes. Text that is not a number from 0 to 65535
             // makes Convert throw.
-            int ivalue = (int)(Convert.ToUInt16(TextValue, 10));
+            int ivalue = (int)(Convert.ToUInt16(TextValue));
             byte iv1 = (byte)(ivalue & 0xff);
             // The high byte is sent first. For example, 9999 gives iv2 = 0x27 and iv1 = 0x0F.
             byte iv2 = (byte)((ivalue & 0xff00) >> 8);

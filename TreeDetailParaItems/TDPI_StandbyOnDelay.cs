@@ -130,7 +130,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // ToUInt16 throws on text that is not a number from 0 to 65535; the range check has
             // already limited it to 9999.
-            Int32 tmp_Value = Convert.ToUInt16(TextValue, 10);
+            Int32 tmp_Value = Convert.ToUInt16(TextValue);
             Byte tmp_Value4_4 = (Byte)(tmp_Value & 0xFF);
             // High byte goes first in the command, e.g. 9999 is sent as 0x27 then 0x0F.
             Byte tmp_Value4_3 = (Byte)((tmp_Value & 0xFF00) >> 8);

@@ -119,7 +119,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // ToUInt16 throws on non-numeric text; the check above keeps the value at 1050 or
             // below.
-            Int32 tmp_Value = Convert.ToUInt16(TextValue, 10);
+            Int32 tmp_Value = Convert.ToUInt16(TextValue);
             Byte tmp_Value4_4 = (Byte)(tmp_Value & 0xFF);
             // Sent high byte first, e.g. 1050 goes out as 0x04 then 0x1A.
             Byte tmp_Value4_3 = (Byte)((tmp_Value & 0xFF00) >> 8);

@@ -180,7 +180,7 @@ namespace Quabelix.TreeDetailParaItems
             byte rw = 100;
             // ToUInt16 throws above 65535; the check keeps the value at 60000 or below, so it fits
             // in two bytes.
-            Int32 Value = Convert.ToUInt16(TextValue, 10);
+            Int32 Value = Convert.ToUInt16(TextValue);
             Byte Value_L = (Byte)(Value & 0xFF);
             Byte Value_H = (Byte)((Value & 0xFF00) >> 8);
             List<object> str = new List<object>();
@@ -207,7 +207,7 @@ namespace Quabelix.TreeDetailParaItems
             byte rw1 = 254;
             byte rw2 = 0;
 
-            Int32 value = Convert.ToUInt16(TextValue, 10);
+            Int32 value = Convert.ToUInt16(TextValue);
             Byte Value_L = (Byte)(value & 0xFF);
             Byte Value_H = (Byte)((value & 0xFF00) >> 8);
             ret = cmd2_03_1._DoCmd(ret, new List<object>() { new byte[] { (byte)ch, (byte)slot }, rw1, rw2, Value_H, Value_L }, str);

@@ -194,7 +194,7 @@ namespace Quabelix.TreeDetailParaItems
             // This is reached only after _checkinput has passed, so the text parses to a value
             // from 20 to 60000 and fits ToUInt16. For example, 500 splits into timevalue2 = 0x01
             // (high) and timevalue1 = 0xF4 (low).
-            Int32 timevalue = Convert.ToUInt16(TextValue, 10);
+            Int32 timevalue = Convert.ToUInt16(TextValue);
             Byte timevalue1 = (byte)(timevalue & 0x00ff);
             Byte timevalue2 = (byte)((timevalue & 0xff00) >> 8);
 
@@ -230,7 +230,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // This is the same split as the serial write. For example, 60000 becomes 0xEA (high)
             // and 0x60 (low).
-            Int32 timeValue = Convert.ToUInt16(TextValue, 10);
+            Int32 timeValue = Convert.ToUInt16(TextValue);
             Byte timeValue1 = (byte)(timeValue & 0x00ff);
             Byte timeValue2 = (byte)((timeValue & 0xff00) >> 8);
             ret = tcp06._DoCmd(ret, new List<object>() { new Byte[] { (Byte)channelArg, (Byte)slotArg }, slaveUnit, paraStart,timeValue2,timeValue1 }, output);

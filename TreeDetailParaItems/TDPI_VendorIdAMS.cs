@@ -246,7 +246,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Throws on text outside 0..65535; _checkinput runs first on the TCP save path and
             // rejects non-numeric text.
-            int value_tmp = Convert.ToUInt16(TextValue, 10);
+            int value_tmp = Convert.ToUInt16(TextValue);
             byte value_tmp2 = (byte)(value_tmp & 0x00ff);
             // Example: 513 gives high 0x02 and low 0x01.
             byte value_tmp3 = (byte)((value_tmp & 0xff00) >> 8);
