@@ -252,7 +252,7 @@ namespace Quabelix.TreeDetailParaItems
             int slotindex = (int)(TDIInfo_List.SlotIndex.Content);
             byte Type = (byte)0x00;
             byte ParaIndex = (byte)0x00;
-            UInt16 ValueSet = Convert.ToUInt16(TextValue, 10);
+            UInt16 ValueSet = Convert.ToUInt16(TextValue);
 
             //transfer to two bytes
             byte byteLow = (byte)(ValueSet & 0x00ff);

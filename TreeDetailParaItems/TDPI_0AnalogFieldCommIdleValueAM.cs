@@ -280,7 +280,7 @@ namespace Quabelix.TreeDetailParaItems
             int arg3 = (int)0x00;     
             byte arg4 = (byte)0x00;
 
-            UInt16 currentValue = Convert.ToUInt16(TextValue, 10);
+            UInt16 currentValue = Convert.ToUInt16(TextValue);
             byte lowValue = (byte)(currentValue & 0x00FF);
             byte highValue = (byte)((currentValue & 0xFF00) >> 8);
 

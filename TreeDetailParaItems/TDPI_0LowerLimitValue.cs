@@ -220,7 +220,7 @@ namespace Quabelix.TreeDetailParaItems {
             byte nID1 = 0;
             // Parses as unsigned, so any negative input throws here even though the range check
             // allows it.
-            UInt16 Val = System.Convert.ToUInt16(this.TextValue, 10);
+            UInt16 Val = System.Convert.ToUInt16(this.TextValue);
             byte LSB = (byte)(Val & 0xFF);
             byte MSB = (byte)((Val & 0xFF00) >> 8);
             ret = cmd._DoCmd(ret, new List<object>() { new byte[2] { (byte)ch, (byte)(slot + 1) }, (byte)nPara, nID1, MSB, LSB }, output);

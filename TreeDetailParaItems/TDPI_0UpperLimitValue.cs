@@ -248,7 +248,7 @@ namespace Quabelix.TreeDetailParaItems
             int _slot = (int)this.TDIInfo_List.SlotIndex.Content;
             int sbst1 = 0;
             byte _Index = 0;
-            int _inputValue = System.Convert.ToUInt16(TextValue, 10);
+            int _inputValue = System.Convert.ToUInt16(TextValue);
             byte sbst2 = (byte)(_inputValue & 0x00FF);
             byte sbst3 = (byte)((_inputValue & 0xff00) >> 8);
             cmdret = _cmd_0x2_x72._DoCmd(cmdret, new List<object>() { new byte[] { (byte)_Channel1, (byte)(_slot + 1) }, (byte)sbst1, _Index, sbst3, sbst2 }, _list);
@@ -515,7 +515,7 @@ namespace Quabelix.TreeDetailParaItems
             // The network write still sends sub-index 0, unlike the serial paths of this class.
             int sbst1 = 0;
             byte _Index = 0;
-            int _inputValue = System.Convert.ToUInt16(TextValue, 10);
+            int _inputValue = System.Convert.ToUInt16(TextValue);
             byte sbst2 = (byte)(_inputValue & 0x00FF);
             byte sbst3 = (byte)((_inputValue & 0xff00) >> 8);
             cmdret = _cmd_0x2_x72._DoCmd(cmdret, new List<object>() { new byte[] { (byte)_Channel1, (byte)(_slot + 1) }, (byte)sbst1, _Index, sbst3, sbst2 }, _list);

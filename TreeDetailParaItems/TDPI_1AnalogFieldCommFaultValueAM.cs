@@ -277,7 +277,7 @@ namespace Quabelix.TreeDetailParaItems
             byte parancode = 0x0;
             byte ptype = (byte)0;
 
-            UInt16 value = Convert.ToUInt16(this.TextValue, 10);
+            UInt16 value = Convert.ToUInt16(this.TextValue);
             byte valuelow = (byte)(value & 0xFF);
             byte valuehigh = (byte)((value & 0xFF00) >> 8);
 

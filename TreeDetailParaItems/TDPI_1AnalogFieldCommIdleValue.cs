@@ -356,7 +356,7 @@ namespace Quabelix.TreeDetailParaItems
             /// 获得参数值   
             byte byte_Reserv_1 = (byte)0;
             
-            int Value = Convert.ToUInt16(TextValue, 10);
+            int Value = Convert.ToUInt16(TextValue);
 
             byte byteValueLow = (byte)(Value&0xff);
             byte byteValueHigh = (byte)((Value >> 8) & 0xff);

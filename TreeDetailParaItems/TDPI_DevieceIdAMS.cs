@@ -158,7 +158,7 @@ namespace Quabelix.TreeDetailParaItems
             int obj = 0;//固定值
             byte attr = 0x08;//固定值
             // Parsing throws if TextValue is not a decimal number.
-            int value = Convert.ToInt32(this.TextValue, 10);
+            int value = Convert.ToInt32(this.TextValue);
             byte value0 = (byte)(value & 0x000000ff);
             byte value1 = (byte)((value & 0x0000ff00) >> 8);
             byte value2 = (byte)((value & 0x00ff0000) >> 16);

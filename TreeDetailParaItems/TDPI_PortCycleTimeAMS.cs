@@ -160,7 +160,7 @@ namespace Quabelix.TreeDetailParaItems
 
             // Throws if TextValue is empty, not numeric, or above 65535. Values over 255 are
             // truncated by the byte cast below.
-            int setv = Convert.ToUInt16(TextValue,10);
+            int setv = Convert.ToUInt16(TextValue);
             
             ret2 = commandr._DoCmd(ret2, new List<object>() { Channel, SlotIndex, ExpectAnswerType,ClassType }, comm_ret);
             if (ret2)

@@ -201,7 +201,7 @@ namespace Quabelix.TreeDetailParaItems
             byte addr_para = 0x07;
 
 
-            int value_tmp = Convert.ToUInt16(TextValue, 10);
+            int value_tmp = Convert.ToUInt16(TextValue);
             byte value_tmp2 = (byte)(value_tmp & 0x00ff);
             byte value_tmp3 = (byte)((value_tmp & 0xff00) >> 8);
 
